@@ -1,0 +1,719 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web.Script.Serialization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Markup;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Media.Imaging;
+using System.Windows.Shell;
+using System.Windows.Threading;
+using System.Xml.Serialization;
+using Common;
+using Exceptionless;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using Hardcodet.Wpf.TaskbarNotification;
+using ICSharpCode.SharpZipLib.Zip;
+using BrineNix.ToolBox.Model;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+using ThoughtWorks.QRCode.Codec;
+
+
+namespace App.Views {
+  public sealed partial class MainWindow2 : Window, INotifyPropertyChanged, IComponentConnector, IStyleConnector {
+    private void RefreshRenderTasks()
+    {
+      try
+      {
+        if (publicSaveClass.config_bid != string.Empty)
+        {
+          if (publicSaveClass.GarnonexTaskList != null && publicSaveClass.GarnonexTaskList.Count > 0 || this.taskListDirty)
+          {
+            int num1 = 0;
+            List<GarnonexTask> garnonexTaskList = new List<GarnonexTask>();
+            foreach (GarnonexTask garnonexTask1 in publicSaveClass.GarnonexTaskList)
+            {
+              GarnonexTask garnonexTask2 = garnonexTask1;
+              string str = string.Empty;
+              int num2 = 0;
+              if (garnonexTask2.isOpen == 0)
+              {
+                if (!string.IsNullOrEmpty(garnonexTask2.renderDuration))
+                  num2 = Convert.ToInt32(garnonexTask2.renderDuration);
+              }
+              else if (garnonexTask2.isOpen == 1 && garnonexTask2.respRenderingTaskList != null && garnonexTask2.respRenderingTaskList.Count > 0)
+              {
+                foreach (GarnonexTask garnonexTask3 in garnonexTask2.respRenderingTaskList)
+                {
+                  GarnonexTask s = garnonexTask3;
+                  if (!string.IsNullOrEmpty(s.renderDuration))
+                    num2 += Convert.ToInt32(s.renderDuration);
+                }
+              }
+              if (num2 > 0 && num2 < 60)
+              {
+                str = num2.ToString() + "秒";
+              }
+              else
+              {
+                if (num2 >= 60 && num2 < 3600)
+                {
+                  int num3 = num2 / 60;
+                  int num4 = num2 % 60;
+                  str = num3.ToString() + "分" + num4.ToString() + "秒";
+                }
+                if (num2 >= 3600)
+                {
+                  int num3 = num2 / 3600;
+                  int num4 = num2 % 3600 / 60;
+                  int num5 = num2 % 3600 % 60;
+                  str = num3.ToString() + "时" + num4.ToString() + "分" + num5.ToString() + "秒";
+                }
+              }
+              garnonexTask2.renderDurationString = str;
+              garnonexTaskList.Add(garnonexTask2);
+            }
+            this.RecentListBox.ItemsSource = new ObservableCollection<GarnonexTask>(garnonexTaskList.OrderByDescending<GarnonexTask, int>(new Func<GarnonexTask, int>(MainWindow2.GetTaskSortKey)));
+            this.RecentFilterRadio.Content = this.FindResource((object) "AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
+            this.RecentFilterRadio.Tag = (object) ("  " + garnonexTaskList.Count.ToString() + "个");
+          }
+          if (!this.RefreshRequested)
+            return;
+          this.LoadPopularResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksLoaded));
+          this.LoadFilteredResources(this.NameListBox, true, this.NameFilterRadio, new Action(OnNameTasksLoaded));
+          this.LoadNameResources(this.PopularListBox, this.PopularFilterRadio, new Action(OnPopularTasksLoaded));
+          this.RefreshRequested = false;
+        }
+      }
+      catch (Exception ex)
+      {
+      }
+    }
+
+    private void RefreshUploadView()
+    {
+      try
+      {
+        if (publicSaveClass.config_bid == string.Empty || (publicSaveClass.GarnonexTaskList == null || publicSaveClass.GarnonexTaskList.Count <= 0) && !this.taskListDirty)
+          return;
+        this.LoadRecentResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksReloaded));
+      }
+      catch
+      {
+      }
+    }
+
+    private static void ReceiveMessages(object object_0)
+    {
+      Socket socket = object_0 as Socket;
+      while (true)
+      {
+        byte[] buffer = new byte[1024];
+        try
+        {
+          int count = socket.Receive(buffer);
+          string @string = Encoding.UTF8.GetString(buffer, 0, count);
+          Console.WriteLine("chat:" + @string);
+        }
+        catch (Exception ex)
+        {
+          Console.WriteLine((socket.RemoteEndPoint as IPEndPoint).ToString() + "离开");
+          break;
+        }
+      }
+    }
+
+    private static void SendHeartbeat(object object_0)
+    {
+      int num = 1;
+      Socket socket = object_0 as Socket;
+      while (true)
+      {
+        if (num == 1)
+        {
+          string s = "welcome to my server!";
+          socket.Send(Encoding.UTF8.GetBytes(s));
+          num = 2;
+        }
+      }
+    }
+
+    public static string GetLocalIPAddress()
+    {
+      try
+      {
+        string str1 = string.Empty;
+        string hostName = Dns.GetHostName();
+        IPHostEntry hostEntry = Dns.GetHostEntry(hostName);
+        for (int index = 0; index < hostEntry.AddressList.Length; ++index)
+        {
+          if (hostEntry.AddressList[index].AddressFamily == AddressFamily.InterNetwork)
+            str1 = hostEntry.AddressList[index].ToString();
+        }
+        return str1;
+      }
+      catch (Exception ex)
+      {
+        return ex.Message;
+      }
+    }
+
+    public void StartListener()
+    {
+      try
+      {
+        string str1 = MainWindow2.GetLocalIPAddress();
+        IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(str1), 6036);
+        this.serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        this.serverSocket.Bind((EndPoint) localEP);
+        this.serverSocket.Listen(10);
+        this.StartSocketTask(this.serverSocket);
+      }
+      catch (Exception ex)
+      {
+        Logger.GetInstance().Log(ex);
+      }
+    }
+
+    public static string GetStatusText(string[] string_0)
+    {
+      return string.Empty;
+    }
+
+    public static string GetFixedDriveWithMostSpace()
+    {
+      string driveName = string.Empty;
+      try
+      {
+        long freeGigabytes = 0L;
+        long maxFreeGigabytes = 0L;
+        DriveInfo[] drives = DriveInfo.GetDrives();
+        for (int index = 0; index < drives.Length; ++index)
+        {
+          DriveInfo drive = drives[index];
+          if (drive.DriveType == DriveType.Fixed)
+          {
+            freeGigabytes = drive.TotalFreeSpace / 1073741824L;
+            if (maxFreeGigabytes <= freeGigabytes)
+            {
+              maxFreeGigabytes = freeGigabytes;
+              driveName = drive.Name;
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        Logger.GetInstance().Log(ex);
+      }
+      return driveName;
+    }
+
+    public static string SubmitRenderTask(string[] string_0)
+    {
+      MainWindow2.TaskSubmitState submitState = new MainWindow2.TaskSubmitState();
+      submitState.Arguments = string_0;
+      try
+      {
+        if (submitState.Arguments != null && submitState.Arguments.Count<string>() > 0)
+        {
+          Logger.GetInstance().Log("SubmitTask_URL:" + submitState.Arguments[0].ToString());
+          string str1 = MainWindow2.GetFixedDriveWithMostSpace();
+          Logger.GetInstance().Log(str1);
+          if (!string.IsNullOrEmpty(str1))
+          {
+            string path = str1 + StringDecoder.Decode(-2010403743) + submitState.Arguments[0].ToString() + StringDecoder.Decode(-2010403713);
+            if (File.Exists(path))
+            {
+              string input = File.ReadAllText(path);
+              JavaScriptSerializer scriptSerializer = new JavaScriptSerializer();
+              task renderTask = scriptSerializer.Deserialize<task>(input);
+              if (renderTask != null)
+              {
+                GarnonexTask garnonexTask = new GarnonexTask();
+                garnonexTask.taskStatus = -2;
+                garnonexTask.id = Convert.ToInt32(submitState.Arguments[0]);
+                garnonexTask.taskAlias = StringDecoder.Decode(-2010403826) + submitState.Arguments[0].ToString();
+                garnonexTask.submitDate = StringDecoder.Decode(-2010403818);
+                garnonexTask.renderCamera = renderTask.scene_info_render.common.renderable_camera[0];
+                garnonexTask.PaymentStatus = 1;
+                garnonexTask.Cost = StringDecoder.Decode(-2010403814);
+                string str2 = renderTask.scene_info_render.common.max;
+                if (str2 != string.Empty)
+                {
+                  int num = str2.LastIndexOf('/');
+                  string str3 = str2.Substring(num + 1);
+                  garnonexTask.SceneName = str3;
+                }
+                int int32_1 = Convert.ToInt32(renderTask.scene_info_render.common.width);
+                int int32_2 = Convert.ToInt32(renderTask.scene_info_render.common.height);
+                int int32_3 = Convert.ToInt32(renderTask.scene_info_render.common.tiles);
+                garnonexTask.width = int32_1;
+                garnonexTask.height = int32_2;
+                garnonexTask.tiles = int32_3;
+                RenderingRepository.addrenderovertime(garnonexTask.id, AppState.GetCurrentUser().ID, 1);
+                publicSaveClass.GarnonexTaskList.Add(garnonexTask);
+                publicSaveClass.NeedUploadList.Add(submitState.Arguments[0].ToString());
+                MainWindow2.UploadPending = true;
+                ThreadPool.QueueUserWorkItem(new WaitCallback(submitState.Execute));
+                return string.Empty;
+              }
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        Logger.GetInstance().Log(ex.Message);
+      }
+      return string.Empty;
+    }
+
+    public static string GetTaskStatus(string[] string_0)
+    {
+      try
+      {
+        string str1 = string_0[0];
+        return RenderingRepository.gettask(str1);
+      }
+      catch
+      {
+        return string.Empty;
+      }
+    }
+
+    public static long ToUnixTimestamp(DateTime dateTime_0)
+    {
+      return (long) (dateTime_0 - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds;
+    }
+
+    private void StartSocketTask(Socket socket_0)
+    {
+      MainWindow2.ClientSession session = new MainWindow2.ClientSession();
+      session.Socket = socket_0;
+      try
+      {
+        TaskFactory factory = Task.Factory;
+        Action action = new Action(session.Run);
+        factory.StartNew(action);
+      }
+      catch (Exception ex)
+      {
+      }
+    }
+
+    private void BeginReceive(Socket socket_0)
+    {
+      byte[] numArray = new byte[1024];
+      MainWindow2.ReceiveState receiveState = new MainWindow2.ReceiveState();
+      receiveState.Socket = socket_0;
+      receiveState.Window = this;
+      receiveState.Buffer = numArray;
+      try
+      {
+        Socket socket = receiveState.Socket;
+        byte[] buffer = receiveState.Buffer;
+        int offset1 = 0;
+        int length = receiveState.Buffer.Length;
+        SocketFlags socketFlags = SocketFlags.None;
+        AsyncCallback asyncCallback = new AsyncCallback(receiveState.OnReceived);
+        socket.BeginReceive(buffer, offset1, length, socketFlags, asyncCallback, (object) null);
+      }
+      catch (Exception ex)
+      {
+      }
+    }
+
+    private void SendText(Socket socket_0, string string_0)
+    {
+      MainWindow2.SendState sendState = new MainWindow2.SendState();
+      sendState.Socket = socket_0;
+      if (sendState.Socket == null || string_0 == string.Empty)
+        return;
+      byte[] bytes = Encoding.UTF8.GetBytes(string_0);
+      try
+      {
+        Socket socket = sendState.Socket;
+        byte[] buffer = bytes;
+        int offset1 = 0;
+        int length = bytes.Length;
+        SocketFlags socketFlags = SocketFlags.None;
+        AsyncCallback asyncCallback = new AsyncCallback(sendState.OnSent);
+        socket.BeginSend(buffer, offset1, length, socketFlags, asyncCallback, (object) null);
+      }
+      catch (Exception ex)
+      {
+        string key = sendState.Socket.RemoteEndPoint.ToString();
+        this.socketsByKey.Remove(key);
+      }
+    }
+
+    private void OnStatusChanged(string string_0)
+    {
+    }
+
+    private void OnExecuteCommand([In] object obj0, ExecutedRoutedEventArgs e1)
+    {
+      this.SendHostStop();
+    }
+
+    private void OnCanExecuteCommand([In] object obj0, CanExecuteRoutedEventArgs e1)
+    {
+      e1.CanExecute = true;
+    }
+
+    private void ReloadMonitor()
+    {
+      if (this.downloadManager.clientSocket == null)
+      {
+        this.downloadManager.Stop();
+        this.downloadManager = new SocketChannel();
+        this.downloadManager.AddMessageReceived(new SocketChannel.MessageReceivedCallback(this.NotifyHostPath));
+        this.downloadManager.AddDisconnected(new SocketChannel.DisconnectedCallback(this.ReloadMonitor));
+        this.downloadManager.StartListening();
+      }
+    }
+
+    public void InvokeRefresh()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "\"%oDdU8+BT", objArray);
+    }
+
+    public void InvokeSync()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "`)`_2U8+BT", objArray);
+    }
+
+    private void OnLoadedRefresh([In] object obj0, [In] EventArgs e1)
+    {
+      this.InvokeUnload();
+      this.InvokeClose();
+    }
+
+    private System.Drawing.Bitmap ComposeBitmap([In] System.Drawing.Bitmap[] obj0)
+    {
+      object[] objArray = new object[2]{ (object) this, (object) obj0 };
+      return (System.Drawing.Bitmap) HostBridge.GetInstance().InvokeWithResult(HostBridge.GetToken(), "H2j\\:U8+BT", objArray);
+    }
+
+    private void InvokeLoad()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), ">uRSrU8+BT", objArray);
+    }
+
+    public void InvokeUnload()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "Ea>N<U8+BT", objArray);
+    }
+
+    private void InvokeStart()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "86VjdU8+BT", objArray);
+    }
+
+    private void InvokeStop()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "9rFkbU8+BT", objArray);
+    }
+
+    private void InvokePause()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), ":8Fb`U8+BT", objArray);
+    }
+
+    private void OnPreviewMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
+    {
+    }
+
+    private void InvokeClose()
+    {
+      object[] objArray = new object[1]{ (object) this };
+      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "@]ZH'U8+BT", objArray);
+    }
+
+    private void ShowHomePanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.ListBorder.Visibility = Visibility.Visible;
+      this.ErrorBorder.Visibility = Visibility.Collapsed;
+      this.Width = 710.0;
+      this.cancelButton.Visibility = Visibility.Visible;
+      this.restoreButton.Visibility = Visibility.Collapsed;
+      this.ContentFrame.Content = (object) new HomeView();
+    }
+
+    private void ShowDisplayPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.ListBorder.Visibility = Visibility.Visible;
+      this.ErrorBorder.Visibility = Visibility.Collapsed;
+      this.Width = 710.0;
+      this.cancelButton.Visibility = Visibility.Collapsed;
+      this.restoreButton.Visibility = Visibility.Collapsed;
+      this.ContentFrame.Content = (object) new SettingsView();
+    }
+
+    private void ShowSettingsPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.ListBorder.Visibility = Visibility.Visible;
+      this.ErrorBorder.Visibility = Visibility.Collapsed;
+      this.Width = 710.0;
+      this.ContentFrame.Content = (object) new CirclePage();
+    }
+
+    private void ShowAdminPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.ListBorder.Visibility = Visibility.Visible;
+      this.ErrorBorder.Visibility = Visibility.Collapsed;
+      this.Width = 710.0;
+      this.cancelButton.Visibility = Visibility.Collapsed;
+      this.restoreButton.Visibility = Visibility.Collapsed;
+      this.ContentFrame.Content = (object) new AdminView(AppConfig.Is_developer);
+    }
+
+    private void ShowUpdatePanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.ListBorder.Visibility = Visibility.Collapsed;
+      this.ErrorBorder.Visibility = Visibility.Visible;
+      this.Width = 710.0;
+      this.balanceGrid.Visibility = Visibility.Collapsed;
+      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.noticeGrid.Visibility = Visibility.Visible;
+      this.SettingsPanel.Visibility = Visibility.Collapsed;
+      this.OverlayGrid.Visibility = Visibility.Visible;
+      this.ListPanel.Visibility = Visibility.Collapsed;
+    }
+
+    private void ShowFilePanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.balanceGrid.Visibility = Visibility.Collapsed;
+      this.couponPanel.Visibility = Visibility.Visible;
+      this.noticeGrid.Visibility = Visibility.Collapsed;
+    }
+
+    private void OnMouseActivity([In] object obj0, [In] MouseEventArgs e1)
+    {
+      Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
+      local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
+    }
+
+    private void OnMouseLeaveIcon([In] object obj0, [In] MouseEventArgs e1)
+    {
+      if (this.IsMenuOpen)
+      {
+        Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
+        local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
+      }
+      else
+      {
+        Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
+        local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-045.png", UriKind.Relative));
+      }
+    }
+
+    public static TimeSpan MeasureLatency(string string_0, int int_0)
+    {
+      try
+      {
+        DateTime now = DateTime.Now;
+        TcpClient tcpClient = new TcpConnector(string_0, int_0, 4000).Connect();
+        tcpClient.Close();
+        return DateTime.Now - now;
+      }
+      catch (Exception ex)
+      {
+        Logger.GetInstance().Log(ex);
+        return new TimeSpan(0, 0, 6);
+      }
+    }
+
+    private void ShowMainPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.cancelButton.Visibility = Visibility.Collapsed;
+      this.restoreButton.Visibility = Visibility.Collapsed;
+      this.ListBorder.Visibility = Visibility.Collapsed;
+      this.ErrorBorder.Visibility = Visibility.Visible;
+      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.Width = 710.0;
+      ThreadPool.QueueUserWorkItem(new WaitCallback(LoadInitialData));
+      this.pingThread = new Thread(new ThreadStart(this.RefreshStatusLoop));
+      this.pingThread.Name = "conv";
+      this.pingThread.IsBackground = true;
+      this.pingThread.Priority = ThreadPriority.BelowNormal;
+      this.pingThread.Start();
+      this.updateThread = new Thread(new ThreadStart(this.ShowStatusLoop));
+      this.updateThread.Name = "refurbish";
+      this.updateThread.IsBackground = true;
+      this.updateThread.Priority = ThreadPriority.BelowNormal;
+      this.updateThread.Start();
+      this.watchThread = new Thread(new ThreadStart(this.IdleLoop));
+      this.watchThread.Name = "FindUpdate";
+      this.watchThread.IsBackground = true;
+      this.watchThread.Priority = ThreadPriority.BelowNormal;
+      this.watchThread.Start();
+      this.balanceGrid.Visibility = Visibility.Visible;
+    }
+
+    private void OpenExternalLink([In] object obj0, [In] MouseButtonEventArgs e1)
+    {
+      Process.Start((obj0 as StackPanel).Tag.ToString());
+    }
+
+    private void ToggleSidePanel([In] object obj0, [In] MouseButtonEventArgs e1)
+    {
+      if (e1.LeftButton != MouseButtonState.Pressed)
+        return;
+      MainWindow2.TreeHitState mzVar = new MainWindow2.TreeHitState();
+      mzVar.Element = (FrameworkElement) obj0;
+      ListBox listBox = (ListBox) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(mzVar.Element.Parent)), new Func<int, DependencyObject>(mzVar.GetChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
+      bool condition = listBox.Visibility != Visibility.Visible;
+      listBox.Visibility = !condition ? Visibility.Collapsed : Visibility.Visible;
+      Image image = (Image) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount((DependencyObject) mzVar.Element)), new Func<int, DependencyObject>(mzVar.GetOwnChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
+      image.RenderTransform = (Transform) new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
+    }
+
+    private void HideNoticePanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.settingsGrid.Visibility = Visibility.Collapsed;
+    }
+
+    private void HideLoginPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.balanceGrid.Visibility = Visibility.Collapsed;
+    }
+
+    private void ShowWelcomePanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.ListBorder.Visibility = Visibility.Collapsed;
+      this.ErrorBorder.Visibility = Visibility.Visible;
+      this.Width = 710.0;
+    }
+
+    private void HideFooterPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.homeGrid.Visibility = Visibility.Collapsed;
+    }
+
+    private void HideHeaderPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      this.detailGrid.Visibility = Visibility.Collapsed;
+    }
+
+    private void ResetFlagAndDispatch()
+    {
+      this.isUpdating = false;
+      this.Dispatcher.Invoke(new Action(OnUpdateFinished));
+    }
+
+    private void ShowRenderPanel([In] object obj0, [In] RoutedEventArgs e1)
+    {
+      Action action2 = new Action(StartUpdate);
+      bool condition = this.isUpdating;
+      if (!condition)
+      {
+        TaskFactory factory = Task.Factory;
+        Action action = action2;
+        factory.StartNew(action);
+      }
+      this.ListBorder.Visibility = Visibility.Collapsed;
+      this.ErrorBorder.Visibility = Visibility.Visible;
+      this.Width = 710.0;
+      this.settingsGrid.Visibility = Visibility.Visible;
+      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.cancelButton.Visibility = Visibility.Visible;
+      this.restoreButton.Visibility = Visibility.Collapsed;
+    }
+
+    private void OnImageMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
+    {
+      e1.Handled = true;
+      if (e1.LeftButton != MouseButtonState.Pressed)
+        return;
+      this.ShowDownloadProgress((Image) obj0);
+      this.ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) obj0, new Action(OnImageQueueItemDone)));
+    }
+
+    private void ProcessImageQueue()
+    {
+      while (true)
+      {
+        Thread.Sleep(500);
+        if (!this.isImageBusy)
+        {
+          MainWindow2.ImageQueueState queueState = new MainWindow2.ImageQueueState();
+          queueState.Window = this;
+          if (this.ImageLoadQueue.TryDequeue(out queueState.Item))
+          {
+            try
+            {
+              this.isImageBusy = true;
+              Dispatcher dispatcher = this.Dispatcher;
+              Action action = new Action(queueState.Process);
+              dispatcher.Invoke(action);
+            }
+            catch
+            {
+            }
+          }
+        }
+      }
+    }
+
+    private void ShowDownloadProgress([In] Image obj0)
+    {
+      ProgressBar progressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) obj0.Parent).Parent).FirstOrDefault<ProgressBar>();
+      progressBar.Value = 0.0;
+      StackPanel stackPanel = (StackPanel) obj0.FindName("stpInstallImageBar");
+      progressBar.Visibility = Visibility.Visible;
+      obj0.Visibility = Visibility.Collapsed;
+      stackPanel.Visibility = Visibility.Visible;
+    }
+
+    private void DownloadResource(Image obj0, Action action_0)
+    {
+      MainWindow2.ResourceDownloadState downloadState = new MainWindow2.ResourceDownloadState();
+      downloadState.Image = obj0;
+      downloadState.Callback = action_0;
+      downloadState.Window = this;
+      downloadState.ProgressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) downloadState.Image.Parent).Parent).FirstOrDefault<ProgressBar>();
+      downloadState.BarPanel = (StackPanel) downloadState.Image.FindName("stpInstallImageBar");
+      downloadState.ProgressBar.Visibility = Visibility.Visible;
+      downloadState.Image.Visibility = Visibility.Collapsed;
+      downloadState.BarPanel.Visibility = Visibility.Visible;
+      downloadState.Resource = (LibResouceAwaysResult) downloadState.Image.Tag;
+      if (Directory.Exists(Path.Combine(PathStore.GetDataDirectory(), downloadState.Resource.MaterialId.ToString())))
+      {
+        TaskFactory factory = Task.Factory;
+        Action action = new Action(downloadState.RunExisting);
+        factory.StartNew(action);
+      }
+      else
+        Task.Factory.StartNew(new Action(downloadState.RunDownload));
+    }
+  }
+}

@@ -1,0 +1,605 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+
+namespace App.Views
+{
+    public sealed partial class MainWindow2 : Window, INotifyPropertyChanged
+    {
+        #region events
+        private void OnStopTaskClick(object d, RoutedEventArgs e)
+        {
+            if (d is MenuItem menuItem)
+            {
+                var context = new StopTaskContext();
+                context.Task2 = menuItem.Tag as GarnonexTask;
+                if (context.Task2 != null)
+                {
+                    if (context.Task2.taskStatus == -1 || context.Task2.taskStatus == -2 || context.Task2.taskStatus == -3 || context.Task2.taskStatus == -4)
+                    {
+                        MessageDialog.ys(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        if (!MessageDialog.yr) return;
+                        if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
+                        {
+                            if (!process.HasExited)
+                            {
+                                process.Kill();
+                                process.WaitForExit(100);
+                            }
+                            runningProcesses.TryRemove(context.Task2.id.ToString(), out Process removedProcess);
+                        }
+                        UploadPending = false;
+                        publicSaveClass.NeedUploadList.Remove(context.Task2.id.ToString().Trim());
+                        var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.eae);
+                        if (listedTask != null)
+                        {
+                            publicSaveClass.GarnonexTaskList.Remove(listedTask);
+                        }
+                        taskListDirty = true;
+                        Logger.zq().zq(context.Task2.id.ToString() + ":::手动删除,点击");
+                    }
+                    else if (context.Task2.taskStatus == 0 || context.Task2.taskStatus == 5 || context.Task2.taskStatus == 8)
+                    {
+                        MessageDialog.ys(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        if (!MessageDialog.yr) return;
+                        MessageDialog.ys(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                    }
+                }
+            }
+        }
+
+        private void OnAddTaskClick(object d, RoutedEventArgs e)
+        {
+            var context = new AddTaskContext();
+            context.Task2 = null;
+            if (d is MenuItem menuItem)
+            {
+                context.Task2 = menuItem.Tag as GarnonexTask;
+            }
+            else if (d is Button button)
+            {
+                context.Task2 = button.Tag as GarnonexTask;
+            }
+            if (context.Task2 != null)
+            {
+                publicSaveClass.GarnonexTaskList.Add(context.Task2);
+                publicSaveClass.NeedUploadList.Add(context.Task2.id.ToString());
+                UploadPending = true;
+                ThreadPool.QueueUserWorkItem(context.eej);
+            }
+        }
+
+        private void OnCancelTaskClick(object d, RoutedEventArgs e)
+        {
+            var context = new CancelContext();
+            context.Task2 = null;
+            if (d is MenuItem menuItem)
+            {
+                context.Task2 = menuItem.Tag as GarnonexTask;
+            }
+            else if (d is Button button)
+            {
+                context.Task2 = button.Tag as GarnonexTask;
+            }
+            if (context.Task2 == null) return;
+            if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
+            {
+                if (!process.HasExited)
+                {
+                    process.Kill();
+                    process.WaitForExit(100);
+                }
+                context.Task2.taskStatus = -4;
+                runningProcesses.TryRemove(context.Task2.id.ToString(), out Process removedProcess);
+            }
+            publicSaveClass.NeedUploadList.Remove(context.Task2.id.ToString().Trim());
+            var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.emd);
+            if (listedTask != null)
+            {
+                publicSaveClass.GarnonexTaskList.Remove(listedTask);
+            }
+            context.Task2.taskStatus = -4;
+        }
+
+        private void OnOpenFolderClick(object d, RoutedEventArgs e)
+        {
+            try
+            {
+                NotifyBusyChanged(false);
+                string execPath = AppDomain.CurrentDomain.BaseDirectory;
+                string filename = execPath + "Index\\client_tools.json";
+                if (!Directory.Exists(filename))
+                {
+                    MessageDialog.ys(MessageKind.Information, FindResource("SoftNotExistConfigFolder").ToString(), StringDecoder.Decode(-2010409853));
+                    return;
+                }
+                Process.Start(filename);
+            }
+            catch (Exception ex)
+            {
+                MessageDialog.ys(MessageKind.Error, ex.Message, (string)null);
+                Logger.zq().zq(ex);
+            }
+        }
+
+        private void OnReloadClick(object d, RoutedEventArgs e)
+        {
+            var scope = new DownloadScope();
+            scope.Sender = d;
+            scope.Window2 = this;
+            Logger.zq().zq("双击重启操作");
+            Dispatcher.BeginInvoke(new Action(scope.eho));
+        }
+
+        private void OnOpenOutputClick(object d, RoutedEventArgs e)
+        {
+            string cachePath = string.Empty;
+            if (d is Button button)
+            {
+                var task = button.Tag as GarnonexTask;
+                if (task != null)
+                {
+                    if (task.isOpen == 1)
+                    {
+                        if (task.respRenderingTaskList != null && task.respRenderingTaskList.Count > 0)
+                        {
+                            for (int i = 0; i < task.respRenderingTaskList.Count; i++)
+                            {
+                                if (task.respRenderingTaskList[i].taskType == "RayCloud")
+                                {
+                                    cachePath = task.respRenderingTaskList[i].outputFileName;
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        cachePath = task.outputFileName;
+                    }
+
+                    string outputPath = task.locationOutput + cachePath;
+                    if (!Directory.Exists(outputPath))
+                    {
+                        string drivePath = GetFixedDriveWithMostSpace();
+                        if (!string.IsNullOrEmpty(drivePath))
+                        {
+                            string realOutPath = drivePath + "/frame/output/";
+                            outputPath = realOutPath + task.outputFileName;
+                        }
+                        if (Directory.Exists(outputPath))
+                        {
+                            Process.Start(outputPath);
+                        }
+                        else
+                        {
+                            Logger.zq().zq(outputPath + "路径目录不存在，无法打开目录");
+                        }
+                    }
+                    else
+                    {
+                        Process.Start(outputPath);
+                    }
+                }
+            }
+        }
+
+        private void OnRefreshClick(object d, RoutedEventArgs e)
+        {
+            var context = new RefreshContext3();
+            context.Sender = d;
+            context.Window2 = this;
+            Dispatcher.BeginInvoke(new Action(context.eox));
+        }
+
+        private static void OnProcessOutputReceived(object d, DataReceivedEventArgs e)
+        {
+            System.Text.StringBuilder output = new System.Text.StringBuilder();
+            if (e.Data != null)
+            {
+                output.Append(e.Data);
+            }
+            Logger.zq().zq(output.ToString());
+        }
+
+        private void OnUiDispatchClick(object d, RoutedEventArgs e)
+        {
+            var context = new UiDispatchContext();
+            context.Sender = d;
+            context.Window2 = this;
+            Dispatcher.BeginInvoke(new Action(context.etd));
+        }
+
+        private void OnRefreshPanelClick(object d, RoutedEventArgs e)
+        {
+            var context = new RefreshPanelContext();
+            context.Sender = d;
+            context.Window2 = this;
+            Dispatcher.BeginInvoke(new Action(context.dwh));
+        }
+
+        private void OnDeleteTaskClick(object d, RoutedEventArgs e)
+        {
+            var context = new DeleteTaskContext();
+            MenuItem menuItem = d as MenuItem;
+            context.Task2 = menuItem.Tag as GarnonexTask;
+            if (context.Task2 != null)
+            {
+                string caption = FindResource("CancelTaskSureCaption").ToString();
+                MessageDialog.ys(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                if (!MessageDialog.yr) return;
+                RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
+                if (result != null && result.code == 200)
+                {
+                    if (publicSaveClass.completeSettlementTaskIds.Contains(context.Task2.id))
+                    {
+                        publicSaveClass.completeSettlementTaskIds.Remove(context.Task2.id);
+                        var settledTask = publicSaveClass.SettlementPaystatusTaskids.FindLast(context.eag);
+                        if (settledTask != null)
+                        {
+                            publicSaveClass.SettlementPaystatusTaskids.Remove(settledTask);
+                        }
+                    }
+                    RefreshRequested = true;
+                }
+                else if (result != null && result.code == 500)
+                {
+                    MessageDialog.ys(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                }
+            }
+        }
+
+        private void OnShowPanelClick(object d, RoutedEventArgs e)
+        {
+            RootGrid.Visibility = Visibility.Visible;
+            dialogHost.Visibility = Visibility.Visible;
+            OverlayRectangle.Visibility = Visibility.Visible;
+            MaskGrid.Visibility = Visibility.Collapsed;
+            dialogHost.ffq(this);
+        }
+
+        private void OnOpenAccountPageClick(object d, RoutedEventArgs e)
+        {
+            string url = string.Format("http://account.example/login?token={0}&language=cn", AppState.GetCurrentUser().SSOToken);
+            Process.Start(url);
+        }
+
+        private void LoadUserLevel()
+        {
+            try
+            {
+                userLevelResult level = UserRepository.userLevel(AppState.GetCurrentUser().ID);
+                if (level != null)
+                {
+                    Convert.ToDecimal(level.RenderCost);
+                    toolVersionText.Text = level.AccountCost;
+                    toolSizeText.Text = level.RenderCost;
+                    noticeTitleText.Text = level.RollCost;
+                    bannerTitleText.Text = string.Format("LV.{0}", level.RenderLevel);
+                    toolNameText.Text = string.Format("LV.{0}", level.RenderLevel);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.zq().zq("Exception:[userLevel]" + ex.Message);
+            }
+        }
+
+        private void LoadCouponList()
+        {
+            CouponData<List<CouponDetail1>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
+            if (rolls != null && rolls.data != null && rolls.data.Count > 0)
+            {
+                if (couponCodeSelector == null)
+                {
+                    couponCodeSelector = new Func<CouponDetail1, string>(dkb);
+                }
+                summaryItems.ItemsSource = rolls.data.OrderBy(couponCodeSelector);
+            }
+        }
+
+        private void OnRestartFailedFramesClick(object d, RoutedEventArgs e)
+        {
+            var context = new RestartContext();
+            context.Task2 = null;
+            MenuItem menuItem = d as MenuItem;
+            if (menuItem == null)
+            {
+                RadioButton radioButton = d as RadioButton;
+                Grid grid = radioButton.Parent as Grid;
+                if (grid != null)
+                {
+                    context.Task2 = grid.Tag as GarnonexTask;
+                    grid.Visibility = Visibility.Collapsed;
+                }
+            }
+            else
+            {
+                context.Task2 = menuItem.Tag as GarnonexTask;
+            }
+            if (context.Task2 != null)
+            {
+                List<int> ids = new List<int>
+                {
+                    context.Task2.id
+                };
+                RenderingResultData result = RenderingRepository.restartFailedFrames(ids, publicSaveClass.platform);
+                if (result != null)
+                {
+                    if (!publicSaveClass.taskIds.Contains(context.Task2.id))
+                    {
+                        publicSaveClass.taskIds.Add(context.Task2.id);
+                    }
+                    if (publicSaveClass.GarnonexTaskList != null)
+                    {
+                        publicSaveClass.GarnonexTaskList.Add(context.Task2);
+                        var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.eep);
+                        if (paidTask != null)
+                        {
+                            publicSaveClass.PaystatusTaskids.Remove(paidTask);
+                        }
+                    }
+                    if (publicSaveClass.completeTaskIds.Contains(context.Task2.id))
+                    {
+                        publicSaveClass.completeTaskIds.Remove(context.Task2.id);
+                    }
+                    RefreshRequested = true;
+                }
+            }
+        }
+
+        private void OnOpenUserPageClick(object d, RoutedEventArgs e)
+        {
+            string url = string.Format("http://account.example/login?username={0}&password={1}", AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower());
+            Process.Start(url);
+        }
+
+        private void OnShowRollInfoClick(object d, RoutedEventArgs e)
+        {
+            if (ListBorder.Visibility == Visibility.Visible)
+            {
+                publicSaveClass.RightContentIsOpen = true;
+            }
+            else
+            {
+                publicSaveClass.RightContentIsOpen = false;
+            }
+            noticeGrid.Visibility = Visibility.Collapsed;
+            ListBorder.Visibility = Visibility.Collapsed;
+            loadingGrid.Visibility = Visibility.Visible;
+            ErrorBorder.Visibility = Visibility.Visible;
+            cancelButton.Visibility = Visibility.Collapsed;
+            restoreButton.Visibility = Visibility.Collapsed;
+            CouponData<CouponDetail> roll = RenderingRepository.GetRollOnTkClientClick(AppState.GetCurrentUser().ID.ToString());
+            if (roll == null)
+            {
+                summaryTitleRun.Text = StringDecoder.Decode(-2010391342);
+                summaryTotalText.Visibility = Visibility.Collapsed;
+                statusDot.Visibility = Visibility.Collapsed;
+                Width = 430;
+            }
+            else
+            {
+                if (roll.success)
+                {
+                    if (roll.data.type == 0)
+                    {
+                        summaryTitleText.Text = string.Format(StringDecoder.Decode(-2010391315), roll.data.value);
+                        summaryValueText.Text = string.Empty;
+                        summaryNoteText.Text = string.Empty;
+                    }
+                    else if (roll.data.type == 1)
+                    {
+                        summaryValueText.Text = string.Format(StringDecoder.Decode(-2010391304), roll.data.value);
+                        summaryTitleText.Text = string.Empty;
+                        summaryNoteText.Text = string.Empty;
+                    }
+                    else if (roll.data.type == 2)
+                    {
+                        summaryNoteText.Text = string.Format(StringDecoder.Decode(-2010391405), new object[0]);
+                        summaryValueText.Text = string.Empty;
+                        summaryTitleText.Text = string.Empty;
+                    }
+                    summaryTotalRun.Text = roll.data.ExpiredTimeString;
+                }
+                else
+                {
+                    summaryTitleText.Text = string.Empty;
+                    summaryValueText.Text = string.Empty;
+                    summaryNoteText.Text = string.Empty;
+                    summaryDateText.Text = roll.message;
+                    summaryTotalText.Visibility = Visibility.Collapsed;
+                    statusDot.Visibility = Visibility.Collapsed;
+                }
+                Width = 430;
+            }
+            LoadUserLevel();
+            LoadCouponList();
+        }
+
+        private void OnHidePanelsClick(object d, RoutedEventArgs e)
+        {
+            RootGrid.Visibility = Visibility.Collapsed;
+            OverlayRectangle.Visibility = Visibility.Collapsed;
+            dialogHost.Visibility = Visibility.Collapsed;
+            updateGrid.Visibility = Visibility.Collapsed;
+            updateChecker.Visibility = Visibility.Collapsed;
+            SidePanelHost.Visibility = Visibility.Collapsed;
+        }
+
+        private void OnOpenSsoPageClick(object d, MouseButtonEventArgs e)
+        {
+            string url = string.Format("http://account.example/login?token={0}&language=cn", AppState.GetCurrentUser().SSOToken);
+            Process.Start(url);
+        }
+
+        private void OnRequeueDownloadClick(object d, RoutedEventArgs e)
+        {
+            var context = new RequeueContext();
+            context.Task2 = null;
+            if (d is MenuItem menuItem)
+            {
+                context.Task2 = menuItem.Tag as GarnonexTask;
+            }
+            else if (d is Button button)
+            {
+                context.Task2 = button.Tag as GarnonexTask;
+            }
+            if (context.Task2 != null)
+            {
+                publicSaveClass.GarnonexTaskList.Add(context.Task2);
+                publicSaveClass.NeedUploadList.Add(context.Task2.id.ToString());
+                UploadPending = true;
+                ThreadPool.QueueUserWorkItem(context.emf);
+            }
+        }
+
+        private void OnShowRenderPanelClick(object d, RoutedEventArgs e)
+        {
+            RootGrid.Visibility = Visibility.Visible;
+            updateGrid.Visibility = Visibility.Visible;
+            OverlayRectangle.Visibility = Visibility.Visible;
+            MaskGrid.Visibility = Visibility.Collapsed;
+            SettingsPanel.Visibility = Visibility.Collapsed;
+            OverlayGrid.Visibility = Visibility.Visible;
+            ListPanel.Visibility = Visibility.Collapsed;
+        }
+
+        private void OnPayTaskClick(object d, RoutedEventArgs e)
+        {
+            if (d is Button button)
+            {
+                var context = new PayContext();
+                context.Task = button.Tag as GarnonexTask;
+                if (context.Task != null)
+                {
+                    RenderingTask renderingTask = RenderingRepository.gettaskbyid(context.Task.id.ToString());
+                    if (renderingTask != null && (renderingTask.PaymentStatus == 1 || renderingTask.PaymentStatus == 3))
+                    {
+                        if (context.Task.taskStatus == 10 || context.Task.taskStatus == 20 || context.Task.taskStatus == 23)
+                        {
+                            string message = string.Format("作业[{0}]正在结算中,无法修改作业，请稍后再试！", context.Task.id.ToString());
+                            MessageDialog.ys(MessageKind.Information, message, (string)null);
+                        }
+                        var runningTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesId);
+                        if (runningTask != null)
+                        {
+                            string message = string.Format("请先停止作业{0}!", context.Task.id.ToString());
+                            MessageDialog.ys(MessageKind.Information, message, (string)null);
+                        }
+                        else
+                        {
+                            string url = string.Format("http://account.example/login?username={0}&password={1}&taskId={2}", AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower(), context.Task.id.ToString());
+                            Process.Start(url);
+                        }
+                    }
+                }
+            }
+        }
+
+        private void OnDeleteResultClick(object d, RoutedEventArgs e)
+        {
+            var context = new DeleteResultContext();
+            context.Task2 = null;
+            MenuItem menuItem = d as MenuItem;
+            if (menuItem == null)
+            {
+                RadioButton radioButton = d as RadioButton;
+                if (radioButton != null)
+                {
+                    Grid grid = radioButton.Parent as Grid;
+                    if (grid != null)
+                    {
+                        context.Task2 = grid.Tag as GarnonexTask;
+                        grid.Visibility = Visibility.Collapsed;
+                    }
+                }
+                else if (d is Button button)
+                {
+                    context.Task2 = button.Tag as GarnonexTask;
+                }
+            }
+            else
+            {
+                context.Task2 = menuItem.Tag as GarnonexTask;
+            }
+            if (context.Task2 != null)
+            {
+                string caption = FindResource("CancelTaskSureCaption").ToString();
+                MessageDialog.ys(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                if (!MessageDialog.yr) return;
+                RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
+                if (result != null && result.code == 200)
+                {
+                    if (publicSaveClass.completeTaskIds.Contains(context.Task2.id))
+                    {
+                        publicSaveClass.completeTaskIds.Remove(context.Task2.id);
+                        publicSaveClass.completeTaskIds4.Remove(context.Task2.id);
+                        publicSaveClass.completeTaskIds9.Remove(context.Task2.id);
+                    }
+                    var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.epj);
+                    if (paidTask != null)
+                    {
+                        publicSaveClass.PaystatusTaskids.Remove(paidTask);
+                    }
+                    RefreshRequested = true;
+                }
+                else if (result != null && result.code == 500)
+                {
+                    MessageDialog.ys(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                }
+            }
+        }
+
+        private void OnOpenHelpClick2(object d, RoutedEventArgs e)
+        {
+            NavigateTo("http://gift.example/?giftCard=1", false);
+        }
+
+        private void OnShowTaskDetailClick(object d, RoutedEventArgs e)
+        {
+            LoadCounters.AverageLoad(Top);
+            LoadCounters.PeakLoad(Left);
+            GarnonexTask task = null;
+            MenuItem menuItem = d as MenuItem;
+            if (menuItem == null)
+            {
+                RadioButton radioButton = d as RadioButton;
+                if (radioButton != null)
+                {
+                    Grid grid = radioButton.Parent as Grid;
+                    if (grid != null)
+                    {
+                        task = grid.Tag as GarnonexTask;
+                        grid.Visibility = Visibility.Collapsed;
+                    }
+                }
+                else if (d is Button button)
+                {
+                    task = button.Tag as GarnonexTask;
+                }
+            }
+            else
+            {
+                task = menuItem.Tag as GarnonexTask;
+            }
+            if (task != null)
+            {
+                ListBorder.Visibility = Visibility.Visible;
+                ErrorBorder.Visibility = Visibility.Collapsed;
+                Width = 710;
+                ContentFrame.Content = new RenderTaskDetailPage(task);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,658 @@
+using BrineNix.ToolBox.Common;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+
+
+namespace App.Views
+{
+	public sealed partial class MainWindow2 : Window, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+	{
+		[DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
+		public static extern void SwitchToThisWindow(IntPtr hWnd, bool fAltTab);
+
+		[DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
+		public static extern bool GetCursorPos(out NativePoint point);
+
+		public double CurrentTop
+		{
+			get
+			{
+				return currentTop;
+			}
+			set
+			{
+				currentTop = value;
+			}
+		}
+
+		#region Functions
+		private string QueryHostValue(string l)
+		{
+			return (string)HostBridge.atr().hmj(HostBridge.ats(), "C-JGiU8+BT", new object[]
+			{
+				this,
+				l
+			});
+		}
+
+		public void SendHostText(string l)
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "Boo-eU8+BT", new object[]
+			{
+				this,
+				l
+			});
+		}
+
+		public void SendHostReady()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "X0JOuU8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostShowPage()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "lb'*kU8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostHidePage()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "W1p)aU8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostRefresh()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "(8.J\"U8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostSave()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "^T=6-U8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostLoadData()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "&?M\\(U8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostStart()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "[B$+\"U8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostMessage(string l)
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "[[j4jU8+BT", new object[]
+			{
+				this,
+				l
+			});
+		}
+
+		private void SendHostNotice(string l)
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "0&WP%U8+BT", new object[]
+			{
+				this,
+				l
+			});
+		}
+
+		private void SendHostStop()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "\"/r#lU8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostReset()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "XgOt$U8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		private void SendHostClose()
+		{
+			HostBridge.atr().acm(HostBridge.ats(), "LUj4WU8+BT", new object[]
+			{
+				this
+			});
+		}
+
+		#endregion
+
+		#region Methods
+		private void DecrementDownloadCount(LibResouceAwaysResult l)
+		{
+			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			CategoryClickState state = new CategoryClickState();
+			state.dud = l;
+			state.duc = this;
+			if (firstOrDefault == null)
+			{
+				return;
+			}
+			state.dua = firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.dud.SubCategoryId);
+			if (state.dua == null)
+			{
+				return;
+			}
+			state.dua.DownloadMaterialCount--;
+			state.dub = state.dua.Datas.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(state.due));
+			this.Dispatcher.Invoke(new Action(state.due));
+		}
+
+		private void EnqueueImageClick(object da, MouseButtonEventArgs ev)
+		{
+			ImageClickState state = new ImageClickState();
+			state.dyk = da;
+			state.dyj = this;
+			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			{
+				if (ev != null)
+				{
+					ev.Handled = true;
+				}
+				this.ShowDownloadProgress((Image)da);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.dyl)));
+			}
+		}
+
+		private void EnqueueMaterialClick(object da, MouseButtonEventArgs ev)
+		{
+			ImageClickContext2 acc = new ImageClickContext2();
+			acc.ecn = da;
+			acc.ecm = this;
+			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			{
+				ImageClickTask task = new ImageClickTask();
+				task.eke = acc;
+				if (ev != null)
+				{
+					ev.Handled = true;
+				}
+				task.ekf = (Image)acc.ecn;
+				this.ShowDownloadProgress(task.ekf);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)acc.ecn, new Action(task.ekg)));
+			}
+		}
+
+		private void UpdateCategoryBadge(LibResouceAwaysResult l, bool l1)
+		{
+			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			if (firstOrDefault == null)
+			{
+				return;
+			}
+			LibCategoryResult subCategory
+				= firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.SubCategoryId);
+			if (subCategory == null)
+			{
+				return;
+			}
+			if (l1)
+			{
+				subCategory.DownloadMaterialCount++;
+			}
+			else
+			{
+				subCategory.DownloadMaterialCount--;
+			}
+			List<ListBoxItem> source = (from i in Enumerable.Range(0, this.categoryList.ItemContainerGenerator.Items.Count)
+										select (ListBoxItem)this.categoryList.ItemContainerGenerator.ContainerFromIndex(i))
+				.ToList<ListBoxItem>();
+			ListBoxItem left_list = source.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == firstOrDefault);
+
+			ListBox listBox = VisualTreeHelperEx.aae<ListBox>(VisualTreeHelperEx.aae(VisualTreeHelperEx.aae(left_list).First()).First()).First();
+			List<ListBoxItem> source2 = (from i in Enumerable.Range(0, listBox.ItemContainerGenerator.Items.Count)
+										 select (ListBoxItem)listBox.ItemContainerGenerator.ContainerFromIndex(i)).ToList<ListBoxItem>();
+			ListBoxItem listBoxItem = source2.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == subCategory);
+
+			TextBlock numberOfpNodes = (TextBlock)((StackPanel)VisualTreeHelperEx.aae(VisualTreeHelperEx.aae(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
+			numberOfpNodes.Text = subCategory.MaterialCountShow;
+		}
+
+		private void EnqueueImageTap(object da, MouseButtonEventArgs ev)
+		{
+			ImageTapState state = new ImageTapState();
+			state.eno = da;
+			state.enn = this;
+			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			{
+				if (ev != null)
+				{
+					ev.Handled = true;
+				}
+				this.ShowDownloadProgress((Image)da);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.enp)));
+			}
+		}
+
+		private void ClearCachedMaterial(Image image, Action action, int i)
+		{
+			DownloadState state = new DownloadState();
+			state.erq = action;
+			state.err = i;
+			state.erp = this;
+			this.ShowDownloadProgress(image);
+			state.erm = (LibResouceAwaysResult)image.Tag;
+			state.ern = VisualTreeHelperEx.aae<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.ero = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
+			if (state.err == 2)
+			{
+				try
+				{
+					Directory.Delete(Path.Combine(PathStore.GetDataDirectory(), state.erm.MaterialId.ToString()), true);
+				}
+				catch
+				{
+					MessageDialog.ys(MessageKind.Error, StringDecoder.Decode(-2010403487), null);
+					state.ern.Visibility = Visibility.Collapsed;
+					state.ero.Visibility = Visibility.Collapsed;
+					image.Visibility = Visibility.Visible;
+					return;
+				}
+			}
+			try
+			{
+				Task.Factory.StartNew(new Action(state.ers));
+			}
+			catch { }
+		}
+
+		private void StartDownloadTask(Image image, Action action, int i)
+		{
+			DownloadContext state = new DownloadContext();
+			state.duy = action;
+			state.dux = this;
+			this.ShowDownloadProgress(image);
+			LibResouceAwaysResult libResouceAwaysResult = (LibResouceAwaysResult)image.Tag;
+			libResouceAwaysResult.IsCollected = false;
+			state.duv = VisualTreeHelperEx.aae<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.duw = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
+			try
+			{
+				Task.Factory.StartNew(new Action(state.duz));
+			}
+			catch { }
+		}
+
+		private void HandleDownloadClick(object sender, MouseButtonEventArgs e)
+		{
+			if (e.LeftButton != MouseButtonState.Pressed)
+			{
+				return;
+			}
+			DownloadClickState state = new DownloadClickState();
+			state.dys = this;
+			e.Handled = true;
+			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.yr)
+			{
+				return;
+			}
+			Image image = (Image)sender;
+			state.dyr = (LibResouceAwaysResult)image.Tag;
+			this.ClearCachedMaterial(image, new Action(state.dyt), 1);
+		}
+
+		private void HandleRetryClick(object sender, MouseButtonEventArgs e)
+		{
+			if (e.LeftButton != MouseButtonState.Pressed)
+			{
+				return;
+			}
+			RetryClickState state = new RetryClickState();
+			state.ecv = this;
+			e.Handled = true;
+			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.yr)
+			{
+				return;
+			}
+			Image image = (Image)sender;
+			state.ecu = (LibResouceAwaysResult)image.Tag;
+			this.ClearCachedMaterial(image, new Action(state.ecw), 1);
+		}
+
+		private void HandleCancelClick(object sender, MouseButtonEventArgs e)
+		{
+			if (e.LeftButton != MouseButtonState.Pressed)
+			{
+				return;
+			}
+			CancelClickState state = new CancelClickState();
+			state.eku = this;
+			e.Handled = true;
+			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.yr)
+			{
+				return;
+			}
+			state.eks = (Image)sender;
+			state.ekt = (LibResouceAwaysResult)state.eks.Tag;
+			this.ClearCachedMaterial(state.eks, new Action(state.ekv), 2);
+		}
+
+		private void HandleCollectionRemove(object sender, MouseButtonEventArgs e)
+		{
+			if (e.LeftButton != MouseButtonState.Pressed)
+			{
+				return;
+			}
+			CollectionRemoveState state = new CollectionRemoveState();
+			state.egn = this;
+			e.Handled = true;
+			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.yr)
+			{
+				return;
+			}
+			Image image = (Image)sender;
+			state.egm = (LibResouceAwaysResult)image.Tag;
+			state.egm.IsCollected = false;
+			LibResouce.SetShouchange(AppState.GetCurrentUser().ID, state.egm.MaterialId, 2);
+			this.Dispatcher.Invoke(new Action(state.ego));
+		}
+
+		private void OpenMaterialDetail(object sender, MouseButtonEventArgs e)
+		{
+			DetailOpenState state = new DetailOpenState();
+			state.eoa = this;
+			e.Handled = true;
+			ImageViewer viewer = (ImageViewer)sender;
+			Grid grid = (Grid)viewer.Parent;
+			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
+			state.enz = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.enz, false, true, false, item.IsCollected, this, item);
+			page.OnClose(new Action(state.eob));
+			ListBorder.Visibility = Visibility.Visible;
+			ErrorBorder.Visibility = Visibility.Collapsed;
+			this.Width = 710d;
+			ContentFrame.Content = page;
+		}
+
+		private void OpenMaterialPreview(object sender, MouseButtonEventArgs e)
+		{
+			PreviewOpenState state = new PreviewOpenState();
+			state.erv = this;
+			e.Handled = true;
+			ImageViewer viewer = (ImageViewer)sender;
+			Grid grid = (Grid)viewer.Parent;
+			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
+			state.eru = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.eru, false, true, false, item.IsCollected, this, item);
+			page.OnClose(new Action(state.erw));
+			ListBorder.Visibility = Visibility.Visible;
+			ErrorBorder.Visibility = Visibility.Collapsed;
+			this.Width = 710d;
+			ContentFrame.Content = page;
+		}
+
+		private void OpenMaterialInfo(object sender, MouseButtonEventArgs e)
+		{
+			InfoOpenState state = new InfoOpenState();
+			state.dve = this;
+			e.Handled = true;
+			ImageViewer viewer = (ImageViewer)sender;
+			Grid grid = (Grid)viewer.Parent;
+			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
+			state.dvd = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.dvd, false, true, false, item.IsCollected, this, item);
+			page.OnClose(new Action(state.dvf));
+			ListBorder.Visibility = Visibility.Visible;
+			ErrorBorder.Visibility = Visibility.Collapsed;
+			this.Width = 710d;
+			ContentFrame.Content = page;
+		}
+
+		private void OpenMaterialDetailFull(object sender, MouseButtonEventArgs e)
+		{
+			e.Handled = true;
+			ImageViewer viewer = (ImageViewer)sender;
+			Grid grid = (Grid)viewer.Parent;
+			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
+			Image cover = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, cover, false, true, true, item.IsCollected, this, item);
+			page.OnClose(new Action(dqg));
+			ListBorder.Visibility = Visibility.Visible;
+			ErrorBorder.Visibility = Visibility.Collapsed;
+			this.Width = 710d;
+			ContentFrame.Content = page;
+		}
+
+		private void CloseOverlay(object sender, MouseButtonEventArgs e)
+		{
+			HostMessenger.egp(out activeSession);
+			helpGrid.Visibility = Visibility.Collapsed;
+		}
+
+		private void RevealWindow(object sender, MouseEventArgs e)
+		{
+			if (isDocked)
+			{
+				Top = -5d;
+				Topmost = false;
+				isDocked = false;
+			}
+		}
+
+		private void HideWindow(object sender, MouseEventArgs e)
+		{
+			if (!isDocked && Top <= 20d)
+			{
+				CurrentTop = Top;
+				Top = -this.ActualHeight + 1d;
+				Topmost = true;
+				isDocked = true;
+			}
+		}
+
+		private void LoadMaterialsView()
+		{
+			try
+			{
+				RefreshState state = new RefreshState();
+				state.edf = this;
+				state.ede = CollectionViewSource.GetDefaultView(this.GetKitTools());
+				this.Dispatcher.Invoke(new Action(state.edj));
+			}
+			catch (Exception ex)
+			{
+				Logger.zq().zq(ex);
+			}
+		}
+
+		public void ShowImageOverlay(object sender, MouseButtonEventArgs e)
+		{
+			Image image = (Image)sender;
+			Image other = (Image)((StackPanel)image.Parent).FindName(StringDecoder.Decode(-2010394037));
+			image.Visibility = Visibility.Collapsed;
+			other.Visibility = Visibility.Visible;
+		}
+
+		public void ShowAltImageOverlay(object sender, MouseButtonEventArgs e)
+		{
+			Image image = (Image)sender;
+			Image other = (Image)((StackPanel)image.Parent).FindName(StringDecoder.Decode(-2010394011));
+			other.Visibility = Visibility.Visible;
+			image.Visibility = Visibility.Collapsed;
+		}
+
+		private void OpenTagLink(object sender, MouseButtonEventArgs e)
+		{
+			TextBlock textBlock = sender as TextBlock;
+			if (textBlock.Tag != null && !string.IsNullOrWhiteSpace(textBlock.Tag.ToString()))
+			{
+				NavigateTo(textBlock.Tag.ToString(), true);
+			}
+		}
+
+		private void StartScrollAnimation()
+		{
+			DoubleAnimation animation = new DoubleAnimation();
+			animation.From = 0d;
+			animation.To = -32d;
+			animation.Duration = new Duration(TimeSpan.Parse(StringDecoder.Decode(-2010394052)));
+			animation.Completed += new EventHandler(OnLayoutTimerTick);
+			Storyboard.SetTargetName(animation, StringDecoder.Decode(-2010393920));
+			Storyboard.SetTargetProperty(animation, new PropertyPath(StringDecoder.Decode(-2010393903), new object[0]));
+		}
+
+		private string GetNextNoticeName(string name, out string url)
+		{
+			if (GetNotices() == null || GetNotices().Count == 0)
+			{
+				url = string.Empty;
+				return null;
+			}
+			Notice current = null;
+			foreach (Notice notice in GetNotices())
+			{
+				if (name == notice.Ad_Name)
+				{
+					current = notice;
+					break;
+				}
+			}
+			if (current == null)
+			{
+				url = GetNotices().First().url;
+				return GetNotices().First().Ad_Name;
+			}
+			int index = GetNotices().IndexOf(current);
+			if (index < GetNotices().Count - 1)
+			{
+				url = GetNotices()[index + 1].url;
+				return GetNotices()[index + 1].Ad_Name;
+			}
+			url = GetNotices().First().url;
+			return GetNotices().First().Ad_Name;
+		}
+
+		private void StartRefreshTimer()
+		{
+			TimerState state = new TimerState();
+			state.eoj = this;
+			state.eoi = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010393879)]);
+			if (carouselTimer == null)
+			{
+				carouselTimer = new DispatcherTimer();
+				carouselTimer.Tick += new EventHandler(state.eok);
+				carouselTimer.Interval = TimeSpan.FromMilliseconds(10000d);
+				carouselTimer.Start();
+			}
+		}
+
+		public void QueueBackgroundWork()
+		{
+			if (poolCallback == null)
+			{
+				poolCallback = new WaitCallback(MainWindow2.dkd);
+			}
+			ThreadPool.QueueUserWorkItem(poolCallback);
+		}
+
+		private void StartSlideTimer()
+		{
+			if (autoHideTimer == null)
+			{
+				autoHideTimer = new DispatcherTimer();
+				autoHideTimer.Tick += new EventHandler(dkq);
+				autoHideTimer.Interval = TimeSpan.FromMilliseconds(3000d);
+				autoHideTimer.Start();
+			}
+		}
+
+		private void LoadAutoStartSetting()
+		{
+			string value = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409911), AppState.appDataPath);
+			if (value == string.Empty)
+			{
+				autoStartEnabled = false;
+				IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409911), StringDecoder.Decode(-2010393982), AppState.appDataPath);
+			}
+			else
+			{
+				autoStartEnabled = StringExtention.ToBool(value);
+			}
+			if (autoStartEnabled)
+			{
+				Task.Factory.StartNew<Task>(new Func<Task>(hsp));
+			}
+		}
+
+		private void ShowListView(object sender, RoutedEventArgs e)
+		{
+			ListBorder.Visibility = Visibility.Collapsed;
+			ErrorBorder.Visibility = Visibility.Visible;
+			this.Width = 710d;
+			homeGrid.Visibility = Visibility.Visible;
+			loadingGrid.Visibility = Visibility.Collapsed;
+			cancelButton.Visibility = Visibility.Visible;
+			restoreButton.Visibility = Visibility.Collapsed;
+		}
+
+		private void ShowDownloadView(object sender, RoutedEventArgs e)
+		{
+			ListBorder.Visibility = Visibility.Collapsed;
+			ErrorBorder.Visibility = Visibility.Visible;
+			this.Width = 710d;
+			cancelButton.Visibility = Visibility.Visible;
+			restoreButton.Visibility = Visibility.Collapsed;
+			detailGrid.Visibility = Visibility.Visible;
+			loadingGrid.Visibility = Visibility.Collapsed;
+			Task.Factory.StartNew(new Action(SendHostLoadData));
+		}
+
+		private void RunStartupTask(object sender, RoutedEventArgs e)
+		{
+			Task.Factory.StartNew(new Action(SendHostStart));
+		}
+
+		#endregion
+	}
+}

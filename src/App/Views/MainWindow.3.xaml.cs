@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+
+namespace App.Views
+{
+    public sealed partial class MainWindow4 : Window
+    {
+        [DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
+        public static extern void SwitchToThisWindow(IntPtr hWnd, bool altTab);
+
+        [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
+        public static extern bool GetCursorPos(out CursorPoint point);
+
+        #region 切换渲染类型
+        private void MenuSwitch_MouseDown(object sender, RoutedEventArgs e)
+        {
+            OverlayGrid.Visibility = Visibility.Collapsed;
+            ProgressGrid.Visibility = Visibility.Collapsed;
+            OverlayBorder.Visibility = Visibility.Collapsed;
+            ShareGrid.Visibility = Visibility.Collapsed;
+            DetailGrid.Visibility = Visibility.Collapsed;
+            ListControl.Visibility = Visibility.Collapsed;
+            ShareControl.Visibility = Visibility.Collapsed;
+            StatusControl.Visibility = Visibility.Collapsed;
+            SidebarControl.Visibility = Visibility.Collapsed;
+        }
+        #endregion
+
+
+        #region 账户管理
+        private void webControl2_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            string uri = string.Format(StringDecoder.Decode(-2010391386), AppState.GetCurrentUser().SSOToken);
+            Process.Start(uri);
+        }
+        #endregion
+
+        #region 我的渲云
+        #region Menu栏
+        private void MenumyRending_MouseDown(object sender, RoutedEventArgs e)
+        {
+            TipGrid.Visibility = Visibility.Collapsed;
+            HintGrid.Visibility = Visibility.Collapsed;
+            NoticeGrid.Visibility = Visibility.Collapsed;
+        }
+        #endregion
+
+        private void ClickLoginOutBtn(object sender, RoutedEventArgs e)
+        {
+            ConfirmationGiven = true;
+        }
+
+
+
+        private void Rendering_MouseDown(object sender, RoutedEventArgs e)
+        {
+            OverlayGrid.Visibility = Visibility.Visible;
+            ShareControl.Visibility = Visibility.Visible;
+            OverlayBorder.Visibility = Visibility.Visible;
+        }
+
+
+        private void topOutstarNose_MouseDown(object sender, RoutedEventArgs e)
+        {
+            Button s = sender as Button;
+            if (s != null)
+            {
+                TaskContext example = new TaskContext();
+
+                example.task = s.Tag as GarnonexTask;
+                if (example.task == null)
+                    return;
+
+                int id = example.task.id;
+                RenderingTask renderingTask = RenderingRepository.gettaskbyid(id.ToString());
+                if (renderingTask != null && (renderingTask.PaymentStatus == 1 || renderingTask.PaymentStatus == 3))
+                {
+                    int taskStatus = example.task.taskStatus;
+                    if (taskStatus == 10 || taskStatus == 20 || taskStatus == 23)
+                    {
+
+                        string message = string.Format(StringDecoder.Decode(-2010404082), example.task.id.ToString());
+                        MessageDialog.ShowMessage(MessageKind.INFORMATION, message, null);
+                    }
+
+                    List<BrineNix.ToolBox.Model.Data.GarnonexTask> garnonexTaskList = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList;
+                    Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask> match = new Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask>(example.IsSameTask);
+                    BrineNix.ToolBox.Model.Data.GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
+                    if (garnonexTask != null)
+                    {
+                        string message = string.Format(StringDecoder.Decode(-2010403877), example.task.id.ToString());
+                        MessageDialog.ShowMessage(MessageKind.INFORMATION, message, null);
+                        return;
+                    }
+                    string urls = string.Format(StringDecoder.Decode(-2010391367), AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower(), example.task.id.ToString());
+                    Process.Start(urls);
+                }
+            }
+        }
+        #endregion
+
+        #region 任务菜单
+        private void windowinfoMenu_PopupOpened(object sender, RoutedEventArgs e)
+        {
+            LoadCounters.AverageLoad(Top);
+            LoadCounters.PeakLoad(Left);
+        }
+
+        /// <summary>
+        /// 删除任务
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OndeleteTask(object sender, RoutedEventArgs e)
+        {
+            DeleteContext example1 = new DeleteContext();
+            MenuItem s = sender as MenuItem;
+            example1.TargetTask = s.Tag as BrineNix.ToolBox.Model.Data.GarnonexTask;
+            if (example1.TargetTask == null)
+                return;
+            MessageDialog.ShowMessage(MessageKind.QUESTION, string.Format(this.FindResource(StringDecoder.Decode(-2010390585)).ToString(), example1.TargetTask.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+            if (!MessageDialog.ShowMessageResult)
+                return;
+
+            RenderingResultData renderingResultData1 = RenderingRepository.deletetask(example1.TargetTask.id.ToString());
+            if (renderingResultData1 == null || renderingResultData1.code != 200)
+            {
+                if (renderingResultData1 == null || renderingResultData1.code != 500)
+                    return;
+                MessageDialog.ShowMessage(MessageKind.INFORMATION, string.Format(StringDecoder.Decode(-2010390561), example1.TargetTask.taskAlias), null);
+            }
+            else
+            {
+                if (BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Contains(example1.TargetTask.id))
+                {
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Remove(example1.TargetTask.id);
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds4.Remove(example1.TargetTask.id);
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds9.Remove(example1.TargetTask.id);
+                }
+                List<GarnonexTask> garnonexTaskList = publicSaveClass.PaystatusTaskids;
+                Predicate<GarnonexTask> match = new Predicate<GarnonexTask>(example1.IsSameTask);
+                GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
+                if (garnonexTask != null)
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.PaystatusTaskids.Remove(garnonexTask);
+                TaskRemoved = true;
+            }
+        }
+
+        #endregion
+
+
+        /// <summary>
+        /// 切换图片分享开始
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void shar_MouseDown(object sender, RoutedEventArgs e)
+        {
+           
+            if (BrineNix.ToolBox.Model.Entity.publicSaveClass.ShareWindowIsOpen)
+            {
+                BrineNix.ToolBox.Model.Entity.publicSaveClass.ShareWindowIsOpen = false;
+                foreach (System.Windows.Window win in Application.Current.Windows)
+                {
+                    if (win.Title == StringDecoder.Decode(-2010391083))
+                    {
+                        win.Close();
+                    }
+                }
+            }
+            else
+            {
+                if (sender != null)
+                {
+                    ItemTemplate example1 = sender as ItemTemplate;
+                    if (example1 != null)
+                    {
+                        WorksViewDto tag = example1.Tag as WorksViewDto;
+                        System.Drawing.Point cursorPosition = System.Windows.Forms.Cursor.Position;
+                        if (tag != null)
+                        {
+                            ShareWindow shareWindow = new ShareWindow();
+                            shareWindow.SetShareUrl(tag.MemberUrl);
+                            shareWindow.SetShareText(tag.DefaultCoverFileUrl);
+                            shareWindow.Title = tag.Title;
+                            shareWindow.Left = (double)cursorPosition.X;
+                            shareWindow.Top = (double)cursorPosition.Y + 6;
+                            shareWindow.Show();
+
+                        }
+
+                    }
+                }
+            }
+            
+        }
+        #region 收藏列表
+        private void favorite_MouseDown(object sender, RoutedEventArgs e)
+        {
+            if (sender != null)
+            {
+                ItemTemplate example1 = sender as ItemTemplate;
+                int id = Convert.ToInt32(example1.Content);
+                if (example1 != null)
+                {
+                    if (example1.Tag != null)
+                    {
+                        BrineNix.ToolBox.Model.Entity.WorksViewDto worksvewDto = example1.Tag as BrineNix.ToolBox.Model.Entity.WorksViewDto;
+                        var isLike = true;
+                        Guid isLi = Guid.Parse(worksvewDto.florilegiumId);
+                        if (worksvewDto.IsLike)
+                        {
+                            isLike = false;
+                            example1.Content = Convert.ToString(id - 1);
+                            example1.FIcon = StringDecoder.Decode(-2010409580);
+                        }
+                        else
+                        {
+                            example1.Content = Convert.ToString(id + 1);
+                            example1.FIcon = StringDecoder.Decode(-2010409587);
+                        }
+
+                        var result = ToolRepository.SetisLike(isLi, isLike, AppState.GetCurrentUser().ID.ToString());
+                        if (!string.IsNullOrEmpty(result))
+                        {
+                            Listview();
+                        }
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region 搜索事件
+        private void Search_Event(object sender, RoutedEventArgs e)
+        {
+            Searchview(StringDecoder.Decode(-2010391069), false);
+        }
+        #endregion
+    }
+
+}

@@ -1,0 +1,583 @@
+namespace App.Views
+{
+    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.Messaging;
+    using Hardcodet.Wpf.TaskbarNotification;
+    using ICSharpCode.SharpZipLib.Zip;
+    using Lierda.WPFHelper;
+    using Newtonsoft.Json;
+    using BrineNix.ToolBox.Model;
+    using BrineNix.ToolBox.Model.Cache;
+    using BrineNix.ToolBox.Model.Data;
+    using BrineNix.ToolBox.Model.Entity;
+    using BrineNix.ToolBox.Model.Messages;
+    using BrineNix.ToolBox.Model.Repository;
+    using System;
+    using System.Collections.Concurrent;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Linq;
+    using System.Management;
+    using System.Net.Sockets;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Security.Principal;
+    using System.Threading;
+    using System.Threading.Tasks;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Documents;
+    using System.Windows.Input;
+    using System.Windows.Media.Animation;
+    using System.Windows.Threading;
+    using MouseEventArgs = System.Windows.Input.MouseEventArgs;
+
+    public sealed partial class MainWindow2 : System.Windows.Window, INotifyPropertyChanged
+    {
+        private Socket serverSocket = null;
+        private Thread pingThread;
+        private Thread updateThread;
+        private Thread watchThread;
+        private Thread keepAliveThread;
+        private int pendingRequestCount;
+        private DispatcherTimer hoverTimer = new DispatcherTimer();
+        private DispatcherTimer dragTimer = new DispatcherTimer();
+        private DispatcherTimer clickTimer = new DispatcherTimer();
+        private string launcherDirectory = Environment.CurrentDirectory + StringDecoder.Decode(-2010412742);
+        private double offsetX = 0.0;
+        private double offsetY = 0.0;
+        private System.Windows.Point dragStartPoint;
+        private Dictionary<string, Socket> socketsByKey = new Dictionary<string, Socket>();
+        private bool isConnecting = false;
+        private bool isShuttingDown = false;
+        private bool isReconnecting = false;
+        private SlidePosition slideStart;
+        private SlidePosition slideEnd;
+        private string pendingToolId = string.Empty;
+        private List<string> pendingIds = new List<string>();
+        private MainWindow3 stateStore = null;
+        private CountdownWindow cacheStore = null;
+        private AdminView logStore = null;
+        private WindowAnchor windowAnchor = default(WindowAnchor);
+        private DispatcherTimer carouselTimer;
+        private DispatcherTimer autoHideTimer;
+        private DispatcherTimer refreshTimer;
+        private DispatcherTimer noticeTimer;
+        private DispatcherTimer animationTimer;
+        private ConcurrentDictionary<Guid, ToolKits> toolKitsById = new ConcurrentDictionary<Guid, ToolKits>();
+        private ConcurrentDictionary<string, string> settingValues = new ConcurrentDictionary<string, string>();
+        private ConcurrentDictionary<string, List<string>> pathsByTool = new ConcurrentDictionary<string, List<string>>();
+        private BackgroundWorker startupWorker;
+        private ToolKits toolKitsData;
+        private DispatcherTimer syncTimer = new DispatcherTimer();
+        private bool autoStartEnabled = false;
+        private System.Windows.Forms.MenuItem trayOpenItem = new System.Windows.Forms.MenuItem();
+        private System.Windows.Forms.MenuItem trayExitItem = new System.Windows.Forms.MenuItem();
+        private System.Windows.Forms.MenuItem trayRefreshItem = new System.Windows.Forms.MenuItem();
+        private List<Tool> tools = new List<Tool>();
+        private List<Notice> notices = new List<Notice>();
+        private object listLock = new object();
+        public int selectedTabIndex = 0;
+        public bool isExpanded = false;
+        private HostMessenger.LoginState activeSession = default(HostMessenger.LoginState);
+        private bool isDocked = false;
+        private PropertyChangedEventHandler propertyChangedHandler;
+        private bool isLoaded = false;
+        private List<Tool> installedTools = new List<Tool>();
+        private List<Tool> favoriteTools = new List<Tool>();
+        private Dictionary<string, FileResult> fileResultsByPath = new Dictionary<string, FileResult>();
+        private bool isUploading = false;
+        private FileDetails selectedFile = null;
+        private DispatcherTimer pollTimer = new DispatcherTimer();
+        private DispatcherTimer retryTimer = new DispatcherTimer();
+        private bool isFirstRun = true;
+        private bool isBusy = false;
+        public int retryCount = 0;
+        private bool isPaused = false;
+        private ListBoxItem ActiveItem = null;
+        private Tool currentTool = new Tool();
+        private ToolCodeResult lastCodeResult = null;
+        private bool isCodeRequested = false;
+        private int currentPage = 0;
+        private SocketChannel downloadManager = new SocketChannel();
+        private bool isCheckingUpdate = false;
+        private NativePoint cursorPosition = default(NativePoint);
+        [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
+        public static extern bool GetCursorPos(out NativePoint p);
+        private IntPtr hookHandle;
+        private IntPtr hookHandleTwo;
+
+        [DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
+        public static extern void SwitchToThisWindow(IntPtr hwnd, bool fAltTab);
+        public bool IsMenuOpen = false;
+        private TextBlock TipLabel;
+        private object HoverSource = null;
+        private bool IsHoverPending = false;
+        private bool IsPointerOverList = false;
+        private int HoverDelay = 140;
+        private FadeAnimator animator = new FadeAnimator();
+        private double ListScrollOffset = 0.0;
+        private double PanelScrollOffset = 0.0;
+        private double GridScrollOffset = 0.0;
+        private bool IsPointerInside = false;
+        private int hoverIndex = 0;
+        private bool isDragging = false;
+        public Button defaultButton = new Button();
+        private int zoomLevel = 1;
+        private int retryDelaySeconds = 1;
+        private int maxDownloads = 1;
+        private int bannerIndex = 1;
+        private BalloonPopup trayHost;
+        internal MainWindow2 sideWindow;
+        internal Grid navGrid;
+        internal Grid contentGrid;
+        internal Button minimizeButton;
+        internal RadioButton navHomeRadio;
+        internal Button closeButton;
+        internal RadioButton navToolsRadio;
+        internal MenuItem trayShowMenuItem;
+        internal Border loginBorder;
+        internal RadioButton navNoticeRadio;
+        internal Grid loginGrid;
+        internal Border avatarBorder;
+        internal TextBlock userNameText;
+        internal Grid SettingsPanel;
+        internal ListBox toolsListBox;
+        internal Grid ListPanel;
+        internal BannerCarousel bannerCarousel;
+        internal Grid OverlayGrid;
+        internal System.Windows.Shapes.Ellipse statusDot;
+        internal Button refreshButton;
+        internal RadioButton filterRadio1;
+        internal RadioButton filterRadio2;
+        internal RadioButton filterRadio3;
+        internal RadioButton filterRadio4;
+        internal RadioButton filterRadio5;
+        internal RadioButton filterRadio6;
+        internal RadioButton filterRadio7;
+        internal RadioButton filterRadio8;
+        internal RadioButton filterRadio9;
+        internal Canvas effectCanvas;
+        internal TextBlock trayTipText;
+        internal Image bannerImage;
+        internal TextBlock bannerTitleText;
+        internal Button prevButton;
+        internal Button nextButton;
+        internal Button pauseButton;
+        internal Button restoreButton;
+        internal Button cancelButton;
+        internal Button openFolderButton;
+        internal Image toolIconImage;
+        internal TextBlock toolNameText;
+        internal TextBlock toolVersionText;
+        internal TextBlock toolSizeText;
+        internal Image toolPreviewImage;
+        internal TextBlock noticeTitleText;
+        internal Border ListBorder;
+        internal System.Windows.Controls.Frame ContentFrame;
+        internal Border ErrorBorder;
+        internal Grid downloadGrid;
+        internal ListBox ActiveTaskList;
+        internal Grid settingsGrid;
+        internal ScrollViewer ListScrollViewer;
+        internal StackPanel pathHeaderPanel;
+        internal StackPanel pathPanel;
+        internal TextBlock pathText;
+        internal ListBox ResourceListBox;
+        internal StackPanel ResourceHeaderPanel;
+        internal StackPanel ResourceExpandedPanel;
+        internal StackPanel ResourceFooterPanel;
+        internal StackPanel trayPanel;
+        internal StackPanel aboutPanel;
+        internal TextBlock ResourceCountText;
+        internal ListBox PagedListBox;
+        internal StackPanel PagedMorePanel;
+        internal StackPanel PagedExpandedPanel;
+        internal StackPanel PagedLessPanel;
+        internal StackPanel failedPanel;
+        internal StackPanel emptyPanel;
+        internal TextBlock CollectedCountText;
+        internal ListBox CollectedListBox;
+        internal ListBox categoryList;
+        internal Grid balanceGrid;
+        internal ScrollViewer PanelScrollViewer;
+        internal ListBox couponListBox;
+        internal TextBlock loadErrorText;
+        internal StackPanel couponPanel;
+        internal RadioButton RecentFilterRadio;
+        internal RadioButton PopularFilterRadio;
+        internal RadioButton NameFilterRadio;
+        internal ListBox RecentListBox;
+        internal StackPanel taskPanel;
+        internal ListBox PopularListBox;
+        internal System.Windows.Controls.Label titleLabel;
+        internal System.Windows.Controls.Label subtitleLabel;
+        internal System.Windows.Controls.Label footerLabel;
+        internal Button loginButton;
+        internal Button registerButton;
+        internal Button logoutButton;
+        internal Button walletButton;
+        internal StackPanel loginPanel;
+        internal ListBox NameListBox;
+        internal System.Windows.Controls.Label noticeHeaderLabel;
+        internal System.Windows.Controls.Label noticeBodyLabel;
+        internal System.Windows.Controls.Label noticeDateLabel;
+        internal Button moreNoticeButton;
+        internal Button markReadButton;
+        internal Button clearNoticeButton;
+        internal Button closeNoticeButton;
+        internal Grid noticeGrid;
+        internal ScrollViewer GridScrollViewer;
+        internal RadioButton navAccountRadio;
+        internal RadioButton navBalanceRadio;
+        internal Grid accountGrid;
+        internal WatermarkTextBox accountView;
+        internal ListBox CompletedTaskList;
+        internal ListBox walletListBox;
+        internal StackPanel walletPanel;
+        internal WatermarkTextBox walletView;
+        internal StackPanel bonusPanel;
+        internal TextBlock ShareCountText;
+        internal ListBox ShareListBox;
+        internal StackPanel ShareCollapsedPanel;
+        internal StackPanel ShareExpandedPanel;
+        internal Grid homeGrid;
+        internal ScrollViewer rechargeScroller;
+        internal ListBox TaskList;
+        internal Grid detailGrid;
+        internal ScrollViewer detailScroller;
+        internal ListBox FailedTaskList;
+        internal Grid loadingGrid;
+        internal CouponSlot summaryView;
+        internal TextBlock summaryTitleText;
+        internal Run summaryTitleRun;
+        internal TextBlock summaryValueText;
+        internal Run summaryValueRun;
+        internal TextBlock summaryNoteText;
+        internal TextBlock summaryDateText;
+        internal TextBlock summaryTotalText;
+        internal Run summaryTotalRun;
+        internal TextBlock summaryFooterText;
+        internal ItemsControl summaryItems;
+        internal CouponSlot headerView;
+        internal CouponSlot footerView;
+        internal Grid headerGrid;
+        internal Grid RootGrid;
+        internal System.Windows.Shapes.Rectangle OverlayRectangle;
+        internal DividerPaneControl SidePanelHost;
+        internal ConnectionModePanel dialogHost;
+        internal AccountInfoView updateChecker;
+        internal Grid updateGrid;
+        internal Grid MaskGrid;
+        internal Button exitButton;
+        internal TaskbarIcon trayIcon;
+        internal Grid hintGrid;
+        internal Grid helpGrid;
+        internal RadioButton langChineseRadio;
+        internal RadioButton langEnglishRadio;
+        internal RadioButton langJapaneseRadio;
+        internal RadioButton langKoreanRadio;
+        internal RadioButton langOtherRadio;
+        private bool isLoggedIn;
+        private double currentTop;
+        private RelayCommand closeCommand;
+        public MainWindow2()
+        {
+            this.InitializeComponent();
+            DependencyProperty dependencyProperty = Timeline.DesiredFrameRateProperty;
+            Type ownerType = typeof(Timeline);
+            FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();
+            typeMetadata.DefaultValue = 20;
+            dependencyProperty.OverrideMetadata(ownerType, typeMetadata);
+            Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ShowError));
+            Messenger.Default.Register<string>((object)this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
+            this.RootGrid.Visibility = Visibility.Visible;
+            this.MaskGrid.Visibility = Visibility.Visible;
+            this.OverlayRectangle.Visibility = Visibility.Visible;
+            this.StartListener();
+            this.startupWorker = new BackgroundWorker();
+            this.startupWorker.DoWork += new DoWorkEventHandler(this.RunStartupWork);
+            this.startupWorker.RunWorkerAsync();
+            double primaryScreenWidth = SystemParameters.PrimaryScreenWidth;
+            double primaryScreenHeight = SystemParameters.PrimaryScreenHeight;
+            base.WindowStartupLocation = WindowStartupLocation.Manual;
+            if (primaryScreenWidth > 745.0)
+            {
+                this.sideWindow.Left = primaryScreenWidth - 745.0;
+            }
+            else
+            {
+                this.sideWindow.Left = 0.0;
+            }
+            if (primaryScreenHeight > 350.0)
+            {
+                this.sideWindow.offsetY = primaryScreenHeight - 350.0;
+            }
+            else
+            {
+                this.sideWindow.offsetY = 0.0;
+            }
+            Storyboard Storyboard = (Storyboard)base.FindResource(StringDecoder.Decode(-2010404635));
+            Storyboard.Completed += new EventHandler(this.OnLoadedRefresh);
+            Storyboard.Begin();
+            try
+            {
+                if (this.downloadManager.clientSocket == null)
+                {
+                    this.downloadManager.Stop();
+                    this.downloadManager = new SocketChannel();
+                    this.downloadManager.AddMessageReceived(new SocketChannel.MessageReceivedCallback(NotifyHostPath));
+                    this.downloadManager.AddDisconnected(new SocketChannel.DisconnectedCallback(ReloadMonitor));
+                    this.downloadManager.StartListening();
+                }
+            }
+            catch (System.Exception e)
+            {
+                Logger.zq().zq(e);
+                if (this.downloadManager != null)
+                {
+                    this.downloadManager.Stop();
+                }
+            }
+            {
+                this.keepAliveThread = new Thread(new ThreadStart(this.KeepAliveLoop));
+                this.keepAliveThread.Name = StringDecoder.Decode(-2010404727);
+                this.keepAliveThread.IsBackground = true;
+                this.keepAliveThread.Priority = ThreadPriority.BelowNormal;
+                this.keepAliveThread.Start();
+            }
+        }
+
+        private static ConcurrentDictionary<string, Process> runningProcesses = new ConcurrentDictionary<string, Process>();
+        private static bool updateFailed = false;
+        private static object uploadLock = new object();
+        private static Dictionary<string, Func<string[], string>> hostCommandFormats = new Dictionary<string, Func<string[], string>> { { StringDecoder.Decode(-2010404700), new Func<string[], string>(GetStatusText) }, { StringDecoder.Decode(-2010404695), new Func<string[], string>(GetTaskStatus) }, { StringDecoder.Decode(-2010404675), new Func<string[], string>(SubmitRenderTask) } };
+        public static string statusText = string.Empty;
+        public static string statusDetail = string.Empty;
+        public static bool statusFlag = false;
+        public static bool UploadPending = true;
+        private static bool isLibraryLoading = false;
+        private static bool isLibraryLoaded = false;
+        private static List<LibResouceAwaysResult> libraryResources = new List<LibResouceAwaysResult>();
+        private static object libraryLock = new object();
+        private static ConcurrentQueue<System.Tuple<Image, Action>> ImageLoadQueue = new ConcurrentQueue<System.Tuple<Image, Action>>();
+        private static volatile bool isImageLoaderRunning = false;
+        private static object imageLoaderLock = new object();
+        public static bool RefreshRequested = false;
+        private static int pageSize = 12;
+        private static object toolsLock = new object();
+        private static bool isExiting = false;
+        private static object socketLock = new object();
+        private static object lastResult = null;
+        public static bool taskListDirty = false;
+        public ToolKits ToolKits
+        {
+            get
+            {
+                return this.toolKitsData;
+            }
+            set
+            {
+                this.toolKitsData = value;
+            }
+        }
+        private List<Tool> GetKitTools()
+        {
+            List<Tool> result;
+            if (ToolKits != null && ToolKits.Tools != null)
+            {
+                result = ((ToolKits.Tools != null) ? ToolKits.Tools : new List<Tool>());
+            }
+            else
+            {
+                result = new List<Tool>();
+            }
+            return result;
+        }
+        private ObservableCollection<Tool> GetDevelopers()
+        {
+            ObservableCollection<Tool> result = (ToolKits.Developers != null) ? new ObservableCollection<Tool>(ToolKits.Developers) : new ObservableCollection<Tool>();
+            return result;
+        }
+        private ObservableCollection<Tool> GetRecommends()
+        {
+            ObservableCollection<Tool> result = (ToolKits.Recommends != null) ? new ObservableCollection<Tool>(ToolKits.Recommends) : new ObservableCollection<Tool>();
+            return result;
+        }
+        private void SetCachedTools(List<Tool> lastLocalTool)
+        {
+            this.tools = lastLocalTool;
+        }
+        private List<Tool> GetCachedTools()
+        {
+            List<Tool> result = this.tools;
+            return result;
+        }
+        private List<Notice> GetNotices()
+        {
+            List<Notice> result = this.notices;
+            return result;
+        }
+        private void RunStartupWork(object sender, DoWorkEventArgs e)
+        {
+            this.ConnectToServer();
+        }
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add
+            {
+                var propertyChanged = this.propertyChangedHandler;
+                PropertyChangedEventHandler propertyChangedEventHandler;
+                do
+                {
+                    propertyChangedEventHandler = propertyChanged;
+                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler, value);
+                    propertyChanged = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, value2, propertyChangedEventHandler);
+                } while (!ReferenceEquals(propertyChanged, propertyChangedEventHandler));
+            }
+            remove
+            {
+                var propertyChanged = this.propertyChangedHandler;
+                PropertyChangedEventHandler propertyChangedEventHandler;
+                do
+                {
+                    propertyChangedEventHandler = propertyChanged;
+                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler, value);
+                    propertyChanged = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, value2, propertyChangedEventHandler);
+                } while (!ReferenceEquals(propertyChanged, propertyChangedEventHandler));
+            }
+        }
+        public void RaisePropertyChanged(string propertyName)
+        {
+            if (this.propertyChangedHandler != null)
+            {
+                this.propertyChangedHandler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+        private void KeepAliveLoop()
+        {
+            while (true)
+            {
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(this.FetchBidConfig));
+                    Thread.Sleep(1000);
+                    this.keepAliveThread.Abort();
+                }
+            }
+        }
+        private void ConnectToServer()
+        {
+            try
+            {
+                EventStreamClient eventStream = new EventStreamClient(AppState.GetCurrentUser().LoneConnAddr);
+                eventStream.SetOpenHandler(new EventStreamClient.ClosedHandler(LogStartup));
+                eventStream.SetMessageHandler(new EventStreamClient.MessageHandler(RecordUpdateFailure));
+                eventStream.SetNamedMessageHandler(new EventStreamClient.NamedMessageHandler(RunUpdateStep));
+                eventStream.SetCloseHandler(new EventStreamClient.ClosedHandler(ScheduleShutdown));
+                eventStream.Start();
+            }
+            catch (System.Exception ex)
+            {
+                Logger.zq().zq(ex.Message);
+            }
+        }
+        private void FetchBidConfig()
+        {
+            try
+            {
+                string message;
+                GarnonexResponse<TransferBid> bid = RenderingRepository.getBID(9, out message);
+                Logger.zq().zq(StringDecoder.Decode(-2010404474) + message);
+                if (bid != null && bid.Data != null)
+                {
+                    Logger.zq().zq(bid.Data.config_bid + StringDecoder.Decode(-2010405206) + bid.Data.output_bid + StringDecoder.Decode(-2010405206) + bid.Data.input_bid);
+                    publicSaveClass.config_bid = bid.Data.config_bid;
+                    publicSaveClass.output_bid = bid.Data.output_bid;
+                    publicSaveClass.input_bid = bid.Data.input_bid;
+                    loadErrorText.Visibility = System.Windows.Visibility.Hidden;
+                }
+                else
+                {
+                    loadErrorText.Text = StringDecoder.Decode(-2010404453);
+                    loadErrorText.Visibility = System.Windows.Visibility.Visible;
+                    Logger.zq().zq(StringDecoder.Decode(-2010403326));
+                }
+            }
+            catch (System.Exception e)
+            {
+                loadErrorText.Text = StringDecoder.Decode(-2010404453);
+                loadErrorText.Visibility = System.Windows.Visibility.Visible;
+                Logger.zq().zq(e);
+            }
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.RunAsync));
+        }
+        private void RefreshStatusLoop()
+        {
+            while (true)
+            {
+                {
+                    Application.Current.Dispatcher.Invoke(new Action(this.RefreshUploadView));
+                    Thread.Sleep(40000);
+                }
+            }
+        }
+        private void ShowStatusLoop()
+        {
+            while (true)
+            {
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(this.RefreshRenderTasks));
+                    Thread.Sleep(1000);
+                }
+            }
+        }
+        private void IdleLoop()
+        {
+            while (true)
+            {
+                {
+                    Thread.Sleep(3000);
+                }
+            }
+        }
+        private void CheckPendingUploads()
+        {
+            try
+            {
+                if (UploadPending)
+                {
+                    UploadPending = false;
+                    if (publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count() > 0)
+                    {
+                        lock (uploadLock)
+                        {
+                            Task.Factory.StartNew(new Action(dqb));
+                        }
+                    }
+                }
+                if (publicSaveClass.RefreshBalance)
+                {
+                    publicSaveClass.RefreshBalance = false;
+                    this.LoadUserLevel();
+                }
+            }
+            catch (System.Exception e)
+            {
+                Logger.zq().zq(e);
+            }
+        }
+        private static void ShowMessageOnUi(string message)
+        {
+            ToastPresenter presenter = new ToastPresenter();
+            presenter.TaskId = message;
+            Application.Current.Dispatcher.Invoke(new Action(presenter.StartUpload));
+        }
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            e.Cancel = true;
+            this.Hide();
+        }
+    }
+}

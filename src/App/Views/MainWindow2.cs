@@ -1,0 +1,853 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
+using System.Windows.Resources;
+using System.Windows.Threading;
+using BrineNix.ToolBox.Common;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+
+namespace App.Views
+{
+    public sealed partial class MainWindow2 : Window, INotifyPropertyChanged
+    {
+        private void ClearCacheOnClose(object sender, EventArgs e)
+        {
+            stateStore = null;
+            InvokeLoad();
+        }
+
+        private async void HandleMouseDownAsync(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                await Task.Factory.StartNew(delegate
+                {
+                    NotifyHostClosing();
+                });
+            }
+            catch (Exception ex) { Logger.zq().zq(ex); }
+        }
+
+        private void OnSearchTextChanged(object sender, TextChangedEventArgs e)
+        {
+            SearchContext context = new SearchContext();
+            context.esg = this;
+            context.esf = ((WatermarkTextBox)sender).Text;
+            bool flag = noticeTimer != null;
+            if (flag)
+            {
+                noticeTimer.Stop();
+                noticeTimer = null;
+            }
+            bool flag2 = noticeTimer == null;
+            if (flag2)
+            {
+                noticeTimer = new DispatcherTimer();
+                noticeTimer.Tick += context.esh;
+                noticeTimer.Interval = TimeSpan.FromMilliseconds(100.0);
+                noticeTimer.Start();
+            }
+        }
+
+        private void OnFilterTextChanged(object sender, TextChangedEventArgs e)
+        {
+            FilterContext context = new FilterContext();
+            context.dvl = this;
+            context.dvk = ((WatermarkTextBox)sender).Text;
+            bool flag = context.dvk != string.Empty;
+            if (flag)
+            {
+                noticeGrid.Visibility = Visibility.Visible;
+                publicSaveClass.Ids = new List<int>();
+                publicSaveClass.Ids4 = new List<int>();
+                publicSaveClass.Ids9 = new List<int>();
+                publicSaveClass.SearchSettlementPaystatusTaskids = new List<GarnonexTask>();
+                bool flag2 = animationTimer != null;
+                if (flag2)
+                {
+                    animationTimer.Stop();
+                    animationTimer = null;
+                }
+                bool flag3 = animationTimer == null;
+                if (flag3)
+                {
+                    animationTimer = new DispatcherTimer();
+                    animationTimer.Tick += context.dvm;
+                    animationTimer.Interval = TimeSpan.FromMilliseconds(100.0);
+                    animationTimer.Start();
+                }
+            }
+        }
+
+        private void OnWindowLoaded(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Task.Factory.StartNew(delegate
+                {
+                    SendHostRefresh();
+                });
+                InvokePause();
+                Task.Factory.StartNew(delegate
+                {
+                    dqr();
+                });
+                LoadNameResources(PopularListBox, PopularFilterRadio, null);
+                LoadFilteredResources(NameListBox, true, NameFilterRadio, delegate
+                {
+                    hte();
+                });
+                LoadPopularResources(RecentListBox, true, RecentFilterRadio, delegate
+                {
+                    htf();
+                });
+                LoadUserLevel();
+                string content = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010396186), AppState.appDataPath);
+                bool flag = string.IsNullOrEmpty(content) || content == StringDecoder.Decode(-2010401152);
+                if (flag)
+                {
+                    IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010396186), StringDecoder.Decode(-2010409853), AppState.appDataPath);
+                    publicSaveClass.is_TCP = StringDecoder.Decode(-2010409853);
+                }
+                else
+                {
+                    publicSaveClass.is_TCP = content;
+                }
+                dragTimer.Tick += new EventHandler(OnStartupTimerTick);
+                dragTimer.Interval = new TimeSpan(0, 4, 0);
+                dragTimer.Start();
+                int num = Convert.ToInt32(ConfigLoader.settings[StringDecoder.Decode(-2010396183)]);
+                day.Tick += new EventHandler(OnRefreshTick);
+                day.Interval = new TimeSpan(0, 0, num);
+                day.Start();
+                UpdateChecker checker = new UpdateChecker();
+                checker.NotifyStarted();
+                clickTimer.Tick += new EventHandler(OnDelayedInitTick);
+                clickTimer.Interval = new TimeSpan(0, 0, 5);
+                clickTimer.Start();
+            }
+            catch (Exception ex) { Logger.zq().zq(ex); }
+        }
+
+        private void OnStartupTimerTick(object sender, EventArgs e)
+        {
+            dragTimer.Stop();
+            Task.Factory.StartNew<Task>(delegate
+            {
+                return hsr();
+            });
+        }
+
+        private void OnDelayedInitTick(object sender, EventArgs e)
+        {
+            clickTimer.Stop();
+            this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, OnExecuteCommand, OnCanExecuteCommand));
+            InvokeSync();
+            try
+            {
+                RegistryHelper.WriteCGToolsPathSetterRegistry();
+            }
+            catch (Exception ex) { Logger.zq().zq(ex); }
+            string currentDirectory = Environment.CurrentDirectory;
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(currentDirectory);
+            bool flag = File.Exists(Path.Combine(GetFixedDriveWithMostSpace(), StringDecoder.Decode(-2010404624)));
+            if (flag)
+            {
+                File.Delete(Path.Combine(GetFixedDriveWithMostSpace(), StringDecoder.Decode(-2010404624)));
+            }
+            FileStream fileStream = new FileStream(Path.Combine(GetFixedDriveWithMostSpace(), StringDecoder.Decode(-2010404624)), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+            fileStream.Write(bytes, 0, bytes.Length);
+            fileStream.Close();
+            Task.Factory.StartNew(new Action(SendHostSave));
+            Task.Factory.StartNew(new Action(SendHostClose));
+            SetCachedTools(ToolKits.Histories);
+            Task.Factory.StartNew(new Action(DownloadToolIcons));
+            InvokeLoad();
+            AppState.EnsureDataDirectory();
+        }
+
+        private void OnStatusCheckTick(object sender, EventArgs e)
+        {
+            MessageDialog.ys(MessageKind.Warning, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
+            bool yr = MessageDialog.yr;
+            if (!yr)
+            {
+                IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010408962), StringDecoder.Decode(-2010409805), AppState.appDataPath);
+            }
+        }
+
+        private void DownloadToolIcons()
+        {
+            for (int i = 0; i < GetKitTools().Count; i++)
+            {
+                bool flag = !string.IsNullOrWhiteSpace(GetKitTools()[i].Ico);
+                if (flag)
+                {
+                    string[] array = GetKitTools()[i].Ico.Split(new char[]
+                    {
+                        '/'
+                    });
+                    FileRepository.FileDownload(GetKitTools()[i].Ico, launcherDirectory + array[array.Length - 1]);
+                }
+            }
+            for (int i = 0; i < GetDevelopers().Count; i++)
+            {
+                bool flag = !string.IsNullOrWhiteSpace(GetDevelopers()[i].Ico);
+                if (flag)
+                {
+                    string[] array = GetDevelopers()[i].Ico.Split(new char[]
+                    {
+                        '/'
+                    });
+                    FileRepository.FileDownload(GetDevelopers()[i].Ico, launcherDirectory + array[array.Length - 1]);
+                }
+            }
+        }
+
+        private void OnNetworkCheckTick(object sender, EventArgs e)
+        {
+            bool flag = NetworkHelper2.huq();
+            if (flag)
+            {
+                bool flag2 = isFirstRun || dbb;
+                if (!flag2)
+                {
+                    retryTimer.Interval = new TimeSpan(0, 0, 10);
+                    dbb = true;
+                    isFirstRun = true;
+                    StartClientTask(0);
+                }
+            }
+            else
+            {
+                bool flag3 = retryTimer.Interval != new TimeSpan(0, 0, 3);
+                if (flag3)
+                {
+                    retryTimer.Interval = new TimeSpan(0, 0, 3);
+                }
+            }
+        }
+
+        private async void OnRefreshTick(object sender, EventArgs e)
+        {
+            bool isLocal = publicSaveClass.isLocal;
+            if (!isLocal)
+            {
+                try
+                {
+                    ClientTokenResult token = await Task.Run<ClientTokenResult>(() => UserRepository.GetSsoToken(AppState.GetCurrentUser().UserName, ConfigLoader.settings["].lm3>4U8+BT".BewR("kI17<GEp", 634)]));
+                    ApplyClientToken(token);
+                }
+                catch (Exception ex)
+                {
+                    Logger.zq().zq(ex);
+                }
+                finally
+                {
+                    dbb = false;
+                }
+            }
+        }
+
+        private void StartClientTask(int clickState)
+        {
+            TaskContext context = new TaskContext();
+            context.dzj = clickState;
+            context.dzi = this;
+            Task.Factory.StartNew<Task>(new Func<Task>(context.dzk));
+        }
+
+        private void ApplyClientToken(ClientTokenResult tokenResult)
+        {
+            dbb = false;
+            bool flag = tokenResult == null || tokenResult == null || !tokenResult.status;
+            if (!flag)
+            {
+                AppState.GetCurrentUser().Token = tokenResult.info;
+            }
+        }
+
+        private IntPtr HandleHookMessage(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            int num = msg;
+            if (num == 786)
+            {
+                int id = wParam.ToInt32();
+                bool flag = id == pendingRequestCount;
+                if (flag)
+                {
+                    SendHostStop();
+                }
+                handled = true;
+            }
+            return IntPtr.Zero;
+        }
+
+        private void OnSignOutAndClearCache(object sender, EventArgs e)
+        {
+            UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
+            SendHostReset();
+            MaxScriptHelper.ClearCacheDirectory();
+        }
+
+        private void OnCloseRequested(object sender, RoutedEventArgs e)
+        {
+            bool flag = StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010414162), AppState.appDataPath));
+            if (flag)
+            {
+                this.Visibility = Visibility.Hidden;
+            }
+            else
+            {
+                bool flag2 = publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count > 0;
+                if (flag2)
+                {
+                    MessageDialog.ys(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
+                }
+                else
+                {
+                    MessageDialog.ys(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
+                }
+                bool yr = MessageDialog.yr;
+                if (yr)
+                {
+                    UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
+                    SendHostReset();
+                    System.Windows.Application.Current.Shutdown();
+                    System.Diagnostics.Process.GetCurrentProcess().Kill();
+                }
+            }
+        }
+
+        private void ConfirmExit(object sender, RoutedEventArgs e)
+        {
+            bool flag = publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count > 0;
+            if (flag)
+            {
+                MessageDialog.ys(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
+            }
+            else
+            {
+                MessageDialog.ys(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
+            }
+            bool yr = MessageDialog.yr;
+            if (yr)
+            {
+                UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
+                SendHostReset();
+                System.Windows.Application.Current.Shutdown();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
+            }
+        }
+
+        private void OnShowWindow(object sender, RoutedEventArgs e)
+        {
+            this.Visibility = Visibility.Hidden;
+        }
+
+        private void OnTopmostToggle(object sender, RoutedEventArgs e)
+        {
+            Button button = sender as Button;
+            bool flag = button != null;
+            if (flag)
+            {
+                string text = button.ToolTip.ToString();
+                bool flag2 = text == StringDecoder.Decode(-2010396286);
+                if (flag2)
+                {
+                    this.Topmost = true;
+                    button.ToolTip = StringDecoder.Decode(-2010396265);
+                }
+                else
+                {
+                    flag2 = (text == StringDecoder.Decode(-2010396264));
+                    if (flag2)
+                    {
+                        this.Topmost = true;
+                        button.ToolTip = StringDecoder.Decode(-2010396242);
+                    }
+                    else
+                    {
+                        flag2 = (text == StringDecoder.Decode(-2010396265));
+                        if (flag2)
+                        {
+                            this.Topmost = false;
+                            button.ToolTip = StringDecoder.Decode(-2010396286);
+                        }
+                        else
+                        {
+                            flag2 = (text == StringDecoder.Decode(-2010396242));
+                            if (flag2)
+                            {
+                                this.Topmost = false;
+                                button.ToolTip = StringDecoder.Decode(-2010396264);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void OnDragMove(object sender, MouseButtonEventArgs e)
+        {
+            bool flag = e.LeftButton == MouseButtonState.Pressed;
+            if (flag)
+            {
+                try
+                {
+                    this.DragMove();
+                    LoadCounters.AverageLoad(offsetY);
+                    LoadCounters.PeakLoad(offsetX);
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        private void OnMouseActivity(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            SendHostStop();
+        }
+
+        private void OnIdleTimeoutTick(object sender, EventArgs e)
+        {
+            SendHostStop();
+        }
+
+        private void OnExitTimerTick(object sender, EventArgs e)
+        {
+            bool flag = publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count > 0;
+            if (flag)
+            {
+                MessageDialog.ys(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
+            }
+            else
+            {
+                MessageDialog.ys(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
+            }
+            bool yr = MessageDialog.yr;
+            if (yr)
+            {
+                UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
+                System.Windows.Application.Current.Shutdown();
+                SendHostReset();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
+                this.Close();
+            }
+        }
+
+        private async void OnAsyncRefreshTick(object sender, EventArgs e)
+        {
+            await Task.Factory.StartNew(delegate
+            {
+                StartRefreshTimer2();
+            });
+        }
+
+        private void OnOpenToolClick(object sender, RoutedEventArgs e)
+        {
+            Button button = sender as Button;
+            Tool tool = button.DataContext as Tool;
+            string text = EncryptHelper.Decrypt(ConfigLoader.settings[StringDecoder.Decode(-2010393727)]);
+            string text2 = text + tool.TID + StringDecoder.Decode(-2010393697);
+            NavigateTo(text2, true);
+        }
+
+        private void OnOpenHelpClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            NavigateTo(StringDecoder.Decode(-2010393693), true);
+        }
+
+        private void OnOpenSupportClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            NavigateTo(StringDecoder.Decode(-2010394546), true);
+        }
+
+        private void OnShowPanelsClick(object sender, RoutedEventArgs e)
+        {
+            RootGrid.Visibility = Visibility.Visible;
+            updateChecker.Visibility = Visibility.Visible;
+            OverlayRectangle.Visibility = Visibility.Visible;
+        }
+
+        private void OnLoadWorkItemClick(object sender, RoutedEventArgs e)
+        {
+            isPaused = true;
+            headerGrid.Visibility = Visibility.Visible;
+            lastCodeResult = null;
+            ThreadPool.QueueUserWorkItem(new WaitCallback(hua));
+        }
+
+        public void StartRefreshTimer2()
+        {
+            RefreshContext context = new RefreshContext();
+            context.edo = this;
+            context.edn = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010394510)]);
+            bool flag = refreshTimer == null;
+            if (flag)
+            {
+                refreshTimer = new DispatcherTimer();
+                refreshTimer.Tick += context.edp;
+                refreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.edn * 1000));
+                refreshTimer.Start();
+            }
+        }
+
+        private void OnOpenGuideClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            NavigateTo(StringDecoder.Decode(-2010394584), true);
+        }
+
+        private void OnOpenForumClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            NavigateTo(StringDecoder.Decode(-2010394396), true);
+        }
+
+        private void OnOpenDownloadsClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            NavigateTo(StringDecoder.Decode(-2010394479), true);
+        }
+
+        private void OnOpenAccountClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            NavigateTo(StringDecoder.Decode(-2010394303), true);
+        }
+
+        private void OnShowSettingsPanel(object sender, RoutedEventArgs e)
+        {
+            SidePanelHost.Visibility = Visibility.Visible;
+            OverlayRectangle.Visibility = Visibility.Visible;
+            SidePanelHost.cca(3, this);
+        }
+
+        private void OnShowAboutPanel(object sender, RoutedEventArgs e)
+        {
+            bool flag = logStore == null;
+            if (flag)
+            {
+                ListBorder.Visibility = Visibility.Visible;
+                ErrorBorder.Visibility = Visibility.Collapsed;
+                this.Width = 710.0;
+                ContentFrame.Content = new AdminView(toolKitsData.Is_developer);
+            }
+            NotifyBusyChanged(false);
+        }
+
+        private void OnPanelClosed(object sender, EventArgs e)
+        {
+            isCheckingUpdate = false;
+            logStore = null;
+        }
+
+        private void OnOpenNewsClick(object sender, RoutedEventArgs e)
+        {
+            NavigateTo(StringDecoder.Decode(-2010394259), true);
+        }
+
+        private void OnLayoutTimerTick(object sender, EventArgs e)
+        {
+            StartSlideTimer();
+        }
+
+        private void OnHoverStart(object sender, MouseEventArgs e)
+        {
+            bool flag = autoHideTimer != null;
+            if (flag)
+            {
+                autoHideTimer.Stop();
+                autoHideTimer = null;
+                isConnecting = true;
+            }
+            else
+            {
+                isConnecting = false;
+            }
+        }
+
+        private void OnHoverEnd(object sender, MouseEventArgs e)
+        {
+            bool flag = isConnecting;
+            if (flag)
+            {
+                StartSlideTimer();
+            }
+        }
+
+        private void DeleteQueuedFiles(object sender, EventArgs e)
+        {
+            bool flag = pendingIds.Count > 0;
+            if (flag)
+            {
+                for (int i = pendingIds.Count - 1; i >= 0; i--)
+                {
+                    string path = pendingIds[i];
+                    FileHelper.DeleteFile(path);
+                    pendingIds.RemoveAt(i);
+                }
+            }
+        }
+
+        private System.Drawing.Bitmap CombineBitmapsVertically(System.Drawing.Bitmap top, System.Drawing.Bitmap bottom)
+        {
+            System.Drawing.Bitmap result = new System.Drawing.Bitmap(Math.Max(top.Width, bottom.Width), top.Height + bottom.Height);
+            System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(result);
+            graphics.DrawImage(top, 0, 0);
+            graphics.DrawImage(bottom, 0, top.Height);
+            graphics.Dispose();
+            return result;
+        }
+
+        private void ForwardMouseDownToHost(object sender, MouseEventArgs e)
+        {
+            object[] args = new object[] { this, sender, e };
+            HostBridge.atr().acm(HostBridge.ats(), "S'Ih+U8+BT", args);
+        }
+
+        private void ForwardMouseMoveToHost(object sender, MouseEventArgs e)
+        {
+            object[] args = new object[] { this, sender, e };
+            HostBridge.atr().acm(HostBridge.ats(), "'dBHMU8+BT", args);
+        }
+
+        private void AppendLineToFile(string path, string line)
+        {
+            FileStream stream = new FileStream(path, FileMode.Append);
+            StreamWriter writer = new StreamWriter(stream);
+            writer.WriteLine(line);
+            writer.Close();
+        }
+
+        private void ForwardMouseUpToHost(object sender, MouseEventArgs e)
+        {
+            object[] args = new object[] { this, sender, e };
+            HostBridge.atr().acm(HostBridge.ats(), "=>ltOU8+BT", args);
+        }
+
+        private void OnItemVisibilityTick(object sender, EventArgs e)
+        {
+            ResourceDetailPage page = (ResourceDetailPage)sender;
+            bool flag = page.IsLocal;
+            if (flag)
+            {
+                page.ListPanel.Visibility = Visibility.Collapsed;
+            }
+            else
+            {
+                bool flag2 = page.IsPrimary;
+                if (!flag2)
+                {
+                    bool flag3 = page.CoverImage != null;
+                    if (flag3)
+                    {
+                        page.CoverImage.Visibility = Visibility.Visible;
+                    }
+                    page.ListPanel.Visibility = Visibility.Collapsed;
+                }
+            }
+        }
+
+        private void OnItemPreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            e.Handled = true;
+            dbl = sender;
+        }
+
+        private void OnImageGiveFeedback(object sender, GiveFeedbackEventArgs e)
+        {
+            System.Windows.Controls.Image image = (System.Windows.Controls.Image)sender;
+            PngBitmapEncoder encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create((BitmapSource)image.Source));
+            MemoryStream stream = new MemoryStream();
+            encoder.Save(stream);
+            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
+            System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hse), IntPtr.Zero));
+            Mouse.SetCursor(CursorHandle.CreateCursor(thumbnail));
+            e.UseDefaultCursors = false;
+            e.Handled = true;
+        }
+
+        private void OnResourceGiveFeedback(object sender, GiveFeedbackEventArgs e)
+        {
+            BannerCarousel carousel = (BannerCarousel)sender;
+            Uri uri = new Uri(carousel.Source, UriKind.RelativeOrAbsolute);
+            StreamResourceInfo info = System.Windows.Application.GetResourceStream(uri);
+            MemoryStream stream = new MemoryStream((int)info.Stream.Length);
+            BinaryReader reader = new BinaryReader(info.Stream);
+            byte[] buffer = reader.ReadBytes((int)info.Stream.Length);
+            stream.Write(buffer, 0, (int)info.Stream.Length);
+            stream.Flush();
+            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
+            System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hsk), IntPtr.Zero));
+            Mouse.SetCursor(CursorHandle.CreateCursor(thumbnail));
+            e.UseDefaultCursors = false;
+            e.Handled = true;
+        }
+
+        public void OnItemDrop(object sender, DragEventArgs e)
+        {
+            var source = ((ImageViewer)sender).fjk;
+            LibResouceAwaysResult item = (LibResouceAwaysResult)((ImageViewer)sender).Tag;
+        }
+
+        public void OnItemDragOver(object sender, DragEventArgs e)
+        {
+            e.Effects = DragDropEffects.Copy;
+        }
+
+        private void OnCaptureMousePosition(object sender, MouseButtonEventArgs e)
+        {
+            dragStartPoint = e.GetPosition(null);
+            currentPage--;
+        }
+
+        private void OnToolItemMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ListBoxItem item = sender as ListBoxItem;
+            Tool tool = item.Content as Tool;
+            bool flag = tool != null;
+            if (flag)
+            {
+                NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
+            }
+        }
+
+        private void OnItemMouseUp(object sender, MouseButtonEventArgs e)
+        {
+            currentPage = 2;
+        }
+
+        private string QueryHostString(string value)
+        {
+            object[] args = new object[] { this, value };
+            return (string)HostBridge.atr().hmj(HostBridge.ats(), "3BO%5U8+BT", args);
+        }
+
+        private IntPtr QueryHostHandle()
+        {
+            object[] args = new object[] { this };
+            return (IntPtr)HostBridge.atr().hmj(HostBridge.ats(), "Fp=b=U8+BT", args);
+        }
+
+        public void SendHostMessage(IntPtr handle, string message)
+        {
+            object[] args = new object[] { this, handle, message };
+            HostBridge.atr().acm(HostBridge.ats(), "4TqRWU8+BT", args);
+        }
+
+        public void SendHostCommand(IntPtr handle)
+        {
+            HostMessenger.egp(handle, 12, 0, string.Empty);
+        }
+
+        private void NotifyHostReady()
+        {
+            object[] args = new object[] { this };
+            HostBridge.atr().acm(HostBridge.ats(), "3J4-(U8+BT", args);
+        }
+
+        private void NotifyHostClosing()
+        {
+            object[] args = new object[] { this };
+            HostBridge.atr().acm(HostBridge.ats(), "R#7]9U8+BT", args);
+        }
+
+        private string QueryHostText(string value, bool flag)
+        {
+            object[] args = new object[] { this, value, flag };
+            return (string)HostBridge.atr().hmj(HostBridge.ats(), "()3R@U8+BT", args);
+        }
+
+        private void NotifyHostHandle(IntPtr handle)
+        {
+            object[] args = new object[] { this, handle };
+            HostBridge.atr().acm(HostBridge.ats(), "4V+?bU8+BT", args);
+        }
+
+        private void NotifyHostHandleText(IntPtr handle, string text)
+        {
+            object[] args = new object[] { this, handle, text };
+            HostBridge.atr().acm(HostBridge.ats(), "]`=k)U8+BT", args);
+        }
+
+        private string QueryHostFormat(string first, string second, string third, string fourth, string fifth, string sixth)
+        {
+            object[] args = new object[] { this, first, second, third, fourth, fifth, sixth };
+            return (string)HostBridge.atr().hmj(HostBridge.ats(), "RiS<$U8+BT", args);
+        }
+
+        private void NotifyHostTextChanged(IntPtr handle, string text)
+        {
+            object[] args = new object[] { this, handle, text };
+            HostBridge.atr().acm(HostBridge.ats(), "#lpctU8+BT", args);
+        }
+
+        private void NotifyHostPath(string path)
+        {
+            object[] args = new object[] { this, path };
+            HostBridge.atr().acm(HostBridge.ats(), "@eQUoU8+BT", args);
+        }
+
+        private void NotifyHostWindow(IntPtr handle)
+        {
+            object[] args = new object[] { this, handle };
+            HostBridge.atr().acm(HostBridge.ats(), "-OZ`HU8+BT", args);
+        }
+
+        public static IntPtr CreateCursorFromBitmap(System.Drawing.Bitmap bitmap)
+        {
+            NativeMethods.IconInfo info = default(NativeMethods.IconInfo);
+            NativeMethods.ecy(bitmap.GetHicon(), ref info);
+            info.eda = 0;
+            info.edb = 0;
+            info.ecz = false;
+            IntPtr cursor = NativeMethods.ecy(ref info);
+            return cursor;
+        }
+
+        private void ForwardMouseDownAsHost(object sender, MouseButtonEventArgs e)
+        {
+            object[] args = new object[] { this, sender, e };
+            HostBridge.atr().acm(HostBridge.ats(), "nG/lVU8+BT", args);
+        }
+
+        private void OnThumbDragCompleted(object sender, DragCompletedEventArgs e)
+        {
+        }
+
+        private void OnThumbDragStarted(object sender, DragStartedEventArgs e)
+        {
+            NativePoint point;
+            GetCursorPos(out point);
+            cursorPosition = point;
+        }
+
+        private void OnThumbDragDelta(object sender, DragDeltaEventArgs e)
+        {
+            NativePoint point;
+            GetCursorPos(out point);
+            bool flag = this.Height + (point.dvc - cursorPosition.dvc) > 300.0;
+            if (flag)
+            {
+                this.Height += point.dvc - cursorPosition.dvc;
+            }
+            cursorPosition = point;
+        }
+    }
+}

@@ -1,0 +1,542 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Repository;
+using System.Runtime.InteropServices;
+
+
+namespace App.Views
+{
+    public sealed partial class MainWindow2 : Window
+    {
+        internal ListBox PagedListBox;
+
+        [DllImport("user32.dll")]
+        public static extern void SwitchToThisWindow(IntPtr hWnd, bool fUnknown);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        public static extern bool GetCursorPos(out NativePoint pt);
+
+        private void ToggleListArrow(object sender, MouseButtonEventArgs e)
+        {
+            StackPanel panel = (StackPanel)sender;
+            Image arrow = VisualTreeHelperEx.FindVisualChildren<Image>(panel).First();
+            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            bool expand = listBox.Visibility != Visibility.Visible;
+            listBox.Visibility = expand ? Visibility.Visible : Visibility.Collapsed;
+            arrow.RenderTransform = new RotateTransform(expand ? 0 : -90, arrow.ActualWidth / 2d, arrow.ActualHeight / 2d);
+        }
+
+        private void ShowDetailPlayer(object sender, MouseButtonEventArgs e)
+        {
+            ResourceTileContext context = new ResourceTileContext();
+            context.Owner = this;
+            e.Handled = true;
+            LibResouceAwaysResult resource;
+            ImageViewer viewer = (ImageViewer)sender;
+            Grid grid = (Grid)viewer.Parent;
+            StackPanel progressPanel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
+            context.CoverImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+            progressPanel.Visibility = Visibility.Visible;
+            context.CoverImage.Visibility = Visibility.Collapsed;
+            resource = (LibResouceAwaysResult)viewer.Tag;
+            ResourceDetailPage page = new ResourceDetailPage(resource.LargeCoverPathUrl, progressPanel, resource.ExistFile, resource.MaterialId, context.CoverImage, true, resource.IsCollected, true, true, null, null);
+            page.OnClose(new Action(context.OnDetailClosed));
+            ListBorder.Visibility = Visibility.Visible;
+            ErrorBorder.Visibility = Visibility.Collapsed;
+            this.Width = 710d;
+            ContentFrame.Content = page;
+        }
+
+        private void ToggleHeaderPanels(object sender, MouseButtonEventArgs e)
+        {
+            StackPanel panel = (StackPanel)sender;
+            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            bool isVisible = listBox.Visibility == Visibility.Visible;
+            if (!isVisible)
+            {
+                ResourceHeaderPanel.Visibility = (Visibility)ResourceHeaderPanel.Tag;
+                ResourceFooterPanel.Visibility = (Visibility)ResourceFooterPanel.Tag;
+            }
+            else
+            {
+                ResourceHeaderPanel.Visibility = Visibility.Collapsed;
+                ResourceFooterPanel.Visibility = Visibility.Collapsed;
+            }
+            ToggleListArrow(sender, e);
+        }
+
+        private void ToggleShareSection(object sender, MouseButtonEventArgs e)
+        {
+            StackPanel panel = (StackPanel)sender;
+            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            bool isVisible = listBox.Visibility == Visibility.Visible;
+            if (!isVisible)
+            {
+                if (ShareCollapsedPanel != null && ShareCollapsedPanel.Tag != null)
+                {
+                    Logger.GetInstance().Log(StringDecoder.Decode(-2010403507) + ShareCollapsedPanel.Tag);
+                    ShareCollapsedPanel.Visibility = (Visibility)ShareCollapsedPanel.Tag;
+                }
+            }
+            else
+            {
+                if (ShareCollapsedPanel != null)
+                {
+                    ShareCollapsedPanel.Visibility = Visibility.Collapsed;
+                }
+            }
+            ToggleListArrow(sender, e);
+        }
+
+        private void ToggleFooterPanels(object sender, MouseButtonEventArgs e)
+        {
+            StackPanel panel = (StackPanel)sender;
+            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            bool isVisible = listBox.Visibility == Visibility.Visible;
+            if (!isVisible)
+            {
+                PagedMorePanel.Visibility = (Visibility)PagedMorePanel.Tag;
+                PagedLessPanel.Visibility = (Visibility)PagedLessPanel.Tag;
+            }
+            else
+            {
+                PagedMorePanel.Visibility = Visibility.Collapsed;
+                PagedLessPanel.Visibility = Visibility.Collapsed;
+            }
+            ToggleListArrow(sender, e);
+        }
+
+        private void ExpandResourceList(object sender, MouseEventArgs e)
+        {
+            ImageExpandContext context = new ImageExpandContext();
+            context.Owner = this;
+            context.Panel = (StackPanel)sender;
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandResourceList);
+            ResourceHeaderPanel.Visibility = Visibility.Collapsed;
+            ResourceExpandedPanel.Visibility = Visibility.Visible;
+            LoadSection(ResourceListBox, ResourceHeaderPanel, ResourceFooterPanel, null, new Action(context.OnLoaded));
+        }
+
+        private void ExpandRecentList(object sender, MouseEventArgs e)
+        {
+            RecentExpandContext context = new RecentExpandContext();
+            context.Owner = this;
+            context.Panel = (StackPanel)sender;
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandRecentList);
+            LoadPopularResources(RecentListBox, false, RecentFilterRadio, new Action(context.OnLoaded));
+        }
+
+        private void ExpandPopularList(object sender, MouseEventArgs e)
+        {
+            PopularExpandContext context = new PopularExpandContext();
+            context.Owner = this;
+            context.Panel = (StackPanel)sender;
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandPopularList);
+            LoadFilteredResources(NameListBox, false, NameFilterRadio, new Action(context.OnLoaded));
+        }
+
+        private void ExpandShareList(object sender, MouseEventArgs e)
+        {
+            ShareExpandContext context = new ShareExpandContext();
+            context.Owner = this;
+            context.Panel = (StackPanel)sender;
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandShareList);
+            ShareCollapsedPanel.Visibility = Visibility.Collapsed;
+            ShareExpandedPanel.Visibility = Visibility.Visible;
+            LoadShareResources(ShareListBox, ShareCollapsedPanel, null, false, false, string.Empty, ShareCountText, new Action(context.OnLoaded));
+        }
+
+        private void ExpandNameList(object sender, MouseEventArgs e)
+        {
+            NameExpandContext context = new NameExpandContext();
+            context.Owner = this;
+            context.Panel = (StackPanel)sender;
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandNameList);
+            LoadNameResources(PopularListBox, PopularFilterRadio, new Action(context.OnLoaded));
+        }
+
+        private void ExpandCollectedList(object sender, MouseEventArgs e)
+        {
+            CollectedExpandContext context = new CollectedExpandContext();
+            context.Owner = this;
+            context.Panel = (StackPanel)sender;
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandCollectedList);
+            PagedMorePanel.Visibility = Visibility.Collapsed;
+            PagedExpandedPanel.Visibility = Visibility.Visible;
+            LoadCollectedResources(PagedListBox, PagedMorePanel, PagedLessPanel, null, new Action(context.OnLoaded));
+        }
+
+        private void LoadSection(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        {
+            SectionLoadContext context = new SectionLoadContext();
+            context.ListBox = listBox;
+            context.MorePanel = morePanel;
+            context.LessPanel = lessPanel;
+            context.CountText = countText;
+            context.Callback = callback;
+            context.Owner = this;
+            if (context.ListBox.Tag == null)
+            {
+                Dictionary<string, object> paging = new Dictionary<string, object>();
+                paging.Add(StringDecoder.Decode(-2010406200), 0);
+                context.Paging = paging;
+                context.ListBox.Tag = context.Paging;
+            }
+            else
+            {
+                context.Paging = context.ListBox.Tag as Dictionary<string, object>;
+            }
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void LoadRecentResources(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
+        {
+            RecentLoadContext context = new RecentLoadContext();
+            context.ListBox = listBox;
+            context.Refresh = refresh;
+            context.FilterRadio = filterRadio;
+            context.Callback = callback;
+            context.Owner = this;
+            if (context.ListBox.Tag == null)
+            {
+                Dictionary<string, object> paging = new Dictionary<string, object>();
+                paging.Add(StringDecoder.Decode(-2010404778), 1);
+                context.Paging = paging;
+                context.ListBox.Tag = context.Paging;
+            }
+            else
+            {
+                context.Paging = context.ListBox.Tag as Dictionary<string, object>;
+            }
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void LoadPopularResources(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
+        {
+            PopularLoadState state = new PopularLoadState();
+            state.ListBox = listBox;
+            state.Refresh = refresh;
+            state.FilterRadio = filterRadio;
+            state.Callback = callback;
+            state.Owner = this;
+            try
+            {
+                PopularLoadContext context = new PopularLoadContext();
+                context.State = state;
+                if (state.ListBox.Tag == null)
+                {
+                    Dictionary<string, object> paging = new Dictionary<string, object>();
+                    paging.Add(StringDecoder.Decode(-2010404778), 1);
+                    context.Paging = paging;
+                    state.ListBox.Tag = context.Paging;
+                }
+                else
+                {
+                    context.Paging = state.ListBox.Tag as Dictionary<string, object>;
+                }
+                Task.Factory.StartNew(new Action(context.Load));
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Log(ex);
+            }
+        }
+
+        private void LoadNameResources(ListBox listBox, RadioButton filterRadio, Action callback)
+        {
+            NameLoadContext context = new NameLoadContext();
+            context.ListBox = listBox;
+            context.FilterRadio = filterRadio;
+            context.Callback = callback;
+            context.Owner = this;
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void LoadFilteredResources(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
+        {
+            FilteredLoadContext context = new FilteredLoadContext();
+            context.ListBox = listBox;
+            context.FilterRadio = filterRadio;
+            context.Callback = callback;
+            context.Owner = this;
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void LoadShareResources(ListBox listBox, StackPanel collapsedPanel, StackPanel expandedPanel, bool isFiltered, bool reset, string keyword, TextBlock countText, Action callback)
+        {
+            ShareLoadContext context = new ShareLoadContext();
+            context.ListBox = listBox;
+            context.CollapsedPanel = collapsedPanel;
+            context.IsFiltered = isFiltered;
+            context.Keyword = keyword;
+            context.CountText = countText;
+            context.Callback = callback;
+            context.Owner = this;
+            bool reuse = context.ListBox.Tag != null && !reset;
+            if (!reuse)
+            {
+                Dictionary<string, object> paging = new Dictionary<string, object>();
+                paging.Add(StringDecoder.Decode(-2010404778), 1);
+                context.Paging = paging;
+                context.ListBox.Tag = context.Paging;
+            }
+            else
+            {
+                context.Paging = context.ListBox.Tag as Dictionary<string, object>;
+            }
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void LoadCollectedResources(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        {
+            CategoryLoadContext context = new CategoryLoadContext();
+            context.ListBox = listBox;
+            context.MorePanel = morePanel;
+            context.LessPanel = lessPanel;
+            context.CountText = countText;
+            context.Callback = callback;
+            context.Owner = this;
+            context.PageSize = 8;
+            if (context.ListBox.Tag == null)
+            {
+                Dictionary<string, object> paging = new Dictionary<string, object>();
+                paging.Add(StringDecoder.Decode(-2010406200), 1);
+                context.Paging = paging;
+                context.ListBox.Tag = context.Paging;
+            }
+            else
+            {
+                context.Paging = context.ListBox.Tag as Dictionary<string, object>;
+            }
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void LoadCategoryResources(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        {
+            CollectedLoadContext context = new CollectedLoadContext();
+            context.ListBox = listBox;
+            context.MorePanel = morePanel;
+            context.LessPanel = lessPanel;
+            context.CountText = countText;
+            context.Callback = callback;
+            context.Owner = this;
+            if (context.ListBox.Tag == null)
+            {
+                Dictionary<string, object> paging = new Dictionary<string, object>();
+                paging.Add(StringDecoder.Decode(-2010406200), 0);
+                context.Paging = paging;
+                context.ListBox.Tag = context.Paging;
+            }
+            else
+            {
+                context.Paging = context.ListBox.Tag as Dictionary<string, object>;
+            }
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void ToggleCategoryItems(object sender, MouseButtonEventArgs e)
+        {
+            CategoryToggleContext context = new CategoryToggleContext();
+            e.Handled = true;
+            context.Panel = (StackPanel)sender;
+            ListBox listBox = (ListBox)context.Panel.FindName(StringDecoder.Decode(-2010406252));
+            bool expand = listBox.Visibility != Visibility.Visible;
+            listBox.Visibility = expand ? Visibility.Visible : Visibility.Collapsed;
+            IEnumerable<DependencyObject> children = Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(context.Panel)).Select(new Func<int, DependencyObject>(context.GetChild));
+            if (ImageFinder == null)
+            {
+                ImageFinder = new Func<DependencyObject, bool>(IsImageChild);
+            }
+            Image arrow = (Image)children.First(ImageFinder);
+            arrow.RenderTransform = new RotateTransform(expand ? 90 : 0, arrow.ActualWidth / 2d, arrow.ActualHeight / 2d);
+            LibCategoryResult category = (LibCategoryResult)((StackPanel)sender).Tag;
+            context.MorePanel = (StackPanel)context.Panel.FindName(StringDecoder.Decode(-2010406165));
+            context.LessPanel = (StackPanel)context.Panel.FindName(StringDecoder.Decode(-2010406265));
+            if (expand)
+            {
+                if (!category.Loaded)
+                {
+                    category.Loaded = true;
+                    LoadItemsByGuid(listBox, context.MorePanel, context.LessPanel, category.CategoryId, null);
+                }
+                else
+                {
+                    context.MorePanel.Visibility = (Visibility)context.MorePanel.Tag;
+                    context.LessPanel.Visibility = (Visibility)context.LessPanel.Tag;
+                }
+            }
+            else
+            {
+                this.Dispatcher.Invoke(new Action(context.CollapsePanels));
+            }
+        }
+
+        private void ShowCollectionItems(object sender, MouseEventArgs e)
+        {
+            StackPanel panel;
+            ItemsToggleContext context = new ItemsToggleContext();
+            panel = (StackPanel)sender;
+            StackPanel lessPanel = (StackPanel)panel.FindName(StringDecoder.Decode(-2010406265));
+            ListBox listBox = (ListBox)panel.FindName(StringDecoder.Decode(-2010406252));
+            context.ExpandedPanel = (StackPanel)panel.FindName(StringDecoder.Decode(-2010403500));
+            Image icon = (Image)panel.FindName(StringDecoder.Decode(-2010406236));
+            panel.Visibility = Visibility.Collapsed;
+            context.ExpandedPanel.Visibility = Visibility.Visible;
+            LoadItemsByGuid(listBox, panel, lessPanel, (Guid)icon.Tag, new Action(context.OnLoaded));
+        }
+
+        private void LoadItemsByGuid(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, Guid categoryId, Action callback)
+        {
+            ItemsByGuidContext context = new ItemsByGuidContext();
+            context.ListBox = listBox;
+            context.MorePanel = morePanel;
+            context.LessPanel = lessPanel;
+            context.CategoryId = categoryId;
+            context.Callback = callback;
+            context.Owner = this;
+            if (context.ListBox.Tag == null)
+            {
+                Dictionary<string, object> paging = new Dictionary<string, object>();
+                paging.Add(StringDecoder.Decode(-2010406200), 0);
+                context.Paging = paging;
+                context.ListBox.Tag = context.Paging;
+            }
+            else
+            {
+                context.Paging = context.ListBox.Tag as Dictionary<string, object>;
+            }
+            context.NextPage = (int)context.Paging[StringDecoder.Decode(-2010406200)] + 1;
+            Task.Factory.StartNew(new Action(context.Load));
+        }
+
+        private void OnImageClick(object sender, MouseButtonEventArgs e)
+        {
+            Image image;
+            ImageClickContext context = new ImageClickContext();
+            context.Owner = this;
+            image = (Image)sender;
+            ShowDownloadProgress(image);
+            context.Resource = (LibResouceAwaysResult)image.Tag;
+            ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>(image, new Action(context.Download)));
+        }
+
+        private void ShowItemImage(Guid materialId)
+        {
+            ItemHighlightContext context = new ItemHighlightContext();
+            context.MaterialId = materialId;
+            context.Owner = this;
+            List<ListBoxItem> items = Enumerable.Range(0, ResourceListBox.ItemContainerGenerator.Items.Count).Select(new Func<int, ListBoxItem>(GetResourceListItem)).ToList();
+            ListBoxItem item = items.FirstOrDefault(new Func<ListBoxItem, bool>(context.Matches));
+            if (item != null)
+            {
+                Grid grid = (Grid)VisualTreeHelperEx.GetVisualChildren(VisualTreeHelperEx.GetVisualChildren(item).First()).First();
+                Image image = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+                image.Visibility = Visibility.Visible;
+            }
+        }
+
+        private void ShowCollectedItemImage(Guid materialId)
+        {
+            CollectedHighlightContext context = new CollectedHighlightContext();
+            context.MaterialId = materialId;
+            context.Owner = this;
+            List<ListBoxItem> items = Enumerable.Range(0, PagedListBox.ItemContainerGenerator.Items.Count).Select(new Func<int, ListBoxItem>(GetCollectedListItem)).ToList();
+            ListBoxItem item = items.FirstOrDefault(new Func<ListBoxItem, bool>(context.Matches));
+            if (item != null)
+            {
+                Grid grid = (Grid)VisualTreeHelperEx.GetVisualChildren(VisualTreeHelperEx.GetVisualChildren(item).First()).First();
+                Image image = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+                image.Visibility = Visibility.Visible;
+            }
+        }
+
+        public void RemoveCollectedItem(Guid materialId)
+        {
+            RemoveContext context = new RemoveContext();
+            context.MaterialId = materialId;
+            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)CollectedListBox.ItemsSource;
+            LibResouceAwaysResult item = results.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(context.Matches));
+            if (item != null)
+            {
+                results.Remove(item);
+                CollectedCountText.Text = results.Count.ToString();
+            }
+        }
+
+        public void RefreshCollectedPage(Guid materialId)
+        {
+            RefreshContext2 context = new RefreshContext2();
+            context.MaterialId = materialId;
+            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)PagedListBox.ItemsSource;
+            int count = results.Count();
+            List<LibResouceAwaysResult> matches = results.Where(new Func<LibResouceAwaysResult, bool>(context.Matches)).ToList();
+            if (matches.Count > 0)
+            {
+                PageResult<List<LibResouceAwaysResult>> page = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, count, PathStore.GetDataDirectory());
+                if (page.TotalCount >= 0)
+                {
+                    PagedListBox.ItemsSource = null;
+                    PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(page.Data);
+                    if (page.TotalCount > 0)
+                    {
+                        PageResult<List<LibResouceAwaysResult>> all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, page.TotalCount, PathStore.GetDataDirectory());
+                        ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(all.Data));
+                    }
+                    ResourceCache.SetSelectedIndex(count);
+                    ResourceCountText.Text = page.TotalCount.ToString();
+                }
+                if (page.TotalCount > count)
+                {
+                    PagedMorePanel.Visibility = Visibility.Visible;
+                    PagedMorePanel.Tag = Visibility.Visible;
+                    PagedLessPanel.Visibility = Visibility.Collapsed;
+                    PagedLessPanel.Tag = Visibility.Collapsed;
+                }
+                else
+                {
+                    PagedMorePanel.Visibility = Visibility.Collapsed;
+                    PagedMorePanel.Tag = Visibility.Collapsed;
+                    PagedLessPanel.Visibility = Visibility.Visible;
+                    PagedLessPanel.Tag = Visibility.Visible;
+                }
+            }
+        }
+
+        public void AppendResource(LibResouceAwaysResult resource)
+        {
+            AppendContext context = new AppendContext();
+            context.Resource = resource;
+            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)PagedListBox.ItemsSource;
+            int count = results.Count() + 1;
+            LibResouceAwaysResult existing = results.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(context.Matches));
+            if (existing == null)
+            {
+                PageResult<List<LibResouceAwaysResult>> page = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, count, PathStore.GetDataDirectory());
+                if (page.TotalCount >= 0)
+                {
+                    PagedListBox.ItemsSource = null;
+                    PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(page.Data);
+                    if (page.TotalCount > 0)
+                    {
+                        PageResult<List<LibResouceAwaysResult>> all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, page.TotalCount, PathStore.GetDataDirectory());
+                        ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(all.Data));
+                    }
+                    ResourceCache.SetSelectedIndex(count);
+                    ResourceCountText.Text = page.TotalCount.ToString();
+                }
+            }
+        }
+    }
+}

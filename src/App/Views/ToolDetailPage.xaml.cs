@@ -1,0 +1,422 @@
+using GalaSoft.MvvmLight.Messaging;
+using Newtonsoft.Json;
+using BrineNix.ToolBox.Common;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media.Animation;
+using System.Windows.Media.Imaging;
+
+namespace App.Views
+{
+    /// <summary>
+    ///ToolDetailPage.xaml 的交互逻辑
+    /// </summary>
+    public sealed partial class ToolDetailPage : Page
+    {
+        public FileDetails SelectedFile = null;
+
+        private ToolDetails toolDetail;
+        private string _toolName;
+        private FileResult fileResult = new FileResult();
+        private string appDataPath = string.Empty;
+        private bool nameSort = true;
+        private bool monthSort = true;
+        private bool sizeSort = true;
+        private List<FileDetails> toolFilesList = new List<FileDetails>();
+        private bool _isDownloadFinish = false;
+        public ToolDetailPage(ToolDetails d, FileDetails _fd, string _name)
+        {
+            InitializeComponent();
+            SetToolDetails(d);
+            SelectedFile = _fd;
+            SetIniFileKey(_name);
+            ShowToolDetails(d);
+        }
+
+        public ToolDetails GetToolDetails()
+        {
+            return toolDetail;
+        }
+
+        public void SetToolDetails(ToolDetails d)
+        {
+            toolDetail = d;
+        }
+
+        public string GetIniFileKey()
+        {
+            return _toolName;
+        }
+
+        public void SetIniFileKey(string d)
+        {
+            _toolName = d;
+        }
+
+        /// <summary>
+        /// 返回工具列表
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void ButtonTop_Click(object sender, RoutedEventArgs e)
+        {
+            Messenger.Default.Send(string.Empty, MessageKeys.returnToolList);
+        }
+
+        private async void install_Click(object sender, RoutedEventArgs e)
+        {
+            _isDownloadFinish = false;
+            await LoadFileList();
+            StartDownload();
+        }
+
+        public void PostToHost(string url)
+        {
+            HostBridge.atr().acm(HostBridge.ats(), "[U>o-U8+BT", new object[] { this, url });
+        }
+
+        private void remove_Click(object sender, RoutedEventArgs e)
+        {
+            Button _b = sender as Button;
+            object _o = _b.DataContext;
+            string downLoadHandlerServerAddress = EncryptHelper.Decrypt(ConfigLoader.settings[StringDecoder.Decode(-2010393727)]);
+            string _newWebSerAdd = downLoadHandlerServerAddress.Replace(StringDecoder.Decode(-2010407594), string.Empty) + this.GetToolDetails().ID + StringDecoder.Decode(-2010393697);
+            PostToHost(_newWebSerAdd);
+        }
+
+        private void toolCategory_Click(object sender, RoutedEventArgs e)
+        {
+            string downLoadHandlerServerAddress = EncryptHelper.Decrypt(ConfigLoader.settings[StringDecoder.Decode(-2010393727)]);
+
+            string category = CategoryButton.Content.ToString().ToLower();
+            if (category == StringDecoder.Decode(-2010385113))
+            {
+                category = StringDecoder.Decode(-2010385112);
+            }
+
+            string _newWebSerAdd = downLoadHandlerServerAddress.Replace(StringDecoder.Decode(-2010407594), string.Empty) + category + StringDecoder.Decode(-2010408035);
+
+            PostToHost(_newWebSerAdd);
+
+            e.Handled = true;
+        }
+
+        private async void Page_Loaded(object sender, RoutedEventArgs e)
+        {
+            await LoadFileList();
+        }
+
+        private async void ReloadButton_Click(object sender, RoutedEventArgs e)
+        {
+            ShowDetails();
+            await LoadFileList();
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            List<FileDetails> _temp = new List<FileDetails>();
+            if (nameSort)
+            {
+                _temp = fileResult.list.OrderBy(k => k.name).ToList();
+                nameSort = false;
+            }
+            else
+            {
+                _temp = fileResult.list.OrderByDescending(k => k.name).ToList();
+                nameSort = true;
+            }
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = _temp;
+            FileListBox.UpdateLayout();
+        }
+
+        private void Button_Click_2(object sender, RoutedEventArgs e)
+        {
+            List<FileDetails> _temp = new List<FileDetails>();
+            if (monthSort)
+            {
+                _temp = fileResult.list.OrderBy(k => k.size).ToList();
+                monthSort = false;
+
+            }
+            else
+            {
+                _temp = fileResult.list.OrderByDescending(k => k.size).ToList();
+                monthSort = true;
+            }
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = _temp;
+            FileListBox.UpdateLayout();
+        }
+
+        private void Button_Click_3(object sender, RoutedEventArgs e)
+        {
+            List<FileDetails> _temp = new List<FileDetails>();
+            if (sizeSort)
+            {
+                _temp = fileResult.list.OrderBy(k => k.Value).ToList();
+                sizeSort = false;
+            }
+            else
+            {
+                _temp = fileResult.list.OrderByDescending(k => k.Value).ToList();
+                sizeSort = true;
+            }
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = _temp;
+            FileListBox.UpdateLayout();
+        }
+
+        private void ShowDetails()
+        {
+            this.Dispatcher.Invoke(new Action(SetDetailsVisible));
+        }
+
+        private void ShowFileList()
+        {
+            this.Dispatcher.Invoke(new Action(SetFileListVisible));
+        }
+
+        private async Task LoadFileList()
+        {
+            try
+            {
+                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), GetIniFileKey());
+                string cacheKey = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
+                fileResult = await FileRepository.GetFileList(AppState.GetCurrentUser().Token, StringDecoder.Decode(-2010412662), GetToolDetails().ID.ToString(), ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                this.Dispatcher.Invoke(new Action(() => FillFileList(cacheKey)));
+            }
+            catch (Exception ex)
+            {
+                Logger.zq().zq(ex);
+            }
+        }
+
+        private void StartDownload()
+        {
+            try
+            {
+                Task.Factory.StartNew<Task>(DownloadAll);
+            }
+            catch (Exception ex)
+            {
+                Logger.zq().zq(ex);
+            }
+        }
+
+        private void ShowStars(int count)
+        {
+            BitmapImage fullStar = new BitmapImage(new Uri(StringDecoder.Decode(-2010385092), UriKind.Absolute));
+            BitmapImage emptyStar = new BitmapImage(new Uri(StringDecoder.Decode(-2010384911), UriKind.Absolute));
+            if (count < 0 || count > 5)
+            {
+                return;
+            }
+            Image[] stars = { Star1Image, Star2Image, Star3Image, Star4Image, Star5Image };
+            for (int i = 0; i < stars.Length; i++)
+            {
+                stars[i].Source = i < count ? fullStar : emptyStar;
+            }
+        }
+
+        public void ShowToolDetails(ToolDetails d)
+        {
+            ToolIcon.Source = d.Ico;
+            AuthorText.Text = d.Author;
+            NameText.Text = d.Name;
+            CategoryButton.Content = d.Category;
+            string star;
+            string username = string.Empty;
+            switch (d.Is_original)
+            {
+                case 1:
+                    username = string.Empty;
+                    UsernameLabel.Visibility = Visibility.Collapsed;
+                    UsernameHeader.Visibility = Visibility.Collapsed;
+                    UsernameText.Visibility = Visibility.Collapsed;
+                    PrivateBadge.Visibility = Visibility.Collapsed;
+                    PublicBadge.Visibility = Visibility.Collapsed;
+                    break;
+                case 2:
+                    username = GetToolDetails().Username;
+                    UsernameLabel.Visibility = Visibility.Visible;
+                    UsernameHeader.Visibility = Visibility.Visible;
+                    UsernameText.Visibility = Visibility.Visible;
+                    PrivateBadge.Visibility = ThemeManager.GetThemeName() == StringDecoder.Decode(-2010409888) ? Visibility.Visible : Visibility.Collapsed;
+                    PublicBadge.Visibility = Visibility.Collapsed;
+                    break;
+                case 3:
+                    username = GetToolDetails().Username;
+                    UsernameLabel.Visibility = Visibility.Visible;
+                    UsernameHeader.Visibility = Visibility.Visible;
+                    UsernameText.Visibility = Visibility.Visible;
+                    PrivateBadge.Visibility = Visibility.Collapsed;
+                    PublicBadge.Visibility = ThemeManager.GetThemeName() == StringDecoder.Decode(-2010409888) ? Visibility.Visible : Visibility.Collapsed;
+                    break;
+            }
+            AuthorText.Text = GetToolDetails().Author;
+            UsernameText.Text = username;
+            star = GetToolDetails().Star;
+            if (string.IsNullOrEmpty(star))
+            {
+                star = StringDecoder.Decode(-2010391479);
+            }
+            StarText.Text = StringDecoder.Decode(-2010384981) + star + StringDecoder.Decode(-2010395220);
+            star = star.Substring(0, 1);
+            ShowStars(int.Parse(star));
+            UsageCountText.Text = GetToolDetails().Total_using.ToString();
+            LikeCountText.Text = GetToolDetails().Zan.ToString();
+            UpdateTimeText.Text = GetToolDetails().Update_time.ToString(StringDecoder.Decode(-2010407535));
+            SummaryText.Text = GetToolDetails().Summary;
+            CommentCountText.Text = GetToolDetails().Comment_num.ToString();
+        }
+
+        private void DownloadButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.Dispatcher.Invoke(new Action(StopDownload));
+        }
+
+        private void SetDetailsVisible()
+        {
+            LoadingGrid.Visibility = Visibility.Visible;
+            ProgressGrid.Visibility = Visibility.Visible;
+            DownloadGrid.Visibility = Visibility.Visible;
+            FileListGrid.Visibility = Visibility.Collapsed;
+            ReloadButton.Visibility = Visibility.Collapsed;
+            LoadingOverlayPanel.Visibility = Visibility.Collapsed;
+        }
+
+        private void SetFileListVisible()
+        {
+            LoadingGrid.Visibility = Visibility.Collapsed;
+            ProgressGrid.Visibility = Visibility.Collapsed;
+            DownloadGrid.Visibility = Visibility.Collapsed;
+            FileListGrid.Visibility = Visibility.Visible;
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = fileResult.list;
+            FileListBox.UpdateLayout();
+        }
+
+        private async Task DownloadAll()
+        {
+            bool hasData = false;
+            int errorCount = 0;
+            bool reportSucceeded = false;
+            string cacheKey = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
+            if (toolFilesList.Count > 0)
+            {
+                this.Dispatcher.Invoke(new Action(StartBusy));
+                FileRepository.isStop = false;
+                ShowFileList();
+                List<string> fileIds = new List<string>();
+                foreach (FileDetails file in toolFilesList)
+                {
+                    fileIds.Add(file.file_id);
+                }
+                DownloadDataResult downloadResult = await FileRepository.DownloadCheckData(AppState.GetCurrentUser().Token, fileIds.ToArray(), ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                ParallelOptions parallelOptions = new ParallelOptions();
+                parallelOptions.MaxDegreeOfParallelism = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010385178)]);
+                Parallel.For(0, toolFilesList.Count, parallelOptions, (index, loopState) => DownloadFileItem(index, loopState, downloadResult, cacheKey, ref hasData, ref errorCount, ref reportSucceeded));
+                ShowDetails();
+                this.Dispatcher.Invoke(new Action(ShowCancelButton));
+                if (errorCount == 0 && hasData)
+                {
+                    this.Dispatcher.Invoke(new Action(HideDownloadButton));
+                    if (reportSucceeded)
+                    {
+                        MessageDialog.ys(MessageKind.Information, StringDecoder.Decode(-2010385162), null);
+                    }
+                    else
+                    {
+                        MessageDialog.ys(MessageKind.Information, StringDecoder.Decode(-2010385273), null);
+                    }
+                }
+                else if (!_isDownloadFinish && hasData)
+                {
+                    StartDownload();
+                }
+                else if (!hasData)
+                {
+                    this.Dispatcher.Invoke(new Action(ShowRetryView));
+                }
+                else
+                {
+                    this.Dispatcher.Invoke(new Action(ShowPauseButton));
+                }
+            }
+            else
+            {
+                this.Dispatcher.Invoke(new Action(ShowEmptyView));
+            }
+        }
+
+        private void StartBusy()
+        {
+            DownloadButton.Content = StringDecoder.Decode(-2010404742);
+            DownloadButton.IsEnabled = true;
+            DownloadButton.Visibility = Visibility.Visible;
+        }
+
+        private void ShowCancelButton()
+        {
+            CancelButton.Visibility = Visibility.Visible;
+            PauseButton.Visibility = Visibility.Collapsed;
+            StartButton.Visibility = Visibility.Collapsed;
+        }
+
+        private void HideDownloadButton()
+        {
+            DownloadButton.Visibility = Visibility.Collapsed;
+        }
+
+        private void ShowRetryView()
+        {
+            DownloadButton.Visibility = Visibility.Collapsed;
+            CancelButton.Visibility = Visibility.Visible;
+            PauseButton.Visibility = Visibility.Collapsed;
+            StartButton.Visibility = Visibility.Collapsed;
+            FileListGrid.Visibility = Visibility.Visible;
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = fileResult.list;
+            FileListBox.UpdateLayout();
+            ReloadButton.Visibility = Visibility.Visible;
+            LoadingOverlayPanel.Visibility = Visibility.Visible;
+        }
+
+        private void ShowPauseButton()
+        {
+            CancelButton.Visibility = Visibility.Collapsed;
+            PauseButton.Visibility = Visibility.Visible;
+            DownloadButton.Visibility = Visibility.Collapsed;
+        }
+
+        private void ShowEmptyView()
+        {
+            DownloadButton.Visibility = Visibility.Collapsed;
+            CancelButton.Visibility = Visibility.Visible;
+            PauseButton.Visibility = Visibility.Collapsed;
+            StartButton.Visibility = Visibility.Collapsed;
+            FileListGrid.Visibility = Visibility.Visible;
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = fileResult.list;
+            FileListBox.UpdateLayout();
+            ReloadButton.Visibility = Visibility.Visible;
+            LoadingOverlayPanel.Visibility = Visibility.Visible;
+        }
+
+        private void StopDownload()
+        {
+            _isDownloadFinish = true;
+            DownloadButton.IsEnabled = false;
+            DownloadButton.Content = StringDecoder.Decode(-2010383769);
+        }
+    }
+}
