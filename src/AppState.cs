@@ -100,7 +100,7 @@ public static class AppState
             }
             catch (Exception)
             {
-                MessageDialog.ys(MessageKind.Error, StringDecoder.Decode(-2010406972), null);
+                MessageDialog.Show(MessageKind.Error, StringDecoder.Decode(-2010406972), null);
             }
         }
         return str;

@@ -42,7 +42,7 @@ public sealed class UpdateChecker2
         {
             updateUrl = EncryptHelper.Decrypt(overrideUrl);
         }
-        Logger.Instance().Write(StringDecoder.Decode(-2010408783) + updateUrl);
+        Logger.GetInstance().Log(StringDecoder.Decode(-2010408783) + updateUrl);
 
         Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;
         HttpClient httpClient = new HttpClient();
@@ -91,7 +91,7 @@ public sealed class UpdateChecker2
                         if (File.Exists(packagePath))
                         {
                             string fileVersion = FileVersionInfo.GetVersionInfo(packagePath).FileVersion;
-                            if (version.ToString() == fileVersion)
+                            if (!string.IsNullOrWhiteSpace(fileVersion) && Version.Parse(fileVersion) == version)
                             {
                                 try
                                 {
@@ -99,7 +99,7 @@ public sealed class UpdateChecker2
                                 }
                                 catch (Exception ex)
                                 {
-                                    Logger.Instance().Write(ex);
+                                    Logger.GetInstance().Log(ex);
                                 }
                             }
                             else if (!string.IsNullOrWhiteSpace(fileVersion) && Version.Parse(fileVersion) != currentVersion)
@@ -114,5 +114,13 @@ public sealed class UpdateChecker2
             }
         }
         return updated;
+    }
+
+    /// <summary>
+    /// Opens the window that downloads the new version.
+    /// </summary>
+    public static void Invoke()
+    {
+        new App.Views.UpdateProgressWindow().Show();
     }
 }

@@ -42,7 +42,7 @@ namespace App.Views
         private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
             e.Handled = true;
-            Logger.Instance().Handler(e.Exception);
+            Logger.GetInstance().Log(e.Exception);
         }
         /// <summary>
         /// Apps the unhandled exception.
@@ -51,7 +51,7 @@ namespace App.Views
         /// <param name="e">E.</param>
         private void App_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Logger.Instance().Handler(e.ExceptionObject.ToString());
+            Logger.GetInstance().Log(e.ExceptionObject.ToString());
         }
         #endregion
 
@@ -124,7 +124,7 @@ namespace App.Views
                 if (envTmpParam != string.Empty && envTmpParam.Trim() == "web")
                 {
                     this.Shutdown();
-
+                    return;
                 }
                 else
                 {
@@ -146,14 +146,16 @@ namespace App.Views
                             catch (Exception ex)
                             {
                                 MessageBox.Show("当前程序中含有不共享改程序集的进程！无法强制关闭", "错误提示");
-                                Logger.Instance().Handler(ex);
+                                Logger.GetInstance().Log(ex);
                                 this.Shutdown();
+                                return;
                             }
                         }
                     }
                     else
                     {
                         this.Shutdown();
+                        return;
                     }
                 }
             }
@@ -162,7 +164,7 @@ namespace App.Views
             {
                 if (!ConfigLoader.LoadSettings())
                 {
-                    MessageDialog.ShowMessage(MessageKind.ERROR, this.FindResource(StringDecoder.Decode(-2010409757)).ToString(), StringDecoder.Decode(-2010409729), this.FindResource(StringDecoder.Decode(-2010409729)).ToString(), FilePath.failureIco);
+                    MessageDialog.Show(MessageKind.Error, this.FindResource(StringDecoder.Decode(-2010409757)).ToString(), StringDecoder.Decode(-2010409729), this.FindResource(StringDecoder.Decode(-2010409729)).ToString(), FilePath.failureIco);
                     return;
                 }
 
@@ -185,13 +187,13 @@ namespace App.Views
                 string messageKey = ExceptionClassifier.Classify(ex);
                 if (!string.IsNullOrWhiteSpace(messageKey))
                 {
-                    MessageDialog.ShowMessage(MessageKind.FAILURE, this.FindResource(StringDecoder.Decode(-2010409845)).ToString(), messageKey, this.FindResource(messageKey).ToString(), FilePath.failureIco);
+                    MessageDialog.Show(MessageKind.Error, this.FindResource(StringDecoder.Decode(-2010409845)).ToString(), messageKey, this.FindResource(messageKey).ToString(), FilePath.failureIco);
                 }
                 else
                 {
-                    MessageDialog.ShowMessage(MessageKind.FAILURE, this.FindResource(StringDecoder.Decode(-2010409845)).ToString(), FilePath.failureIco);
+                    MessageDialog.Show(MessageKind.Error, this.FindResource(StringDecoder.Decode(-2010409845)).ToString(), FilePath.failureIco);
                 }
-                Logger.Instance().Handler(ex);
+                Logger.GetInstance().Log(ex);
                 this.Shutdown();
             }
             
@@ -202,7 +204,11 @@ namespace App.Views
         /// </summary>
         private void StartWithSwitchConfig()
         {
-            IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, AppState.appDataPath).ToBool();
+            if (IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, AppState.appDataPath).ToBool())
+            {
+                OnSwitchConfigConfirm(this, EventArgs.Empty);
+                return;
+            }
             StartApp();
         }
 
@@ -211,8 +217,8 @@ namespace App.Views
         /// </summary>
         private void OnSwitchConfigConfirm(object sender, EventArgs e)
         {
-            MessageDialog.ShowMessage(MessageKind.QUESTION, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
-            if (!MessageDialog.IsConfirmed)
+            MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
+            if (!MessageDialog.Confirmed)
             {
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, StringDecoder.Decode(-2010409805), AppState.appDataPath);
             }

@@ -85,7 +85,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.Instance().Handler(ex);
+                Logger.GetInstance().Log(ex);
                     Environment.Exit(1);
                
             }
@@ -145,7 +145,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.Instance().Handler(ex);
+                Logger.GetInstance().Log(ex);
                 Environment.Exit(1);
             }
         }
@@ -165,7 +165,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.Instance().Handler(ex);
+                Logger.GetInstance().Log(ex);
                 return false;
             }
         }

@@ -1,0 +1,48 @@
+using System;
+
+/// <summary>
+/// The texts that the obfuscator took out of the code, by id; the same id is the same text everywhere.
+/// </summary>
+public static class StringDecoder
+{
+    public static string Decode(int id)
+    {
+        switch (id)
+        {
+            // start-up, settings file, update check
+            case -2010407406: return "/ToolBoxConfig.ini";
+            case -2010409023: return "Config";
+            case -2010409041: return "";
+            case -2010409079: return "true";
+            case -2010409805: return "false";
+            case -2010409888: return "zh-CN";
+            case -2010409857: return "en-US";
+            case -2010409757: return "LoadSettingsFailed";
+            case -2010409729: return "Common_Error";
+            case -2010409845: return "StartupFailed";
+            case -2010409817: return "SwitchConfigQuestion";
+            case -2010408295: return "IsBeta";
+            case -2010408278: return "UpdateXmlUrl";
+            case -2010408122: return "BetaUpdateXmlUrl";
+            case -2010408783: return "Update address: ";
+            case -2010408632: return "utf-8";
+            case -2010408111: return "update";
+            case -2010408096: return "version";
+            case -2010408612: return "enable";
+            case -2010408158: return "/ToolBox/ToolBox.exe";
+            case -2010408585: return "A new version of ToolBox is available and will be downloaded now.";
+            case -2010408962: return "UpdateNotice";
+            // data folder and file id lists
+            case -2010407218: return "DataPath";
+            case -2010407206: return "ToolBoxData";
+            case -2010407188: return "/ToolBox.txt";
+            case -2010407289: return "ToolBox data folder";
+            case -2010406972: return "The data folder cannot be written.";
+            case -2010407377: return "[";
+            case -2010407369: return "\"";
+            case -2010407361: return ",";
+            case -2010407226: return "]";
+            default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
+        }
+    }
+}

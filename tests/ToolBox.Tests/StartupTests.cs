@@ -1,0 +1,102 @@
+using System.IO;
+using System.Threading.Tasks;
+using BrineNix.ToolBox.Common;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+using Xunit;
+
+namespace ToolBox.Tests
+{
+    [Collection("server")]
+    public sealed class StartupTests
+    {
+        private readonly ServerFixture fixture;
+
+        public StartupTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void Settings_are_loaded_from_the_server_with_the_cdn_prefix_when_the_phone_configure_flag_is_on()
+        {
+            Assert.True(ConfigLoader.LoadSettings());
+
+            Assert.Equal(fixture.Server.BaseAddress + "/cdn/", ConfigLoader.settings["AliOssHttpPrefix"]);
+            Assert.Equal(fixture.Server.BaseAddress + "/update/update.xml", EncryptHelper.Decrypt(ConfigLoader.settings["UpdateXmlUrl"]));
+        }
+
+        [Fact]
+        public void Settings_are_refused_for_an_unknown_client_key()
+        {
+            string key = fixture.Server.State.clientKey;
+            fixture.Server.State.clientKey = "another-key";
+            try
+            {
+                Assert.False(ConfigLoader.LoadSettings());
+            }
+            finally
+            {
+                fixture.Server.State.clientKey = key;
+            }
+        }
+
+        [Fact]
+        public async Task An_update_is_found_only_when_the_server_has_another_version()
+        {
+            Assert.True(ConfigLoader.LoadSettings());
+            string version = fixture.Server.State.updateVersion;
+            try
+            {
+                fixture.Server.State.updateVersion = "1.0.0.0";
+                Assert.False(await UpdateChecker2.InvokeAsync(string.Empty));
+                Assert.Equal("1.0.0.0", UpdateChecker2.LatestVersion);
+
+                fixture.Server.State.updateVersion = "1.2.0.0";
+                Assert.True(await UpdateChecker2.InvokeAsync(string.Empty));
+                Assert.Equal("1.2.0.0", UpdateChecker2.LatestVersion);
+                Assert.Equal("true", IniFileHelper.ReadFileKeyContent("Config", "UpdateNotice", AppState.appDataPath));
+            }
+            finally
+            {
+                fixture.Server.State.updateVersion = version;
+            }
+        }
+
+        [Fact]
+        public void Sign_in_is_accepted_with_the_right_password_and_refused_with_a_wrong_one()
+        {
+            string errMsg = string.Empty;
+            User user = UserRepository.Login("demo", "demo123", ref errMsg);
+            Assert.NotNull(user);
+            Assert.Equal("demo", user.UserName);
+            Assert.False(string.IsNullOrEmpty(user.Token));
+
+            Assert.Null(UserRepository.Login("demo", "wrong", ref errMsg));
+            Assert.Equal("Wrong user name or password.", errMsg);
+        }
+
+        [Fact]
+        public void Settings_file_keys_are_written_into_their_section_and_read_back()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ini");
+            try
+            {
+                Assert.Equal(string.Empty, IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, path));
+
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", path);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, "false", path);
+                IniFileHelper.WriteFileKeyContent("Config", FilePath.AutoLogin, "true", path);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "en", path);
+
+                Assert.Equal("en", IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, path));
+                Assert.False(IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, path).ToBool());
+                Assert.True(IniFileHelper.ReadFileKeyContent("Config", FilePath.AutoLogin, path).ToBool());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
