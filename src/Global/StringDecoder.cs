@@ -42,6 +42,13 @@ public static class StringDecoder
             case -2010407369: return "\"";
             case -2010407361: return ",";
             case -2010407226: return "]";
+            // non-UI files: socket channel, paths, network, cursors
+            // repositories: account, coupons, community, phone binding
+            // repositories: render jobs
+            // repositories: resource library, tools, files
+            // dialogs, pages and controls
+            // community page
+            // main window
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }
