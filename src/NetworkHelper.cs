@@ -54,7 +54,7 @@ public static  class NetworkHelper
         }
         catch (Exception ex)
         {
-            Logger.Instance().Write(ipArdress + v + StringDecoder.Decode(-2010407770) + ex.Message);
+            Logger.GetInstance().Log(ipArdress + v + StringDecoder.Decode(-2010407770) + ex.Message);
         }
         if (pingReply != null)
         {

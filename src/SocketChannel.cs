@@ -264,6 +264,7 @@ public sealed class SocketChannel
                 while (num > 0)
                 {
                     num = source.Receive(receiveBuffer, receiveBuffer.Length, SocketFlags.None);
+                    if (num == 0) throw new SocketException((int)SocketError.NotConnected);
                     int num3 = num - num2;
                     string text2;
                     if (num3 > 1024)
@@ -306,6 +307,7 @@ public sealed class SocketChannel
                 catch
                 {
                 }
+                this.clientSocket = null;
                 try
                 {
                     if (this.disconnected != null)
@@ -316,6 +318,7 @@ public sealed class SocketChannel
                 catch
                 {
                 }
+                break;
             }
         }
     }

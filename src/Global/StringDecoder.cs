@@ -40,9 +40,18 @@ public static class StringDecoder
             case -2010406972: return "The data folder cannot be written.";
             case -2010407377: return "[";
             case -2010407369: return "\"";
-            case -2010407361: return ",";
+            case -2010407361: return "\",";
             case -2010407226: return "]";
             // non-UI files: socket channel, paths, network, cursors
+            case -2010407723: return "127.0.0.1";
+            case -2010414364: return "Listening on {0}";
+            case -2010407637: return "DataDirectory.txt";
+            case -2010407622: return "CacheDirectory.txt";
+            case -2010407479: return "ToolBoxLibrary";
+            case -2010407461: return "ToolBoxCache";
+            case -2010407707: return "http://127.0.0.1:5080/version.html";
+            case -2010407793: return "version=[";
+            case -2010407770: return " ping failed: ";
             // repositories: account, coupons, community, phone binding
             // repositories: render jobs
             // repositories: resource library, tools, files

@@ -61,8 +61,8 @@ namespace App.Views
 			EventHandler<FileDetailsEventArgs> handler = FileSelectionWindow.SelectionCompleted;
 			FileSelectionWindow window = this;
 			FileDetailsEventArgs args = new FileDetailsEventArgs();
-			args.Succeeded(false);
-			args.Files(this.Files());
+			args.Succeeded = false;
+			args.Files = this.Files();
 			handler(window, args);
 		}
 
@@ -103,8 +103,8 @@ namespace App.Views
 				EventHandler<FileDetailsEventArgs> handler = FileSelectionWindow.SelectionCompleted;
 				FileSelectionWindow window = this;
 				args = new FileDetailsEventArgs();
-				args.Succeeded(false);
-				args.Files(new List<FileDetails>());
+				args.Succeeded = false;
+				args.Files = new List<FileDetails>();
 				handler(window, args);
 			}
 			else
@@ -126,8 +126,8 @@ namespace App.Views
 			EventHandler<FileDetailsEventArgs> handler = FileSelectionWindow.SelectionCompleted;
 			FileSelectionWindow window = this;
 			FileDetailsEventArgs args = new FileDetailsEventArgs();
-			args.Succeeded(true);
-			args.Files(list);
+			args.Succeeded = true;
+			args.Files = list;
 			handler(window, args);
 		}
 
