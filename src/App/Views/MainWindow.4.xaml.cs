@@ -197,13 +197,13 @@ namespace App.Views
                                     RenderTask.downloadValueText = StringDecoder.Decode(-2010404131);
                                     RenderTask.RenderingExistFile = true;
                                     RenderTask.PaymentStatus = 2;
-                                    RayvisionTask paidTask = publicSaveClass.PaystatusTaskids.FindLast(MatchesPaidTask);
+                                    GarnonexTask paidTask = publicSaveClass.PaystatusTaskids.FindLast(MatchesPaidTask);
                                     if (paidTask != null)
                                     {
                                         paidTask.PaymentStatus = 2;
                                         publicSaveClass.PaystatusTaskids.Remove(paidTask);
                                     }
-                                    RayvisionTask downloadTask = publicSaveClass.NeedDownLoadId.FindLast(MatchesDownloadTask);
+                                    GarnonexTask downloadTask = publicSaveClass.NeedDownLoadId.FindLast(MatchesDownloadTask);
                                     if (downloadTask != null)
                                     {
                                         publicSaveClass.NeedDownLoadId.Remove(downloadTask);
@@ -222,7 +222,7 @@ namespace App.Views
                                     RenderTask.downloadValue = progress;
                                     RenderTask.downloadValueText = StringDecoder.Decode(-2010404108);
                                     RenderTask.PaymentStatus = 2;
-                                    RayvisionTask cancelledTask = publicSaveClass.PaystatusTaskids.FindLast(MatchesCancelledTask);
+                                    GarnonexTask cancelledTask = publicSaveClass.PaystatusTaskids.FindLast(MatchesCancelledTask);
                                     if (cancelledTask != null)
                                     {
                                         cancelledTask.PaymentStatus = 2;
@@ -239,7 +239,7 @@ namespace App.Views
                                     RenderTask.downloadValue = progress;
                                     RenderTask.downloadValueText = StringDecoder.Decode(-2010404013);
                                     RenderTask.PaymentStatus = 2;
-                                    RayvisionTask failedTask = publicSaveClass.PaystatusTaskids.FindLast(MatchesFailedTask);
+                                    GarnonexTask failedTask = publicSaveClass.PaystatusTaskids.FindLast(MatchesFailedTask);
                                     if (failedTask != null)
                                     {
                                         failedTask.PaymentStatus = 2;
@@ -258,9 +258,9 @@ namespace App.Views
 
         private sealed class DeleteContext
         {
-            public RayvisionTask TargetTask;
+            public GarnonexTask TargetTask;
 
-            public bool IsSameTask(RayvisionTask task)
+            public bool IsSameTask(GarnonexTask task)
             {
                 return task.id == TargetTask.id;
             }
@@ -399,10 +399,10 @@ namespace App.Views
                     state.PageNumber = (int)Parameters[StringDecoder.Decode(-2010404778)];
                 }
                 state.TaskListResponse = RenderingRepository.getTaskList1(1, 100, StringDecoder.Decode(-2010401152), AppState.GetCurrentUser().ID, PathStore.GetPlaceholder());
-                state.TaskResponse = new RayvisionResponse<RayvisionResponsePage<RayvisionTask>>();
-                RayvisionResponsePage<RayvisionTask> page = new RayvisionResponsePage<RayvisionTask>();
-                page.Items = publicSaveClass.RayvisionTaskList;
-                page.Total = publicSaveClass.RayvisionTaskList.Count();
+                state.TaskResponse = new GarnonexResponse<GarnonexResponsePage<GarnonexTask>>();
+                GarnonexResponsePage<GarnonexTask> page = new GarnonexResponsePage<GarnonexTask>();
+                page.Items = publicSaveClass.GarnonexTaskList;
+                page.Total = publicSaveClass.GarnonexTaskList.Count();
                 state.TaskResponse.Data = page;
                 Owner.Dispatcher.Invoke(new Action(state.ApplyTaskList));
             }
@@ -411,8 +411,8 @@ namespace App.Views
             {
                 public TaskListLoader Parent;
                 public int PageNumber;
-                public RayvisionResponse<RayvisionResponsePage<RayvisionTask>> TaskListResponse;
-                public RayvisionResponse<RayvisionResponsePage<RayvisionTask>> TaskResponse;
+                public GarnonexResponse<GarnonexResponsePage<GarnonexTask>> TaskListResponse;
+                public GarnonexResponse<GarnonexResponsePage<GarnonexTask>> TaskResponse;
 
                 internal sealed class TaskPageState
                 {
@@ -425,7 +425,7 @@ namespace App.Views
                 {
                     public TaskListState Parent;
                     public TaskListLoader Owner;
-                    public RayvisionTask Task;
+                    public GarnonexTask Task;
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace App.Views
 {
     public partial class MainWindow2 : Window, INotifyPropertyChanged
     {
-        private void renderTask(RayvisionTask ml)
+        private void renderTask(GarnonexTask ml)
         {
             string reqoutputpath = string.Empty;
             string path = string.Empty;
@@ -213,13 +213,13 @@ namespace App.Views
                             ml.downloadValueText = Application.Current.FindResource("Download_Text10").ToString();
                             ml.RenderingExistFile = true;
                             ml.PaymentStatus = 2;
-                            RayvisionTask rayvisionTask32 = publicSaveClass.PaystatusTaskids.FindLast(rayvision => rayvision.id == ml.id);
+                            GarnonexTask rayvisionTask32 = publicSaveClass.PaystatusTaskids.FindLast(rayvision => rayvision.id == ml.id);
                             if (rayvisionTask32 != null)
                             {
                                 rayvisionTask32.PaymentStatus = 2;
                                 publicSaveClass.PaystatusTaskids.Remove(rayvisionTask32);
                             }
-                            RayvisionTask rayvisionTask33 = publicSaveClass.NeedDownLoadId.FindLast(rayvision => rayvision.id == ml.id);
+                            GarnonexTask rayvisionTask33 = publicSaveClass.NeedDownLoadId.FindLast(rayvision => rayvision.id == ml.id);
                             if (rayvisionTask33 != null)
                             {
                                 publicSaveClass.NeedDownLoadId.Remove(rayvisionTask33);
@@ -240,7 +240,7 @@ namespace App.Views
                             ml.downloadValue = RealProgress2;
                             ml.downloadValueText = Application.Current.FindResource("Download_Text4").ToString();
                             ml.PaymentStatus = 2;
-                            RayvisionTask rayvisionTask34 = publicSaveClass.PaystatusTaskids.FindLast(rayvision => rayvision.id == ml.id);
+                            GarnonexTask rayvisionTask34 = publicSaveClass.PaystatusTaskids.FindLast(rayvision => rayvision.id == ml.id);
                             if (rayvisionTask34 != null)
                             {
                                 rayvisionTask34.PaymentStatus = 2;
@@ -364,7 +364,7 @@ namespace App.Views
                     string line_t2 = string.Empty;
                     double RealProgress2 = 0;
 
-                    RayvisionTask rayvisionTask31 = publicSaveClass.RayvisionTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
+                    GarnonexTask rayvisionTask31 = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
                     rayvisionTask31.taskStatus = -1;
                     rayvisionTask31.UploadText = Application.Current.FindResource("Upload_Analysis").ToString();
 
@@ -431,7 +431,7 @@ namespace App.Views
                             string line_t4 = str4.ReadLine();
                             RealProgress2 = 0;
 
-                            rayvisionTask31 = publicSaveClass.RayvisionTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
+                            rayvisionTask31 = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
                             rayvisionTask31.taskStatus = -1;
 
 
@@ -474,14 +474,14 @@ namespace App.Views
                         Logger.instance().factorys(@"cccccccccccccccccccccccc" + Convert.ToString(100));
                         rayvisionTask31.PreviewExistFile = true;
                         Logger.instance().factorys(d);
-                        RayvisionTask rayvisionTask = publicSaveClass.RayvisionTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
+                        GarnonexTask rayvisionTask = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
                         if (rayvisionTask != null)
                         {
                             Logger.instance().factorys(rayvisionTask.SceneName);
                         }
                         else
                         {
-                            if (publicSaveClass.RayvisionTaskList == null)
+                            if (publicSaveClass.GarnonexTaskList == null)
                             {
                                 Logger.instance().factorys(@"dddddddddddd");
 

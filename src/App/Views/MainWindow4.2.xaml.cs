@@ -226,9 +226,9 @@ namespace App.Views
 
 				public int pageIndex;
 
-				public RayvisionResponse<RayvisionResponsePage<RayvisionTask>> response;
+				public GarnonexResponse<GarnonexResponsePage<GarnonexTask>> response;
 
-				private static Func<RayvisionTask, int> taskIdSelector;
+				private static Func<GarnonexTask, int> taskIdSelector;
 			}
 		}
 
@@ -451,7 +451,7 @@ namespace App.Views
 
 			public int taskId;
 
-			public bool Matches(RayvisionTask task)
+			public bool Matches(GarnonexTask task)
 			{
 				return task.id == this.taskId;
 			}
@@ -582,9 +582,9 @@ namespace App.Views
 
 		private sealed class AbortTaskContext
 		{
-			public RayvisionTask task;
+			public GarnonexTask task;
 
-			public bool Matches(RayvisionTask candidate)
+			public bool Matches(GarnonexTask candidate)
 			{
 				return candidate.id == this.task.id;
 			}
@@ -592,9 +592,9 @@ namespace App.Views
 
 		private sealed class DeleteTaskContext
 		{
-			public RayvisionTask task;
+			public GarnonexTask task;
 
-			public bool Matches(RayvisionTask candidate)
+			public bool Matches(GarnonexTask candidate)
 			{
 				return candidate.id == this.task.id;
 			}

@@ -32,7 +32,7 @@ namespace App.Views
 							if (State != -3)
 							{
 								MainWindow4 window = Owner.Commands.Owner;
-								RenderingUpData item = Owner.Item;
+								GarnonexTask item = Owner.Item;
 								string outputFileName = string.Empty;
 								string localOutput = string.Empty;
 								Random random = new Random();
