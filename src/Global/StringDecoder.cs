@@ -44,6 +44,8 @@ public static class StringDecoder
             case -2010407226: return "]";
             // non-UI files: socket channel, paths, network, cursors
             // repositories: account, coupons, community, phone binding
+            case -2010408367: return "取消关注成功";
+            case -2010408331: return "关注成功";
             // repositories: render jobs
             // repositories: resource library, tools, files
             // dialogs, pages and controls

@@ -1,0 +1,18 @@
+namespace BrineNix.ToolBox.Model.Data
+{
+    /// <summary>A comment of a community topic, with its replies.</summary>
+    public sealed class TopicComment<T>
+    {
+        public long CommentId { get; set; }
+
+        public long TopicId { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Content { get; set; }
+
+        public int LikeCount { get; set; }
+
+        public T Replies { get; set; }
+    }
+}
