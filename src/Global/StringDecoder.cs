@@ -53,6 +53,8 @@ public static class StringDecoder
             case -2010407793: return "version=[";
             case -2010407770: return " ping failed: ";
             // repositories: account, coupons, community, phone binding
+            case -2010408367: return "取消关注成功";
+            case -2010408331: return "关注成功";
             // repositories: render jobs
             // repositories: resource library, tools, files
             // dialogs, pages and controls
