@@ -5,11 +5,13 @@ namespace BrineNix.ToolBox.Common
     /// </summary>
     public static class FilePath
     {
-        public static string loginSection = "Login";
+        /// <summary>The settings file's section, the same as StringDecoder id -2010409023.</summary>
+        public static string loginSection = "Config";
 
         /// <summary>The language choice: "other" is Chinese, anything else English.</summary>
         public static string UserNameKey = "Environment";
 
+        /// <summary>Set when an update is found (id -2010408962); the start-up then asks in NoticeWindow.</summary>
         public static string switchConfigKey = "SwitchConfig";
 
         /// <summary>The user name remembered for the sign-in window.</summary>

@@ -31,7 +31,7 @@ public static class StringDecoder
             case -2010408612: return "enable";
             case -2010408158: return "/ToolBox/ToolBox.exe";
             case -2010408585: return "A new version of ToolBox is available and will be downloaded now.";
-            case -2010408962: return "UpdateNotice";
+            case -2010408962: return "SwitchConfig";
             // data folder and file id lists
             case -2010407218: return "DataPath";
             case -2010407206: return "ToolBoxData";
@@ -47,6 +47,18 @@ public static class StringDecoder
             // repositories: render jobs
             // repositories: resource library, tools, files
             // dialogs, pages and controls
+            case -2010395398: return "href";
+            case -2010415012: return "explorer.exe";
+            case -2010413624: return "ImagePath";
+            case -2010413673: return "IImageSource";
+            case -2010409853: return "0";
+            case -2010412662: return "1";
+            case -2010411483: return "2";
+            case -2010383407: return "Images/type/0.png";
+            case -2010383553: return "Images/type/1.png";
+            case -2010383374: return "Images/type/2.png";
+            case -2010383470: return "Images/type/other.png";
+            case -2010393982: return "False";
             // community page
             // main window
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");

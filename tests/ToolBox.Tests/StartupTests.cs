@@ -55,7 +55,7 @@ namespace ToolBox.Tests
                 fixture.Server.State.updateVersion = "1.2.0.0";
                 Assert.True(await UpdateChecker2.InvokeAsync(string.Empty));
                 Assert.Equal("1.2.0.0", UpdateChecker2.LatestVersion);
-                Assert.Equal("true", IniFileHelper.ReadFileKeyContent("Config", "UpdateNotice", AppState.appDataPath));
+                Assert.Equal("true", IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, AppState.appDataPath));
             }
             finally
             {
@@ -86,12 +86,12 @@ namespace ToolBox.Tests
 
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", path);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, "false", path);
-                IniFileHelper.WriteFileKeyContent("Config", FilePath.AutoLogin, "true", path);
+                IniFileHelper.WriteFileKeyContent("Other", FilePath.AutoLogin, "true", path);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "en", path);
 
                 Assert.Equal("en", IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, path));
                 Assert.False(IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, path).ToBool());
-                Assert.True(IniFileHelper.ReadFileKeyContent("Config", FilePath.AutoLogin, path).ToBool());
+                Assert.True(IniFileHelper.ReadFileKeyContent("Other", FilePath.AutoLogin, path).ToBool());
             }
             finally
             {

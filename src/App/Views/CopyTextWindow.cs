@@ -57,13 +57,13 @@ namespace App.Views
                     System.Windows.Clipboard.SetDataObject(this.MessageTextBox.Text);
                 }
 
-                MessageDialog.ShowMessage(MessageKind.INFORMATION, this.FindResource("Message_tbns_2").ToString());
+                MessageDialog.Show(MessageKind.Information, this.FindResource("Message_tbns_2").ToString());
             }
             catch (Exception ex)
             {
-                Logger.Instance().Handler(ex);
+                Logger.GetInstance().Log(ex);
 
-                MessageDialog.ShowMessage(MessageKind.ERROR, this.FindResource("Message_tbns_3").ToString());
+                MessageDialog.Show(MessageKind.Error, this.FindResource("Message_tbns_3").ToString());
             }
         }
 

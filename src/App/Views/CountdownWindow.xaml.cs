@@ -99,7 +99,7 @@ namespace App.Views
         private void OnCloseClick(object sender, RoutedEventArgs e)
         {
             Close();
-            Owner.Activate();
+            OwnerWindow?.Activate();
         }
 
         private void OnDragMouseDown(object sender, MouseButtonEventArgs e)

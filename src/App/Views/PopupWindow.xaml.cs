@@ -55,7 +55,7 @@ namespace App.Views
         {
             Action action;
 
-            if (IsActive)
+            if (!IsActive)
             {
                 action = GoToInactiveState;
             }

@@ -49,7 +49,7 @@ namespace App.Views
         {
             StatusEventArgs status = new StatusEventArgs();
             status.Succeeded = false;
-            closeDialogHandler(this, status);
+            closeDialogHandler?.Invoke(this, status);
             this.Close();
         }
 
@@ -82,7 +82,7 @@ namespace App.Views
             StatusEventArgs status = new StatusEventArgs();
             status.Succeeded = true;
             status.Message = txt;
-            closeDialogHandler(this, status);
+            closeDialogHandler?.Invoke(this, status);
             this.Close();
         }
 

@@ -43,6 +43,7 @@ namespace App.Views
         {
             e.Handled = true;
             Logger.GetInstance().Log(e.Exception);
+            ShowErrorText(e.Exception.ToString());
         }
         /// <summary>
         /// Apps the unhandled exception.
@@ -52,6 +53,20 @@ namespace App.Views
         private void App_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             Logger.GetInstance().Log(e.ExceptionObject.ToString());
+            ShowErrorText(e.ExceptionObject.ToString());
+        }
+
+        /// <summary>
+        /// Shows an unhandled error's text in the window that copies it, on the dispatcher.
+        /// </summary>
+        private void ShowErrorText(string text)
+        {
+            Dispatcher.Invoke(new Action(() =>
+            {
+                CopyTextWindow window = new CopyTextWindow();
+                window.SetMessage(text);
+                window.ShowDialog();
+            }));
         }
         #endregion
 
@@ -206,7 +221,9 @@ namespace App.Views
         {
             if (IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, AppState.appDataPath).ToBool())
             {
-                OnSwitchConfigConfirm(this, EventArgs.Empty);
+                NoticeWindow notice = new NoticeWindow();
+                notice.Closed += OnSwitchConfigConfirm;
+                notice.Show();
                 return;
             }
             StartApp();
@@ -217,11 +234,6 @@ namespace App.Views
         /// </summary>
         private void OnSwitchConfigConfirm(object sender, EventArgs e)
         {
-            MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
-            if (!MessageDialog.Confirmed)
-            {
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, StringDecoder.Decode(-2010409805), AppState.appDataPath);
-            }
             StartApp();
         }
 

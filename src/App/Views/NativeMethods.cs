@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+
+namespace App.Views
+{
+    /// <summary>
+    /// The user32 calls that place a window over an element and build a cursor from an icon.
+    /// </summary>
+    public static class NativeMethods
+    {
+        /// <summary>A point in device pixels (POINT).</summary>
+        public struct Point2
+        {
+            public int X;
+
+            public int Y;
+
+            public Point2(Point point)
+            {
+                X = (int)point.X;
+                Y = (int)point.Y;
+            }
+        }
+
+        /// <summary>ICONINFO: ecz is fIcon (false for a cursor), eda/edb the hot spot.</summary>
+        public struct IconInfo
+        {
+            public bool ecz;
+
+            public int eda;
+
+            public int edb;
+
+            public IntPtr hbmMask;
+
+            public IntPtr hbmColor;
+        }
+
+        [DllImport("user32.dll")]
+        public static extern bool ClientToScreen(IntPtr hwnd, ref Point2 point);
+
+        [DllImport("user32.dll")]
+        public static extern bool MoveWindow(IntPtr hwnd, int x, int y, int width, int height, bool repaint);
+
+        /// <summary>GetIconInfo: reads an icon's bitmaps and hot spot.</summary>
+        [DllImport("user32.dll", EntryPoint = "GetIconInfo")]
+        public static extern bool ecy(IntPtr hIcon, ref IconInfo info);
+
+        /// <summary>CreateIconIndirect: makes an icon or cursor from the info.</summary>
+        [DllImport("user32.dll", EntryPoint = "CreateIconIndirect")]
+        public static extern IntPtr ecy(ref IconInfo info);
+    }
+}
