@@ -32,6 +32,8 @@ public static class StringDecoder
             case -2010408158: return "/ToolBox/ToolBox.exe";
             case -2010408585: return "A new version of ToolBox is available and will be downloaded now.";
             case -2010408962: return "SwitchConfig";
+            case -2010414424: return "Lang";
+            case -2010414882: return "SignOutClient";
             // data folder and file id lists
             case -2010407218: return "DataPath";
             case -2010407206: return "ToolBoxData";
