@@ -507,6 +507,12 @@ namespace App.Views
             }
         }
 
+        // The CouponSlot clicks in the templates have no connection id: the loader finds their handlers by name here.
+        internal Delegate _CreateDelegate(Type delegateType, string handler)
+        {
+            return Delegate.CreateDelegate(delegateType, this, handler);
+        }
+
         [DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never), GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
         void IComponentConnector.Connect(int connectionId, object target)
         {
