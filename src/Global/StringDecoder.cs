@@ -74,6 +74,17 @@ public static class StringDecoder
             case -2010393982: return "False";
             // community page
             // main window
+            case -2010404635: return "LoadingStoryboard";
+            case -2010403658: return "stpInstallImageBar";
+            case -2010406060: return "imgDownload";
+            case -2010406252: return "lbxMaterials";
+            case -2010406165: return "stpMore";
+            case -2010406265: return "stpNoMore";
+            case -2010403500: return "stpLoading";
+            case -2010406236: return "imgCategory";
+            case -2010406180: return "txtMaterialCount";
+            case -2010392348: return "/black/";
+            case -2010392343: return "/white/";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }
