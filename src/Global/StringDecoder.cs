@@ -73,6 +73,10 @@ public static class StringDecoder
             case -2010383470: return "Images/type/other.png";
             case -2010393982: return "False";
             // community page
+            case -2010409573: return "评论不能为空！";
+            case -2010408350: return "+ 关注";
+            case -2010408428: return "已关注";
+            case -2010408446: return "#FF999999";
             // main window
             case -2010404635: return "LoadingStoryboard";
             case -2010403658: return "stpInstallImageBar";

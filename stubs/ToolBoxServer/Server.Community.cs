@@ -16,9 +16,12 @@ namespace ToolBoxServer
                 t.topicId,
                 t.createBy,
                 userName = State.users.FirstOrDefault(u => u.ID == t.createBy)?.UserName,
+                headerUrl = State.users.FirstOrDefault(u => u.ID == t.createBy)?.HeaderUrl.Replace("{base}", BaseAddress),
                 t.description,
-                shortdescription = t.description.Length > 200 ? t.description.Substring(0, 200) + "…" : t.description,
-                likeCount = LikeCount("topic/" + t.topicId)
+                // at most 230 characters: the client takes a longer text for the full description
+                shortdescription = t.description.Length > 230 ? t.description.Substring(0, 229) + "…" : t.description,
+                likeCount = LikeCount("topic/" + t.topicId),
+                commentCount = State.comments.Count(c => c.TopicId == t.topicId)
             }), args);
         }
 
@@ -28,7 +31,8 @@ namespace ToolBoxServer
             long topicId = (long)args["topicId"];
             return Page(State.comments.Where(c => c.TopicId == topicId).OrderByDescending(c => c.CommentId).Select(c => new
             {
-                c.CommentId, c.TopicId, c.UserName, c.Content, LikeCount = LikeCount("comment/" + c.CommentId), Replies = RepliesOf(c.CommentId)
+                c.CommentId, c.TopicId, c.UserName, HeaderUrl = State.users.FirstOrDefault(u => u.UserName == c.UserName)?.HeaderUrl.Replace("{base}", BaseAddress),
+                c.Content, LikeCount = LikeCount("comment/" + c.CommentId), Replies = RepliesOf(c.CommentId)
             }), args);
         }
 

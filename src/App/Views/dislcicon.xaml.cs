@@ -46,9 +46,10 @@ namespace App.Views
         {
         }
 
+        // The feed list shows the topics kept in circles: the first page is loaded when the page loads, later pages are added on scroll.
         private void RegisterWithHost()
         {
-            HostBridge.atr().acm(HostBridge.ats(), string.Empty, new object[] { this });
+            this.CircleList.ItemsSource = this.circles;
         }
 
         private void ShowComments_Click(object d, RoutedEventArgs e)
@@ -59,17 +60,17 @@ namespace App.Views
                 CircleContent cc = sender.Tag as CircleContent;
                 if(cc != null)
                 {
-                    Grid sp = VisualTreeHelperEx.aae<Grid>(((Grid)sender.Parent).Parent).ToList()[2];
+                    Grid sp = VisualTreeHelperEx.FindChildren<Grid>(((Grid)sender.Parent).Parent).ToList()[2];
                     if(sp != null)
                     {
                         if(sp.Visibility == Visibility.Collapsed)
                         {
                             ListBox top = null;
                             sp.Visibility = Visibility.Visible;
-                            StackPanel sp1 = VisualTreeHelperEx.aae<StackPanel>(sp).ToList()[0];
+                            StackPanel sp1 = VisualTreeHelperEx.FindChildren<StackPanel>(sp).ToList()[0];
                             if(sp1 != null)
                             {
-                                Image img = VisualTreeHelperEx.aae<Image>(sp1).FirstOrDefault();
+                                Image img = VisualTreeHelperEx.FindChildren<Image>(sp1).FirstOrDefault();
                                 if(img != null)
                                 {
                                     BitmapImage header = new BitmapImage();
@@ -80,7 +81,7 @@ namespace App.Views
                                     img.Source = header;
                                 }
                             }
-                            top = VisualTreeHelperEx.aae<ListBox>(sp).FirstOrDefault();
+                            top = VisualTreeHelperEx.FindChildren<ListBox>(sp).FirstOrDefault();
                             if(top != null)
                             {
                                 RenderingResult<List<TopicComment<List<CommentReply>>>> rdata = UserRepository.gettopiccomment(cc.topicId, 1, 10, AppState.GetCurrentUser().ID);
@@ -143,13 +144,13 @@ namespace App.Views
                         if (textBlock.Text.Length > 230 )
                         {
                             textBlock.Text = tag.shortdescription;
-                            sender.Content = "收起";
+                            sender.Content = "展开";
                             sender.FIcon = "厷";
                         }
                         else
                         {
                             textBlock.Text = tag.description;
-                            sender.Content = "展开";
+                            sender.Content = "收起";
                             sender.FIcon = "虋";
                         }
                        
@@ -248,6 +249,8 @@ namespace App.Views
 
         private void Page_Loaded(object d, RoutedEventArgs e)
         {
+            this.pageIndex = 1;
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoadCircles));
         }
 
         private void SubmitComment_Click(object d, RoutedEventArgs e)
@@ -255,20 +258,20 @@ namespace App.Views
             if (d != null)
             {
                 CouponSlot sender = d as CouponSlot;
-                TextBox inputBox = VisualTreeHelperEx.aae<TextBox>(sender.Parent).First();
+                TextBox inputBox = VisualTreeHelperEx.FindChildren<TextBox>(sender.Parent).First();
                 if (sender != null && sender.Tag != null && inputBox != null)
                 {
                     CircleContent cc = sender.Tag as CircleContent;
                     if (inputBox.Text == string.Empty)
                     {
-                        MessageDialog.ys(global::MessageKind.WARNING, StringDecoder.Decode(-2010409573), null);
+                        MessageDialog.Show(global::MessageKind.Warning, StringDecoder.Decode(-2010409573), null);
                     }
                     else
                     {
                         RenderingResultData1 retData = UserRepository.savecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, cc.topicId, inputBox.Text);
                         if (retData != null && retData.result)
                         {
-                            ListBox topicList = VisualTreeHelperEx.aae<ListBox>(((StackPanel)sender.Parent).Parent).ToList()[0];
+                            ListBox topicList = VisualTreeHelperEx.FindChildren<ListBox>(((StackPanel)sender.Parent).Parent).ToList()[0];
                             if (topicList != null)
                             {
                                 RenderingResult<List<TopicComment<List<CommentReply>>>> rdata = UserRepository.gettopiccomment(cc.topicId, 1, 10, AppState.GetCurrentUser().ID);
@@ -295,10 +298,10 @@ namespace App.Views
                 Button button = d as Button;
                 if (button != null && button.Tag != null)
                 {
-                    StackPanel panel = VisualTreeHelperEx.aae<StackPanel>(((StackPanel)button.Parent).Parent).ToList()[1];
+                    StackPanel panel = VisualTreeHelperEx.FindChildren<StackPanel>(((StackPanel)button.Parent).Parent).ToList()[1];
                     if (panel != null)
                     {
-                        Image img = VisualTreeHelperEx.aae<Image>(panel).ToList()[0];
+                        Image img = VisualTreeHelperEx.FindChildren<Image>(panel).ToList()[0];
                         if (img != null)
                         {
                             BitmapImage header = new BitmapImage();
@@ -329,20 +332,20 @@ namespace App.Views
                 if (sender != null && sender.Tag != null)
                 {
                     TopicComment<List<CommentReply>> tag = sender.Tag as TopicComment<List<CommentReply>>;
-                    StackPanel parent = VisualTreeHelperEx.aae<StackPanel>(((StackPanel)sender.Parent).Parent).ToList()[1];
-                    TextBox box2 = VisualTreeHelperEx.aae<TextBox>(parent).ToList()[0];
+                    StackPanel parent = VisualTreeHelperEx.FindChildren<StackPanel>(((StackPanel)sender.Parent).Parent).ToList()[1];
+                    TextBox box2 = VisualTreeHelperEx.FindChildren<TextBox>(parent).ToList()[0];
                     if (box2 != null)
                     {
                         if (box2.Text == string.Empty)
                         {
-                            MessageDialog.ys(global::MessageKind.WARNING, "回复不能为空！", null);
+                            MessageDialog.Show(global::MessageKind.Warning, "回复不能为空！", null);
                         }
                         else
                         {
                             RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, 0L);
                             if ((rdata != null) && rdata.result)
                             {
-                                ListBox replyList = VisualTreeHelperEx.aae<ListBox>(((StackPanel)sender.Parent).Parent).First();
+                                ListBox replyList = VisualTreeHelperEx.FindChildren<ListBox>(((StackPanel)sender.Parent).Parent).First();
                                 RenderingResult<List<CommentReply>> replies = UserRepository.getrecomment(tag.CommentId, 1, 10);
                                 if (replies != null && replies.data != null && replies.data.Count > 0)
                                 {
@@ -373,18 +376,18 @@ namespace App.Views
                 if (sender != null && sender.Tag != null)
                 {
                     CommentReply tag = sender.Tag as CommentReply;
-                    StackPanel parent = VisualTreeHelperEx.aae<StackPanel>(((StackPanel)sender.Parent).Parent).ToList()[1];
+                    StackPanel parent = VisualTreeHelperEx.FindChildren<StackPanel>(((StackPanel)sender.Parent).Parent).ToList()[1];
                     ListBox replyListBox = parent.Tag as ListBox;
-                    TextBox box2 = VisualTreeHelperEx.aae<TextBox>(parent).ToList()[0];
+                    TextBox box2 = VisualTreeHelperEx.FindChildren<TextBox>(parent).ToList()[0];
                     if (box2 != null)
                     {
                         if (box2.Text == string.Empty)
                         {
-                            MessageDialog.ys(global::MessageKind.WARNING, "回复不能为空！", null);
+                            MessageDialog.Show(global::MessageKind.Warning, "回复不能为空！", null);
                         }
                         else
                         {
-                            RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, (long)tag.ParentReplyId);
+                            RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, (long)tag.ReplyId);
                             if ((rdata != null) && rdata.result)
                             {
                                 RenderingResult<List<CommentReply>> replies = UserRepository.getrecomment(tag.CommentId, 1, 10);
@@ -416,10 +419,10 @@ namespace App.Views
                 Button button = d as Button;
                 if (button != null && button.Tag != null)
                 {
-                    StackPanel panel = VisualTreeHelperEx.aae<StackPanel>(((StackPanel)button.Parent).Parent).ToList()[1];
+                    StackPanel panel = VisualTreeHelperEx.FindChildren<StackPanel>(((StackPanel)button.Parent).Parent).ToList()[1];
                     if (panel != null)
                     {
-                        Image img = VisualTreeHelperEx.aae<Image>(panel).ToList()[0];
+                        Image img = VisualTreeHelperEx.FindChildren<Image>(panel).ToList()[0];
                         if (img != null)
                         {
                             BitmapImage header = new BitmapImage();
@@ -466,7 +469,7 @@ namespace App.Views
                             button.BorderBrush = new SolidColorBrush(color);
                             button.Content = StringDecoder.Decode(-2010408428);
                         }
-                        MessageDialog.ys(global::MessageKind.WARNING, retData.message, null);
+                        MessageDialog.Show(global::MessageKind.Warning, retData.message, null);
                     }
                 }
             }
@@ -489,10 +492,14 @@ namespace App.Views
         private async void RefreshRenderData(object state)
         {
             RenderingResult<List<CircleContent>> renderdata = await UserRepository.getrenderdata(this.pageIndex, this.pageSize, AppState.GetCurrentUser().ID);
+            if ((renderdata == null) || (renderdata.data == null))
+            {
+                return;
+            }
             this.Dispatcher.Invoke(delegate
             {
-                this.CircleList.ItemsSource = null;
-                this.CircleList.ItemsSource = renderdata.data;
+                this.circles.AddRange(renderdata.data);
+                this.CircleList.Items.Refresh();
             });
         }
 

@@ -12,11 +12,16 @@ namespace BrineNix.ToolBox.Model.Data
 
         public string userName { get; set; }
 
+        /// <summary>The author's picture.</summary>
+        public string headerUrl { get; set; }
+
         public string description { get; set; }
 
         /// <summary>The start of the description, shown while the topic is folded.</summary>
         public string shortdescription { get; set; }
 
         public int likeCount { get; set; }
+
+        public int commentCount { get; set; }
     }
 }

@@ -9,6 +9,9 @@ namespace BrineNix.ToolBox.Model.Data
 
         public string UserName { get; set; }
 
+        /// <summary>The commenter's picture.</summary>
+        public string HeaderUrl { get; set; }
+
         public string Content { get; set; }
 
         public int LikeCount { get; set; }
