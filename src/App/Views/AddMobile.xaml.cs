@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Repository;
 using System.Text.RegularExpressions;
-using BrineNix.ToolBox.Model.Utility;
 using BrineNix.ToolBox.Model.Entity;
 
 namespace App.Views
@@ -67,12 +66,12 @@ namespace App.Views
         {
             if (PhoneTextBox.Text.Trim() == string.Empty)
             {
-                MessageDialog.SetMessageText(MessageKind.Inform, "手机号不能为空", null);
+                MessageDialog.Show(MessageKind.Information, "手机号不能为空", null);
                 return;
             }
             if (!IsValidPhoneNumber(PhoneTextBox.Text.Trim()))
             {
-                MessageDialog.SetMessageText(MessageKind.Inform, "手机号格式不正确", null);
+                MessageDialog.Show(MessageKind.Information, "手机号格式不正确", null);
                 return;
             }
             this.GetCodeButton.IsEnabled = false;
@@ -89,7 +88,7 @@ namespace App.Views
             }
             else if (data != null && !string.IsNullOrEmpty(data.message))
             {
-                MessageDialog.SetMessageText(MessageKind.Inform, data.message, null);
+                MessageDialog.Show(MessageKind.Information, data.message, null);
             }
         }
         private void sign_dispatcherTimer_Tick(object sender, EventArgs e)
@@ -117,19 +116,19 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.Error().Write(ex);
+                Logger.GetInstance().Log(ex);
             }
         }
         private void OnSure_Click(object sender, RoutedEventArgs e)
         {
             if (PhoneTextBox.Text.Trim() == string.Empty)
             {
-                MessageDialog.SetMessageText(MessageKind.Inform, "手机号不能为空", null);
+                MessageDialog.Show(MessageKind.Information, "手机号不能为空", null);
                 return;
             }
             if (!IsValidPhoneNumber(PhoneTextBox.Text.Trim()))
             {
-                MessageDialog.SetMessageText(MessageKind.Inform, "手机号格式不正确", null);
+                MessageDialog.Show(MessageKind.Information, "手机号格式不正确", null);
                 return;
             }
             PhoneNumber = PhoneTextBox.Text.Trim(); 
@@ -138,21 +137,21 @@ namespace App.Views
                 BindingResultData data = RenderingRepository.BindingNumber(AppState.GetCurrentUser().ID, PhoneNumber, CodeTextBox.Text.Trim());
                 if (data != null && data.success)
                 {
-                    MessageDialog.SetMessageText(MessageKind.Inform, "绑定手机成功", null);
+                    MessageDialog.Show(MessageKind.Information, "绑定手机成功", null);
                     this.Close();
                 }
                 else if (data != null && !string.IsNullOrEmpty(data.message))
                 {
-                    MessageDialog.SetMessageText(MessageKind.Inform, data.message, null);
+                    MessageDialog.Show(MessageKind.Information, data.message, null);
                 }
                 else 
                 {
-                    MessageDialog.SetMessageText(MessageKind.Inform, StringDecoder.Decode(-2010402816), null);
+                    MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010402816), null);
                 }
             }
             else 
             {
-                MessageDialog.SetMessageText(MessageKind.Inform, "验证码不能为空", null);
+                MessageDialog.Show(MessageKind.Information, "验证码不能为空", null);
             } 
         }
         private void Button_Click(object sender, RoutedEventArgs e)

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using BrineNix.Common;
 using System.Text.RegularExpressions;
 
 namespace App.Views
@@ -57,14 +56,14 @@ namespace App.Views
             if (phoneNumber.Length == 0) { return false; }
             if (phoneNumber.Length != 11)
                 return false;
-            return Regex.IsMatch(phoneNumber, "^1[3|5|7|8|][0-9]{9}$");
+            return Regex.IsMatch(phoneNumber, "^1[3578][0-9]{9}$");
         }
 
         private void OnGetCodeClick(object sender, RoutedEventArgs e)
         {
             if (PhoneNumberTextBox.Text.Trim() == string.Empty)
             {
-                MessageDialog.ShowPopupTip(MessageKind.Info, "手机号不能为空", null);
+                MessageDialog.Show(MessageKind.Information, "手机号不能为空", null);
             }
             else if (IsValidPhoneNumber(PhoneNumberTextBox.Text.Trim()))
             {
@@ -84,13 +83,13 @@ namespace App.Views
                 }
                 else if (data != null && !string.IsNullOrEmpty(data.message))
                 {
-                    MessageDialog.ShowPopupTip(MessageKind.Info, data.message, null);
+                    MessageDialog.Show(MessageKind.Information, data.message, null);
                 }
 
             }
             else
             {
-                MessageDialog.ShowPopupTip(MessageKind.Info, "手机号格式不正确", null);
+                MessageDialog.Show(MessageKind.Information, "手机号格式不正确", null);
             }
         }
 
@@ -104,7 +103,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteErrorInfo(ex);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -112,11 +111,11 @@ namespace App.Views
         {
             if (PhoneNumberTextBox.Text.Trim() == string.Empty)
             {
-                MessageDialog.ShowPopupTip(MessageKind.Info, "手机号不能为空", null);
+                MessageDialog.Show(MessageKind.Information, "手机号不能为空", null);
             }
             else if (IsValidPhoneNumber(PhoneNumberTextBox.Text.Trim()) == false)
             {
-                MessageDialog.ShowPopupTip(MessageKind.Info, "手机号格式不正确", null);
+                MessageDialog.Show(MessageKind.Information, "手机号格式不正确", null);
             }
             else
             {
@@ -126,21 +125,21 @@ namespace App.Views
                     BindingResultData data = RenderingRepository.BindingNumber(AppState.GetCurrentUser().ID, PhoneNumber, CodeTextBox.Text.Trim());
                     if (data != null && data.success)
                     {
-                        MessageDialog.ShowPopupTip(MessageKind.Info, "绑定成功", null);
+                        MessageDialog.Show(MessageKind.Information, "绑定成功", null);
                         this.Close();
                     }
                     else if (data != null && !string.IsNullOrEmpty(data.message))
                     {
-                        MessageDialog.ShowPopupTip(MessageKind.Info, data.message, null);
+                        MessageDialog.Show(MessageKind.Information, data.message, null);
                     }
                     else
                     {
-                        MessageDialog.ShowPopupTip(MessageKind.Info, "绑定失败", null);
+                        MessageDialog.Show(MessageKind.Information, "绑定失败", null);
                     }
                 }
                 else
                 {
-                    MessageDialog.ShowPopupTip(MessageKind.Info, "验证码不能为空", null);
+                    MessageDialog.Show(MessageKind.Information, "验证码不能为空", null);
                 }
             }
         }

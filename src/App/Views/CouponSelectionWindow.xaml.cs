@@ -39,13 +39,6 @@ namespace App.Views
                 DrawBalanceText.Text = balance.draw_balance;
             }
 
-            userLevelResult level = UserRepository.userLevel(AppState.GetCurrentUser().ID);
-            if (level != null)
-            {
-                BalanceText.Text = level.AccountCost;
-                DrawBalanceText.Text = level.RenderCost;
-            }
-
             CouponData<List<CouponDetail1>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
             if (rolls != null && rolls.data != null && rolls.data.Count > 0)
             {
@@ -99,7 +92,7 @@ namespace App.Views
             CouponDetail1 coupon = (CouponDetail1)box.Tag;
             if (exclusiveCoupons.Count > 0)
             {
-                MessageDialog.Show(MessageKind.Info, StringDecoder.Decode(-2010385427), StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385427), StringDecoder.Decode(-2010409853));
                 box.IsChecked = false;
                 return;
             }
@@ -110,7 +103,7 @@ namespace App.Views
                 {
                     if (selectedCoupons != null && selectedCoupons.Count > 0)
                     {
-                        MessageDialog.Show(MessageKind.Info, StringDecoder.Decode(-2010385510), StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385510), StringDecoder.Decode(-2010409853));
                         box.IsChecked = false;
                         return;
                     }
@@ -118,7 +111,7 @@ namespace App.Views
                 }
                 else
                 {
-                    MessageDialog.Show(MessageKind.Info, StringDecoder.Decode(-2010385475), StringDecoder.Decode(-2010409853));
+                    MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385475), StringDecoder.Decode(-2010409853));
                     box.IsChecked = false;
                     return;
                 }
@@ -128,7 +121,7 @@ namespace App.Views
             double saved = Convert.ToDouble(RemainingText.Text);
             if (saved >= total)
             {
-                MessageDialog.Show(MessageKind.Info, StringDecoder.Decode(-2010386334), StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010386334), StringDecoder.Decode(-2010409853));
                 box.IsChecked = false;
                 return;
             }

@@ -88,6 +88,7 @@ namespace App.Views
 					isChecked = checkBox.IsChecked;
 					bool selected = bool.Parse(isChecked.ToString());
                     this.Files().ForEach(d => d.IsSelected = selected);
+                    this.FilesGrid.Items.Refresh();
 				}
 			}
 		}
@@ -109,6 +110,7 @@ namespace App.Views
 			}
 			else
 			{
+				this.Files().ForEach(d => d.IsSelected = true);
 				this.FilesGrid.ItemsSource = this.Files();
 				this.FilesGrid.UpdateLayout();
 				checkBox = this.FindChild<CheckBox>(this.FilesGrid, (CheckBox d) => d.Name == StringDecoder.Decode(-2010413482));
@@ -121,7 +123,7 @@ namespace App.Views
 			base.Close();
 			List<FileDetails> source = this.Files();
 			List<FileDetails> list = (from FileDetails d in source
-			where !d.IsSelected
+			where d.IsSelected
 			select d).ToList<FileDetails>();
 			EventHandler<FileDetailsEventArgs> handler = FileSelectionWindow.SelectionCompleted;
 			FileSelectionWindow window = this;

@@ -189,7 +189,7 @@ namespace App.Views
                             ShareWindow shareWindow = new ShareWindow();
                             shareWindow.SetShareUrl(tag.MemberUrl);
                             shareWindow.SetShareText(tag.DefaultCoverFileUrl);
-                            shareWindow.Title = tag.Title;
+                            shareWindow.ShareTitle = tag.Title;
                             shareWindow.Left = (double)cursorPosition.X;
                             shareWindow.Top = (double)cursorPosition.Y + 6;
                             shareWindow.Show();

@@ -89,8 +89,8 @@ namespace App.Views
         /// <param name="e"></param>
         private void Login_out_Click(object sender, RoutedEventArgs e)
         {
-            MessageDialog.Show(MessageKind.Confirm, this.FindResource(StringDecoder.Decode(-2010415089)).ToString(), StringDecoder.Decode(-2010409853));
-            if (MessageDialog.Isclose)
+            MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010415089)).ToString(), StringDecoder.Decode(-2010409853));
+            if (MessageDialog.Confirmed)
             {
                 //发送清空请求
                 bool IfRemember = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, StringDecoder.Decode(-2010415078), StringDecoder.Decode(-2010414909)).ToBool();
@@ -190,7 +190,7 @@ namespace App.Views
         private void shorcutkeys_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             StringBuilder keySymbol = new StringBuilder();//用作记录快捷键
-            string keyStr = e.Key.ToString();//快捷字符串
+            string keyStr = (e.Key == Key.System ? e.SystemKey : e.Key).ToString();//快捷字符串
             #region 单按键类型
             if (keyStr == StringDecoder.Decode(-2010414962))
                 return;
@@ -204,7 +204,7 @@ namespace App.Views
                 if (keyStr != StringDecoder.Decode(-2010414949) && keyStr != StringDecoder.Decode(-2010414932))//不包含ctrl
                 {
 
-                    keySymbol.Append(StringDecoder.Decode(-2010414916) + keyStr);
+                    keySymbol.Append(StringDecoder.Decode(-2010414916));
                 }
             }
 
@@ -214,7 +214,7 @@ namespace App.Views
             {
                 if (e.SystemKey.ToString() != StringDecoder.Decode(-2010414784) && e.SystemKey.ToString() != StringDecoder.Decode(-2010414766)) //不包含功能键
                 {
-                    keySymbol.Append(StringDecoder.Decode(-2010414749) + e.SystemKey);
+                    keySymbol.Append(StringDecoder.Decode(-2010414749));
                 }
             }
             #endregion 
@@ -223,7 +223,7 @@ namespace App.Views
             {
                 if (keyStr != StringDecoder.Decode(-2010414744) && keyStr != StringDecoder.Decode(-2010414728))//不包含
                 {
-                    keySymbol.Append(StringDecoder.Decode(-2010414825) + keyStr);
+                    keySymbol.Append(StringDecoder.Decode(-2010414825));
                 }
             }
             #endregion
@@ -233,7 +233,7 @@ namespace App.Views
                 if (keyStr != StringDecoder.Decode(-2010414822) && keyStr != StringDecoder.Decode(-2010414805))//不包含
                 {
 
-                    keySymbol.Append(StringDecoder.Decode(-2010414789) + keyStr);
+                    keySymbol.Append(StringDecoder.Decode(-2010414789));
                 }
             }
             #endregion
@@ -244,7 +244,7 @@ namespace App.Views
                 return;
             }
             HotkeyTextBox.Text = string.Empty;
-            HotkeyTextBox.Text = keySymbol.ToString().Replace(StringDecoder.Decode(-2010414146), StringDecoder.Decode(-2010415037));
+            HotkeyTextBox.Text = (keySymbol + keyStr).Replace(StringDecoder.Decode(-2010414146), StringDecoder.Decode(-2010415037));
             Console.WriteLine(keyStr);
             #endregion
             #endregion
@@ -284,7 +284,7 @@ namespace App.Views
         /// </summary>
         private void showEerr()
         {
-            MessageDialog.Show(MessageKind.Wrong, this.FindResource(StringDecoder.Decode(-2010414641)).ToString(), null);
+            MessageDialog.Show(MessageKind.Error, this.FindResource(StringDecoder.Decode(-2010414641)).ToString(), null);
         }
         #endregion
 

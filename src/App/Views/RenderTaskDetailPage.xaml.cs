@@ -81,7 +81,7 @@ namespace App.Views
                         }
                         catch (Exception ex)
                         {
-                             Logger.Instance().Handler("任务花费计算"+ex.Message);
+                             Logger.GetInstance().Log("任务花费计算"+ex.Message);
 
                         }
                     }
@@ -172,8 +172,8 @@ namespace App.Views
                     RenderData<List<RenderDetails>> outputRenderData = RenderingRepository.getrenderdata(this.taskId);
                     if (outputRenderData != null && outputRenderData.data != null)
                     {
-                        this.RenderDataGrid.ItemsSource = renderData.data;
-                        this.DurationTextBlock.Text = renderData.RenderDurationString;               
+                        this.RenderDataGrid.ItemsSource = outputRenderData.data;
+                        this.DurationTextBlock.Text = outputRenderData.RenderDurationString;               
                         this.TilesTextBlock.Text =renderingTask.tiles.ToString();
 
                     }
@@ -182,7 +182,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.Instance().Handler(ex.Message);
+                Logger.GetInstance().Log(ex.Message);
             }
         }
 

@@ -31,7 +31,7 @@ namespace App.Views
 			this.shareUrl = value;
 		}
 
-		public string Title
+		public string ShareTitle
 		{
 			get
 			{
@@ -64,7 +64,7 @@ namespace App.Views
 					this.GetShareUrl(),
 					StringDecoder.Decode(-2010384769),
 					this.GetShareText(),
-					this.Title
+					this.ShareTitle
 				});
 				Process.Start(fileName);
 			}
@@ -80,7 +80,7 @@ namespace App.Views
 					this.GetShareUrl(),
 					StringDecoder.Decode(-2010384769),
 					this.GetShareText(),
-					this.Title
+					this.ShareTitle
 				});
 				Process.Start(fileName);
 			}
@@ -96,7 +96,7 @@ namespace App.Views
 					this.GetShareUrl(),
 					StringDecoder.Decode(-2010384769),
 					this.GetShareText(),
-					this.Title
+					this.ShareTitle
 				});
 				Process.Start(fileName);
 			}
@@ -123,7 +123,7 @@ namespace App.Views
 				{
 					this.GetShareUrl(),
 					StringDecoder.Decode(-2010384769),
-					this.Title,
+					this.ShareTitle,
 					this.GetShareText()
 				});
 				Process.Start(fileName);

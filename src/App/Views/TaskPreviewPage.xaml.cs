@@ -1,4 +1,3 @@
-using Common.log;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
@@ -154,7 +153,7 @@ namespace App.Views
                             delegate
                             {
                                 this.imageHost.zoomImage.Source = BitmapFrame.Create(stream,BitmapCreateOptions.None, BitmapCacheOption.None);
-                                LoggerHelper.Info(string.Concat("0005-The picture in the RealTime tile has loaded successfully-taskId:", this._taskID, "-localTaskId:", this._localTaskId, "-ProjectName:", this.taskAliasText.Text));
+                                Logger.GetInstance().Log(string.Concat("0005-The picture in the RealTime tile has loaded successfully-taskId:", this._taskID, "-localTaskId:", this._localTaskId, "-ProjectName:", this.taskAliasText.Text));
                             }));
                 }
                 else
@@ -184,7 +183,7 @@ namespace App.Views
                             delegate
                             {
                                 this.imageHost.zoomImage.Source = BitmapFrame.Create(stream);
-                                LoggerHelper.Info(string.Concat("0005-The picture in the RealTime tile has loaded successfully-taskId:", this._taskID, "-localTaskId:", this._localTaskId, "-ProjectName:", this.taskAliasText.Text));
+                                Logger.GetInstance().Log(string.Concat("0005-The picture in the RealTime tile has loaded successfully-taskId:", this._taskID, "-localTaskId:", this._localTaskId, "-ProjectName:", this.taskAliasText.Text));
                             }));
                 }
                 else
