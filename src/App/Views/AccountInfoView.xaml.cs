@@ -40,7 +40,7 @@ namespace App.Views
         {
             string copyID = string.Format(StringDecoder.Decode(-2010409456), AppState.GetCurrentUser().ID.ToString());
             Clipboard.SetDataObject(copyID);
-            MessageDialog.Show(MessageKind.Reminder, StringDecoder.Decode(-2010409245), null);
+            MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010409245), null);
         }
         #endregion
 
