@@ -35,6 +35,11 @@ public static class MessageDialog
 
     private static bool ShowWindow(MessageKind kind, string message, string caption, string icon)
     {
+        if (!Application.Current.Dispatcher.CheckAccess())
+        {
+            // the workers (uploads, downloads) report through the window thread
+            return Application.Current.Dispatcher.Invoke(() => ShowWindow(kind, message, caption, icon));
+        }
         Window window = new Window
         {
             Title = string.IsNullOrEmpty(caption) ? kind.ToString() : caption,
