@@ -121,6 +121,31 @@ public static class StringDecoder
             case -2010414631: return "Settings_Saved";
             case -2010415078: return @"Software\ToolBox";
             case -2010414909: return "Remember";
+            // feedback, report, resource and tool detail
+            case -2010386278: return "Report_EmptyDescription";
+            case -2010386250: return "Report_TooLong";
+            case -2010386109: return "3";
+            case -2010386101: return "4";
+            case -2010386093: return "Report_Submitted";
+            case -2010386065: return "The file is already reported.";
+            case -2010386056: return "Report_AlreadyReported";
+            case -2010393727: return "ToolPageUrl";
+            case -2010407594: return "detail/";
+            case -2010393697: return ".html";
+            case -2010385113: return "";
+            case -2010385112: return "all";
+            case -2010408035: return "/";
+            case -2010385092: return "pack://application:,,,/ToolBox;component/Images/tool/star.png";
+            case -2010384911: return "pack://application:,,,/ToolBox;component/Images/tool/star-empty.png";
+            case -2010384981: return "(";
+            case -2010395220: return ")";
+            case -2010407535: return "yyyy-MM-dd";
+            case -2010408475: return "\\";
+            case -2010385178: return "DownloadThreads";
+            case -2010404742: return "暂停下载";
+            case -2010383769: return "正在暂停…";
+            case -2010385162: return "工具已更新。";
+            case -2010385273: return "工具下载完成。";
             // community page
             case -2010409573: return "评论不能为空！";
             case -2010408350: return "+ 关注";

@@ -71,12 +71,12 @@ namespace App.Views
             string strTxt = DescriptionTextBox.Text;
             if (string.IsNullOrWhiteSpace(strTxt))
             {
-                MessageDialog.Show(MessageKind.Wrong, this.FindResource(StringDecoder.Decode(-2010386278)).ToString(), null);
+                MessageDialog.Show(MessageKind.Error, this.FindResource(StringDecoder.Decode(-2010386278)).ToString(), null);
                 return;
             }
             if (strTxt.Length >150)
             {
-                MessageDialog.Show(MessageKind.Wrong, this.FindResource(StringDecoder.Decode(-2010386250)).ToString(), null);
+                MessageDialog.Show(MessageKind.Error, this.FindResource(StringDecoder.Decode(-2010386250)).ToString(), null);
                 return;
             }
             string strReportTpye = StringDecoder.Decode(-2010409853);
@@ -105,7 +105,7 @@ namespace App.Views
                 strReportTpye, strTxt, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]));
             if (FileOperationResult.status)
             {
-                MessageDialog.Show(MessageKind.Reminder, this.FindResource(StringDecoder.Decode(-2010386093)).ToString(), null);
+                MessageDialog.Show(MessageKind.Information, this.FindResource(StringDecoder.Decode(-2010386093)).ToString(), null);
 
                 this.Close();
             }
@@ -114,11 +114,11 @@ namespace App.Views
             {
                 if (FileOperationResult.info== StringDecoder.Decode(-2010386065))
                 {
-                    MessageDialog.Show(MessageKind.Wrong, FindResource(StringDecoder.Decode(-2010386056)).ToString(), null);
+                    MessageDialog.Show(MessageKind.Error, FindResource(StringDecoder.Decode(-2010386056)).ToString(), null);
 
                 }
                 else
-                    MessageDialog.Show(MessageKind.Wrong, FileOperationResult.info, null);
+                    MessageDialog.Show(MessageKind.Error, FileOperationResult.info, null);
             }
         }
         #endregion

@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
+using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
 using BrineNix.ToolBox.Common;
 using BrineNix.ToolBox.Model.Data;
@@ -6,7 +7,9 @@ using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Repository;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -32,6 +35,7 @@ namespace App.Views
         private bool sizeSort = true;
         private List<FileDetails> toolFilesList = new List<FileDetails>();
         private bool _isDownloadFinish = false;
+        private int finishedCount;
         public ToolDetailPage(ToolDetails d, FileDetails _fd, string _name)
         {
             InitializeComponent();
@@ -80,7 +84,7 @@ namespace App.Views
 
         public void PostToHost(string url)
         {
-            HostBridge.atr().acm(HostBridge.ats(), "[U>o-U8+BT", new object[] { this, url });
+            System.Diagnostics.Process.Start(url);
         }
 
         private void remove_Click(object sender, RoutedEventArgs e)
@@ -189,14 +193,14 @@ namespace App.Views
         {
             try
             {
-                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), GetIniFileKey());
+                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), AppState.appDataPath);
                 string cacheKey = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
                 fileResult = await FileRepository.GetFileList(AppState.GetCurrentUser().Token, StringDecoder.Decode(-2010412662), GetToolDetails().ID.ToString(), ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
                 this.Dispatcher.Invoke(new Action(() => FillFileList(cacheKey)));
             }
             catch (Exception ex)
             {
-                Logger.zq().zq(ex);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -208,7 +212,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.zq().zq(ex);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -332,11 +336,11 @@ namespace App.Views
                     this.Dispatcher.Invoke(new Action(HideDownloadButton));
                     if (reportSucceeded)
                     {
-                        MessageDialog.ys(MessageKind.Information, StringDecoder.Decode(-2010385162), null);
+                        this.Dispatcher.Invoke(new Action(() => MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385162), null)));
                     }
                     else
                     {
-                        MessageDialog.ys(MessageKind.Information, StringDecoder.Decode(-2010385273), null);
+                        this.Dispatcher.Invoke(new Action(() => MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385273), null)));
                     }
                 }
                 else if (!_isDownloadFinish && hasData)
@@ -360,6 +364,8 @@ namespace App.Views
 
         private void StartBusy()
         {
+            finishedCount = 0;
+            DownloadProgressBar.Value = 0;
             DownloadButton.Content = StringDecoder.Decode(-2010404742);
             DownloadButton.IsEnabled = true;
             DownloadButton.Visibility = Visibility.Visible;
@@ -415,8 +421,92 @@ namespace App.Views
         private void StopDownload()
         {
             _isDownloadFinish = true;
+            FileRepository.isStop = true;
             DownloadButton.IsEnabled = false;
             DownloadButton.Content = StringDecoder.Decode(-2010383769);
+        }
+
+        /// <summary>
+        /// 下载工具: the user ticks the files to download (FileSelectionWindow), which are then downloaded.
+        /// </summary>
+        private void StartButton_Click(object sender, RoutedEventArgs e)
+        {
+            FileSelectionWindow window = new FileSelectionWindow();
+            window.Owner = Window.GetWindow(this);
+            window.Files(fileResult.list);
+            FileSelectionWindow.AddSelectionCompletedHandler(OnFilesSelected);
+            window.ShowDialog();
+            FileSelectionWindow.RemoveSelectionCompletedHandler(OnFilesSelected);
+        }
+
+        private void OnFilesSelected(object sender, FileDetailsEventArgs e)
+        {
+            if (e.Succeeded && e.Files.Count > 0)
+            {
+                _isDownloadFinish = false;
+                toolFilesList = e.Files;
+                StartDownload();
+            }
+        }
+
+        /// <summary>
+        /// Shows the tool's files from the server's reply; they are the files to download. A tool whose files
+        /// are all in its folder (cacheKey) offers to download them again instead.
+        /// </summary>
+        private void FillFileList(string cacheKey)
+        {
+            toolFilesList = fileResult.list;
+            FileListBox.ItemsSource = null;
+            FileListBox.ItemsSource = toolFilesList;
+            bool downloaded = toolFilesList.Count > 0 && toolFilesList.All(file => File.Exists(Path.Combine(cacheKey, file.name)));
+            StartButton.Visibility = downloaded ? Visibility.Collapsed : Visibility.Visible;
+            CancelButton.Visibility = downloaded ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Downloads the file at index from its address in downloadResult and unpacks it into the tool's folder
+        /// (cacheKey). hasData: some file had an address; errorCount: the files without an address, failed or
+        /// stopped; reportSucceeded: a file replaced an older copy (the tool was updated).
+        /// </summary>
+        private void DownloadFileItem(int index, ParallelLoopState loopState, DownloadDataResult downloadResult, string cacheKey, ref bool hasData, ref int errorCount, ref bool reportSucceeded)
+        {
+            FileDetails file = toolFilesList[index];
+            string url = null;
+            if (downloadResult.data == null || !downloadResult.data.TryGetValue(file.file_id, out url))
+            {
+                Interlocked.Increment(ref errorCount);
+                return;
+            }
+            hasData = true;
+            try
+            {
+                Directory.CreateDirectory(cacheKey);
+                string zipPath = Path.Combine(cacheKey, file.file_id + ".zip");
+                bool existed = File.Exists(Path.Combine(cacheKey, file.name));
+                if (!FileRepository.isStop)
+                {
+                    FileRepository.FileDownload(url, zipPath);
+                }
+                if (FileRepository.isStop)
+                {
+                    Interlocked.Increment(ref errorCount);
+                    loopState.Stop();
+                    return;
+                }
+                new FastZip().ExtractZip(zipPath, cacheKey, null);
+                File.Delete(zipPath);
+                if (existed)
+                {
+                    reportSucceeded = true;
+                }
+                int finished = Interlocked.Increment(ref finishedCount);
+                this.Dispatcher.Invoke(new Action(() => DownloadProgressBar.Value = finished * 100.0 / toolFilesList.Count));
+            }
+            catch (Exception ex)
+            {
+                Interlocked.Increment(ref errorCount);
+                Logger.GetInstance().Log(ex);
+            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Media;
 
 namespace BrineNix.ToolBox.Model.Data
 {
@@ -10,7 +9,8 @@ namespace BrineNix.ToolBox.Model.Data
 
         public string Name { get; set; }
 
-        public ImageSource Ico { get; set; }
+        /// <summary>The icon's address, as Tool.Ico.</summary>
+        public string Ico { get; set; }
 
         public string Author { get; set; }
 
