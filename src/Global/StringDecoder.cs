@@ -85,6 +85,26 @@ public static class StringDecoder
             case -2010406180: return "txtMaterialCount";
             case -2010392348: return "/black/";
             case -2010392343: return "/white/";
+            // main window: shell, event stream, account panel (mw2a)
+            case -2010412742: return "\\ToolIcons\\";
+            case -2010404727: return "keepAlive";
+            case -2010404474: return "Transfer ids: ";
+            case -2010405206: return " | ";
+            case -2010403326: return "No transfer ids were received.";
+            case -2010404453: return "The transfer service cannot be reached; uploads wait until it can.";
+            case -2010394768: return "Event stream opened.";
+            case -2010394851: return "failed";
+            case -2010394848: return "exe";
+            case -2010394830: return "txt";
+            case -2010394684: return "zip";
+            case -2010394680: return "Event stream closed.";
+            case -2010394625: return "The update could not be completed. ToolBox will restart now.";
+            case -2010394718: return "ToolBox has been updated and will restart now.";
+            case -2010408134: return "/ToolBox.exe";
+            case -2010413817: return "http://account.example/offers";
+            case -2010409456: return "{0}";
+            case -2010409245: return "Your ID has been copied.";
+            case -2010409314: return "http://account.example/login?username={0}&password={1}";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }

@@ -26,7 +26,7 @@ namespace ToolBoxServer
 
     /// <summary>
     /// Answers each call by the handler whose route is the request's path: a string is sent as text,
-    /// bytes as a file, anything else as JSON. The handlers (in the other Server.*.cs files) share <see cref="State"/>.
+    /// bytes as a file, an Action&lt;Stream&gt; writes a stream, anything else as JSON. The handlers (in the other Server.*.cs files) share <see cref="State"/>.
     /// </summary>
     public sealed partial class Server : IDisposable
     {
@@ -92,6 +92,14 @@ namespace ToolBoxServer
                 lock (State)
                 {
                     result = handler.Invoke(this, new object[] { args });
+                }
+                if (result is Action<Stream> writeStream)
+                {
+                    // a stream written as it goes (the event stream), outside the lock
+                    response.ContentType = "text/event-stream; charset=utf-8";
+                    response.SendChunked = true;
+                    writeStream(response.OutputStream);
+                    return;
                 }
                 byte[] body;
                 if (result is byte[] bytes)

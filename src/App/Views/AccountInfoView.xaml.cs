@@ -12,7 +12,7 @@ namespace App.Views
         /// <summary>
         /// 所属窗口
         /// </summary>
-        private MainWindow4 owner;
+        private MainWindow2 owner;
 
         /// <summary>
         /// 构造函数
@@ -25,7 +25,7 @@ namespace App.Views
         /// <summary>
         /// 设置所属窗口
         /// </summary>
-        public void SetOwner(MainWindow4 A)
+        public void SetOwner(MainWindow2 A)
         {
             owner = A;
         }
@@ -40,7 +40,7 @@ namespace App.Views
         {
             string copyID = string.Format(StringDecoder.Decode(-2010409456), AppState.GetCurrentUser().ID.ToString());
             Clipboard.SetDataObject(copyID);
-            MessageDialog.Show(MessageKind.Reminder, StringDecoder.Decode(-2010409245), null);
+            MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010409245), null);
         }
         #endregion
 
@@ -57,5 +57,12 @@ namespace App.Views
 
         }
         #endregion
+
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
+        {
+            Visibility = Visibility.Collapsed;
+            owner.OverlayRectangle.Visibility = Visibility.Collapsed;
+            owner.RootGrid.Visibility = Visibility.Collapsed;
+        }
     }
 }

@@ -79,6 +79,7 @@ namespace App.Views
             IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, autoLogin.ToString().ToLower(), AppState.appDataPath);
             RegistryHelper.WriteRegistry(user.ID, userName, autoLogin, remember, false, autoLogin ? password : null);
             AppState.SetCurrentUser(user);
+            new MainWindow2().Show();
             Close();
         }
     }

@@ -7,10 +7,8 @@ namespace App.Views
     using Lierda.WPFHelper;
     using Newtonsoft.Json;
     using BrineNix.ToolBox.Model;
-    using BrineNix.ToolBox.Model.Cache;
     using BrineNix.ToolBox.Model.Data;
     using BrineNix.ToolBox.Model.Entity;
-    using BrineNix.ToolBox.Model.Messages;
     using BrineNix.ToolBox.Model.Repository;
     using System;
     using System.Collections.Concurrent;
@@ -19,7 +17,6 @@ namespace App.Views
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Linq;
-    using System.Management;
     using System.Net.Sockets;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
@@ -103,9 +100,9 @@ namespace App.Views
         private int currentPage = 0;
         private SocketChannel downloadManager = new SocketChannel();
         private bool isCheckingUpdate = false;
-        private NativePoint cursorPosition = default(NativePoint);
+        private CursorHelper.NativePoint cursorPosition = default(CursorHelper.NativePoint);
         [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
-        public static extern bool GetCursorPos(out NativePoint p);
+        public static extern bool GetCursorPos(out CursorHelper.NativePoint p);
         private IntPtr hookHandle;
         private IntPtr hookHandleTwo;
 
@@ -146,7 +143,7 @@ namespace App.Views
         internal Grid SettingsPanel;
         internal ListBox toolsListBox;
         internal Grid ListPanel;
-        internal BannerCarousel bannerCarousel;
+        internal NotifierControl bannerCarousel;
         internal Grid OverlayGrid;
         internal System.Windows.Shapes.Ellipse statusDot;
         internal Button refreshButton;
@@ -173,6 +170,7 @@ namespace App.Views
         internal TextBlock toolNameText;
         internal TextBlock toolVersionText;
         internal TextBlock toolSizeText;
+        internal Image noticeImage;
         internal Image toolPreviewImage;
         internal TextBlock noticeTitleText;
         internal Border ListBorder;
@@ -182,6 +180,7 @@ namespace App.Views
         internal ListBox ActiveTaskList;
         internal Grid settingsGrid;
         internal ScrollViewer ListScrollViewer;
+        internal StackPanel optionsPanel;
         internal StackPanel pathHeaderPanel;
         internal StackPanel pathPanel;
         internal TextBlock pathText;
@@ -250,7 +249,7 @@ namespace App.Views
         internal ScrollViewer detailScroller;
         internal ListBox FailedTaskList;
         internal Grid loadingGrid;
-        internal CouponSlot summaryView;
+        internal ItemTemplate summaryView;
         internal TextBlock summaryTitleText;
         internal Run summaryTitleRun;
         internal TextBlock summaryValueText;
@@ -261,12 +260,12 @@ namespace App.Views
         internal Run summaryTotalRun;
         internal TextBlock summaryFooterText;
         internal ItemsControl summaryItems;
-        internal CouponSlot headerView;
-        internal CouponSlot footerView;
+        internal ItemTemplate headerView;
+        internal ItemTemplate footerView;
         internal Grid headerGrid;
         internal Grid RootGrid;
         internal System.Windows.Shapes.Rectangle OverlayRectangle;
-        internal DividerPaneControl SidePanelHost;
+        internal ProgressIndicator SidePanelHost;
         internal ConnectionModePanel dialogHost;
         internal AccountInfoView updateChecker;
         internal Grid updateGrid;
@@ -293,6 +292,7 @@ namespace App.Views
             dependencyProperty.OverrideMetadata(ownerType, typeMetadata);
             Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ShowError));
             Messenger.Default.Register<string>((object)this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
+            this.updateChecker.SetOwner(this);
             this.RootGrid.Visibility = Visibility.Visible;
             this.MaskGrid.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
@@ -313,11 +313,11 @@ namespace App.Views
             }
             if (primaryScreenHeight > 350.0)
             {
-                this.sideWindow.offsetY = primaryScreenHeight - 350.0;
+                this.sideWindow.Top = primaryScreenHeight - 350.0;
             }
             else
             {
-                this.sideWindow.offsetY = 0.0;
+                this.sideWindow.Top = 0.0;
             }
             Storyboard Storyboard = (Storyboard)base.FindResource(StringDecoder.Decode(-2010404635));
             Storyboard.Completed += new EventHandler(this.OnLoadedRefresh);
@@ -335,7 +335,7 @@ namespace App.Views
             }
             catch (System.Exception e)
             {
-                Logger.zq().zq(e);
+                Logger.GetInstance().Log(e);
                 if (this.downloadManager != null)
                 {
                     this.downloadManager.Stop();
@@ -480,7 +480,7 @@ namespace App.Views
             }
             catch (System.Exception ex)
             {
-                Logger.zq().zq(ex.Message);
+                Logger.GetInstance().Log(ex.Message);
             }
         }
         private void FetchBidConfig()
@@ -489,10 +489,10 @@ namespace App.Views
             {
                 string message;
                 GarnonexResponse<TransferBid> bid = RenderingRepository.getBID(9, out message);
-                Logger.zq().zq(StringDecoder.Decode(-2010404474) + message);
+                Logger.GetInstance().Log(StringDecoder.Decode(-2010404474) + message);
                 if (bid != null && bid.Data != null)
                 {
-                    Logger.zq().zq(bid.Data.config_bid + StringDecoder.Decode(-2010405206) + bid.Data.output_bid + StringDecoder.Decode(-2010405206) + bid.Data.input_bid);
+                    Logger.GetInstance().Log(bid.Data.config_bid + StringDecoder.Decode(-2010405206) + bid.Data.output_bid + StringDecoder.Decode(-2010405206) + bid.Data.input_bid);
                     publicSaveClass.config_bid = bid.Data.config_bid;
                     publicSaveClass.output_bid = bid.Data.output_bid;
                     publicSaveClass.input_bid = bid.Data.input_bid;
@@ -502,14 +502,14 @@ namespace App.Views
                 {
                     loadErrorText.Text = StringDecoder.Decode(-2010404453);
                     loadErrorText.Visibility = System.Windows.Visibility.Visible;
-                    Logger.zq().zq(StringDecoder.Decode(-2010403326));
+                    Logger.GetInstance().Log(StringDecoder.Decode(-2010403326));
                 }
             }
             catch (System.Exception e)
             {
                 loadErrorText.Text = StringDecoder.Decode(-2010404453);
                 loadErrorText.Visibility = System.Windows.Visibility.Visible;
-                Logger.zq().zq(e);
+                Logger.GetInstance().Log(e);
             }
             ThreadPool.QueueUserWorkItem(new WaitCallback(this.RunAsync));
         }
@@ -565,7 +565,7 @@ namespace App.Views
             }
             catch (System.Exception e)
             {
-                Logger.zq().zq(e);
+                Logger.GetInstance().Log(e);
             }
         }
         private static void ShowMessageOnUi(string message)
@@ -578,6 +578,7 @@ namespace App.Views
         {
             e.Cancel = true;
             this.Hide();
+            this.ShowTrayBalloon();
         }
     }
 }

@@ -13,11 +13,6 @@ namespace App.Views
 
     public sealed partial class MainWindow2 : Window, INotifyPropertyChanged, IComponentConnector, IStyleConnector
     {
-        [DllImport("user32.dll", EntryPoint="GetCursorPos", CharSet=CharSet.Auto)]
-        public static extern bool GetCursorPos(out MainWindow2.NativePoint lpPoint);
-        [DllImport("user32.dll", EntryPoint="SwitchToThisWindow")]
-        public static extern void SwitchToThisWindow(IntPtr hWnd, bool fAltTab);
-
         [GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never)]
         void IStyleConnector.Connect(int connectionId, object target)
         {
@@ -379,7 +374,7 @@ namespace App.Views
 
         private static void LogStartup()
         {
-            Logger.GetInstance().Write(StringDecoder.Decode(-2010394768));
+            Logger.GetInstance().Log(StringDecoder.Decode(-2010394768));
         }
 
         private static void RecordUpdateFailure(string message, int? progressPercent)
@@ -423,19 +418,19 @@ namespace App.Views
         private static void FinishUpdate()
         {
             Thread.CurrentThread.IsBackground = true;
-            Logger.GetInstance().Write(StringDecoder.Decode(-2010394680));
+            Logger.GetInstance().Log(StringDecoder.Decode(-2010394680));
             if (updateFailed)
             {
-                MessageDialog.CallTip(MessageKind.Warning, StringDecoder.Decode(-2010394625), null);
-                if (MessageDialog.IsShowFlowPath)
+                MessageDialog.Show(MessageKind.Warning, StringDecoder.Decode(-2010394625), null);
+                if (MessageDialog.Confirmed)
                 {
                     Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408134));
                 }
             }
             else
             {
-                MessageDialog.CallTip(MessageKind.Warning, StringDecoder.Decode(-2010394718), null);
-                if (MessageDialog.IsShowFlowPath)
+                MessageDialog.Show(MessageKind.Warning, StringDecoder.Decode(-2010394718), null);
+                if (MessageDialog.Confirmed)
                 {
                     Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408134));
                 }

@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using BrineNix.ToolBox.Common;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace App.Views
+{
+    /// <summary>
+    /// The main window's shell: the start-up follow-ups, the update pushed on the event stream, the notices,
+    /// the tray balloon, sign-out, and the handlers of MainWindow2.xaml that the decompiled parts name but lack.
+    /// </summary>
+    public sealed partial class MainWindow2
+    {
+        private static Action refreshToolsAction;
+
+        /// <summary>The jobs of NeedUploadList whose upload the pending-upload watcher has started.</summary>
+        private static readonly HashSet<string> startedUploads = new HashSet<string>();
+
+        private int noticeIndex;
+
+        private bool noticesTaken;
+
+        /// <summary>After FetchBidConfig (the transfer ids are known): every 3 s starts the jobs waiting to upload and refreshes the balance when asked.</summary>
+        private void RunAsync(object state)
+        {
+            while (true)
+            {
+                Dispatcher.Invoke(new Action(CheckPendingUploads));
+                Thread.Sleep(3000);
+            }
+        }
+
+        /// <summary>Starts the upload of each job in NeedUploadList that is not uploading yet.</summary>
+        private void dqb()
+        {
+            List<string> waiting;
+            lock (uploadLock)
+            {
+                waiting = publicSaveClass.NeedUploadList.Distinct().ToList();
+                startedUploads.IntersectWith(waiting);
+                waiting.RemoveAll(id => startedUploads.Contains(id));
+                startedUploads.UnionWith(waiting);
+            }
+            foreach (string taskId in waiting)
+            {
+                Task_mRequst_upload(taskId);
+            }
+        }
+
+        /// <summary>The notices of the tool lists, taken once; read ones are removed.</summary>
+        private List<Notice> LoadNotices()
+        {
+            if (!noticesTaken && ToolKits != null && ToolKits.Notices != null)
+            {
+                notices = new List<Notice>(ToolKits.Notices);
+                noticesTaken = true;
+            }
+            return GetNotices();
+        }
+
+        /// <summary>Shows the notice at noticeIndex in the notice panel, or hides the panel when none is left.</summary>
+        private void ShowNotice()
+        {
+            List<Notice> list = LoadNotices();
+            FrameworkElement panel = (FrameworkElement)noticeHeaderLabel.Parent;
+            if (list.Count == 0)
+            {
+                panel.Visibility = Visibility.Collapsed;
+                return;
+            }
+            noticeIndex %= list.Count;
+            noticeBodyLabel.Content = list[noticeIndex].Ad_Name;
+            noticeDateLabel.Content = (noticeIndex + 1) + " / " + list.Count;
+            panel.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>Shows a balloon on the tray icon when the window goes to the notification area: the first notice, or the offers balloon.</summary>
+        private void ShowTrayBalloon()
+        {
+            Notice notice = LoadNotices().FirstOrDefault();
+            trayHost = notice == null ? new BalloonPopup(this, trayIcon) : new BalloonPopup(this, notice.Ad_Name, string.Empty, notice.url, trayIcon);
+            trayIcon.ShowCustomBalloon(trayHost, PopupAnimation.Slide, 6000);
+            trayHost.SubscribeClosed();
+        }
+
+        /// <summary>Signs the user out on the server and in the registry, and restarts the program at the sign-in window.</summary>
+        private void SignOutAndRestart()
+        {
+            User user = AppState.GetCurrentUser();
+            bool autoLogin = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, RegistryHelper.UserKey, "AutoLogin").ToBool();
+            bool remember = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, RegistryHelper.UserKey, "Remember").ToBool();
+            RegistryHelper.WriteRegistry(user.ID, user.UserName, autoLogin, remember, true, null);
+            UserRepository.UserSignOut(user.UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
+            Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408134));
+            Process.GetCurrentProcess().Kill();
+        }
+
+        private void OnCanvasMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ShowWelcomePanel(sender, e);
+        }
+
+        private void OnTrayShowClick(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            Show();
+            WindowState = WindowState.Normal;
+            Activate();
+        }
+
+        private void OnNoticeRadioClick(object sender, RoutedEventArgs e)
+        {
+            ShowNotice();
+        }
+
+        /// <summary>Opens the shown notice's page in the notice window.</summary>
+        private void OnNoticeRadioDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            List<Notice> list = LoadNotices();
+            if (list.Count == 0)
+            {
+                return;
+            }
+            cacheStore?.Close();
+            cacheStore = new CountdownWindow(list[noticeIndex % list.Count].url, false);
+            cacheStore.OwnerWindow = this;
+            cacheStore.Show();
+        }
+
+        private void OnNoticeMenuClick(object sender, RoutedEventArgs e)
+        {
+            OnClearNoticeClick(sender, e);
+        }
+
+        private void OnMoreNoticeClick(object sender, RoutedEventArgs e)
+        {
+            noticeIndex++;
+            ShowNotice();
+        }
+
+        private void OnMarkReadClick(object sender, RoutedEventArgs e)
+        {
+            List<Notice> list = LoadNotices();
+            if (list.Count > 0)
+            {
+                list.RemoveAt(noticeIndex % list.Count);
+            }
+            ShowNotice();
+        }
+
+        private void OnClearNoticeClick(object sender, RoutedEventArgs e)
+        {
+            LoadNotices().Clear();
+            ShowNotice();
+        }
+
+        private void OnCloseNoticeClick(object sender, RoutedEventArgs e)
+        {
+            ((FrameworkElement)noticeHeaderLabel.Parent).Visibility = Visibility.Collapsed;
+            navNoticeRadio.IsChecked = false;
+        }
+
+        private void OnPauseClick(object sender, RoutedEventArgs e)
+        {
+            WindowState = WindowState.Minimized;
+        }
+
+        /// <summary>Shows the right part of the window again.</summary>
+        private void OnRestoreClick(object sender, RoutedEventArgs e)
+        {
+            Width = 710.0;
+            restoreButton.Visibility = Visibility.Collapsed;
+            cancelButton.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>Folds the right part of the window away.</summary>
+        private void OnCancelClick(object sender, RoutedEventArgs e)
+        {
+            Width = 430.0;
+            cancelButton.Visibility = Visibility.Collapsed;
+            restoreButton.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>The rendering jobs are reloaded once the user lets go of their list.</summary>
+        private void OnPopularListLostCapture(object sender, MouseEventArgs e)
+        {
+            RefreshRequested = true;
+        }
+
+        /// <summary>Signs in as another user: signs out and restarts at the sign-in window.</summary>
+        private void OnLoginClick(object sender, RoutedEventArgs e)
+        {
+            SignOutAndRestart();
+        }
+
+        private void OnRegisterClick(object sender, RoutedEventArgs e)
+        {
+            NavigateTo(ConfigLoader.settings["RegisterUrl"], true);
+        }
+
+        private void OnLogoutClick(object sender, RoutedEventArgs e)
+        {
+            MessageDialog.Show(MessageKind.Question, FindResource("Main_SignOutQuestion").ToString());
+            if (MessageDialog.Confirmed)
+            {
+                SignOutAndRestart();
+            }
+        }
+
+        private void OnWalletClick(object sender, RoutedEventArgs e)
+        {
+            OnShowRollInfoClick(sender, e);
+        }
+
+        private void OnAccountRadioClick(object sender, RoutedEventArgs e)
+        {
+            accountGrid.Visibility = Visibility.Visible;
+            walletListBox.Visibility = Visibility.Collapsed;
+            walletPanel.Visibility = Visibility.Collapsed;
+        }
+
+        private void OnBalanceRadioClick(object sender, RoutedEventArgs e)
+        {
+            accountGrid.Visibility = Visibility.Collapsed;
+            walletListBox.Visibility = Visibility.Visible;
+            walletPanel.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>The settle button of a finished job pays for it.</summary>
+        private void OnPanelActionClick(object sender, RoutedEventArgs e)
+        {
+            OnPayTaskClick(sender, e);
+        }
+
+        /// <summary>The open button of a recommended tool opens its page.</summary>
+        private void OnTaskActionClick(object sender, RoutedEventArgs e)
+        {
+            OnOpenToolClick(sender, e);
+        }
+
+        /// <summary>
+        /// One named event of the update that the server pushes on the event stream (RunUpdateStep): Argument is
+        /// the address of a file of the new version, which goes to the update folder (CurrentDirectory\ToolBox, where
+        /// UpdateChecker2 looks); a text is shown in the window. A failed step makes the update fail.
+        /// </summary>
+        private sealed class UpdateContext
+        {
+            public string Argument;
+
+            public MainWindow2 Window2;
+
+            /// <summary>A program file: downloaded (on a pool thread).</summary>
+            public void Run(object state)
+            {
+                try
+                {
+                    Download();
+                }
+                catch (Exception ex)
+                {
+                    updateFailed = true;
+                    Logger.GetInstance().Log(ex);
+                }
+            }
+
+            /// <summary>A text about the update: shown in the window's tip line (on the UI thread).</summary>
+            public void Run()
+            {
+                Window2.trayTipText.Text = Argument;
+            }
+
+            /// <summary>A package: downloaded and unpacked in the update folder (on a pool thread).</summary>
+            public void Finish(object state)
+            {
+                try
+                {
+                    string package = Download();
+                    new FastZip().ExtractZip(package, Path.GetDirectoryName(package), null);
+                }
+                catch (Exception ex)
+                {
+                    updateFailed = true;
+                    Logger.GetInstance().Log(ex);
+                }
+            }
+
+            private string Download()
+            {
+                string folder = Path.Combine(Environment.CurrentDirectory, "ToolBox");
+                Directory.CreateDirectory(folder);
+                string path = Path.Combine(folder, Path.GetFileName(new Uri(Argument).LocalPath));
+                using (WebClient client = new WebClient())
+                {
+                    client.DownloadFile(Argument, path);
+                }
+                return path;
+            }
+        }
+
+        /// <summary>Shows a message on the UI thread (ShowMessageOnUi); TaskId holds the message.</summary>
+        private sealed class ToastPresenter
+        {
+            public string TaskId;
+
+            public void StartUpload()
+            {
+                MessageDialog.Show(MessageKind.Information, TaskId);
+            }
+        }
+    }
+}
