@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 
 /// <summary>
-/// The program's message box: a caption, a message, an optional icon, OK (and Cancel for a question).
+/// The program's message box: a caption, a message, an optional icon (an image address; other values such as "0" show none), OK (and Cancel for a question).
 /// <see cref="Confirmed"/> tells whether the last box was closed with OK.
 /// </summary>
 public static class MessageDialog
@@ -16,9 +16,9 @@ public static class MessageDialog
         Show(kind, message, null, null, null);
     }
 
-    public static void Show(MessageKind kind, string message, string caption)
+    public static void Show(MessageKind kind, string message, string icon)
     {
-        Show(kind, message, null, caption, null);
+        Show(kind, message, null, null, icon);
     }
 
     public static void Show(MessageKind kind, string message, string captionKey, string caption, string icon)
@@ -45,7 +45,7 @@ public static class MessageDialog
             MinWidth = 320
         };
         StackPanel body = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(16) };
-        if (!string.IsNullOrEmpty(icon))
+        if (Uri.IsWellFormedUriString(icon, UriKind.Absolute))
         {
             body.Children.Add(new Image { Source = new BitmapImage(new Uri(icon, UriKind.RelativeOrAbsolute)), Width = 32, Height = 32, Margin = new Thickness(0, 0, 12, 0) });
         }

@@ -12,7 +12,7 @@ namespace App.Views
         /// <summary>
         /// 所属窗口
         /// </summary>
-        private MainWindow2 owner;
+        private MainWindow4 owner;
 
         /// <summary>
         /// 构造函数
@@ -25,7 +25,7 @@ namespace App.Views
         /// <summary>
         /// 设置所属窗口
         /// </summary>
-        public void SetOwner(MainWindow2 A)
+        public void SetOwner(MainWindow4 A)
         {
             owner = A;
         }
@@ -58,11 +58,11 @@ namespace App.Views
         }
         #endregion
 
+        /// <summary>Closes the panel with the main window's overlay that holds it.</summary>
         private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             Visibility = Visibility.Collapsed;
-            owner.OverlayRectangle.Visibility = Visibility.Collapsed;
-            owner.RootGrid.Visibility = Visibility.Collapsed;
+            ((UIElement)Parent).Visibility = Visibility.Collapsed;
         }
     }
 }

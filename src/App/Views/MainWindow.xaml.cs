@@ -292,7 +292,6 @@ namespace App.Views
             dependencyProperty.OverrideMetadata(ownerType, typeMetadata);
             Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ShowError));
             Messenger.Default.Register<string>((object)this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
-            this.updateChecker.SetOwner(this);
             this.RootGrid.Visibility = Visibility.Visible;
             this.MaskGrid.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
