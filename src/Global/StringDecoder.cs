@@ -156,7 +156,9 @@ public static class StringDecoder
             case -2010394680: return "Event stream closed.";
             case -2010394625: return "The update could not be completed. ToolBox will restart now.";
             case -2010394718: return "ToolBox has been updated and will restart now.";
-            case -2010413817: return "http://127.0.0.1:5080/account/offers";
+            case -2010404700: return "status";
+            case -2010404695: return "task";
+            case -2010404675: return "submit";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }

@@ -60,6 +60,8 @@ namespace App.Views
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
             request.Accept = "text/event-stream";
+            // a connection group of its own, so that the open stream does not take one of the API calls' connections
+            request.ConnectionGroupName = "events";
             using (WebResponse response = request.GetResponse())
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {

@@ -285,6 +285,7 @@ namespace App.Views
         public MainWindow2()
         {
             this.InitializeComponent();
+            this.Loaded += new RoutedEventHandler(this.OnWindowLoaded);
             DependencyProperty dependencyProperty = Timeline.DesiredFrameRateProperty;
             Type ownerType = typeof(Timeline);
             FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();

@@ -133,7 +133,10 @@ namespace App.Views
             {
                 return;
             }
-            cacheStore?.Close();
+            if (cacheStore != null && cacheStore.IsLoaded)
+            {
+                cacheStore.Close();
+            }
             cacheStore = new CountdownWindow(list[noticeIndex % list.Count].url, false);
             cacheStore.OwnerWindow = this;
             cacheStore.Show();
