@@ -57,5 +57,12 @@ namespace App.Views
 
         }
         #endregion
+
+        /// <summary>Closes the panel with the main window's overlay that holds it.</summary>
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
+        {
+            Visibility = Visibility.Collapsed;
+            ((UIElement)Parent).Visibility = Visibility.Collapsed;
+        }
     }
 }
