@@ -123,4 +123,20 @@ public sealed class UpdateChecker2
     {
         new App.Views.UpdateProgressWindow().Show();
     }
+
+    /// <summary>The main window is up: check again and open the download window when a new version is out.</summary>
+    public async void NotifyStarted()
+    {
+        try
+        {
+            if (await InvokeAsync(string.Empty))
+            {
+                Invoke();
+            }
+        }
+        catch (Exception ex)
+        {
+            Logger.GetInstance().Log(ex);
+        }
+    }
 }

@@ -43,5 +43,14 @@ namespace BrineNix.ToolBox.Common
                 }
             }
         }
+
+        /// <summary>Stores where the program is installed, for the 3ds Max plug-in (the CG tools path setter) to find it.</summary>
+        public static void WriteCGToolsPathSetterRegistry()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(UserKey))
+            {
+                key.SetValue("InstallPath", AppDomain.CurrentDomain.BaseDirectory);
+            }
+        }
     }
 }

@@ -85,6 +85,42 @@ public static class StringDecoder
             case -2010406180: return "txtMaterialCount";
             case -2010392348: return "/black/";
             case -2010392343: return "/white/";
+            // main window: MainWindow2.cs, MainWindow.2.xaml.cs, MainWindow2.2.cs (mw2b)
+            case -2010390949: return " stop failed: ";
+            case -2010390974: return " stopped: ";
+            case -2010392145: return " stop requested";
+            case -2010391631: return "http://127.0.0.1:5080/recharge";
+            case -2010391645: return ".out";
+            case -2010391657: return "Main_NoOutputFolder";
+            case -2010391679: return "message";
+            case -2010392106: return "Stop job {0}?";
+            case -2010392194: return "http://127.0.0.1:5080/docs";
+            case -2010392240: return "http://127.0.0.1:5080/tag/";
+            case -2010392287: return "Job {0} has rendered frames that are charged. Stop it anyway?";
+            case -2010392841: return "http://127.0.0.1:5080/tool/";
+            case -2010393601: return "Main_ExitQuestion";
+            case -2010393693: return "http://127.0.0.1:5080/help";
+            case -2010393697: return ".html";
+            case -2010393727: return "ToolPageUrl";
+            case -2010393808: return "Jobs are still uploading and stop when ToolBox exits. Exit anyway?";
+            case -2010394259: return "http://127.0.0.1:5080/news";
+            case -2010394303: return "http://127.0.0.1:5080/account";
+            case -2010394396: return "http://127.0.0.1:5080/forum";
+            case -2010394479: return "http://127.0.0.1:5080/downloads";
+            case -2010394510: return "TaskRefreshSeconds";
+            case -2010394546: return "http://127.0.0.1:5080/support";
+            case -2010395024: return "Main_RestartQuestion";
+            case -2010395050: return "Main_PaidNoRestart";
+            case -2010396183: return "TokenRefreshSeconds";
+            case -2010396186: return "IsTCP";
+            case -2010396286: return "置顶";
+            case -2010396265: return "取消置顶";
+            case -2010396264: return "Pin on top";
+            case -2010396242: return "Unpin";
+            case -2010404624: return "ToolBoxPath.txt";
+            case -2010405920: return "/";
+            case -2010408475: return "\\";
+            case -2010413817: return "http://127.0.0.1:5080/notice";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }

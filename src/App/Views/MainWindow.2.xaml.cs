@@ -26,12 +26,6 @@ namespace App.Views
 {
     public sealed partial class MainWindow2 : Window, INotifyPropertyChanged, IComponentConnector, IStyleConnector
     {
-        [DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
-        public static extern void SwitchToThisWindow(IntPtr hWnd, bool altTab);
-
-        [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
-        public static extern bool GetCursorPos(out NativePoint point);
-
         private void OpenOutputFolder(object sender, RoutedEventArgs e)
         {
             try
@@ -45,7 +39,7 @@ namespace App.Views
                 missing = !Directory.Exists(folder);
                 if (missing)
                 {
-                    MessageDialog.ys(MessageKind.信息, this.FindResource(StringDecoder.Decode(-2010391657)).ToString(), StringDecoder.Decode(-2010409853), null, null);
+                    MessageDialog.Show(MessageKind.Information, this.FindResource(StringDecoder.Decode(-2010391657)).ToString(), StringDecoder.Decode(-2010409853), null, null);
                 }
                 else
                 {
@@ -53,7 +47,7 @@ namespace App.Views
                     missing = entries.Count() == 0;
                     if (missing)
                     {
-                        MessageDialog.ys(MessageKind.信息, this.FindResource(StringDecoder.Decode(-2010391657)).ToString(), StringDecoder.Decode(-2010409853), null, null);
+                        MessageDialog.Show(MessageKind.Information, this.FindResource(StringDecoder.Decode(-2010391657)).ToString(), StringDecoder.Decode(-2010409853), null, null);
                     }
                     else
                     {
@@ -89,8 +83,8 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                MessageDialog.ys(MessageKind.错误, ex.Message, null, null, null);
-                Logger.zq().zq(ex);
+                MessageDialog.Show(MessageKind.Error, ex.Message, null, null, null);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -149,7 +143,7 @@ namespace App.Views
                 this.NotifyBusyChanged(false);
                 radio.ContextMenu.IsEnabled = false;
                 radio.ContextMenu.Visibility = Visibility.Collapsed;
-                radio.ContextMenu.PlacementTarget = (sender as Button);
+                radio.ContextMenu.PlacementTarget = (sender as RadioButton);
                 radio.ContextMenu.Placement = PlacementMode.Bottom;
                 radio.ContextMenu.IsOpen = false;
             }
@@ -190,12 +184,7 @@ namespace App.Views
 
         public void NotifyBusyChanged(bool busy)
         {
-            object[] args = new object[]
-            {
-                this,
-                busy
-            };
-            HostBridge.atr().acm(HostBridge.ats(), "[i)!<U8+BT", args);
+            this.IsMenuOpen = busy;
         }
 
         private void ClearBusyOnClick(object sender, MouseButtonEventArgs e)
@@ -320,13 +309,10 @@ namespace App.Views
 
         public void NavigateTo(string target, bool record)
         {
-            object[] args = new object[]
+            if (!string.IsNullOrEmpty(target))
             {
-                this,
-                target,
-                record
-            };
-            HostBridge.atr().acm(HostBridge.ats(), ":1pB!U8+BT", args);
+                Process.Start(target);
+            }
         }
 
         private void OnEmptyClick(object sender, RoutedEventArgs e)
@@ -336,13 +322,12 @@ namespace App.Views
 
         private void RaiseBridgeEvent(object sender, MouseButtonEventArgs e)
         {
-            object[] args = new object[]
+            ListBox list = (sender as FrameworkElement).TemplatedParent as ListBox;
+            if (list != null)
             {
-                this,
-                sender,
-                e
-            };
-            HostBridge.atr().acm(HostBridge.ats(), ")98PLU8+BT", args);
+                list.SelectedIndex = -1;
+            }
+            this.NotifyBusyChanged(false);
         }
 
         private void OpenTaskFromImageTag(object sender, MouseButtonEventArgs e)
@@ -579,6 +564,11 @@ namespace App.Views
                 found = (task != null);
                 if (found)
                 {
+                    this.ListBorder.Visibility = Visibility.Visible;
+                    this.ErrorBorder.Visibility = Visibility.Collapsed;
+                    this.Width = 710f;
+                    this.ContentFrame.Content = new TaskPreviewPage(task, task.taskStatus);
+                    new RenderDetailsWindow(task.id.ToString(), task.tiles).Show();
                 }
             }
         }
@@ -636,8 +626,8 @@ namespace App.Views
                 bool ask = settle != null && settle.result;
                 if (ask)
                 {
-                    MessageDialog.ys(MessageKind.询问, string.Format(StringDecoder.Decode(-2010392287), task.id.ToString()), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-                    if (!MessageDialog.yr)
+                    MessageDialog.Show(MessageKind.Question, string.Format(StringDecoder.Decode(-2010392287), task.id.ToString()), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                    if (!MessageDialog.Confirmed)
                     {
                         return;
                     }
@@ -647,20 +637,20 @@ namespace App.Views
                     ask = settle != null && !settle.result;
                     if (ask)
                     {
-                        MessageDialog.ys(MessageKind.询问, string.Format(StringDecoder.Decode(-2010392106), task.id.ToString()), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-                        if (!MessageDialog.yr)
+                        MessageDialog.Show(MessageKind.Question, string.Format(StringDecoder.Decode(-2010392106), task.id.ToString()), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        if (!MessageDialog.Confirmed)
                         {
                             return;
                         }
                     }
                 }
-                Logger.zq().zq(task.id.ToString() + StringDecoder.Decode(-2010392145));
+                Logger.GetInstance().Log(task.id.ToString() + StringDecoder.Decode(-2010392145));
                 RenderingResultData aborted = BrineNix.ToolBox.Model.Repository.RenderingRepository.aborttask(task.id.ToString());
                 bool succeeded = aborted != null && aborted.code == 200;
                 if (succeeded)
                 {
                     task.taskStatus = 10;
-                    Logger.zq().zq(task.id.ToString() + StringDecoder.Decode(-2010390974) + aborted.message);
+                    Logger.GetInstance().Log(task.id.ToString() + StringDecoder.Decode(-2010390974) + aborted.message);
                     if (BrineNix.ToolBox.Model.Entity.publicSaveClass.taskIds.Contains(task.id))
                     {
                         BrineNix.ToolBox.Model.Entity.publicSaveClass.taskIds.Remove(task.id);
@@ -684,7 +674,7 @@ namespace App.Views
                 else
                 {
                     string message = aborted != null ? aborted.message : null;
-                    Logger.zq().zq(task.id.ToString() + StringDecoder.Decode(-2010390949) + message);
+                    Logger.GetInstance().Log(task.id.ToString() + StringDecoder.Decode(-2010390949) + message);
                 }
             }
         }
@@ -729,12 +719,12 @@ namespace App.Views
                 bool paid = renderingTask != null && renderingTask.PaymentStatus == 2;
                 if (paid)
                 {
-                    MessageDialog.ys(MessageKind.信息, this.FindResource(StringDecoder.Decode(-2010395050)).ToString(), null, null, null);
+                    MessageDialog.Show(MessageKind.Information, this.FindResource(StringDecoder.Decode(-2010395050)).ToString(), null, null, null);
                     return;
                 }
             }
-            MessageDialog.ys(MessageKind.询问, this.FindResource(StringDecoder.Decode(-2010395024)).ToString(), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-            bool confirmed = MessageDialog.yr;
+            MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010395024)).ToString(), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+            bool confirmed = MessageDialog.Confirmed;
             if (confirmed)
             {
                 found = (task != null);
@@ -754,7 +744,7 @@ namespace App.Views
                         bool hasMessage = result != null && !string.IsNullOrEmpty(result.message);
                         if (hasMessage)
                         {
-                            MessageDialog.ys(MessageKind.信息, result.message, null, null, null);
+                            MessageDialog.Show(MessageKind.Information, result.message, null, null, null);
                         }
                     }
                 }

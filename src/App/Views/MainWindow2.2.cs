@@ -39,7 +39,7 @@ namespace App.Views
                     {
                         for (int i = 0; i < ml.respRenderingTaskList.Count; i++)
                         {
-                            if (ml.respRenderingTaskList[i].taskType == "TASK")
+                            if (ml.respRenderingTaskList[i].taskType == "RayCloud")
                             {
                                 path = ml.respRenderingTaskList[i].outputFileName;
                             }
@@ -124,7 +124,7 @@ namespace App.Views
                         StreamReader str2 = p2.StandardOutput;
                         string line_t2 = string.Empty;
                         double RealProgress2 = 0;
-                        Logger.instance().factorys(@"nwhaidown");
+                        Logger.GetInstance().Log(@"nwhaidown");
                         while (!str2.EndOfStream)
                         {
                             line_t2 = str2.ReadLine();
@@ -143,7 +143,7 @@ namespace App.Views
                             ml.downloadValue = RealProgress2;
                             ml.downloadValueText = "[" + RealProgress2.ToString() + "%]";
 
-                            Logger.instance().factorys(@"*************" + line_t2);
+                            Logger.GetInstance().Log(@"*************" + line_t2);
                         }
 
                         p2.WaitForExit();
@@ -152,7 +152,7 @@ namespace App.Views
 
                         int path_r_index = path.IndexOf(".");
                         string path_r = path.Substring(0, path_r_index);
-                        Logger.instance().factorys(@"exitcode2=" + exitcode2 + "*********************" + path_r);
+                        Logger.GetInstance().Log(@"exitcode2=" + exitcode2 + "*********************" + path_r);
 
                         int exitcode3 = -1;
                         if (exitcode2 == -1)
@@ -189,7 +189,7 @@ namespace App.Views
                                 ml.downloadValue = RealProgress4;
                                 ml.downloadValueText = "[" + RealProgress4.ToString() + "%]";
 
-                                Logger.instance().factorys(@"*************" + line_t4);
+                                Logger.GetInstance().Log(@"*************" + line_t4);
                             }
 
                             p4.WaitForExit();
@@ -233,7 +233,7 @@ namespace App.Views
                             // 记录下载数量
                             if (this.selectedTabIndex > 0)
                             {
-                                RenderingRepository.updaterenderovertime(path_r, 0, 3);
+                                RenderingRepository.updaterenderovertime(this.selectedTabIndex.ToString(), 0, 3);
                                 this.selectedTabIndex = 0;
                             }
 
@@ -245,13 +245,13 @@ namespace App.Views
                             {
                                 rayvisionTask34.PaymentStatus = 2;
                             }
-                            MessageDialog.ys(MessageKind.只有关闭, Application.Current.FindResource("Download_Text4").ToString(), "Common_Error", this.FindResource("Common_Error").ToString(), Application.Current.FindResource("Common_Ok").ToString());
+                            MessageDialog.Show(MessageKind.Information, Application.Current.FindResource("Download_Text4").ToString(), "Common_Error", this.FindResource("Common_Error").ToString(), Application.Current.FindResource("Common_Ok").ToString());
                         }
                     }
                 }
                 catch (Exception exc)
                 {
-                    Logger.instance().factorys(exc.Message);
+                    Logger.GetInstance().Log(exc.Message);
                 }
             }
         }
@@ -291,7 +291,7 @@ namespace App.Views
             {
                 // 获取当前程序目录
                 string appPath = System.Environment.CurrentDirectory;
-                Logger.instance().factorys(@"bbbbbbbbbbbbbbbbbbbbbbbbb" + appPath);
+                Logger.GetInstance().Log(@"bbbbbbbbbbbbbbbbbbbbbbbbb" + appPath);
 
                 string path = string.Empty;
 
@@ -307,7 +307,7 @@ namespace App.Views
                         }
                     }
 
-                    Logger.instance().factorys(@"bbbbbbbbbbbbbbbbbbbbbbbbb" + path);
+                    Logger.GetInstance().Log(@"bbbbbbbbbbbbbbbbbbbbbbbbb" + path);
 
                     string path1 = string.Empty;
                     string strCmd2 = string.Empty;
@@ -337,7 +337,7 @@ namespace App.Views
                     p2.Start();//启动cmd.exe
                     runningProcesses.AddOrUpdate(d, p2, (s, str) =>
                     {
-                        return str;
+                        return p2;
                     });
 
                     string strCmd3 = '"' + "\"{0}/Script/nwhaidown.exe\"{1} -o \"{2}\" \"{3}\" {4}\"";
@@ -393,13 +393,13 @@ namespace App.Views
 
                         rayvisionTask31.UploadValue = RealProgress2;
                         rayvisionTask31.UploadText = "[" + RealProgress2.ToString() + "%]";
-                        Logger.instance().factorys(@"*************" + line_t2);
+                        Logger.GetInstance().Log(@"*************" + line_t2);
                     }
                     p2.WaitForExit();
                     int exitcode2 = p2.ExitCode;
                     p2.Close();
                     int exitcode4 = -1;
-                    Logger.instance().factorys(@"exitcode2=" + exitcode2.ToString());
+                    Logger.GetInstance().Log(@"exitcode2=" + exitcode2.ToString());
                     if (publicSaveClass.NeedUploadList.Contains(d))
                     {
                         if (exitcode2 == 1 || exitcode2 == -1)
@@ -415,7 +415,7 @@ namespace App.Views
                             p4.Start();
                             runningProcesses.AddOrUpdate(d, p4, (s, str) =>
                             {
-                                return str;
+                                return p4;
                             });
 
                             p4.StandardInput.WriteLine(strCmd_1);
@@ -460,7 +460,7 @@ namespace App.Views
                                 rayvisionTask31.UploadValue = RealProgress2;
                                 rayvisionTask31.UploadText = "[" + RealProgress2.ToString() + "%]";
 
-                                Logger.instance().factorys(@"==============" + line_t4);
+                                Logger.GetInstance().Log(@"==============" + line_t4);
                             }
 
                             p4.WaitForExit();
@@ -471,27 +471,28 @@ namespace App.Views
 
                     if (exitcode2 == 0 || exitcode4 == 0)
                     {
-                        Logger.instance().factorys(@"cccccccccccccccccccccccc" + Convert.ToString(100));
+                        Logger.GetInstance().Log(@"cccccccccccccccccccccccc" + Convert.ToString(100));
                         rayvisionTask31.PreviewExistFile = true;
-                        Logger.instance().factorys(d);
+                        Logger.GetInstance().Log(d);
                         GarnonexTask rayvisionTask = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
                         if (rayvisionTask != null)
                         {
-                            Logger.instance().factorys(rayvisionTask.SceneName);
+                            Logger.GetInstance().Log(rayvisionTask.SceneName);
                         }
                         else
                         {
                             if (publicSaveClass.GarnonexTaskList == null)
                             {
-                                Logger.instance().factorys(@"dddddddddddd");
+                                Logger.GetInstance().Log(@"dddddddddddd");
 
                             }
-                            Logger.instance().factorys(@"eeeeeeeeeeeeeeee");
+                            Logger.GetInstance().Log(@"eeeeeeeeeeeeeeee");
+                            return;
                         }
 
                         string starttaskText = string.Empty;
                         RenderingResult<List<submitTaskClass>> jd1 = RenderingRepository.starttask(AppState.GetCurrentUser().ID, d, rayvisionTask.SceneName, rayvisionTask.ActualRenderingTime, rayvisionTask.width, rayvisionTask.height, rayvisionTask.tiles, publicSaveClass.platform, ref starttaskText);
-                        Logger.instance().factorys(@"kkkkkkkkkkkkkkkkkkkkkkkkkk" + starttaskText);
+                        Logger.GetInstance().Log(@"kkkkkkkkkkkkkkkkkkkkkkkkkk" + starttaskText);
                         if (jd1 != null && jd1.result && jd1.code == 200)
                         {
                             rayvisionTask31.UploadValue = 100;
@@ -515,11 +516,11 @@ namespace App.Views
                             {
                                 if (jd1.code == 500)
                                 {
-                                    MessageDialog.ys(MessageKind.只有关闭, @"以上", string.Empty, string.Empty, Application.Current.FindResource("Common_Ok").ToString());
+                                    MessageDialog.Show(MessageKind.Information, @"以上", string.Empty, string.Empty, Application.Current.FindResource("Common_Ok").ToString());
                                 }
                                 else
                                 {
-                                    MessageDialog.ys(MessageKind.只有关闭, jd1.message);
+                                    MessageDialog.Show(MessageKind.Information, jd1.message);
                                 }
                                 rayvisionTask31.UploadText = jd1.message;
                             }
@@ -537,7 +538,7 @@ namespace App.Views
                         rayvisionTask31.UploadValue = 99;
                         rayvisionTask31.UploadText = Application.Current.FindResource("Common_UploadError").ToString();
                         UploadPending = false;
-                        MessageDialog.ys(MessageKind.只有关闭, Application.Current.FindResource("Common_ErrorUpload").ToString(), "Common_Error", string.Empty, Application.Current.FindResource("Common_Ok").ToString());
+                        MessageDialog.Show(MessageKind.Information, Application.Current.FindResource("Common_ErrorUpload").ToString(), "Common_Error", string.Empty, Application.Current.FindResource("Common_Ok").ToString());
                     }
                 }
             });

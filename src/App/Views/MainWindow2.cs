@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -35,7 +36,7 @@ namespace App.Views
                     NotifyHostClosing();
                 });
             }
-            catch (Exception ex) { Logger.zq().zq(ex); }
+            catch (Exception ex) { Logger.GetInstance().Log(ex); }
         }
 
         private void OnSearchTextChanged(object sender, TextChangedEventArgs e)
@@ -105,11 +106,11 @@ namespace App.Views
                 LoadNameResources(PopularListBox, PopularFilterRadio, null);
                 LoadFilteredResources(NameListBox, true, NameFilterRadio, delegate
                 {
-                    hte();
+                    OnNameTasksLoaded();
                 });
                 LoadPopularResources(RecentListBox, true, RecentFilterRadio, delegate
                 {
-                    htf();
+                    OnRecentTasksLoaded();
                 });
                 LoadUserLevel();
                 string content = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010396186), AppState.appDataPath);
@@ -130,13 +131,14 @@ namespace App.Views
                 day.Tick += new EventHandler(OnRefreshTick);
                 day.Interval = new TimeSpan(0, 0, num);
                 day.Start();
-                UpdateChecker checker = new UpdateChecker();
+                UpdateChecker2 checker = new UpdateChecker2();
                 checker.NotifyStarted();
                 clickTimer.Tick += new EventHandler(OnDelayedInitTick);
                 clickTimer.Interval = new TimeSpan(0, 0, 5);
                 clickTimer.Start();
+                ShowMainPanel(sender, e);
             }
-            catch (Exception ex) { Logger.zq().zq(ex); }
+            catch (Exception ex) { Logger.GetInstance().Log(ex); }
         }
 
         private void OnStartupTimerTick(object sender, EventArgs e)
@@ -157,7 +159,7 @@ namespace App.Views
             {
                 RegistryHelper.WriteCGToolsPathSetterRegistry();
             }
-            catch (Exception ex) { Logger.zq().zq(ex); }
+            catch (Exception ex) { Logger.GetInstance().Log(ex); }
             string currentDirectory = Environment.CurrentDirectory;
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(currentDirectory);
             bool flag = File.Exists(Path.Combine(GetFixedDriveWithMostSpace(), StringDecoder.Decode(-2010404624)));
@@ -170,16 +172,19 @@ namespace App.Views
             fileStream.Close();
             Task.Factory.StartNew(new Action(SendHostSave));
             Task.Factory.StartNew(new Action(SendHostClose));
-            SetCachedTools(ToolKits.Histories);
-            Task.Factory.StartNew(new Action(DownloadToolIcons));
+            if (ToolKits != null)
+            {
+                SetCachedTools(ToolKits.Histories);
+                Task.Factory.StartNew(new Action(DownloadToolIcons));
+            }
             InvokeLoad();
             AppState.EnsureDataDirectory();
         }
 
         private void OnStatusCheckTick(object sender, EventArgs e)
         {
-            MessageDialog.ys(MessageKind.Warning, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
-            bool yr = MessageDialog.yr;
+            MessageDialog.Show(MessageKind.Warning, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
+            bool yr = MessageDialog.Confirmed;
             if (!yr)
             {
                 IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010408962), StringDecoder.Decode(-2010409805), AppState.appDataPath);
@@ -245,12 +250,12 @@ namespace App.Views
             {
                 try
                 {
-                    ClientTokenResult token = await Task.Run<ClientTokenResult>(() => UserRepository.GetSsoToken(AppState.GetCurrentUser().UserName, ConfigLoader.settings["].lm3>4U8+BT".BewR("kI17<GEp", 634)]));
+                    ClientTokenResult token = await Task.Run<ClientTokenResult>(() => UserRepository.GetSsoToken(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]));
                     ApplyClientToken(token);
                 }
                 catch (Exception ex)
                 {
-                    Logger.zq().zq(ex);
+                    Logger.GetInstance().Log(ex);
                 }
                 finally
                 {
@@ -270,7 +275,7 @@ namespace App.Views
         private void ApplyClientToken(ClientTokenResult tokenResult)
         {
             dbb = false;
-            bool flag = tokenResult == null || tokenResult == null || !tokenResult.status;
+            bool flag = tokenResult == null || !tokenResult.status;
             if (!flag)
             {
                 AppState.GetCurrentUser().Token = tokenResult.info;
@@ -312,13 +317,13 @@ namespace App.Views
                 bool flag2 = publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count > 0;
                 if (flag2)
                 {
-                    MessageDialog.ys(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
+                    MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
                 }
                 else
                 {
-                    MessageDialog.ys(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
+                    MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
                 }
-                bool yr = MessageDialog.yr;
+                bool yr = MessageDialog.Confirmed;
                 if (yr)
                 {
                     UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
@@ -334,13 +339,13 @@ namespace App.Views
             bool flag = publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count > 0;
             if (flag)
             {
-                MessageDialog.ys(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
             }
             else
             {
-                MessageDialog.ys(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
             }
-            bool yr = MessageDialog.yr;
+            bool yr = MessageDialog.Confirmed;
             if (yr)
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
@@ -406,8 +411,8 @@ namespace App.Views
                 try
                 {
                     this.DragMove();
-                    LoadCounters.AverageLoad(offsetY);
-                    LoadCounters.PeakLoad(offsetX);
+                    LoadCounters.AverageLoad(Top);
+                    LoadCounters.PeakLoad(Left);
                 }
                 catch
                 {
@@ -430,13 +435,13 @@ namespace App.Views
             bool flag = publicSaveClass.NeedUploadList != null && publicSaveClass.NeedUploadList.Count > 0;
             if (flag)
             {
-                MessageDialog.ys(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010393808), StringDecoder.Decode(-2010409853));
             }
             else
             {
-                MessageDialog.ys(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
             }
-            bool yr = MessageDialog.yr;
+            bool yr = MessageDialog.Confirmed;
             if (yr)
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
@@ -509,7 +514,7 @@ namespace App.Views
         private void OnOpenGuideClick(object sender, RoutedEventArgs e)
         {
             NotifyBusyChanged(false);
-            NavigateTo(StringDecoder.Decode(-2010394584), true);
+            new SlideShowWindow().Show();
         }
 
         private void OnOpenForumClick(object sender, RoutedEventArgs e)
@@ -532,9 +537,14 @@ namespace App.Views
 
         private void OnShowSettingsPanel(object sender, RoutedEventArgs e)
         {
-            SidePanelHost.Visibility = Visibility.Visible;
-            OverlayRectangle.Visibility = Visibility.Visible;
-            SidePanelHost.cca(3, this);
+            NotifyBusyChanged(false);
+            if (stateStore == null)
+            {
+                stateStore = new MainWindow3();
+                stateStore.Closed += ClearCacheOnClose;
+                stateStore.Show();
+            }
+            stateStore.Activate();
         }
 
         private void OnShowAboutPanel(object sender, RoutedEventArgs e)
@@ -545,7 +555,7 @@ namespace App.Views
                 ListBorder.Visibility = Visibility.Visible;
                 ErrorBorder.Visibility = Visibility.Collapsed;
                 this.Width = 710.0;
-                ContentFrame.Content = new AdminView(toolKitsData.Is_developer);
+                ContentFrame.Content = new AdminView(toolKitsData != null && toolKitsData.Is_developer);
             }
             NotifyBusyChanged(false);
         }
@@ -616,14 +626,19 @@ namespace App.Views
 
         private void ForwardMouseDownToHost(object sender, MouseEventArgs e)
         {
-            object[] args = new object[] { this, sender, e };
-            HostBridge.atr().acm(HostBridge.ats(), "S'Ih+U8+BT", args);
+            ListBoxItem item = sender as ListBoxItem;
+            Point position = e.GetPosition(null);
+            if (item != null && !isDragging && e.LeftButton == MouseButtonState.Pressed && (Math.Abs(position.X - dragStartPoint.X) > SystemParameters.MinimumHorizontalDragDistance || Math.Abs(position.Y - dragStartPoint.Y) > SystemParameters.MinimumVerticalDragDistance))
+            {
+                isDragging = true;
+                DragDrop.DoDragDrop(item, item.Content, DragDropEffects.Copy);
+                isDragging = false;
+            }
         }
 
         private void ForwardMouseMoveToHost(object sender, MouseEventArgs e)
         {
-            object[] args = new object[] { this, sender, e };
-            HostBridge.atr().acm(HostBridge.ats(), "'dBHMU8+BT", args);
+            ForwardMouseDownToHost(sender, e);
         }
 
         private void AppendLineToFile(string path, string line)
@@ -636,8 +651,7 @@ namespace App.Views
 
         private void ForwardMouseUpToHost(object sender, MouseEventArgs e)
         {
-            object[] args = new object[] { this, sender, e };
-            HostBridge.atr().acm(HostBridge.ats(), "=>ltOU8+BT", args);
+            isDragging = false;
         }
 
         private void OnItemVisibilityTick(object sender, EventArgs e)
@@ -685,7 +699,7 @@ namespace App.Views
 
         private void OnResourceGiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
-            BannerCarousel carousel = (BannerCarousel)sender;
+            NotifierControl carousel = (NotifierControl)sender;
             Uri uri = new Uri(carousel.Source, UriKind.RelativeOrAbsolute);
             StreamResourceInfo info = System.Windows.Application.GetResourceStream(uri);
             MemoryStream stream = new MemoryStream((int)info.Stream.Length);
@@ -720,11 +734,12 @@ namespace App.Views
         private void OnToolItemMouseDown(object sender, MouseButtonEventArgs e)
         {
             ListBoxItem item = sender as ListBoxItem;
+            ActiveItem = item;
             Tool tool = item.Content as Tool;
             bool flag = tool != null;
             if (flag)
             {
-                NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
+                ShowToolDetail(tool);
             }
         }
 
@@ -735,20 +750,18 @@ namespace App.Views
 
         private string QueryHostString(string value)
         {
-            object[] args = new object[] { this, value };
-            return (string)HostBridge.atr().hmj(HostBridge.ats(), "3BO%5U8+BT", args);
+            return QueryHostText(value, false);
         }
 
         private IntPtr QueryHostHandle()
         {
-            object[] args = new object[] { this };
-            return (IntPtr)HostBridge.atr().hmj(HostBridge.ats(), "Fp=b=U8+BT", args);
+            System.Diagnostics.Process host = System.Diagnostics.Process.GetProcessesByName("3dsmax").FirstOrDefault();
+            return host != null ? host.MainWindowHandle : IntPtr.Zero;
         }
 
         public void SendHostMessage(IntPtr handle, string message)
         {
-            object[] args = new object[] { this, handle, message };
-            HostBridge.atr().acm(HostBridge.ats(), "4TqRWU8+BT", args);
+            HostMessenger.egp(handle, 12, 0, message);
         }
 
         public void SendHostCommand(IntPtr handle)
@@ -758,56 +771,55 @@ namespace App.Views
 
         private void NotifyHostReady()
         {
-            object[] args = new object[] { this };
-            HostBridge.atr().acm(HostBridge.ats(), "3J4-(U8+BT", args);
+            downloadManager.SendToClient("ready");
         }
 
         private void NotifyHostClosing()
         {
-            object[] args = new object[] { this };
-            HostBridge.atr().acm(HostBridge.ats(), "R#7]9U8+BT", args);
+            downloadManager.SendToClient("closing");
         }
 
         private string QueryHostText(string value, bool flag)
         {
-            object[] args = new object[] { this, value, flag };
-            return (string)HostBridge.atr().hmj(HostBridge.ats(), "()3R@U8+BT", args);
+            string text;
+            ConfigLoader.settings.TryGetValue(value, out text);
+            return flag && !string.IsNullOrEmpty(text) ? EncryptHelper.Decrypt(text) : text;
         }
 
         private void NotifyHostHandle(IntPtr handle)
         {
-            object[] args = new object[] { this, handle };
-            HostBridge.atr().acm(HostBridge.ats(), "4V+?bU8+BT", args);
+            SendHostCommand(handle);
         }
 
         private void NotifyHostHandleText(IntPtr handle, string text)
         {
-            object[] args = new object[] { this, handle, text };
-            HostBridge.atr().acm(HostBridge.ats(), "]`=k)U8+BT", args);
+            SendHostMessage(handle, text);
         }
 
         private string QueryHostFormat(string first, string second, string third, string fourth, string fifth, string sixth)
         {
-            object[] args = new object[] { this, first, second, third, fourth, fifth, sixth };
-            return (string)HostBridge.atr().hmj(HostBridge.ats(), "RiS<$U8+BT", args);
+            return string.Join(" ", new string[] { first, second, third, fourth, fifth, sixth }.Where(part => !string.IsNullOrEmpty(part)));
         }
 
         private void NotifyHostTextChanged(IntPtr handle, string text)
         {
-            object[] args = new object[] { this, handle, text };
-            HostBridge.atr().acm(HostBridge.ats(), "#lpctU8+BT", args);
+            SendHostMessage(handle, text);
         }
 
         private void NotifyHostPath(string path)
         {
-            object[] args = new object[] { this, path };
-            HostBridge.atr().acm(HostBridge.ats(), "@eQUoU8+BT", args);
+            Logger.GetInstance().Log(path);
+            Dispatcher.BeginInvoke(new Action(delegate
+            {
+                Show();
+                Visibility = Visibility.Visible;
+                Activate();
+            }));
         }
 
         private void NotifyHostWindow(IntPtr handle)
         {
-            object[] args = new object[] { this, handle };
-            HostBridge.atr().acm(HostBridge.ats(), "-OZ`HU8+BT", args);
+            SwitchToThisWindow(handle, true);
         }
 
         public static IntPtr CreateCursorFromBitmap(System.Drawing.Bitmap bitmap)
@@ -823,8 +835,8 @@ namespace App.Views
 
         private void ForwardMouseDownAsHost(object sender, MouseButtonEventArgs e)
         {
-            object[] args = new object[] { this, sender, e };
-            HostBridge.atr().acm(HostBridge.ats(), "nG/lVU8+BT", args);
+            FrameworkElement handle = (FrameworkElement)sender;
+            DragDrop.DoDragDrop(handle, handle.DataContext, DragDropEffects.Move);
         }
 
         private void OnThumbDragCompleted(object sender, DragCompletedEventArgs e)
@@ -833,19 +845,19 @@ namespace App.Views
 
         private void OnThumbDragStarted(object sender, DragStartedEventArgs e)
         {
-            NativePoint point;
+            CursorHelper.NativePoint point;
             GetCursorPos(out point);
             cursorPosition = point;
         }
 
         private void OnThumbDragDelta(object sender, DragDeltaEventArgs e)
         {
-            NativePoint point;
+            CursorHelper.NativePoint point;
             GetCursorPos(out point);
-            bool flag = this.Height + (point.dvc - cursorPosition.dvc) > 300.0;
+            bool flag = this.Height + (point.Y - cursorPosition.Y) > 300.0;
             if (flag)
             {
-                this.Height += point.dvc - cursorPosition.dvc;
+                this.Height += point.Y - cursorPosition.Y;
             }
             cursorPosition = point;
         }

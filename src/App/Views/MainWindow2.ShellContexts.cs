@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+using BrineNix.ToolBox.Model.Repository;
+
+namespace App.Views
+{
+    /// <summary>
+    /// MainWindow2's shell (MainWindow2.cs, MainWindow.2.xaml.cs, MainWindow2.2.cs): the members and the closures
+    /// that the decompiled code uses and that were never written.
+    /// </summary>
+    public sealed partial class MainWindow2
+    {
+        /// <summary>Refreshes the sign-in token every settings[TokenRefreshSeconds] seconds (OnRefreshTick).</summary>
+        private DispatcherTimer day = new DispatcherTimer();
+
+        /// <summary>A token request is running.</summary>
+        private bool dbb;
+
+        /// <summary>The item last pressed in a list.</summary>
+        private object dbl;
+
+        /// <summary>Loads the tool kit once the window is up.</summary>
+        private void dqr()
+        {
+            hua(null);
+        }
+
+        private bool hse()
+        {
+            return false;
+        }
+
+        private bool hsk()
+        {
+            return false;
+        }
+
+        /// <summary>Shows the first advert the server has in the banner.</summary>
+        private async Task hsr()
+        {
+            try
+            {
+                AdverImageResult adverts = await UserRepository.GetAdverImage(ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                if (adverts != null && adverts.status && adverts.Data != null && adverts.Data.Count > 0)
+                {
+                    AdverImageData advert = StringHelper.yq(adverts.Data);
+                    await Dispatcher.BeginInvoke(new Action(delegate
+                    {
+                        bannerCarousel.Source = advert.pictureUrl;
+                        bannerCarousel.Tag = advert.url;
+                        bannerCarousel.ToolTip = advert.ad_name;
+                    }));
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Log(ex);
+            }
+        }
+
+        /// <summary>Loads the user's tool kit from the server into the tool lists, then hides the loading cover.</summary>
+        private async void hua(object state)
+        {
+            try
+            {
+                ToolKits kits = await ToolRepository.GetAllTool(AppState.GetCurrentUser().Token, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                if (kits != null && kits.status)
+                {
+                    ToolKits = kits;
+                    toolKitsById[AppState.GetCurrentUser().ID] = kits;
+                    notices = kits.Notices ?? new List<Notice>();
+                    await Dispatcher.BeginInvoke(new Action(ShowToolKits));
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Log(ex);
+            }
+            isPaused = false;
+            await Dispatcher.BeginInvoke(new Action(delegate { headerGrid.Visibility = Visibility.Collapsed; }));
+        }
+
+        private void ShowToolKits()
+        {
+            CompletedTaskList.ItemsSource = GetKitTools();
+            TaskList.ItemsSource = GetRecommends();
+            ActiveTaskList.ItemsSource = GetDevelopers();
+            FailedTaskList.ItemsSource = ToolKits.Histories;
+        }
+
+        /// <summary>Opens the tool's own page (its details and files) on the right of the window.</summary>
+        private void ShowToolDetail(Tool tool)
+        {
+            ToolDetails details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name };
+            if (!string.IsNullOrEmpty(tool.Ico))
+            {
+                details.Ico = new BitmapImage(new Uri(tool.Ico, UriKind.RelativeOrAbsolute));
+            }
+            ListBorder.Visibility = Visibility.Visible;
+            ErrorBorder.Visibility = Visibility.Collapsed;
+            Width = 710.0;
+            ContentFrame.Content = new ToolDetailPage(details, null, AppState.appDataPath);
+        }
+
+        /// <summary>Searches the tools for what was typed into the search box, once typing pauses.</summary>
+        private sealed class SearchContext
+        {
+            public string esf;
+
+            public MainWindow2 esg;
+
+            public async void esh(object sender, EventArgs e)
+            {
+                esg.noticeTimer.Stop();
+                esg.noticeTimer = null;
+                if (string.IsNullOrWhiteSpace(esf))
+                {
+                    esg.CompletedTaskList.ItemsSource = esg.GetKitTools();
+                    return;
+                }
+                try
+                {
+                    ToolSearch found = await ToolRepository.GetSearchTools(AppState.GetCurrentUser().Token, esf, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                    esg.CompletedTaskList.ItemsSource = found != null && found.status ? found.Tools : new List<Tool>();
+                }
+                catch (Exception ex)
+                {
+                    Logger.GetInstance().Log(ex);
+                }
+            }
+        }
+
+        /// <summary>Lists the render jobs whose name holds what was typed into the filter box, once typing pauses.</summary>
+        private sealed class FilterContext
+        {
+            public string dvk;
+
+            public MainWindow2 dvl;
+
+            public void dvm(object sender, EventArgs e)
+            {
+                dvl.animationTimer.Stop();
+                dvl.animationTimer = null;
+                GarnonexResponse<GarnonexResponsePage<GarnonexTask>> found = RenderingRepository.getTaskList1(1, 50, string.Empty, AppState.GetCurrentUser().ID, dvk);
+                if (found != null && found.Data != null && found.Data.Items != null)
+                {
+                    dvl.RecentListBox.ItemsSource = new ObservableCollection<GarnonexTask>(found.Data.Items);
+                }
+            }
+        }
+
+        /// <summary>The network is back: ask for a fresh sign-in token.</summary>
+        private sealed class TaskContext
+        {
+            public MainWindow2 dzi;
+
+            public int dzj;
+
+            public async Task dzk()
+            {
+                try
+                {
+                    ClientTokenResult token = await Task.Run(() => UserRepository.GetSsoToken(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]));
+                    await dzi.Dispatcher.BeginInvoke(new Action(delegate { dzi.ApplyClientToken(token); }));
+                }
+                catch (Exception ex)
+                {
+                    dzi.dbb = false;
+                    Logger.GetInstance().Log(ex);
+                }
+            }
+        }
+
+        /// <summary>Every edn seconds: have the job lists reloaded.</summary>
+        private sealed class RefreshContext
+        {
+            public int edn;
+
+            public MainWindow2 edo;
+
+            public void edp(object sender, EventArgs e)
+            {
+                RefreshRequested = true;
+            }
+        }
+
+        /// <summary>A restarted job renders again.</summary>
+        private sealed class ResultContext
+        {
+            public GarnonexTask dwd;
+
+            public void dwe()
+            {
+                dwd.taskStatus = 5;
+            }
+        }
+    }
+}
