@@ -27,10 +27,11 @@ namespace App.Views
         /// <summary>The item last pressed in a list.</summary>
         private object dbl;
 
-        /// <summary>Loads the tool kit once the window is up.</summary>
+        /// <summary>Loads the tool kit and the advert banner once the window is up.</summary>
         private void dqr()
         {
             hua(null);
+            hsr();
         }
 
         private bool hse()
