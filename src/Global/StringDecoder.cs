@@ -60,6 +60,9 @@ public static class StringDecoder
             // repositories: render jobs
             // repositories: resource library, tools, files
             // dialogs, pages and controls
+            case -2010409456: return "{0}";
+            case -2010409245: return "Your ID is copied.";
+            case -2010409314: return "http://127.0.0.1:5080/account/personal?user={0}&key={1}";
             case -2010395398: return "href";
             case -2010415012: return "explorer.exe";
             case -2010413624: return "ImagePath";
@@ -72,7 +75,60 @@ public static class StringDecoder
             case -2010383374: return "Images/type/2.png";
             case -2010383470: return "Images/type/other.png";
             case -2010393982: return "False";
+            // phone binding, coupons, file choice, job detail and preview, share, settings window
+            case -2010402816: return "绑定手机失败";
+            case -2010385427: return "已选择不可叠加使用的优惠券，不能再选择其他优惠券。";
+            case -2010385510: return "该优惠券不能与其他优惠券叠加使用。";
+            case -2010385475: return "只能选择一张不可叠加使用的优惠券。";
+            case -2010386334: return "所选优惠券已抵扣全部费用，无需再选择。";
+            case -2010390642: return "http://127.0.0.1:5080/account/wallet?ssoToken={0}";
+            case -2010391479: return "0.00";
+            case -2010401152: return "0";
+            case -2010413482: return "SelectAllCheckBox";
+            case -2010384565: return "https://service.weibo.com/share/share.php?url={0}&source={1}&title={2}&pic={3}";
+            case -2010386028: return "https://sns.qzone.qq.com/cgi-bin/qzshare/cgi_qzshare_onekey?url={0}&site={1}&pics={2}&title={3}";
+            case -2010384649: return "https://connect.qq.com/widget/shareqq/index.html?url={0}&site={1}&pics={2}&title={3}";
+            case -2010384879: return "https://www.douban.com/share/service?href={0}&source={1}&image={2}&name={3}";
+            case -2010384769: return "ToolBox";
+            case -2010391083: return "ShareWindow";
+            case -2010402316: return "提交时间：";
+            case -2010402429: return "完成时间：";
+            case -2010402414: return "LoadingRealTimeImage1";
+            case -2010402387: return "LoadingRealTimeImage";
+            case -2010402374: return "Microsoft YaHei";
+            case -2010401273: return "http://127.0.0.1:5080/images/tile-waiting.png";
+            case -2010401240: return "等待渲染";
+            case -2010409058: return "HotKey";
+            case -2010409025: return "AutoClear";
+            case -2010414162: return "CloseToTray";
+            case -2010409911: return "AutoStart";
+            case -2010414146: return "+";
+            case -2010415037: return " + ";
+            case -2010414962: return "ImeProcessed";
+            case -2010414949: return "LeftCtrl";
+            case -2010414932: return "RightCtrl";
+            case -2010414916: return "Ctrl+";
+            case -2010414784: return "LeftAlt";
+            case -2010414766: return "RightAlt";
+            case -2010414749: return "Alt+";
+            case -2010414744: return "LeftShift";
+            case -2010414728: return "RightShift";
+            case -2010414825: return "Shift+";
+            case -2010414822: return "LWin";
+            case -2010414805: return "RWin";
+            case -2010414789: return "Win+";
+            case -2010414999: return "http://127.0.0.1:5080/";
+            case -2010408134: return "\\ToolBox.exe";
+            case -2010415089: return "Settings_SignOutQuestion";
+            case -2010414641: return "Settings_SaveFailed";
+            case -2010414631: return "Settings_Saved";
+            case -2010415078: return @"Software\ToolBox";
+            case -2010414909: return "Remember";
             // community page
+            case -2010409573: return "评论不能为空！";
+            case -2010408350: return "+ 关注";
+            case -2010408428: return "已关注";
+            case -2010408446: return "#FF999999";
             // main window
             case -2010404635: return "LoadingStoryboard";
             case -2010403658: return "stpInstallImageBar";
