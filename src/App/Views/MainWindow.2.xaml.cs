@@ -568,7 +568,8 @@ namespace App.Views
                     this.ErrorBorder.Visibility = Visibility.Collapsed;
                     this.Width = 710f;
                     this.ContentFrame.Content = new TaskPreviewPage(task, task.taskStatus);
-                    new RenderDetailsWindow(task.id.ToString(), task.tiles).Show();
+                    RenderData<List<RenderDetails>> frames = BrineNix.ToolBox.Model.Repository.RenderingRepository.getrenderdata(task.id.ToString());
+                    new RenderDetailsWindow(task.id.ToString(), frames != null && frames.data != null ? frames.data.Count : 0).Show();
                 }
             }
         }
