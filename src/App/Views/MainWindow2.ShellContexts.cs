@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
@@ -34,6 +33,7 @@ namespace App.Views
             hsr();
         }
 
+        /// <summary>The drag cursors' thumbnails are never cancelled (GetThumbnailImageAbort).</summary>
         private bool hse()
         {
             return false;
