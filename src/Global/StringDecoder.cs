@@ -138,6 +138,24 @@ public static class StringDecoder
             case -2010406180: return "txtMaterialCount";
             case -2010392348: return "/black/";
             case -2010392343: return "/white/";
+            // main window: resource library, job lists and menus (mw2c)
+            case -2010406200: return "pageIndex";
+            case -2010404778: return "page";
+            case -2010403556: return "Are you sure?";
+            case -2010403487: return "The material's folder cannot be deleted: a program is using it.";
+            case -2010403507: return "Shared jobs' more panel: ";
+            case -2010394037: return "imgHover";
+            case -2010394011: return "imgNormal";
+            case -2010394052: return "0:0:0.5";
+            case -2010393920: return "noticeTitleText";
+            case -2010393903: return "(Canvas.Top)";
+            case -2010393879: return "NoticeInterval";
+            case -2010405728: return "RayCloud";
+            case -2010390561: return "The job [{0}] cannot be deleted: stop it first.";
+            case -2010391342: return "No coupon could be received.";
+            case -2010391315: return "Discount coupon: pay {0}/10 of the price";
+            case -2010391304: return "Credit coupon: {0} off the bill";
+            case -2010391405: return "Coupon: one job free";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }

@@ -27,8 +27,8 @@ namespace App.Views
                 {
                     if (context.Task2.taskStatus == -1 || context.Task2.taskStatus == -2 || context.Task2.taskStatus == -3 || context.Task2.taskStatus == -4)
                     {
-                        MessageDialog.ys(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-                        if (!MessageDialog.yr) return;
+                        MessageDialog.Show(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        if (!MessageDialog.Confirmed) return;
                         if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
                         {
                             if (!process.HasExited)
@@ -46,13 +46,13 @@ namespace App.Views
                             publicSaveClass.GarnonexTaskList.Remove(listedTask);
                         }
                         taskListDirty = true;
-                        Logger.zq().zq(context.Task2.id.ToString() + ":::手动删除,点击");
+                        Logger.GetInstance().Log(context.Task2.id.ToString() + ":::手动删除,点击");
                     }
                     else if (context.Task2.taskStatus == 0 || context.Task2.taskStatus == 5 || context.Task2.taskStatus == 8)
                     {
-                        MessageDialog.ys(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-                        if (!MessageDialog.yr) return;
-                        MessageDialog.ys(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        if (!MessageDialog.Confirmed) return;
+                        MessageDialog.Show(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                     }
                 }
             }
@@ -118,17 +118,17 @@ namespace App.Views
                 NotifyBusyChanged(false);
                 string execPath = AppDomain.CurrentDomain.BaseDirectory;
                 string filename = execPath + "Index\\client_tools.json";
-                if (!Directory.Exists(filename))
+                if (!File.Exists(filename))
                 {
-                    MessageDialog.ys(MessageKind.Information, FindResource("SoftNotExistConfigFolder").ToString(), StringDecoder.Decode(-2010409853));
+                    MessageDialog.Show(MessageKind.Information, FindResource("SoftNotExistConfigFolder").ToString(), StringDecoder.Decode(-2010409853));
                     return;
                 }
                 Process.Start(filename);
             }
             catch (Exception ex)
             {
-                MessageDialog.ys(MessageKind.Error, ex.Message, (string)null);
-                Logger.zq().zq(ex);
+                MessageDialog.Show(MessageKind.Error, ex.Message, (string)null);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -137,7 +137,7 @@ namespace App.Views
             var scope = new DownloadScope();
             scope.Sender = d;
             scope.Window2 = this;
-            Logger.zq().zq("双击重启操作");
+            Logger.GetInstance().Log("双击重启操作");
             Dispatcher.BeginInvoke(new Action(scope.eho));
         }
 
@@ -155,7 +155,7 @@ namespace App.Views
                         {
                             for (int i = 0; i < task.respRenderingTaskList.Count; i++)
                             {
-                                if (task.respRenderingTaskList[i].taskType == "RayCloud")
+                                if (task.respRenderingTaskList[i].taskType == StringDecoder.Decode(-2010405728))
                                 {
                                     cachePath = task.respRenderingTaskList[i].outputFileName;
                                 }
@@ -182,7 +182,7 @@ namespace App.Views
                         }
                         else
                         {
-                            Logger.zq().zq(outputPath + "路径目录不存在，无法打开目录");
+                            Logger.GetInstance().Log(outputPath + "路径目录不存在，无法打开目录");
                         }
                     }
                     else
@@ -208,7 +208,7 @@ namespace App.Views
             {
                 output.Append(e.Data);
             }
-            Logger.zq().zq(output.ToString());
+            Logger.GetInstance().Log(output.ToString());
         }
 
         private void OnUiDispatchClick(object d, RoutedEventArgs e)
@@ -235,8 +235,8 @@ namespace App.Views
             if (context.Task2 != null)
             {
                 string caption = FindResource("CancelTaskSureCaption").ToString();
-                MessageDialog.ys(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-                if (!MessageDialog.yr) return;
+                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                if (!MessageDialog.Confirmed) return;
                 RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
                 if (result != null && result.code == 200)
                 {
@@ -253,7 +253,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.ys(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
                 }
             }
         }
@@ -290,7 +290,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.zq().zq("Exception:[userLevel]" + ex.Message);
+                Logger.GetInstance().Log("Exception:[userLevel]" + ex.Message);
             }
         }
 
@@ -488,18 +488,20 @@ namespace App.Views
                         if (context.Task.taskStatus == 10 || context.Task.taskStatus == 20 || context.Task.taskStatus == 23)
                         {
                             string message = string.Format("作业[{0}]正在结算中,无法修改作业，请稍后再试！", context.Task.id.ToString());
-                            MessageDialog.ys(MessageKind.Information, message, (string)null);
+                            MessageDialog.Show(MessageKind.Information, message, (string)null);
+                            return;
                         }
                         var runningTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesId);
                         if (runningTask != null)
                         {
                             string message = string.Format("请先停止作业{0}!", context.Task.id.ToString());
-                            MessageDialog.ys(MessageKind.Information, message, (string)null);
+                            MessageDialog.Show(MessageKind.Information, message, (string)null);
                         }
                         else
                         {
                             string url = string.Format("http://account.example/login?username={0}&password={1}&taskId={2}", AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower(), context.Task.id.ToString());
                             Process.Start(url);
+                            new CouponSelectionWindow(context.Task.id.ToString(), renderingTask.Cost).ShowDialog();
                         }
                     }
                 }
@@ -535,8 +537,8 @@ namespace App.Views
             if (context.Task2 != null)
             {
                 string caption = FindResource("CancelTaskSureCaption").ToString();
-                MessageDialog.ys(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-                if (!MessageDialog.yr) return;
+                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                if (!MessageDialog.Confirmed) return;
                 RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
                 if (result != null && result.code == 200)
                 {
@@ -555,7 +557,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.ys(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
                 }
             }
         }

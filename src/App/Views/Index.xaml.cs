@@ -23,12 +23,6 @@ namespace App.Views
 {
 	public sealed partial class MainWindow2 : Window, INotifyPropertyChanged, IComponentConnector, IStyleConnector
 	{
-		[DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
-		public static extern void SwitchToThisWindow(IntPtr hWnd, bool fAltTab);
-
-		[DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
-		public static extern bool GetCursorPos(out NativePoint point);
-
 		public double CurrentTop
 		{
 			get
@@ -44,118 +38,74 @@ namespace App.Views
 		#region Functions
 		private string QueryHostValue(string l)
 		{
-			return (string)HostBridge.atr().hmj(HostBridge.ats(), "C-JGiU8+BT", new object[]
-			{
-				this,
-				l
-			});
+			// the plug-in answers through SocketChannel.MessageReceived: this gives the question sent, or empty when no plug-in is connected
+			string question = "get " + l;
+			return SendToPlugIn(question) ? question : string.Empty;
 		}
 
 		public void SendHostText(string l)
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "Boo-eU8+BT", new object[]
-			{
-				this,
-				l
-			});
+			SendToPlugIn("text " + l);
 		}
 
 		public void SendHostReady()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "X0JOuU8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("ready");
 		}
 
 		private void SendHostShowPage()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "lb'*kU8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("show");
 		}
 
 		private void SendHostHidePage()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "W1p)aU8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("hide");
 		}
 
 		private void SendHostRefresh()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "(8.J\"U8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("refresh");
 		}
 
 		private void SendHostSave()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "^T=6-U8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("save");
 		}
 
 		private void SendHostLoadData()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "&?M\\(U8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("load");
 		}
 
 		private void SendHostStart()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "[B$+\"U8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("start");
 		}
 
 		private void SendHostMessage(string l)
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "[[j4jU8+BT", new object[]
-			{
-				this,
-				l
-			});
+			SendToPlugIn("message " + l);
 		}
 
 		private void SendHostNotice(string l)
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "0&WP%U8+BT", new object[]
-			{
-				this,
-				l
-			});
+			SendToPlugIn("notice " + l);
 		}
 
 		private void SendHostStop()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "\"/r#lU8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("stop");
 		}
 
 		private void SendHostReset()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "XgOt$U8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("reset");
 		}
 
 		private void SendHostClose()
 		{
-			HostBridge.atr().acm(HostBridge.ats(), "LUj4WU8+BT", new object[]
-			{
-				this
-			});
+			SendToPlugIn("close");
 		}
 
 		#endregion
@@ -242,12 +192,12 @@ namespace App.Views
 				.ToList<ListBoxItem>();
 			ListBoxItem left_list = source.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == firstOrDefault);
 
-			ListBox listBox = VisualTreeHelperEx.aae<ListBox>(VisualTreeHelperEx.aae(VisualTreeHelperEx.aae(left_list).First()).First()).First();
+			ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(left_list).First()).First()).First();
 			List<ListBoxItem> source2 = (from i in Enumerable.Range(0, listBox.ItemContainerGenerator.Items.Count)
 										 select (ListBoxItem)listBox.ItemContainerGenerator.ContainerFromIndex(i)).ToList<ListBoxItem>();
 			ListBoxItem listBoxItem = source2.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == subCategory);
 
-			TextBlock numberOfpNodes = (TextBlock)((StackPanel)VisualTreeHelperEx.aae(VisualTreeHelperEx.aae(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
+			TextBlock numberOfpNodes = (TextBlock)((StackPanel)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
 			numberOfpNodes.Text = subCategory.MaterialCountShow;
 		}
 
@@ -275,7 +225,7 @@ namespace App.Views
 			state.erp = this;
 			this.ShowDownloadProgress(image);
 			state.erm = (LibResouceAwaysResult)image.Tag;
-			state.ern = VisualTreeHelperEx.aae<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.ern = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
 			state.ero = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
 			if (state.err == 2)
 			{
@@ -285,7 +235,7 @@ namespace App.Views
 				}
 				catch
 				{
-					MessageDialog.ys(MessageKind.Error, StringDecoder.Decode(-2010403487), null);
+					MessageDialog.Show(MessageKind.Error, StringDecoder.Decode(-2010403487), null);
 					state.ern.Visibility = Visibility.Collapsed;
 					state.ero.Visibility = Visibility.Collapsed;
 					image.Visibility = Visibility.Visible;
@@ -307,7 +257,7 @@ namespace App.Views
 			this.ShowDownloadProgress(image);
 			LibResouceAwaysResult libResouceAwaysResult = (LibResouceAwaysResult)image.Tag;
 			libResouceAwaysResult.IsCollected = false;
-			state.duv = VisualTreeHelperEx.aae<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.duv = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
 			state.duw = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
 			try
 			{
@@ -325,8 +275,8 @@ namespace App.Views
 			DownloadClickState state = new DownloadClickState();
 			state.dys = this;
 			e.Handled = true;
-			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
-			if (!MessageDialog.yr)
+			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.Confirmed)
 			{
 				return;
 			}
@@ -344,8 +294,8 @@ namespace App.Views
 			RetryClickState state = new RetryClickState();
 			state.ecv = this;
 			e.Handled = true;
-			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
-			if (!MessageDialog.yr)
+			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.Confirmed)
 			{
 				return;
 			}
@@ -363,8 +313,8 @@ namespace App.Views
 			CancelClickState state = new CancelClickState();
 			state.eku = this;
 			e.Handled = true;
-			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
-			if (!MessageDialog.yr)
+			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.Confirmed)
 			{
 				return;
 			}
@@ -382,8 +332,8 @@ namespace App.Views
 			CollectionRemoveState state = new CollectionRemoveState();
 			state.egn = this;
 			e.Handled = true;
-			MessageDialog.ys(MessageKind.Confirm, StringDecoder.Decode(-2010403556), null);
-			if (!MessageDialog.yr)
+			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
+			if (!MessageDialog.Confirmed)
 			{
 				return;
 			}
@@ -405,7 +355,7 @@ namespace App.Views
 			state.enz = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.enz, false, true, false, item.IsCollected, this, item);
-			page.OnClose(new Action(state.eob));
+			page.OnClose = new Action(state.eob);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -423,7 +373,7 @@ namespace App.Views
 			state.eru = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.eru, false, true, false, item.IsCollected, this, item);
-			page.OnClose(new Action(state.erw));
+			page.OnClose = new Action(state.erw);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -441,7 +391,7 @@ namespace App.Views
 			state.dvd = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.dvd, false, true, false, item.IsCollected, this, item);
-			page.OnClose(new Action(state.dvf));
+			page.OnClose = new Action(state.dvf);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -457,7 +407,7 @@ namespace App.Views
 			Image cover = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, cover, false, true, true, item.IsCollected, this, item);
-			page.OnClose(new Action(dqg));
+			page.OnClose = new Action(dqg);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -502,7 +452,7 @@ namespace App.Views
 			}
 			catch (Exception ex)
 			{
-				Logger.zq().zq(ex);
+				Logger.GetInstance().Log(ex);
 			}
 		}
 
@@ -540,6 +490,7 @@ namespace App.Views
 			animation.Completed += new EventHandler(OnLayoutTimerTick);
 			Storyboard.SetTargetName(animation, StringDecoder.Decode(-2010393920));
 			Storyboard.SetTargetProperty(animation, new PropertyPath(StringDecoder.Decode(-2010393903), new object[0]));
+			new Storyboard { Children = { animation } }.Begin(this);
 		}
 
 		private string GetNextNoticeName(string name, out string url)

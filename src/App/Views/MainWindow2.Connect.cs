@@ -414,7 +414,7 @@ break;
 
 case 93:
 ResourceHeaderPanel = ((System.Windows.Controls.StackPanel)(target));
-ResourceHeaderPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ToggleSidePanel);
+ResourceHeaderPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ExpandResourceList);
 return;
 
 case 94:
@@ -449,7 +449,7 @@ break;
 
 case 102:
 PagedMorePanel = ((System.Windows.Controls.StackPanel)(target));
-PagedMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ToggleShareSection);
+PagedMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandCollectedList);
 return;
 
 case 103:
@@ -819,7 +819,7 @@ break;
 
 case 202:
 ShareCollapsedPanel = ((System.Windows.Controls.StackPanel)(target));
-ShareCollapsedPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ShowDetailPlayer);
+ShareCollapsedPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandShareList);
 return;
 
 case 203:

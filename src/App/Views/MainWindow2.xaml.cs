@@ -20,19 +20,11 @@ namespace App.Views
 {
     public sealed partial class MainWindow2 : Window
     {
-        internal ListBox PagedListBox;
-
-        [DllImport("user32.dll")]
-        public static extern void SwitchToThisWindow(IntPtr hWnd, bool fUnknown);
-
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        public static extern bool GetCursorPos(out NativePoint pt);
-
         private void ToggleListArrow(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
-            Image arrow = VisualTreeHelperEx.FindVisualChildren<Image>(panel).First();
-            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            Image arrow = VisualTreeHelperEx.FindChildren<Image>(panel).First();
+            ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
             bool expand = listBox.Visibility != Visibility.Visible;
             listBox.Visibility = expand ? Visibility.Visible : Visibility.Collapsed;
             arrow.RenderTransform = new RotateTransform(expand ? 0 : -90, arrow.ActualWidth / 2d, arrow.ActualHeight / 2d);
@@ -51,8 +43,8 @@ namespace App.Views
             progressPanel.Visibility = Visibility.Visible;
             context.CoverImage.Visibility = Visibility.Collapsed;
             resource = (LibResouceAwaysResult)viewer.Tag;
-            ResourceDetailPage page = new ResourceDetailPage(resource.LargeCoverPathUrl, progressPanel, resource.ExistFile, resource.MaterialId, context.CoverImage, true, resource.IsCollected, true, true, null, null);
-            page.OnClose(new Action(context.OnDetailClosed));
+            ResourceDetailPage page = new ResourceDetailPage(resource.LargeCoverPathUrl, progressPanel, resource.ExistFile, resource.MaterialId, context.CoverImage, true, true, true, resource.IsCollected, this, resource);
+            page.OnClose = new Action(context.OnDetailClosed);
             ListBorder.Visibility = Visibility.Visible;
             ErrorBorder.Visibility = Visibility.Collapsed;
             this.Width = 710d;
@@ -62,7 +54,7 @@ namespace App.Views
         private void ToggleHeaderPanels(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
-            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
             bool isVisible = listBox.Visibility == Visibility.Visible;
             if (!isVisible)
             {
@@ -80,7 +72,7 @@ namespace App.Views
         private void ToggleShareSection(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
-            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
             bool isVisible = listBox.Visibility == Visibility.Visible;
             if (!isVisible)
             {
@@ -103,7 +95,7 @@ namespace App.Views
         private void ToggleFooterPanels(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
-            ListBox listBox = VisualTreeHelperEx.FindVisualChildren<ListBox>(panel.Parent).First();
+            ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
             bool isVisible = listBox.Visibility == Visibility.Visible;
             if (!isVisible)
             {
@@ -441,7 +433,7 @@ namespace App.Views
             ListBoxItem item = items.FirstOrDefault(new Func<ListBoxItem, bool>(context.Matches));
             if (item != null)
             {
-                Grid grid = (Grid)VisualTreeHelperEx.GetVisualChildren(VisualTreeHelperEx.GetVisualChildren(item).First()).First();
+                Grid grid = (Grid)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(item).First()).First();
                 Image image = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
                 image.Visibility = Visibility.Visible;
             }
@@ -456,7 +448,7 @@ namespace App.Views
             ListBoxItem item = items.FirstOrDefault(new Func<ListBoxItem, bool>(context.Matches));
             if (item != null)
             {
-                Grid grid = (Grid)VisualTreeHelperEx.GetVisualChildren(VisualTreeHelperEx.GetVisualChildren(item).First()).First();
+                Grid grid = (Grid)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(item).First()).First();
                 Image image = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
                 image.Visibility = Visibility.Visible;
             }
