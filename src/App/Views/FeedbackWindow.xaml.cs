@@ -80,7 +80,8 @@ namespace App.Views
                     var feedbackResult = LibResouce.SetMaterialFeedback(AppState.GetCurrentUser().ID, GetMaterialId(), GetFeedbackText());
                     if (!string.IsNullOrEmpty(feedbackResult))
                     {
-                        QueryTypeFlag = MessageDialog.ShowConfirm(MessageKind.OKCancel, this.FindResource("lnbkfeedbacksuccess").ToString(), string.Empty, string.Empty, "ili1iil11lil");
+                        MessageDialog.Show(MessageKind.Question, this.FindResource("lnbkfeedbacksuccess").ToString(), string.Empty, string.Empty, "ili1iil11lil");
+                        QueryTypeFlag = MessageDialog.Confirmed;
                     }
                     if (QueryTypeFlag == false)
                     {
@@ -91,12 +92,12 @@ namespace App.Views
                 }
                 else
                 {
-                    MessageDialog.ShowMessage(MessageKind.OKCancel, this.FindResource("lnbkpleasefilldata").ToString(), string.Empty, string.Empty, "ili1iil11lil");
+                    MessageDialog.Show(MessageKind.Question, this.FindResource("lnbkpleasefilldata").ToString(), string.Empty, string.Empty, "ili1iil11lil");
                 }
             }
             catch (Exception ex)
             {
-                MessageDialog.ShowMessage(MessageKind.OK, this.FindResource("fileesmessage").ToString(), string.Empty, string.Empty, "ili1iil11lil");
+                MessageDialog.Show(MessageKind.Information, this.FindResource("fileesmessage").ToString(), string.Empty, string.Empty, "ili1iil11lil");
                 throw ex;
             }
         }
