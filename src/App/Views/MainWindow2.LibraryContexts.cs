@@ -183,7 +183,7 @@ namespace App.Views
         /// </summary>
         private void LoadJobs(ListBox listBox, RadioButton filterRadio, StackPanel morePanel, TextBlock countText, Dictionary<string, object> paging, bool refresh, string status, string keyword, Action callback)
         {
-            int pageSize = paging == null ? 100 : 5;
+            int pageSize = paging == null ? 100 : 20;
             int pages = paging == null ? 1 : (int)paging[StringDecoder.Decode(-2010404778)] + (refresh ? 0 : 1);
             GarnonexResponse<GarnonexResponsePage<GarnonexTask>> response = refresh
                 ? RenderingRepository.getTaskList1(1, pages * pageSize, status, AppState.GetCurrentUser().ID, keyword)
@@ -671,7 +671,7 @@ namespace App.Views
         #endregion
 
         #region job lists and menus
-        /// <summary>All jobs (the uploads list), 5 a page.</summary>
+        /// <summary>All jobs (the uploads list), 20 a page.</summary>
         private sealed class RecentLoadContext
         {
             public Action Callback;
@@ -723,7 +723,7 @@ namespace App.Views
             public void Load() => Owner.LoadJobs(ListBox, FilterRadio, null, null, null, true, RenderedStatuses, PathStore.GetPlaceholder(), Callback);
         }
 
-        /// <summary>The jobs whose name holds the keyword (only the rendered ones when filtered), 5 a page; the first load fills the empty list.</summary>
+        /// <summary>The jobs whose name holds the keyword (only the rendered ones when filtered), 20 a page; the first load fills the empty list.</summary>
         private sealed class ShareLoadContext
         {
             public Action Callback;
