@@ -199,8 +199,6 @@ public static class StringDecoder
             case -2010392841: return "http://127.0.0.1:5080/tool/";
             case -2010393601: return "Main_ExitQuestion";
             case -2010393693: return "http://127.0.0.1:5080/help";
-            case -2010393697: return ".html";
-            case -2010393727: return "ToolPageUrl";
             case -2010393808: return "Jobs are still uploading and stop when ToolBox exits. Exit anyway?";
             case -2010394259: return "http://127.0.0.1:5080/news";
             case -2010394303: return "http://127.0.0.1:5080/account";
@@ -218,7 +216,6 @@ public static class StringDecoder
             case -2010396242: return "Unpin";
             case -2010404624: return "ToolBoxPath.txt";
             case -2010405920: return "/";
-            case -2010408475: return "\\";
             case -2010413817: return "http://127.0.0.1:5080/notice";
             // main window: resource library, job lists and menus (mw2c)
             case -2010406200: return "pageIndex";
