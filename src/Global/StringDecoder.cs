@@ -85,6 +85,12 @@ public static class StringDecoder
             case -2010406180: return "txtMaterialCount";
             case -2010392348: return "/black/";
             case -2010392343: return "/white/";
+            // main window: jobs handed over by the 3ds Max plug-in (mw2d); the job file is <drive>ToolBoxDownload\<id>\task.json
+            case -2010403743: return "ToolBoxDownload\\";
+            case -2010403713: return "\\task.json";
+            case -2010403826: return "Task";
+            case -2010403818: return "";
+            case -2010403814: return "0";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }

@@ -26,17 +26,12 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shell;
 using System.Windows.Threading;
 using System.Xml.Serialization;
-using Common;
-using Exceptionless;
-using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
 using Hardcodet.Wpf.TaskbarNotification;
 using ICSharpCode.SharpZipLib.Zip;
 using BrineNix.ToolBox.Model;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Repository;
-using ThoughtWorks.QRCode.Codec;
 
 
 namespace App.Views {
@@ -47,7 +42,7 @@ namespace App.Views {
       {
         if (publicSaveClass.config_bid != string.Empty)
         {
-          if (publicSaveClass.GarnonexTaskList != null && publicSaveClass.GarnonexTaskList.Count > 0 || this.taskListDirty)
+          if (publicSaveClass.GarnonexTaskList != null && publicSaveClass.GarnonexTaskList.Count > 0 || taskListDirty)
           {
             int num1 = 0;
             List<GarnonexTask> garnonexTaskList = new List<GarnonexTask>();
@@ -97,12 +92,12 @@ namespace App.Views {
             this.RecentFilterRadio.Content = this.FindResource((object) "AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
             this.RecentFilterRadio.Tag = (object) ("  " + garnonexTaskList.Count.ToString() + "个");
           }
-          if (!this.RefreshRequested)
+          if (!RefreshRequested)
             return;
           this.LoadPopularResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksLoaded));
           this.LoadFilteredResources(this.NameListBox, true, this.NameFilterRadio, new Action(OnNameTasksLoaded));
           this.LoadNameResources(this.PopularListBox, this.PopularFilterRadio, new Action(OnPopularTasksLoaded));
-          this.RefreshRequested = false;
+          RefreshRequested = false;
         }
       }
       catch (Exception ex)
@@ -114,7 +109,7 @@ namespace App.Views {
     {
       try
       {
-        if (publicSaveClass.config_bid == string.Empty || (publicSaveClass.GarnonexTaskList == null || publicSaveClass.GarnonexTaskList.Count <= 0) && !this.taskListDirty)
+        if (publicSaveClass.config_bid == string.Empty || (publicSaveClass.GarnonexTaskList == null || publicSaveClass.GarnonexTaskList.Count <= 0) && !taskListDirty)
           return;
         this.LoadRecentResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksReloaded));
       }
@@ -147,7 +142,7 @@ namespace App.Views {
     {
       int num = 1;
       Socket socket = object_0 as Socket;
-      while (true)
+      while (num == 1)
       {
         if (num == 1)
         {
@@ -311,6 +306,7 @@ namespace App.Views {
     {
       MainWindow2.ClientSession session = new MainWindow2.ClientSession();
       session.Socket = socket_0;
+      session.Window = this;
       try
       {
         TaskFactory factory = Task.Factory;
@@ -396,14 +392,24 @@ namespace App.Views {
 
     public void InvokeRefresh()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "\"%oDdU8+BT", objArray);
+      RefreshRequested = true;
     }
 
     public void InvokeSync()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "`)`_2U8+BT", objArray);
+      // the shortcut chosen in the settings window (e.g. "Ctrl+Alt+T") runs ApplicationCommands.Open
+      string hotkey = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409058), AppState.appDataPath);
+      foreach (InputBinding binding in this.InputBindings.OfType<KeyBinding>().Where(b => b.Command == ApplicationCommands.Open).ToList())
+        this.InputBindings.Remove(binding);
+      try
+      {
+        if (!string.IsNullOrEmpty(hotkey))
+          this.InputBindings.Add(new KeyBinding(ApplicationCommands.Open, (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(hotkey)));
+      }
+      catch (Exception ex)
+      {
+        Logger.GetInstance().Log(ex);
+      }
     }
 
     private void OnLoadedRefresh([In] object obj0, [In] EventArgs e1)
@@ -414,38 +420,50 @@ namespace App.Views {
 
     private System.Drawing.Bitmap ComposeBitmap([In] System.Drawing.Bitmap[] obj0)
     {
-      object[] objArray = new object[2]{ (object) this, (object) obj0 };
-      return (System.Drawing.Bitmap) HostBridge.GetInstance().InvokeWithResult(HostBridge.GetToken(), "H2j\\:U8+BT", objArray);
+      return obj0.Aggregate(this.CombineBitmapsVertically);
     }
 
     private void InvokeLoad()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), ">uRSrU8+BT", objArray);
+      // after start-up and after the settings window closes: its data folder and shortcut
+      this.pathText.Text = PathStore.GetDataDirectory();
+      this.InvokeSync();
     }
 
     public void InvokeUnload()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "Ea>N<U8+BT", objArray);
+      // the start-up storyboard has run: take the start-up mask away
+      this.MaskGrid.Visibility = Visibility.Collapsed;
+      this.OverlayRectangle.Visibility = Visibility.Collapsed;
     }
 
     private void InvokeStart()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "86VjdU8+BT", objArray);
+      lock (imageLoaderLock)
+      {
+        if (isImageLoaderRunning)
+          return;
+        isImageLoaderRunning = true;
+      }
+      Thread thread = new Thread(new ThreadStart(this.ProcessImageQueue));
+      thread.Name = "ImageLoadQueue";
+      thread.IsBackground = true;
+      thread.Start();
     }
 
     private void InvokeStop()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "9rFkbU8+BT", objArray);
+      isImageLoaderRunning = false;
     }
 
     private void InvokePause()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), ":8Fb`U8+BT", objArray);
+      // the signed-in user in the user bar
+      User user = AppState.GetCurrentUser();
+      this.userNameText.Text = user.UserName;
+      Uri avatar;
+      if (Uri.TryCreate(user.HeaderUrl, UriKind.Absolute, out avatar))
+        this.avatarBorder.Background = (Brush) new ImageBrush((ImageSource) new BitmapImage(avatar));
     }
 
     private void OnPreviewMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
@@ -454,8 +472,13 @@ namespace App.Views {
 
     private void InvokeClose()
     {
-      object[] objArray = new object[1]{ (object) this };
-      HostBridge.GetInstance().Invoke(HostBridge.GetToken(), "@]ZH'U8+BT", objArray);
+      this.RootGrid.Visibility = Visibility.Collapsed;
+      this.InvokeStart();
+      // the tools menu's entry to the community page
+      MenuItem community = new MenuItem();
+      community.SetResourceReference(HeaderedItemsControl.HeaderProperty, "Main_Community");
+      community.Click += new RoutedEventHandler(this.ShowSettingsPanel);
+      this.navToolsRadio.ContextMenu.Items.Add(community);
     }
 
     private void ShowHomePanel([In] object obj0, [In] RoutedEventArgs e1)
@@ -655,19 +678,19 @@ namespace App.Views {
       if (e1.LeftButton != MouseButtonState.Pressed)
         return;
       this.ShowDownloadProgress((Image) obj0);
-      this.ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) obj0, new Action(OnImageQueueItemDone)));
+      ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) obj0, new Action(OnImageQueueItemDone)));
     }
 
     private void ProcessImageQueue()
     {
-      while (true)
+      while (isImageLoaderRunning)
       {
         Thread.Sleep(500);
         if (!this.isImageBusy)
         {
           MainWindow2.ImageQueueState queueState = new MainWindow2.ImageQueueState();
           queueState.Window = this;
-          if (this.ImageLoadQueue.TryDequeue(out queueState.Item))
+          if (ImageLoadQueue.TryDequeue(out queueState.Item))
           {
             try
             {
