@@ -235,6 +235,12 @@ public static class StringDecoder
             case -2010391315: return "Discount coupon: pay {0}/10 of the price";
             case -2010391304: return "Credit coupon: {0} off the bill";
             case -2010391405: return "Coupon: one job free";
+            // main window: jobs handed over by the 3ds Max plug-in (mw2d); the job file is <drive>ToolBoxDownload\<id>\task.json
+            case -2010403743: return "ToolBoxDownload\\";
+            case -2010403713: return "\\task.json";
+            case -2010403826: return "Task";
+            case -2010403818: return "";
+            case -2010403814: return "0";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }
     }
