@@ -60,6 +60,7 @@ public static class StringDecoder
             // repositories: render jobs
             // repositories: resource library, tools, files
             // dialogs, pages and controls
+            case -2010413465: return "http://127.0.0.1:5080/help/toolbox";
             case -2010409456: return "{0}";
             case -2010409245: return "Your ID is copied.";
             case -2010409314: return "http://127.0.0.1:5080/account/personal?user={0}&key={1}";

@@ -100,11 +100,7 @@ namespace App.Views
         /// <summary>Opens the tool's own page (its details and files) on the right of the window.</summary>
         private void ShowToolDetail(Tool tool)
         {
-            ToolDetails details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name };
-            if (!string.IsNullOrEmpty(tool.Ico))
-            {
-                details.Ico = new BitmapImage(new Uri(tool.Ico, UriKind.RelativeOrAbsolute));
-            }
+            ToolDetails details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name, Ico = tool.Ico };
             ListBorder.Visibility = Visibility.Visible;
             ErrorBorder.Visibility = Visibility.Collapsed;
             Width = 710.0;
