@@ -286,6 +286,7 @@ namespace App.Views
         {
             this.InitializeComponent();
             this.Loaded += new RoutedEventHandler(this.OnWindowLoaded);
+            this.JoinUnwiredHandlers();
             DependencyProperty dependencyProperty = Timeline.DesiredFrameRateProperty;
             Type ownerType = typeof(Timeline);
             FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();
@@ -577,8 +578,8 @@ namespace App.Views
         protected override void OnClosing(CancelEventArgs e)
         {
             e.Cancel = true;
-            this.Hide();
-            this.ShowTrayBalloon();
+            this.OnCloseRequested(this, null);
+            if (this.Visibility == Visibility.Hidden) this.ShowTrayBalloon();
         }
     }
 }

@@ -73,7 +73,7 @@ namespace App.Views
             publicSaveClass.RefreshBalance = true;
         }
 
-        /// <summary>Loads the user's whole favourites list for the library page (the detail page pages through it).</summary>
+        /// <summary>Loads the user's whole favourites list for the library page (the detail page pages through it); ShowRenderPanel opens the page.</summary>
         private void StartUpdate()
         {
             this.isUpdating = true;
@@ -98,6 +98,11 @@ namespace App.Views
             this.emptyPanel.Visibility = isLibraryLoaded && libraryResources.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
             if (this.PagedListBox.ItemsSource == null && libraryResources.Count > 0)
                 this.LoadCollectedResources(this.PagedListBox, this.PagedMorePanel, this.PagedLessPanel, this.ResourceCountText, null);
+            // the page's other sections: the first page of the recommended materials ("more" pages on), the favourites in the data folder
+            if (this.ResourceListBox.Tag == null)
+                this.LoadSection(this.ResourceListBox, this.ResourceHeaderPanel, this.ResourceFooterPanel, null, null);
+            this.CollectedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(libraryResources.Where(m => m.ExistFile));
+            this.CollectedCountText.Text = libraryResources.Count(m => m.ExistFile).ToString();
         }
 
         /// <summary>Accepts the plug-in's connections on the command server's socket.</summary>
@@ -181,7 +186,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>After a job handed over by the plug-in is queued: the window starts its upload.</summary>
+        /// <summary>After a job handed over by the plug-in is queued: the window tells so (the upload watcher uploads it).</summary>
         private sealed class TaskSubmitState
         {
             public string[] Arguments;

@@ -210,7 +210,7 @@ namespace App.Views
             }));
         }
 
-        /// <summary>Shows a job put back in the upload queue as waiting; CheckPendingUploads starts its upload.</summary>
+        /// <summary>Shows a job put back in the upload queue as waiting (RequeueUpload); CheckPendingUploads starts its upload.</summary>
         private static void ShowWaitingForUpload(GarnonexTask task)
         {
             task.taskStatus = -2;
@@ -738,7 +738,9 @@ namespace App.Views
             public void Load()
             {
                 bool empty = (bool)Owner.Dispatcher.Invoke(new Func<bool>(() => ListBox.Items.Count == 0));
-                string keyword = string.IsNullOrEmpty(Keyword) ? PathStore.GetPlaceholder() : Keyword;
+                // the next pages ("more") keep the keyword of the search that filled the list
+                if (!string.IsNullOrEmpty(Keyword)) Paging["keyword"] = Keyword;
+                string keyword = Paging.ContainsKey("keyword") ? (string)Paging["keyword"] : PathStore.GetPlaceholder();
                 Owner.LoadJobs(ListBox, null, CollapsedPanel, CountText, Paging, empty, IsFiltered ? RenderedStatuses : string.Empty, keyword, Callback);
             }
         }
@@ -789,14 +791,14 @@ namespace App.Views
         {
             public GarnonexTask Task2;
 
-            public void eej(object state) => ShowWaitingForUpload(Task2);
+            public void eej(object state) => RequeueUpload(Task2);
         }
 
         private sealed class RequeueContext
         {
             public GarnonexTask Task2;
 
-            public void emf(object state) => ShowWaitingForUpload(Task2);
+            public void emf(object state) => RequeueUpload(Task2);
         }
 
         /// <summary>Downloads the job's results.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
@@ -135,7 +134,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>Lists the render jobs whose name holds what was typed into the filter box, once typing pauses.</summary>
+        /// <summary>Lists the render jobs whose name holds what was typed into the job search box (walletView) in the job list under it, once typing pauses.</summary>
         private sealed class FilterContext
         {
             public string dvk;
@@ -146,11 +145,8 @@ namespace App.Views
             {
                 dvl.animationTimer.Stop();
                 dvl.animationTimer = null;
-                GarnonexResponse<GarnonexResponsePage<GarnonexTask>> found = RenderingRepository.getTaskList1(1, 50, string.Empty, AppState.GetCurrentUser().ID, dvk);
-                if (found != null && found.Data != null && found.Data.Items != null)
-                {
-                    dvl.RecentListBox.ItemsSource = new ObservableCollection<GarnonexTask>(found.Data.Items);
-                }
+                dvl.ShareListBox.ItemsSource = null;
+                dvl.LoadShareResources(dvl.ShareListBox, dvl.ShareCollapsedPanel, dvl.ShareExpandedPanel, false, true, dvk, dvl.ShareCountText, null);
             }
         }
 

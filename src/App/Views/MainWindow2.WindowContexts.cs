@@ -41,7 +41,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>Starts the upload of each job in NeedUploadList that is not uploading yet.</summary>
+        /// <summary>Starts the upload of each job in NeedUploadList that it has not started yet (RequeueUpload has it start a re-upload once more).</summary>
         private void dqb()
         {
             List<string> waiting;
@@ -311,14 +311,17 @@ namespace App.Views
             }
         }
 
-        /// <summary>Shows a message on the UI thread (ShowMessageOnUi); TaskId holds the message.</summary>
+        /// <summary>
+        /// Tells, on the UI thread (ShowMessageOnUi), that the job TaskId handed over by the plug-in waits for its upload;
+        /// the upload watcher (dqb) starts it, so nothing is uploaded here.
+        /// </summary>
         private sealed class ToastPresenter
         {
             public string TaskId;
 
             public void StartUpload()
             {
-                MessageDialog.Show(MessageKind.Information, TaskId);
+                MessageDialog.Show(MessageKind.Information, string.Format(Application.Current.FindResource("Main_UploadQueued").ToString(), TaskId));
             }
         }
     }

@@ -1,0 +1,90 @@
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
+
+namespace App.Views
+{
+    /// <summary>
+    /// MainWindow2: the handlers of the first commit that no element of MainWindow2.xaml names, joined in code where
+    /// the window starts to the controls that fit them (MainWindow2.xaml keeps the decompiled connectors' elements).
+    /// </summary>
+    public sealed partial class MainWindow2
+    {
+        private void JoinUnwiredHandlers()
+        {
+            accountView.TextChanged += OnSearchTextChanged;
+            walletView.TextChanged += OnFilterTextChanged;
+            avatarBorder.MouseLeftButtonDown += OnShowPanelsClick;
+            minimizeButton.Click += OnPauseClick;
+            trayIcon.TrayMouseDoubleClick += OnTrayShowClick;
+            // a job's preview image (Tag: the job) opens its preview page and its frame details
+            AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => SaveWindowPosition(e.OriginalSource, e)), true);
+            JoinTileDetails(ResourceListBox, OpenMaterialDetail);
+            JoinTileDetails(categoryList, OpenMaterialDetail);
+            JoinTileDetails(PagedListBox, OpenMaterialPreview);
+            JoinTileDetails(CollectedListBox, OpenMaterialInfo);
+            // the resource library page and the tools page (tools, tool search, job search) open and close from the tools menu
+            AddToolsMenuItem("Main_Library", delegate
+            {
+                bool shown = settingsGrid.Visibility == Visibility.Visible && noticeGrid.Visibility != Visibility.Visible;
+                noticeGrid.Visibility = Visibility.Collapsed;
+                if (shown) HideNoticePanel(null, null); else ShowRenderPanel(null, null);
+            });
+            AddToolsMenuItem("Main_ToolsPage", delegate
+            {
+                if (noticeGrid.Visibility == Visibility.Visible) noticeGrid.Visibility = Visibility.Collapsed; else ShowUpdatePanel(null, null);
+            });
+        }
+
+        /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>
+        private static void JoinTileDetails(ListBox list, MouseButtonEventHandler open)
+        {
+            list.AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) =>
+            {
+                FrameworkElement element = e.OriginalSource as FrameworkElement;
+                if (element != null && element.Parent is ImageViewer)
+                {
+                    open(element.Parent, e);
+                }
+            }), true);
+        }
+
+        private void AddToolsMenuItem(string headerKey, RoutedEventHandler click)
+        {
+            MenuItem item = new MenuItem();
+            item.SetResourceReference(HeaderedItemsControl.HeaderProperty, headerKey);
+            item.Click += click;
+            navToolsRadio.ContextMenu.Items.Add(item);
+        }
+
+        /// <summary>
+        /// A job put back in the upload queue (re-upload): once in each list, and forgotten by the upload watcher so that
+        /// its next round (dqb) starts the upload once more. A job whose transfer tool still runs is left to that upload.
+        /// </summary>
+        private static void RequeueUpload(GarnonexTask task)
+        {
+            string id = task.id.ToString();
+            lock (uploadLock)
+            {
+                int first = publicSaveClass.GarnonexTaskList.FindIndex(t => t.id == task.id);
+                for (int i = publicSaveClass.GarnonexTaskList.Count - 1; i > first; i--)
+                {
+                    if (publicSaveClass.GarnonexTaskList[i].id == task.id) publicSaveClass.GarnonexTaskList.RemoveAt(i);
+                }
+                publicSaveClass.NeedUploadList.RemoveAll(waiting => waiting == id);
+                publicSaveClass.NeedUploadList.Add(id);
+                Process running;
+                if (runningProcesses.TryGetValue(id, out running) && !running.HasExited)
+                {
+                    return;
+                }
+                startedUploads.Remove(id);
+                ShowWaitingForUpload(first < 0 ? task : publicSaveClass.GarnonexTaskList[first]);
+            }
+            UploadPending = true;
+        }
+    }
+}
