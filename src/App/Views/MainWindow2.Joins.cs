@@ -26,17 +26,11 @@ namespace App.Views
             JoinTileDetails(categoryList, OpenMaterialDetail);
             JoinTileDetails(PagedListBox, OpenMaterialPreview);
             JoinTileDetails(CollectedListBox, OpenMaterialInfo);
-            // the resource library page and the tools page (tools, tool search, job search) open and close from the tools menu
-            AddToolsMenuItem("Main_Library", delegate
-            {
-                bool shown = settingsGrid.Visibility == Visibility.Visible && noticeGrid.Visibility != Visibility.Visible;
-                noticeGrid.Visibility = Visibility.Collapsed;
-                if (shown) HideNoticePanel(null, null); else ShowRenderPanel(null, null);
-            });
-            AddToolsMenuItem("Main_ToolsPage", delegate
-            {
-                if (noticeGrid.Visibility == Visibility.Visible) noticeGrid.Visibility = Visibility.Collapsed; else ShowUpdatePanel(null, null);
-            });
+            // the pages of the left column open from the tools menu (a second click closes them)
+            AddPageMenuItem("Main_Library", settingsGrid, ShowRenderPanel, HideNoticePanel);
+            AddPageMenuItem("Main_ToolsPage", noticeGrid, ShowUpdatePanel, null);
+            AddPageMenuItem("Main_RecommendedTools", homeGrid, ShowListView, HideFooterPanel);
+            AddPageMenuItem("Main_ToolHistory", detailGrid, ShowDownloadView, HideHeaderPanel);
         }
 
         /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>
@@ -52,11 +46,20 @@ namespace App.Views
             }), true);
         }
 
-        private void AddToolsMenuItem(string headerKey, RoutedEventHandler click)
+        /// <summary>A tools menu item that shows page (through open, after hiding the other pages) or hides it (through close).</summary>
+        private void AddPageMenuItem(string headerKey, Grid page, RoutedEventHandler open, RoutedEventHandler close)
         {
             MenuItem item = new MenuItem();
             item.SetResourceReference(HeaderedItemsControl.HeaderProperty, headerKey);
-            item.Click += click;
+            item.Click += delegate
+            {
+                bool shown = page.Visibility == Visibility.Visible;
+                foreach (Grid other in new[] { settingsGrid, noticeGrid, homeGrid, detailGrid })
+                {
+                    if (other != page) other.Visibility = Visibility.Collapsed;
+                }
+                if (!shown) open(null, null); else if (close != null) close(null, null); else page.Visibility = Visibility.Collapsed;
+            };
             navToolsRadio.ContextMenu.Items.Add(item);
         }
 
