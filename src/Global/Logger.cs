@@ -27,7 +27,7 @@ public sealed class Logger
                     DateTime.Now.ToString("HH:mm:ss.fff") + " " + message + Environment.NewLine);
             }
         }
-        catch (IOException)
+        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
         {
         }
     }

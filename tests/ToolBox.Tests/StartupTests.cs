@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading.Tasks;
 using BrineNix.ToolBox.Common;
@@ -74,6 +75,30 @@ namespace ToolBox.Tests
 
             Assert.Null(UserRepository.Login("demo", "wrong", ref errMsg));
             Assert.Equal("Wrong user name or password.", errMsg);
+        }
+
+        [Fact]
+        public void A_log_file_that_cannot_be_opened_does_not_throw()
+        {
+            string blocked = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", DateTime.Now.ToString("yyyy-MM-dd") + ".log");
+            bool existed = File.Exists(blocked);
+            if (existed)
+            {
+                File.Move(blocked, blocked + ".kept");
+            }
+            Directory.CreateDirectory(blocked);
+            try
+            {
+                Logger.GetInstance().Log("a line with nowhere to go");
+            }
+            finally
+            {
+                Directory.Delete(blocked);
+                if (existed)
+                {
+                    File.Move(blocked + ".kept", blocked);
+                }
+            }
         }
 
         [Fact]
