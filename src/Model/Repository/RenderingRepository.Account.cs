@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
 using BrineNix.ToolBox.Model.Data;
 
 namespace BrineNix.ToolBox.Model.Repository
@@ -10,39 +9,25 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>The coupons the user holds.</summary>
         public static CouponData<List<CouponDetail1>> GetUserRolls(string userId)
         {
-            return PostAccountCall<CouponData<List<CouponDetail1>>>("/coupon/list", new { userId });
+            return CallJobApi<CouponData<List<CouponDetail1>>>("/coupon/list", new { userId });
         }
 
         /// <summary>Receives the coupon waiting for the user; success false, with the reason in message, when there is none.</summary>
         public static CouponData<CouponDetail> GetRollOnTkClientClick(string userId)
         {
-            return PostAccountCall<CouponData<CouponDetail>>("/coupon/receive", new { userId });
+            return CallJobApi<CouponData<CouponDetail>>("/coupon/receive", new { userId });
         }
 
         /// <summary>Has the server send a verification code to the phone.</summary>
         public static BindingResultData GetUserCode(Guid userId, string phone)
         {
-            return PostAccountCall<BindingResultData>("/phone/code", new { userId, phone });
+            return CallJobApi<BindingResultData>("/phone/code", new { userId, phone });
         }
 
         /// <summary>Binds the phone to the user when the code is the one sent to it.</summary>
         public static BindingResultData BindingNumber(Guid userId, string phone, string code)
         {
-            return PostAccountCall<BindingResultData>("/phone/bind", new { userId, phone, code });
-        }
-
-        /// <summary>The server's answer, or null (logged) when it cannot be reached.</summary>
-        private static T PostAccountCall<T>(string path, object arguments) where T : class
-        {
-            try
-            {
-                return ApiClient.Post<T>(path, arguments);
-            }
-            catch (WebException ex)
-            {
-                Logger.GetInstance().Log(ex);
-                return null;
-            }
+            return CallJobApi<BindingResultData>("/phone/bind", new { userId, phone, code });
         }
     }
 }
