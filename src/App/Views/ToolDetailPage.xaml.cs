@@ -336,11 +336,11 @@ namespace App.Views
                     this.Dispatcher.Invoke(new Action(HideDownloadButton));
                     if (reportSucceeded)
                     {
-                        this.Dispatcher.Invoke(new Action(() => MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385162), null)));
+                        MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385162), null);
                     }
                     else
                     {
-                        this.Dispatcher.Invoke(new Action(() => MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385273), null)));
+                        MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385273), null);
                     }
                 }
                 else if (!_isDownloadFinish && hasData)
