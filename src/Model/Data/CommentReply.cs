@@ -9,9 +9,6 @@ namespace BrineNix.ToolBox.Model.Data
 
         public long CommentId { get; set; }
 
-        /// <summary>The reply this one answers; 0 when it answers the comment.</summary>
-        public long ParentReplyId { get; set; }
-
         public string UserName { get; set; }
 
         public string Content { get; set; }
