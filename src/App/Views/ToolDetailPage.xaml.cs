@@ -193,7 +193,7 @@ namespace App.Views
         {
             try
             {
-                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), AppState.appDataPath);
+                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), GetIniFileKey());
                 string cacheKey = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
                 fileResult = await FileRepository.GetFileList(AppState.GetCurrentUser().Token, StringDecoder.Decode(-2010412662), GetToolDetails().ID.ToString(), ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
                 this.Dispatcher.Invoke(new Action(() => FillFileList(cacheKey)));
