@@ -96,8 +96,9 @@ namespace App.Views
             ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(libraryResources));
             this.failedPanel.Visibility = isLibraryLoaded ? Visibility.Collapsed : Visibility.Visible;
             this.emptyPanel.Visibility = isLibraryLoaded && libraryResources.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
+            // the first page from the favourites just loaded; the "more" panel's loader (LoadCollectedResources) goes on from page 2
             if (this.PagedListBox.ItemsSource == null && libraryResources.Count > 0)
-                this.LoadCollectedResources(this.PagedListBox, this.PagedMorePanel, this.PagedLessPanel, this.ResourceCountText, null);
+                this.LoadCategoryResources(this.PagedListBox, this.PagedMorePanel, this.PagedLessPanel, this.ResourceCountText, null);
             // the page's other sections: the first page of the recommended materials ("more" pages on), the favourites in the data folder
             if (this.ResourceListBox.Tag == null)
                 this.LoadSection(this.ResourceListBox, this.ResourceHeaderPanel, this.ResourceFooterPanel, null, null);
