@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -10,8 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using BrineNix.ToolBox.Model.Data;
-using BrineNix.ToolBox.Model.Entity;
-using BrineNix.ToolBox.Model.Repository;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace App.Views
@@ -66,28 +63,16 @@ namespace App.Views
             this.trayTipText.Text = this.FindResource("Main_Downloaded").ToString();
         }
 
-        /// <summary>The main panel's first data: the job lists (reloaded by the 1 s loop) and the balance.</summary>
+        /// <summary>The main panel's first data: OnWindowLoaded, which opens the panel, has already loaded the job lists and the balance.</summary>
         private void LoadInitialData(object state)
         {
-            RefreshRequested = true;
-            publicSaveClass.RefreshBalance = true;
         }
 
         /// <summary>Loads the user's whole favourites list for the library page (the detail page pages through it); ShowRenderPanel opens the page.</summary>
         private void StartUpdate()
         {
             this.isUpdating = true;
-            lock (libraryLock)
-            {
-                isLibraryLoading = true;
-                Guid userId = AppState.GetCurrentUser().ID;
-                PageResult<List<LibResouceAwaysResult>> page = LibResouce.GetShouchang(userId, 1, pageSize, PathStore.GetDataDirectory());
-                if (page.TotalCount > pageSize)
-                    page = LibResouce.GetShouchang(userId, 1, page.TotalCount, PathStore.GetDataDirectory());
-                isLibraryLoaded = page.TotalCount >= 0;
-                libraryResources = page.Data;
-                isLibraryLoading = false;
-            }
+            dkd(null);
             this.ResetFlagAndDispatch();
         }
 

@@ -29,8 +29,6 @@ namespace App.Views
 
         private int noticeIndex;
 
-        private bool noticesTaken;
-
         /// <summary>After FetchBidConfig (the transfer ids are known): every 3 s starts the jobs waiting to upload and refreshes the balance when asked.</summary>
         private void RunAsync(object state)
         {
@@ -58,21 +56,10 @@ namespace App.Views
             }
         }
 
-        /// <summary>The notices of the tool lists, taken once; read ones are removed.</summary>
-        private List<Notice> LoadNotices()
-        {
-            if (!noticesTaken && ToolKits != null && ToolKits.Notices != null)
-            {
-                notices = new List<Notice>(ToolKits.Notices);
-                noticesTaken = true;
-            }
-            return GetNotices();
-        }
-
         /// <summary>Shows the notice at noticeIndex in the notice panel, or hides the panel when none is left.</summary>
         private void ShowNotice()
         {
-            List<Notice> list = LoadNotices();
+            List<Notice> list = GetNotices();
             FrameworkElement panel = (FrameworkElement)noticeHeaderLabel.Parent;
             if (list.Count == 0)
             {
@@ -88,7 +75,7 @@ namespace App.Views
         /// <summary>Shows a balloon on the tray icon when the window goes to the notification area: the first notice, or the offers balloon.</summary>
         private void ShowTrayBalloon()
         {
-            Notice notice = LoadNotices().FirstOrDefault();
+            Notice notice = GetNotices().FirstOrDefault();
             trayHost = notice == null ? new BalloonPopup(this, trayIcon) : new BalloonPopup(this, notice.Ad_Name, string.Empty, notice.url, trayIcon);
             trayIcon.ShowCustomBalloon(trayHost, PopupAnimation.Slide, 6000);
             trayHost.SubscribeClosed();
@@ -127,7 +114,7 @@ namespace App.Views
         /// <summary>Opens the shown notice's page in the notice window.</summary>
         private void OnNoticeRadioDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            List<Notice> list = LoadNotices();
+            List<Notice> list = GetNotices();
             if (list.Count == 0)
             {
                 return;
@@ -154,7 +141,7 @@ namespace App.Views
 
         private void OnMarkReadClick(object sender, RoutedEventArgs e)
         {
-            List<Notice> list = LoadNotices();
+            List<Notice> list = GetNotices();
             if (list.Count > 0)
             {
                 list.RemoveAt(noticeIndex % list.Count);
@@ -164,7 +151,7 @@ namespace App.Views
 
         private void OnClearNoticeClick(object sender, RoutedEventArgs e)
         {
-            LoadNotices().Clear();
+            GetNotices().Clear();
             ShowNotice();
         }
 
