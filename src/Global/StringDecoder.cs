@@ -223,7 +223,6 @@ public static class StringDecoder
             case -2010404778: return "page";
             case -2010403556: return "Are you sure?";
             case -2010403487: return "The material's folder cannot be deleted: a program is using it.";
-            case -2010403507: return "Shared jobs' more panel: ";
             case -2010394037: return "imgHover";
             case -2010394011: return "imgNormal";
             case -2010394052: return "0:0:0.5";

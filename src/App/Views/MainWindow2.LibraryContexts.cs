@@ -412,14 +412,6 @@ namespace App.Views
             public void dvf() => dve.EnqueueImageClick(dvd, null);
         }
 
-        private sealed class ResourceTileContext
-        {
-            public Image CoverImage;
-            public MainWindow2 Owner;
-
-            public void OnDetailClosed() => Owner.OnImageClick(CoverImage, null);
-        }
-
         private sealed class RefreshState
         {
             public ICollectionView ede;

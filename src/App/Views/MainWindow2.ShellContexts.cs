@@ -75,7 +75,6 @@ namespace App.Views
                 if (kits != null && kits.status)
                 {
                     ToolKits = kits;
-                    toolKitsById[AppState.GetCurrentUser().ID] = kits;
                     notices = kits.Notices ?? new List<Notice>();
                     await Dispatcher.BeginInvoke(new Action(ShowToolKits));
                 }

@@ -30,27 +30,6 @@ namespace App.Views
             arrow.RenderTransform = new RotateTransform(expand ? 0 : -90, arrow.ActualWidth / 2d, arrow.ActualHeight / 2d);
         }
 
-        private void ShowDetailPlayer(object sender, MouseButtonEventArgs e)
-        {
-            ResourceTileContext context = new ResourceTileContext();
-            context.Owner = this;
-            e.Handled = true;
-            LibResouceAwaysResult resource;
-            ImageViewer viewer = (ImageViewer)sender;
-            Grid grid = (Grid)viewer.Parent;
-            StackPanel progressPanel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-            context.CoverImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
-            progressPanel.Visibility = Visibility.Visible;
-            context.CoverImage.Visibility = Visibility.Collapsed;
-            resource = (LibResouceAwaysResult)viewer.Tag;
-            ResourceDetailPage page = new ResourceDetailPage(resource.LargeCoverPathUrl, progressPanel, resource.ExistFile, resource.MaterialId, context.CoverImage, true, true, true, resource.IsCollected, this, resource);
-            page.OnClose = new Action(context.OnDetailClosed);
-            ListBorder.Visibility = Visibility.Visible;
-            ErrorBorder.Visibility = Visibility.Collapsed;
-            this.Width = 710d;
-            ContentFrame.Content = page;
-        }
-
         private void ToggleHeaderPanels(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
@@ -65,29 +44,6 @@ namespace App.Views
             {
                 ResourceHeaderPanel.Visibility = Visibility.Collapsed;
                 ResourceFooterPanel.Visibility = Visibility.Collapsed;
-            }
-            ToggleListArrow(sender, e);
-        }
-
-        private void ToggleShareSection(object sender, MouseButtonEventArgs e)
-        {
-            StackPanel panel = (StackPanel)sender;
-            ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
-            bool isVisible = listBox.Visibility == Visibility.Visible;
-            if (!isVisible)
-            {
-                if (ShareCollapsedPanel != null && ShareCollapsedPanel.Tag != null)
-                {
-                    Logger.GetInstance().Log(StringDecoder.Decode(-2010403507) + ShareCollapsedPanel.Tag);
-                    ShareCollapsedPanel.Visibility = (Visibility)ShareCollapsedPanel.Tag;
-                }
-            }
-            else
-            {
-                if (ShareCollapsedPanel != null)
-                {
-                    ShareCollapsedPanel.Visibility = Visibility.Collapsed;
-                }
             }
             ToggleListArrow(sender, e);
         }
