@@ -771,12 +771,12 @@ namespace App.Views
 
         private void NotifyHostReady()
         {
-            downloadManager.SendToClient("ready");
+            SendHostReady();
         }
 
         private void NotifyHostClosing()
         {
-            downloadManager.SendToClient("closing");
+            SendToPlugIn("closing");
         }
 
         private string QueryHostText(string value, bool flag)
