@@ -182,10 +182,12 @@ namespace App.Views
             restoreButton.Visibility = Visibility.Visible;
         }
 
-        /// <summary>The rendering jobs are reloaded once the user lets go of their list.</summary>
+        /// <summary>
+        /// The list takes and lets go of the mouse on every click of a job: it keeps its items (a reload here rebuilt the three
+        /// job lists after each click, losing the selection a double-click opens and scrolling the list back to the top).
+        /// </summary>
         private void OnPopularListLostCapture(object sender, MouseEventArgs e)
         {
-            RefreshRequested = true;
         }
 
         /// <summary>Signs in as another user: signs out and restarts at the sign-in window.</summary>
