@@ -23,5 +23,19 @@ namespace BrineNix.ToolBox.Model.Repository
                 return JsonConvert.DeserializeObject<T>(reply);
             }
         }
+
+        /// <summary>The server's answer, or the fallback (logged) when the server cannot be reached.</summary>
+        public static T PostOrDefault<T>(string path, object arguments, T fallback = default(T))
+        {
+            try
+            {
+                return Post<T>(path, arguments);
+            }
+            catch (WebException ex)
+            {
+                Logger.GetInstance().Log(ex);
+                return fallback;
+            }
+        }
     }
 }

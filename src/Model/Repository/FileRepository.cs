@@ -41,19 +41,6 @@ namespace BrineNix.ToolBox.Model.Repository
         }
 
         private static Task<T> PostAsync<T>(string path, object arguments) where T : new()
-        {
-            return Task.Run(() =>
-            {
-                try
-                {
-                    return ApiClient.Post<T>(path, arguments);
-                }
-                catch (WebException ex)
-                {
-                    Logger.GetInstance().Log(ex);
-                    return new T();
-                }
-            });
-        }
+            => Task.Run(() => ApiClient.PostOrDefault(path, arguments, new T()));
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using BrineNix.ToolBox.Model.Data;
 
 namespace BrineNix.ToolBox.Model.Repository
@@ -19,15 +18,7 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>action 1 collects the material, 2 removes it from the favourites; whether the server did it.</summary>
         public static bool SetShouchange(Guid userId, Guid materialId, int action)
         {
-            try
-            {
-                return ApiClient.Post<FileOperationResult>("/library/favourite", new { userId, materialId, action }).status;
-            }
-            catch (WebException ex)
-            {
-                Logger.GetInstance().Log(ex);
-                return false;
-            }
+            return ApiClient.PostOrDefault("/library/favourite", new { userId, materialId, action }, new FileOperationResult()).status;
         }
 
         /// <summary>A page of the materials of a category or sub-category.</summary>
@@ -41,31 +32,16 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>Reports a problem with a material; the server's thanks, or empty when it was not taken.</summary>
         public static string SetMaterialFeedback(Guid userId, Guid materialId, string text)
         {
-            try
-            {
-                FileOperationResult result = ApiClient.Post<FileOperationResult>("/library/feedback", new { userId, materialId, text });
-                return result.status ? result.info : string.Empty;
-            }
-            catch (WebException ex)
-            {
-                Logger.GetInstance().Log(ex);
-                return string.Empty;
-            }
+            FileOperationResult result = ApiClient.PostOrDefault("/library/feedback", new { userId, materialId, text }, new FileOperationResult());
+            return result.status ? result.info : string.Empty;
         }
 
         private static PageResult<List<LibResouceAwaysResult>> GetPage(string path, object arguments, string dataDir)
         {
-            try
-            {
-                PageResult<List<LibResouceAwaysResult>> page = ApiClient.Post<PageResult<List<LibResouceAwaysResult>>>(path, arguments);
-                page.Data.ForEach(m => m.ExistFile = Directory.Exists(Path.Combine(dataDir, m.MaterialId.ToString())));
-                return page;
-            }
-            catch (WebException ex)
-            {
-                Logger.GetInstance().Log(ex);
-                return new PageResult<List<LibResouceAwaysResult>> { Data = new List<LibResouceAwaysResult>(), TotalCount = -1 };
-            }
+            PageResult<List<LibResouceAwaysResult>> page = ApiClient.PostOrDefault(path, arguments,
+                new PageResult<List<LibResouceAwaysResult>> { Data = new List<LibResouceAwaysResult>(), TotalCount = -1 });
+            page.Data.ForEach(m => m.ExistFile = Directory.Exists(Path.Combine(dataDir, m.MaterialId.ToString())));
+            return page;
         }
     }
 }

@@ -9,25 +9,25 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>The coupons the user holds.</summary>
         public static CouponData<List<CouponDetail1>> GetUserRolls(string userId)
         {
-            return CallJobApi<CouponData<List<CouponDetail1>>>("/coupon/list", new { userId });
+            return ApiClient.PostOrDefault<CouponData<List<CouponDetail1>>>("/coupon/list", new { userId });
         }
 
         /// <summary>Receives the coupon waiting for the user; success false, with the reason in message, when there is none.</summary>
         public static CouponData<CouponDetail> GetRollOnTkClientClick(string userId)
         {
-            return CallJobApi<CouponData<CouponDetail>>("/coupon/receive", new { userId });
+            return ApiClient.PostOrDefault<CouponData<CouponDetail>>("/coupon/receive", new { userId });
         }
 
         /// <summary>Has the server send a verification code to the phone.</summary>
         public static BindingResultData GetUserCode(Guid userId, string phone)
         {
-            return CallJobApi<BindingResultData>("/phone/code", new { userId, phone });
+            return ApiClient.PostOrDefault<BindingResultData>("/phone/code", new { userId, phone });
         }
 
         /// <summary>Binds the phone to the user when the code is the one sent to it.</summary>
         public static BindingResultData BindingNumber(Guid userId, string phone, string code)
         {
-            return CallJobApi<BindingResultData>("/phone/bind", new { userId, phone, code });
+            return ApiClient.PostOrDefault<BindingResultData>("/phone/bind", new { userId, phone, code });
         }
     }
 }

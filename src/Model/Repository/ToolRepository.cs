@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Threading.Tasks;
 using BrineNix.ToolBox.Model.Data;
 
@@ -37,17 +36,6 @@ namespace BrineNix.ToolBox.Model.Repository
 
         private static Task<T> PostAsync<T>(string path, object arguments) where T : new() => Task.Run(() => Post<T>(path, arguments));
 
-        private static T Post<T>(string path, object arguments) where T : new()
-        {
-            try
-            {
-                return ApiClient.Post<T>(path, arguments);
-            }
-            catch (WebException ex)
-            {
-                Logger.GetInstance().Log(ex);
-                return new T();
-            }
-        }
+        private static T Post<T>(string path, object arguments) where T : new() => ApiClient.PostOrDefault(path, arguments, new T());
     }
 }

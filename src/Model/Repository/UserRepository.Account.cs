@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 using System.Threading.Tasks;
 using BrineNix.ToolBox.Model.Data;
 
@@ -10,45 +9,31 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>The balance of the user signed in with this token; null when the server refuses or cannot be reached.</summary>
         public static balanceResult getUserBalance(string token, string lang)
         {
-            return PostOrNull<balanceResult>("/user/balance", new { token, lang });
+            return ApiClient.PostOrDefault<balanceResult>("/user/balance", new { token, lang });
         }
 
         /// <summary>The user's render level and costs; null when the server has none or cannot be reached.</summary>
         public static userLevelResult userLevel(Guid userId)
         {
-            return PostOrNull<userLevelResult>("/user/level", new { userId });
+            return ApiClient.PostOrDefault<userLevelResult>("/user/level", new { userId });
         }
 
         /// <summary>Ends the user's session on the server.</summary>
         public static void UserSignOut(string userName, string lang)
         {
-            PostOrNull<object>("/user/signout", new { userName, lang });
+            ApiClient.PostOrDefault<object>("/user/signout", new { userName, lang });
         }
 
         /// <summary>A fresh session token for the signed-in user (in info).</summary>
         public static ClientTokenResult GetSsoToken(string userName, string lang)
         {
-            return PostOrNull<ClientTokenResult>("/user/ssotoken", new { userName, lang });
+            return ApiClient.PostOrDefault<ClientTokenResult>("/user/ssotoken", new { userName, lang });
         }
 
         /// <summary>The adverts to show above the tool list.</summary>
         public static Task<AdverImageResult> GetAdverImage(string lang)
         {
-            return Task.Run(() => PostOrNull<AdverImageResult>("/advert/list", new { lang }));
-        }
-
-        /// <summary>The server's answer, or null (logged) when it cannot be reached.</summary>
-        private static T PostOrNull<T>(string path, object arguments) where T : class
-        {
-            try
-            {
-                return ApiClient.Post<T>(path, arguments);
-            }
-            catch (WebException ex)
-            {
-                Logger.GetInstance().Log(ex);
-                return null;
-            }
+            return Task.Run(() => ApiClient.PostOrDefault<AdverImageResult>("/advert/list", new { lang }));
         }
     }
 }
