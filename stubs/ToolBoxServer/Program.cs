@@ -2,6 +2,8 @@
 // 127.0.0.1 that answers the client's calls from state kept in memory, seeded from data.json.
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 
 namespace ToolBoxServer
@@ -15,6 +17,10 @@ namespace ToolBoxServer
             string dataFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json");
             Server server = new Server(dataFile);
             server.Start(port);
+            // the client's speed test of its three lines (settings DUrl, YUrl, LUrl) times a connection to this port
+            TcpListener lines = new TcpListener(IPAddress.Loopback, 10405);
+            lines.Start();
+            new Thread(() => { while (true) lines.AcceptTcpClient().Close(); }) { IsBackground = true }.Start();
             Console.WriteLine("ToolBox server stand-in listening on " + server.BaseAddress);
             Thread.Sleep(Timeout.Infinite);
         }

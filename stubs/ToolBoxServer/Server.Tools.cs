@@ -61,7 +61,7 @@ namespace ToolBoxServer
                 Data = State.works.Where(w => (type.Length == 0 || w.type == type) && w.Title.IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0).Select(w => new
                 {
                     florilegiumId = w.ID.ToString(), w.Title, MemberUrl = BaseAddress + "/works/" + w.ID,
-                    DefaultCoverFileUrl = BaseAddress + "/images/works/" + w.ID + ".jpg", IsLike = w.likes.Contains(userId)
+                    DefaultCoverFileUrl = BaseAddress + "/images/works/" + w.ID + ".jpg", IsLike = w.likes.Contains(userId), LikeCount = w.likes.Count
                 })
             };
         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Repository;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
@@ -50,13 +51,17 @@ namespace ToolBox.Tests
         public async Task A_work_is_liked_and_unliked_by_the_user()
         {
             Guid demo = fixture.Server.State.users.First(u => u.UserName == "demo").ID;
-            WorksViewResult works = await ToolRepository.GetWorksView("render", demo.ToString(), "night");
+            string type = StringDecoder.Decode(-2010399321);
+            WorksViewResult works = await ToolRepository.GetWorksView(type, demo.ToString(), "night");
             Assert.True(works.State);
             Guid id = Guid.Parse(works.Data.Single().florilegiumId);
             Assert.False(works.Data[0].IsLike);
+            Assert.Equal(0, works.Data[0].LikeCount);
 
             Assert.Equal("1 likes.", ToolRepository.SetisLike(id, true, demo.ToString()));
-            Assert.True((await ToolRepository.GetWorksView("render", demo.ToString(), "night")).Data[0].IsLike);
+            WorksViewDto liked = (await ToolRepository.GetWorksView(type, demo.ToString(), "night")).Data[0];
+            Assert.True(liked.IsLike);
+            Assert.Equal(1, liked.LikeCount);
             Assert.Equal("0 likes.", ToolRepository.SetisLike(id, false, demo.ToString()));
             Assert.Equal(string.Empty, ToolRepository.SetisLike(Guid.NewGuid(), true, demo.ToString()));
         }

@@ -97,6 +97,8 @@ namespace App.Views {
           this.LoadPopularResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksLoaded));
           this.LoadFilteredResources(this.NameListBox, true, this.NameFilterRadio, new Action(OnNameTasksLoaded));
           this.LoadNameResources(this.PopularListBox, this.PopularFilterRadio, new Action(OnPopularTasksLoaded));
+          if (toolWindow != null)
+            ThreadPool.QueueUserWorkItem(toolWindow.RefreshTaskList);
           RefreshRequested = false;
         }
       }
@@ -707,7 +709,7 @@ namespace App.Views {
       }
     }
 
-    private void ShowDownloadProgress([In] Image obj0)
+    internal void ShowDownloadProgress([In] Image obj0)
     {
       ProgressBar progressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) obj0.Parent).Parent).FirstOrDefault<ProgressBar>();
       progressBar.Value = 0.0;
@@ -717,7 +719,7 @@ namespace App.Views {
       stackPanel.Visibility = Visibility.Visible;
     }
 
-    private void DownloadResource(Image obj0, Action action_0)
+    internal void DownloadResource(Image obj0, Action action_0)
     {
       MainWindow2.ResourceDownloadState downloadState = new MainWindow2.ResourceDownloadState();
       downloadState.Image = obj0;

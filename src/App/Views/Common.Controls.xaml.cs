@@ -58,7 +58,7 @@ namespace App.Views
             }
         }
 
-        private void OnAddTaskClick(object d, RoutedEventArgs e)
+        internal void OnAddTaskClick(object d, RoutedEventArgs e)
         {
             var context = new AddTaskContext();
             context.Task2 = null;

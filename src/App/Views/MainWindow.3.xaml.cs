@@ -16,7 +16,7 @@ namespace App.Views
         public static extern void SwitchToThisWindow(IntPtr hWnd, bool altTab);
 
         [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
-        public static extern bool GetCursorPos(out CursorPoint point);
+        public static extern bool GetCursorPos(out CursorHelper.NativePoint point);
 
         #region 切换渲染类型
         private void MenuSwitch_MouseDown(object sender, RoutedEventArgs e)
@@ -54,7 +54,7 @@ namespace App.Views
 
         private void ClickLoginOutBtn(object sender, RoutedEventArgs e)
         {
-            ConfirmationGiven = true;
+            MainWindow2.UploadPending = true;
         }
 
 
@@ -87,7 +87,8 @@ namespace App.Views
                     {
 
                         string message = string.Format(StringDecoder.Decode(-2010404082), example.task.id.ToString());
-                        MessageDialog.ShowMessage(MessageKind.INFORMATION, message, null);
+                        MessageDialog.Show(MessageKind.Information, message, null);
+                        return;
                     }
 
                     List<BrineNix.ToolBox.Model.Data.GarnonexTask> garnonexTaskList = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList;
@@ -96,7 +97,7 @@ namespace App.Views
                     if (garnonexTask != null)
                     {
                         string message = string.Format(StringDecoder.Decode(-2010403877), example.task.id.ToString());
-                        MessageDialog.ShowMessage(MessageKind.INFORMATION, message, null);
+                        MessageDialog.Show(MessageKind.Information, message, null);
                         return;
                     }
                     string urls = string.Format(StringDecoder.Decode(-2010391367), AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower(), example.task.id.ToString());
@@ -125,8 +126,8 @@ namespace App.Views
             example1.TargetTask = s.Tag as BrineNix.ToolBox.Model.Data.GarnonexTask;
             if (example1.TargetTask == null)
                 return;
-            MessageDialog.ShowMessage(MessageKind.QUESTION, string.Format(this.FindResource(StringDecoder.Decode(-2010390585)).ToString(), example1.TargetTask.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
-            if (!MessageDialog.ShowMessageResult)
+            MessageDialog.Show(MessageKind.Question, string.Format(this.FindResource(StringDecoder.Decode(-2010390585)).ToString(), example1.TargetTask.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+            if (!MessageDialog.Confirmed)
                 return;
 
             RenderingResultData renderingResultData1 = RenderingRepository.deletetask(example1.TargetTask.id.ToString());
@@ -134,7 +135,7 @@ namespace App.Views
             {
                 if (renderingResultData1 == null || renderingResultData1.code != 500)
                     return;
-                MessageDialog.ShowMessage(MessageKind.INFORMATION, string.Format(StringDecoder.Decode(-2010390561), example1.TargetTask.taskAlias), null);
+                MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), example1.TargetTask.taskAlias), null);
             }
             else
             {
@@ -149,7 +150,7 @@ namespace App.Views
                 GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
                 if (garnonexTask != null)
                     BrineNix.ToolBox.Model.Entity.publicSaveClass.PaystatusTaskids.Remove(garnonexTask);
-                TaskRemoved = true;
+                MainWindow2.RefreshRequested = true;
             }
         }
 

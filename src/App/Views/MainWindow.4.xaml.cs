@@ -54,7 +54,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.Instance().Write(ex);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -109,7 +109,7 @@ namespace App.Views
                                         || !Directory.Exists(outputDir.Substring(0, outputDir.IndexOf(marker) + 1));
                                     if (useDefault)
                                     {
-                                        string root = MainWindow4.GetDownloadRoot();
+                                        string root = MainWindow2.GetFixedDriveWithMostSpace();
                                         if (!string.IsNullOrEmpty(root))
                                         {
                                             string defaultDir = string.Concat(root, StringDecoder.Decode(-2010405709));
@@ -180,7 +180,7 @@ namespace App.Views
                                     }
                                     RenderTask.downloadValue = progress;
                                     RenderTask.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), progress.ToString(), StringDecoder.Decode(-2010405736));
-                                    Logger.Instance().Write(string.Concat(StringDecoder.Decode(-2010404154), line));
+                                    Logger.GetInstance().Log(string.Concat(StringDecoder.Decode(-2010404154), line));
                                 }
                                 process.WaitForExit();
 
@@ -216,7 +216,7 @@ namespace App.Views
                                 {
                                     if (owner.timeoutTaskId > 0)
                                     {
-                                        RenderingRepository.updaterenderovertime(outputName, 0, 3);
+                                        RenderingRepository.updaterenderovertime(owner.timeoutTaskId.ToString(), 0, 3);
                                         owner.timeoutTaskId = 0;
                                     }
                                     RenderTask.downloadValue = progress;
@@ -233,7 +233,7 @@ namespace App.Views
                                 {
                                     if (owner.timeoutTaskId > 0)
                                     {
-                                        RenderingRepository.updaterenderovertime(outputName, 0, 3);
+                                        RenderingRepository.updaterenderovertime(owner.timeoutTaskId.ToString(), 0, 3);
                                         owner.timeoutTaskId = 0;
                                     }
                                     RenderTask.downloadValue = progress;
@@ -249,7 +249,7 @@ namespace App.Views
                         }
                         catch (Exception ex)
                         {
-                            Logger.Instance().Write(ex.Message);
+                            Logger.GetInstance().Log(ex.Message);
                         }
                     }
                 }
@@ -311,7 +311,7 @@ namespace App.Views
                 }
                 Owner.LoadMorePanel.Tag = Owner.LoadMorePanel.Visibility;
                 Owner.NoMorePanel.Tag = Owner.NoMorePanel.Visibility;
-                MainWindow4.libraryLoaded = true;
+                MainWindow2.isLibraryLoaded = true;
                 Owner.LoadingPanel.Visibility = Visibility.Collapsed;
                 Owner.LoadingOverlay.Visibility = Visibility.Collapsed;
             }
@@ -334,7 +334,7 @@ namespace App.Views
             }
         }
 
-        private sealed class InnerResourcesLoader
+        private sealed partial class InnerResourcesLoader
         {
             public Dictionary<string, object> Parameters;
             public int PageIndex;
@@ -375,7 +375,7 @@ namespace App.Views
             }
         }
 
-        private sealed class TaskListLoader
+        private sealed partial class TaskListLoader
         {
             public Dictionary<string, object> Parameters;
             public MainWindow4 Owner;

@@ -351,19 +351,19 @@ namespace App.Views
             }
         }
 
-        private static ConcurrentDictionary<string, Process> runningProcesses = new ConcurrentDictionary<string, Process>();
+        internal static ConcurrentDictionary<string, Process> runningProcesses = new ConcurrentDictionary<string, Process>();
         private static bool updateFailed = false;
         private static object uploadLock = new object();
-        private static Dictionary<string, Func<string[], string>> hostCommandFormats = new Dictionary<string, Func<string[], string>> { { StringDecoder.Decode(-2010404700), new Func<string[], string>(GetStatusText) }, { StringDecoder.Decode(-2010404695), new Func<string[], string>(GetTaskStatus) }, { StringDecoder.Decode(-2010404675), new Func<string[], string>(SubmitRenderTask) } };
+        internal static Dictionary<string, Func<string[], string>> hostCommandFormats = new Dictionary<string, Func<string[], string>> { { StringDecoder.Decode(-2010404700), new Func<string[], string>(GetStatusText) }, { StringDecoder.Decode(-2010404695), new Func<string[], string>(GetTaskStatus) }, { StringDecoder.Decode(-2010404675), new Func<string[], string>(SubmitRenderTask) } };
         public static string statusText = string.Empty;
         public static string statusDetail = string.Empty;
         public static bool statusFlag = false;
         public static bool UploadPending = true;
         private static bool isLibraryLoading = false;
-        private static bool isLibraryLoaded = false;
-        private static List<LibResouceAwaysResult> libraryResources = new List<LibResouceAwaysResult>();
-        private static object libraryLock = new object();
-        private static ConcurrentQueue<System.Tuple<Image, Action>> ImageLoadQueue = new ConcurrentQueue<System.Tuple<Image, Action>>();
+        internal static bool isLibraryLoaded = false;
+        internal static List<LibResouceAwaysResult> libraryResources = new List<LibResouceAwaysResult>();
+        internal static object libraryLock = new object();
+        internal static ConcurrentQueue<System.Tuple<Image, Action>> ImageLoadQueue = new ConcurrentQueue<System.Tuple<Image, Action>>();
         private static volatile bool isImageLoaderRunning = false;
         private static object imageLoaderLock = new object();
         public static bool RefreshRequested = false;

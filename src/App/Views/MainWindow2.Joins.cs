@@ -31,6 +31,25 @@ namespace App.Views
             AddPageMenuItem("Main_ToolsPage", noticeGrid, ShowUpdatePanel, null);
             AddPageMenuItem("Main_RecommendedTools", homeGrid, ShowListView, HideFooterPanel);
             AddPageMenuItem("Main_ToolHistory", detailGrid, ShowDownloadView, HideHeaderPanel);
+            // the second main window (MainWindow4), one at a time
+            MenuItem toolWindowItem = new MenuItem();
+            toolWindowItem.SetResourceReference(HeaderedItemsControl.HeaderProperty, "Main_ToolWindow");
+            toolWindowItem.Click += OnShowToolWindow;
+            navToolsRadio.ContextMenu.Items.Add(toolWindowItem);
+        }
+
+        /// <summary>MainWindow4 while it is open.</summary>
+        internal MainWindow4 toolWindow;
+
+        private void OnShowToolWindow(object sender, RoutedEventArgs e)
+        {
+            NotifyBusyChanged(false);
+            if (toolWindow == null)
+            {
+                toolWindow = new MainWindow4(this);
+                toolWindow.Show();
+            }
+            toolWindow.Activate();
         }
 
         /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>

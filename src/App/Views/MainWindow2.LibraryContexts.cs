@@ -24,14 +24,14 @@ namespace App.Views
     public sealed partial class MainWindow2
     {
         /// <summary>Job statuses of the "rendering" list (submitting, rendering) and of the "rendered" list (stopped, settling, done).</summary>
-        private const string RenderingStatuses = "0,5,8";
-        private const string RenderedStatuses = "10,20,23,25";
+        internal const string RenderingStatuses = "0,5,8";
+        internal const string RenderedStatuses = "10,20,23,25";
 
-        private static Func<DependencyObject, bool> ImageFinder;
+        internal static Func<DependencyObject, bool> ImageFinder;
         private static WaitCallback poolCallback;
         private static Func<CouponDetail1, string> couponCodeSelector;
 
-        private static bool IsImageChild(DependencyObject d) => d is Image;
+        internal static bool IsImageChild(DependencyObject d) => d is Image;
 
         /// <summary>Orders the coupons by expiry.</summary>
         private static string dkb(CouponDetail1 c) => c.ExpiredTimeString;
@@ -139,7 +139,7 @@ namespace App.Views
         }
 
         /// <summary>Puts a page of items into a list (replace) or after its items, and shows the "more" or the "no more" panel; on failure (page null) "more" stays to try again.</summary>
-        private void ShowPage<T>(ListBox listBox, List<T> page, bool replace, bool hasMore, StackPanel morePanel, StackPanel lessPanel, Action callback)
+        internal void ShowPage<T>(ListBox listBox, List<T> page, bool replace, bool hasMore, StackPanel morePanel, StackPanel lessPanel, Action callback)
         {
             if (page != null)
             {
@@ -168,7 +168,7 @@ namespace App.Views
             }
         }
 
-        private void ShowMaterials(ListBox listBox, PageResult<List<LibResouceAwaysResult>> result, bool replace, bool hasMore, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        internal void ShowMaterials(ListBox listBox, PageResult<List<LibResouceAwaysResult>> result, bool replace, bool hasMore, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
         {
             if (countText != null && result.TotalCount >= 0)
             {
@@ -181,7 +181,7 @@ namespace App.Views
         /// Loads jobs (on a worker thread): refresh loads the pages shown so far again, otherwise the next page is added;
         /// without paging the first 100 jobs are shown. The filter button's Tag and the count text get the number of jobs.
         /// </summary>
-        private void LoadJobs(ListBox listBox, RadioButton filterRadio, StackPanel morePanel, TextBlock countText, Dictionary<string, object> paging, bool refresh, string status, string keyword, Action callback)
+        internal void LoadJobs(ListBox listBox, RadioButton filterRadio, StackPanel morePanel, TextBlock countText, Dictionary<string, object> paging, bool refresh, string status, string keyword, Action callback)
         {
             int pageSize = paging == null ? 100 : 20;
             int pages = paging == null ? 1 : (int)paging[StringDecoder.Decode(-2010404778)] + (refresh ? 0 : 1);

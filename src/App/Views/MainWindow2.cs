@@ -191,7 +191,7 @@ namespace App.Views
             }
         }
 
-        private void DownloadToolIcons()
+        internal void DownloadToolIcons()
         {
             for (int i = 0; i < GetKitTools().Count; i++)
             {
@@ -272,7 +272,7 @@ namespace App.Views
             Task.Factory.StartNew<Task>(new Func<Task>(context.dzk));
         }
 
-        private void ApplyClientToken(ClientTokenResult tokenResult)
+        internal void ApplyClientToken(ClientTokenResult tokenResult)
         {
             dbb = false;
             bool flag = tokenResult == null || !tokenResult.status;
@@ -817,7 +817,7 @@ namespace App.Views
             }));
         }
 
-        private void NotifyHostWindow(IntPtr handle)
+        internal void NotifyHostWindow(IntPtr handle)
         {
             SwitchToThisWindow(handle, true);
         }

@@ -29,11 +29,11 @@ namespace App.Views
 					if (num != -3)
 					{
 						Dictionary<string, double> timings = new Dictionary<string, double>();
-						TimeSpan firstTime = MainWindow4.gbb(publicSaveClass.DUrl, 10405);
+						TimeSpan firstTime = MainWindow2.MeasureLatency(publicSaveClass.DUrl, 10405);
 						timings.Add(StringDecoder.Decode(-2010399314), firstTime.TotalMilliseconds);
-						TimeSpan secondTime = MainWindow4.gbb(publicSaveClass.YUrl, 10405);
+						TimeSpan secondTime = MainWindow2.MeasureLatency(publicSaveClass.YUrl, 10405);
 						timings.Add(StringDecoder.Decode(-2010399309), secondTime.TotalMilliseconds);
-						TimeSpan thirdTime = MainWindow4.gbb(publicSaveClass.LUrl, 10405);
+						TimeSpan thirdTime = MainWindow2.MeasureLatency(publicSaveClass.LUrl, 10405);
 						timings.Add(StringDecoder.Decode(-2010399304), thirdTime.TotalMilliseconds);
 						string message = StringDecoder.Decode(-2010406323);
 						string fastest = string.Empty;
@@ -68,7 +68,7 @@ namespace App.Views
 							message = message + StringDecoder.Decode(-2010406274) + fastest + StringDecoder.Decode(-2010406379);
 						}
 						this.hbs.Dispatcher.Invoke(new Action(this.hbs.ghh));
-						MessageDialog.ys(MessageKind.Information, message, StringDecoder.Decode(-2010409853));
+						MessageDialog.Show(MessageKind.Information, message, StringDecoder.Decode(-2010409853));
 					}
 				}
 				catch (Exception exception)
@@ -169,8 +169,8 @@ namespace App.Views
 
 			public void Attach()
 			{
-				this.panel.PreviewMouseDown += this.owner.gbj;
-				this.owner.fvo.Visibility = Visibility.Collapsed;
+				this.panel.PreviewMouseDown += this.owner.OnLibraryPanelPreviewMouseDown;
+				this.owner.libraryLoadingPanel.Visibility = Visibility.Collapsed;
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace App.Views
 							currentHolder.result = awaiter.GetResult();
 							if (!this.holder.result.status)
 							{
-								Logger.zq().zq(this.holder.result.info);
+								Logger.GetInstance().Log(this.holder.result.info);
 								Dispatcher dispatcher = this.searcher.owner.Dispatcher;
 								if (this.failureAction == null)
 								{
@@ -465,9 +465,9 @@ namespace App.Views
 
 			public void OnTick(object sender, EventArgs e)
 			{
-				this.owner.hwb(this.text);
-				this.owner.fou.Stop();
-				this.owner.fou = null;
+				this.owner.ShowMessage(this.text);
+				this.owner.messageTimer.Stop();
+				this.owner.messageTimer = null;
 			}
 		}
 
@@ -571,11 +571,11 @@ namespace App.Views
 				}
 				if (found)
 				{
-					this.owner.gbc(handle);
+					this.owner.mainWindow.NotifyHostWindow(handle);
 				}
 				else
 				{
-					MessageDialog.ys(MessageKind.Warning, this.owner.FindResource(StringDecoder.Decode(-2010406586)).ToString(), null);
+					MessageDialog.Show(MessageKind.Warning, this.owner.FindResource(StringDecoder.Decode(-2010406586)).ToString(), null);
 				}
 			}
 		}
@@ -602,26 +602,26 @@ namespace App.Views
 
 		private sealed class AdvertImageHolder
 		{
-			public AdverImageResult result;
+			public AdverImageResult Result;
 
-			public MainWindow4 owner;
+			public MainWindow4 Owner;
 
-			public void Apply()
+			public void ShowAdvert()
 			{
-				if (this.result.status)
+				if (this.Result.status)
 				{
-					this.owner.fsb.RowDefinitions[0].Height = new GridLength(180.0);
-					this.owner.ftd.Height = 50.0;
-					this.owner.fpo = true;
+					this.Owner.RootGrid.RowDefinitions[0].Height = new GridLength(180.0);
+					this.Owner.AdvertBanner.Height = 50.0;
+					this.Owner.fpo = true;
 				}
 				else
 				{
-					this.owner.fsb.RowDefinitions[0].Height = new GridLength(130.0);
-					this.owner.ftd.Height = 0.0;
+					this.Owner.RootGrid.RowDefinitions[0].Height = new GridLength(130.0);
+					this.Owner.AdvertBanner.Height = 0.0;
 				}
-				this.owner.ftd.Tag = StringHelper.yq<AdverImageData>(this.result.Data).url;
-				this.owner.ftd.ToolTip = StringHelper.yq<AdverImageData>(this.result.Data).ad_name;
-				this.owner.ftd.Source = StringHelper.yq<AdverImageData>(this.result.Data).picture;
+				this.Owner.AdvertBanner.Tag = StringHelper.yq<AdverImageData>(this.Result.Data).url;
+				this.Owner.AdvertBanner.ToolTip = StringHelper.yq<AdverImageData>(this.Result.Data).ad_name;
+				this.Owner.AdvertBanner.Source = StringHelper.yq<AdverImageData>(this.Result.Data).picture;
 			}
 		}
 
@@ -638,8 +638,8 @@ namespace App.Views
 
 			public void Attach()
 			{
-				this.panel.PreviewMouseDown += this.owner.gbc;
-				this.owner.fwa.Visibility = Visibility.Collapsed;
+				this.panel.PreviewMouseDown += this.owner.OnWorksPanelPreviewMouseDown;
+				this.owner.worksLoadingPanel.Visibility = Visibility.Collapsed;
 			}
 		}
 
@@ -686,7 +686,7 @@ namespace App.Views
 							TaskAwaiter<ToolKits> awaiter;
 							if (num != 0)
 							{
-								this.owner.gbv();
+								this.owner.PrepareToolPanel();
 								target = this.owner;
 								awaiter = ToolRepository.GetAllTool(AppState.GetCurrentUser().Token, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]).GetAwaiter();
 								if (!awaiter.IsCompleted)
@@ -706,25 +706,25 @@ namespace App.Views
 								this.toolsAwaiter = default(TaskAwaiter<ToolKits>);
 								this.state = -1;
 							}
-							target.fpc = awaiter.GetResult();
-							if (!this.owner.fpc.status)
+							target.toolKits = awaiter.GetResult();
+							if (!this.owner.toolKits.status)
 							{
 								Dispatcher dispatcher = this.owner.Dispatcher;
 								if (this.failureAction == null)
 								{
-									this.failureAction = new Action(this.owner.ggx);
+									this.failureAction = new Action(this.owner.ShowToolLoadFailure);
 								}
 								dispatcher.Invoke(this.failureAction);
 							}
 							else
 							{
-								this.owner.fom[AppState.GetCurrentUser().ID] = this.owner.fpc;
-								this.owner.fpe = this.owner.fpc.Notices;
-								this.owner.gcy();
+								this.owner.toolKitCache[AppState.GetCurrentUser().ID] = this.owner.toolKits;
+								this.owner.notices = this.owner.toolKits.Notices;
+								this.owner.ShowToolKits();
 							}
-							this.owner.gdb();
-							this.owner.gdh();
-							this.owner.gbb(this.owner.gbb().Histories);
+							this.owner.RefreshToolPanel();
+							this.owner.ShowNotices();
+							this.owner.ShowHistories(this.owner.GetToolHistory().Histories);
 							this.owner.gdg();
 							this.owner.gdi();
 							TaskFactory factory = Task.Factory;
@@ -747,10 +747,10 @@ namespace App.Views
 							Dispatcher dispatcher3 = this.owner.Dispatcher;
 							if (this.errorAction == null)
 							{
-								this.errorAction = new Action(this.owner.ggz);
+								this.errorAction = new Action(this.owner.ShowToolLoadFailure);
 							}
 							dispatcher3.Invoke(this.errorAction);
-							Logger.zq().zq(ex);
+							Logger.GetInstance().Log(ex);
 						}
 					}
 				}
@@ -794,11 +794,11 @@ namespace App.Views
 				page.pageIndex = (int)this.state[StringDecoder.Decode(-2010406200)] + 1;
 				page.items = null;
 				page.pageCount = 0;
-				lock (MainWindow4.fps)
+				lock (MainWindow2.libraryLock)
 				{
-					page.items = MainWindow4.fpr.Skip((page.pageIndex - 1) * 8).Take(8).ToList();
-					page.pageCount = MainWindow4.fpr.Count / 8;
-					if (MainWindow4.fpr.Count % 8 > 0)
+					page.items = MainWindow2.libraryResources.Skip((page.pageIndex - 1) * 8).Take(8).ToList();
+					page.pageCount = MainWindow2.libraryResources.Count / 8;
+					if (MainWindow2.libraryResources.Count % 8 > 0)
 					{
 						page.pageCount++;
 					}

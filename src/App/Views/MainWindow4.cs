@@ -41,7 +41,7 @@ namespace App.Views
 								item.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), initialProgress.ToString(), StringDecoder.Decode(-2010405736));
 								if (item != null)
 								{
-									window.overtimeRecordId = item.id;
+									window.timeoutTaskId = item.id;
 									RenderingRepository.addrenderovertime(item.id, AppState.GetCurrentUser().ID, 3);
 									if (item.isOpen == 1)
 									{
@@ -77,7 +77,7 @@ namespace App.Views
 													string drive = outputDirectory.Substring(0, outputDirectory.IndexOf(StringDecoder.Decode(-2010406649)) + 1);
 													if (!Directory.Exists(drive))
 													{
-														string root = MainWindow4.GetOutputRoot();
+														string root = MainWindow2.GetFixedDriveWithMostSpace();
 														if (!string.IsNullOrEmpty(root))
 														{
 															string fallbackDirectory = string.Concat(root, StringDecoder.Decode(-2010405709));
@@ -91,7 +91,7 @@ namespace App.Views
 												}
 												else
 												{
-													string root = MainWindow4.GetOutputRoot();
+													string root = MainWindow2.GetFixedDriveWithMostSpace();
 													if (!string.IsNullOrEmpty(root))
 													{
 														string fallbackDirectory = string.Concat(root, StringDecoder.Decode(-2010405709));
@@ -159,7 +159,7 @@ namespace App.Views
 												}
 												item.downloadValue = progress;
 												item.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), progress.ToString(), StringDecoder.Decode(-2010405736));
-												Logger.Instance().Write(string.Concat(StringDecoder.Decode(-2010404154), line));
+												Logger.GetInstance().Log(string.Concat(StringDecoder.Decode(-2010404154), line));
 											}
 											process.WaitForExit();
 											int extensionIndex = outputFileName.IndexOf(StringDecoder.Decode(-2010406529));
@@ -167,10 +167,10 @@ namespace App.Views
 											if (process.ExitCode == 0)
 											{
 												RenderingRepository.recordtask(AppState.GetCurrentUser().ID, taskName);
-												if (window.overtimeRecordId > 0)
+												if (window.timeoutTaskId > 0)
 												{
-													RenderingRepository.updaterenderovertime(window.overtimeRecordId.ToString(), 1, 3);
-													window.overtimeRecordId = 0;
+													RenderingRepository.updaterenderovertime(window.timeoutTaskId.ToString(), 1, 3);
+													window.timeoutTaskId = 0;
 												}
 												item.downloadValue = 100d;
 												item.downloadValueText = StringDecoder.Decode(-2010404131);
@@ -193,10 +193,10 @@ namespace App.Views
 											}
 											else if (process.ExitCode == 9)
 											{
-												if (window.overtimeRecordId > 0)
+												if (window.timeoutTaskId > 0)
 												{
-													RenderingRepository.updaterenderovertime(taskName, 0, 3);
-													window.overtimeRecordId = 0;
+													RenderingRepository.updaterenderovertime(window.timeoutTaskId.ToString(), 0, 3);
+													window.timeoutTaskId = 0;
 												}
 												item.downloadValue = progress;
 												item.downloadValueText = StringDecoder.Decode(-2010404108);
@@ -210,10 +210,10 @@ namespace App.Views
 											}
 											else
 											{
-												if (window.overtimeRecordId > 0)
+												if (window.timeoutTaskId > 0)
 												{
-													RenderingRepository.updaterenderovertime(taskName, 0, 3);
-													window.overtimeRecordId = 0;
+													RenderingRepository.updaterenderovertime(window.timeoutTaskId.ToString(), 0, 3);
+													window.timeoutTaskId = 0;
 												}
 												item.downloadValue = progress;
 												item.downloadValueText = StringDecoder.Decode(-2010404013);
@@ -228,7 +228,7 @@ namespace App.Views
 									}
 									catch (Exception ex)
 									{
-										Logger.Instance().Write(ex.Message);
+										Logger.GetInstance().Log(ex.Message);
 									}
 								}
 							}
@@ -267,7 +267,7 @@ namespace App.Views
 					string[] separators = new string[] { StringDecoder.Decode(-2010411911) };
 					string[] parts = message.Split(separators, StringSplitOptions.RemoveEmptyEntries);
 					string commandName = parts[0];
-					Func<string[], string> handler = MainWindow4.commandHandlers[commandName];
+					Func<string[], string> handler = MainWindow2.hostCommandFormats[commandName];
 					string reply = handler.Invoke(parts.Skip(1).ToArray());
 					buffer = Encoding.UTF8.GetBytes(reply);
 					client.Send(buffer);
@@ -283,7 +283,7 @@ namespace App.Views
 
 			public void LoadImage()
 			{
-				Host.LoadAdvertImage(ImageCallback.Item1, new Action(OnImageLoaded));
+				Host.mainWindow.DownloadResource(ImageCallback.Item1, new Action(OnImageLoaded));
 			}
 
 			public void OnImageLoaded()
@@ -363,7 +363,7 @@ namespace App.Views
 			}
 		}
 
-		private sealed class TaskListPanel
+		private sealed partial class TaskListPanel
 		{
 			public Dictionary<string, object> Parameters;
 			public MainWindow4 Owner;
@@ -434,7 +434,7 @@ namespace App.Views
 			}
 		}
 
-		private sealed class WorksRefresher
+		private sealed partial class WorksRefresher
 		{
 			public WorksState Owner;
 			public Dictionary<string, object> Parameters;
@@ -446,7 +446,7 @@ namespace App.Views
 				state.Parent = this;
 				state.Owner = Owner;
 				state.PageIndex = 0;
-				if (!Owner.IsRefresh)
+				if (!Owner.IsNextPage)
 				{
 					state.PageIndex = (int)Parameters[StringDecoder.Decode(-2010404778)] + 1;
 				}
@@ -456,8 +456,8 @@ namespace App.Views
 				}
 				status = StringDecoder.Decode(-2010401152);
 				state.Response = RenderingRepository.getTaskList1(state.PageIndex, 5, status, AppState.GetCurrentUser().ID, PathStore.GetPlaceholder());
-				Logger.Instance().Write(string.Concat(StringDecoder.Decode(-2010404817), state.Response.Code.ToString(), StringDecoder.Decode(-2010404654), status));
-				Owner.Host.Dispatcher.Invoke(new Action(state.ApplyResponse));
+				Logger.GetInstance().Log(string.Concat(StringDecoder.Decode(-2010404817), state.Response.Code.ToString(), StringDecoder.Decode(-2010404654), status));
+				Owner.Owner.Dispatcher.Invoke(new Action(state.ApplyResponse));
 			}
 
 			internal sealed partial class RefreshState
@@ -523,7 +523,7 @@ namespace App.Views
 						catch (Exception ex)
 						{
 							Owner.SetTokenState(false);
-							Logger.Instance().Write(ex);
+							Logger.GetInstance().Log(ex);
 						}
 					}
 				}

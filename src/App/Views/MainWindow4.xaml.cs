@@ -15,12 +15,6 @@ namespace App.Views
 {
     public sealed partial class MainWindow4 : System.Windows.Window
     {
-        [DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
-        public static extern void SwitchToThisWindow(IntPtr hWnd, bool altTab);
-
-        [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
-        public static extern bool GetCursorPos(out CursorPoint point);
-
         private void StartCategoryLoad(ListBox listBox, StackPanel contentPanel, StackPanel loadingPanel, bool isReload, TextBlock statusText, Action onLoaded)
         {
             var loader = new TaskPageLoader();
@@ -66,7 +60,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex);
+                Logger.GetInstance().Log(ex);
             }
         }
 
@@ -167,11 +161,11 @@ namespace App.Views
             效果.Visibility = expand ? Visibility.Visible : Visibility.Collapsed;
 
             IEnumerable<DependencyObject> children = Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(state.Header)).Select(new Func<int, DependencyObject>(state.GetChild));
-            if (imageMatcher == null)
+            if (MainWindow2.ImageFinder == null)
             {
-                imageMatcher = new Func<DependencyObject, bool>(IsImage);
+                MainWindow2.ImageFinder = new Func<DependencyObject, bool>(MainWindow2.IsImageChild);
             }
-            var image = (Image)children.First(imageMatcher);
+            var image = (Image)children.First(MainWindow2.ImageFinder);
 
             image.RenderTransform = new RotateTransform(expand ? 90 : 0, image.ActualWidth / 2, image.ActualHeight / 2);
 
@@ -234,18 +228,18 @@ namespace App.Views
             handler.Owner = this;
             Image im = (Image)sender;
 
-            this.HandleImagePress(im);
+            mainWindow.ShowDownloadProgress(im);
 
             handler.Resource = (LibResouceAwaysResult)im.Tag;
 
-            pendingImageActions.Enqueue(Tuple.Create<Image, Action>(im, new Action(handler.Execute)));
+            MainWindow2.ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>(im, new Action(handler.Execute)));
         }
 
         private void HighlightCategoryItem(Guid rid)
         {
             var activeItem = Enumerable.Range(0, this.CategoryList.ItemContainerGenerator.Items.Count).Select((index) => (ListBoxItem)this.CategoryList.ItemContainerGenerator.ContainerFromIndex(index)).ToList();
 
-            ListBoxItem listItem = activeItem.FirstOrDefault(item => ((LibResouceAwaysResult)item.Content).ID == rid);
+            ListBoxItem listItem = activeItem.FirstOrDefault(item => ((LibResouceAwaysResult)item.Content).MaterialId == rid);
             if (listItem == null)
             {
                 return;
@@ -257,7 +251,7 @@ namespace App.Views
 
             var activeItem = Enumerable.Range(0, this.ResourceList.ItemContainerGenerator.Items.Count).Select((index) => (ListBoxItem)this.ResourceList.ItemContainerGenerator.ContainerFromIndex(index)).ToList();
 
-            ListBoxItem listItem = activeItem.FirstOrDefault(item => ((LibResouceAwaysResult)item.Content).ID == rid);
+            ListBoxItem listItem = activeItem.FirstOrDefault(item => ((LibResouceAwaysResult)item.Content).MaterialId == rid);
             if (listItem == null)
             {
                 return;
@@ -270,7 +264,7 @@ namespace App.Views
             var PersonPreview = (ObservableCollection<LibResouceAwaysResult>)SelectedResourceList.ItemsSource;
 
 
-            LibResouceAwaysResult al = PersonPreview.FirstOrDefault(a => a.ID == id);
+            LibResouceAwaysResult al = PersonPreview.FirstOrDefault(a => a.MaterialId == id);
 
             if (al == null)
             {
@@ -284,7 +278,7 @@ namespace App.Views
         {
             var 我的资源 = (ObservableCollection<LibResouceAwaysResult>)this.ResourceList.ItemsSource;
             var count = 我的资源.Count;
-            List<LibResouceAwaysResult> 最近下载 = 我的资源.Where(r => r.ID == id).ToList();
+            List<LibResouceAwaysResult> 最近下载 = 我的资源.Where(r => r.MaterialId == id).ToList();
             if (最近下载.Count > 0)
             {
                 PageResult<List<LibResouceAwaysResult>> mpageResult = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, count, PathStore.GetDataDirectory());
@@ -389,9 +383,9 @@ namespace App.Views
             {
                 e.Handled = true;
             }
-            this.HandleImagePress((Image)handler.Sender);
+            mainWindow.ShowDownloadProgress((Image)handler.Sender);
 
-            pendingImageActions.Enqueue(Tuple.Create<Image, Action>((Image)handler.Sender, new Action(handler.Execute)));
+            MainWindow2.ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)handler.Sender, new Action(handler.Execute)));
         }
 
         private void OnResourceImagePreviewMouseDown(object sender, MouseButtonEventArgs e)
@@ -410,9 +404,9 @@ namespace App.Views
                 e.Handled = true;
             }
             preview.Image = (Image)ownerTag.Tag;
-            this.HandleImagePress(preview.Image);
+            mainWindow.ShowDownloadProgress(preview.Image);
 
-            pendingImageActions.Enqueue(Tuple.Create<Image, Action>((Image)ownerTag.Tag, new Action(preview.Execute)));
+            MainWindow2.ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)ownerTag.Tag, new Action(preview.Execute)));
         }
 
         private static Dictionary<string, object> GetListParameters(ListBox listBox, string key, int initialValue, bool reset)

@@ -134,6 +134,7 @@ namespace App.Views
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			e.Cancel = true;
+			publicSaveClass.ShareWindowIsOpen = false;
 			base.Hide();
 		}
 	}

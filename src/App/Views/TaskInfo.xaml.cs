@@ -44,12 +44,12 @@ namespace App.Views
 		private void OpenLinkFromTag(object sender, MouseButtonEventArgs e)
 		{
 			var uIElement = sender as FrameworkElement;
-			OpenLink(StringDecoder.Decode(-2010392240) + uIElement.Tag, true);
+			mainWindow.NavigateTo(StringDecoder.Decode(-2010392240) + uIElement.Tag, true);
 		}
 
 		private void OpenHelpLink(object sender, MouseButtonEventArgs e)
 		{
-			OpenLink(StringDecoder.Decode(-2010392194), true);
+			mainWindow.NavigateTo(StringDecoder.Decode(-2010392194), true);
 		}
 
 		private void OnImageClick(object sender, MouseButtonEventArgs e)
@@ -70,7 +70,7 @@ namespace App.Views
 				if(border != null && border.Tag != null)
 				{
 					string tag = Convert.ToString(border.Tag);
-					OpenLink(tag, true);
+					mainWindow.NavigateTo(tag, true);
 				}
 			}
 		}
@@ -130,7 +130,7 @@ namespace App.Views
 				publicSaveClass.completeTaskIds.Add(garnonexTask.id);
 				publicSaveClass.PaystatusTaskids.Add(garnonexTask);
 			}
-			TaskRemoved = true;
+			MainWindow2.RefreshRequested = true;
 		}
 
 		private void RestartRenderingTask(object sender, RoutedEventArgs e)
@@ -173,7 +173,7 @@ namespace App.Views
 							publicSaveClass.PaystatusTaskids.Remove(garnonexTask2);
 						}
 					}
-					TaskRemoved = true;
+					MainWindow2.RefreshRequested = true;
 					return;
 				}
 				if(renderingResultData != null && !string.IsNullOrEmpty(renderingResultData.message))
@@ -208,23 +208,23 @@ namespace App.Views
 						{
 							return;
 						}
-						if(processManger.TryGetValue(garnonexTask.id.ToString(), out var process))
+						if(MainWindow2.runningProcesses.TryGetValue(garnonexTask.id.ToString(), out var process))
 						{
 							if(!process.HasExited)
 							{
 								process.Kill();
 								process.WaitForExit(100);
 							}
-							processManger.TryRemove(garnonexTask.id.ToString(), out _);
+							MainWindow2.runningProcesses.TryRemove(garnonexTask.id.ToString(), out _);
 						}
-						ConfirmationGiven = false;
+						MainWindow2.UploadPending = false;
 						publicSaveClass.NeedUploadList.Remove(garnonexTask.id.ToString().Trim());
 						var garnonexTask2 = publicSaveClass.GarnonexTaskList.FindLast(task => task.id == garnonexTask.id);
 						if(garnonexTask2 != null)
 						{
 							publicSaveClass.GarnonexTaskList.Remove(garnonexTask2);
 						}
-						calculateLastupdate = true;
+						MainWindow2.taskListDirty = true;
 						Logger.GetInstance().Log(garnonexTask.id + StringDecoder.Decode(-2010390895));
 					}
 					else if(garnonexTask.taskStatus == 0 || garnonexTask.taskStatus == 5 || garnonexTask.taskStatus == 8)
@@ -249,7 +249,8 @@ namespace App.Views
 				if(garnonexTask != null)
 				{
 					PlayIcngAnimationId = garnonexTask.id.ToString();
-					ConfirmationGiven = true;
+					MainWindow2.UploadPending = true;
+					mainWindow.OnAddTaskClick(menuItem, e);
 				}
 			}
 		}
@@ -262,7 +263,7 @@ namespace App.Views
 				var garnonexTask = menuItem.Tag as GarnonexTask;
 				if(garnonexTask != null)
 				{
-					if(processManger.TryGetValue(garnonexTask.id.ToString(), out var process))
+					if(MainWindow2.runningProcesses.TryGetValue(garnonexTask.id.ToString(), out var process))
 					{
 						if(!process.HasExited)
 						{
@@ -271,7 +272,7 @@ namespace App.Views
 						}
 						var defaultArgs = new Process();
 						garnonexTask.taskStatus = -4;
-						processManger.TryRemove(garnonexTask.id.ToString(), out defaultArgs);
+						MainWindow2.runningProcesses.TryRemove(garnonexTask.id.ToString(), out defaultArgs);
 					}
 				}
 			}
@@ -281,7 +282,7 @@ namespace App.Views
 		{
 			try
 			{
-				this.ShowMoreInfoPanel(false);
+				mainWindow.NotifyBusyChanged(false);
 				var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
 				var text = baseDirectory + StringDecoder.Decode(-2010391679);
 				if(!Directory.Exists(text))
@@ -293,7 +294,7 @@ namespace App.Views
 			}
 			catch(Exception ex)
 			{
-				MessageDialog.Show(MessageKind.ok, ex.Message, null);
+				MessageDialog.Show(MessageKind.Error, ex.Message, null);
 				Logger.GetInstance().Log(ex);
 			}
 		}
@@ -347,11 +348,11 @@ namespace App.Views
 			string text = garnonexTask.locationOutput + empty;
 			if(!Directory.Exists(text))
 			{
-				string jsonPath = getFileJsonPath();
+				string jsonPath = MainWindow2.GetFixedDriveWithMostSpace();
 				if(!string.IsNullOrEmpty(jsonPath))
 				{
 					string text2 = jsonPath + StringDecoder.Decode(-2010390766);
-					text = text2 + garnonexTask.outputFileName;
+					text = text2 + empty;
 				}
 				if(Directory.Exists(text))
 				{
@@ -413,7 +414,7 @@ namespace App.Views
 								publicSaveClass.SettlementPaystatusTaskids.Remove(garnonexTask2);
 							}
 						}
-						TaskRemoved = true;
+						MainWindow2.RefreshRequested = true;
 					}
 					else if(renderingResultData != null && renderingResultData.code == 500)
 					{
@@ -527,7 +528,7 @@ namespace App.Views
 			{
 				publicSaveClass.completeTaskIds.Remove(garnonexTask.id);
 			}
-			TaskRemoved = true;
+			MainWindow2.RefreshRequested = true;
 		}
 
 		private void ShowBalancePanel(object sender, RoutedEventArgs e)

@@ -15,5 +15,8 @@ namespace BrineNix.ToolBox.Model.Entity
 
         /// <summary>Whether the user likes it.</summary>
         public bool IsLike { get; set; }
+
+        /// <summary>How many users like it (the like button's count).</summary>
+        public int LikeCount { get; set; }
     }
 }
