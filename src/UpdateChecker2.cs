@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using BrineNix.ToolBox.Common;
+using ICSharpCode.SharpZipLib.Zip;
 
 /// <summary>
 /// 检查更新
@@ -117,11 +118,39 @@ public sealed class UpdateChecker2
     }
 
     /// <summary>
-    /// Opens the window that downloads the new version.
+    /// Opens the window that downloads the new version (until it closes), unless the check found that version unpacked already: then starts it and ends this one.
     /// </summary>
     public static void Invoke()
     {
-        new App.Views.UpdateProgressWindow().Show();
+        if (IsLatestUnpacked())
+        {
+            Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408158));
+            Environment.Exit(0);
+        }
+        new App.Views.UpdateProgressWindow().ShowDialog();
+    }
+
+    /// <summary>Whether the program where the check looks for the new package (Decode(-2010408158)) is the version the check found (LatestVersion).</summary>
+    public static bool IsLatestUnpacked()
+    {
+        string packagePath = Environment.CurrentDirectory + StringDecoder.Decode(-2010408158);
+        return File.Exists(packagePath) && FileVersionInfo.GetVersionInfo(packagePath).FileVersion == LatestVersion;
+    }
+
+    /// <summary>
+    /// Unpacks the downloaded package into unZipPath and puts the program folder it holds (unZipTmpPath) where the check looks for the new package.
+    /// </summary>
+    public static void UnpackPackage(string zipPath, string unZipPath, string unZipTmpPath)
+    {
+        string folder = Path.GetDirectoryName(Environment.CurrentDirectory + StringDecoder.Decode(-2010408158));
+        new FastZip().ExtractZip(zipPath, unZipPath, null);
+        foreach (string file in Directory.GetFiles(unZipTmpPath, "*", SearchOption.AllDirectories))
+        {
+            string target = folder + file.Substring(unZipTmpPath.Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target, true);
+        }
+        Directory.Delete(unZipPath, true);
     }
 
     /// <summary>The main window is up: check again and open the download window when a new version is out.</summary>

@@ -20,6 +20,9 @@ namespace ToolBoxServer
         public string updateVersion { get; set; }
 
         public bool updateEnable { get; set; }
+
+        /// <summary>The folder of the program that the update package brings (its ToolBox.exe is version updateVersion), relative to the stand-in's folder.</summary>
+        public string updateFolder { get; set; }
     }
 
     public sealed class UserRecord

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Threading.Tasks;
 using BrineNix.ToolBox.Common;
 using BrineNix.ToolBox.Model.Entity;
@@ -61,6 +62,28 @@ namespace ToolBox.Tests
             finally
             {
                 fixture.Server.State.updateVersion = version;
+            }
+        }
+
+        [Fact]
+        public async Task The_update_package_is_unpacked_where_the_next_check_finds_the_new_version()
+        {
+            Assert.True(ConfigLoader.LoadSettings());
+            string folder = Path.Combine(Environment.CurrentDirectory, "ToolBox");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                new WebClient().DownloadFile(fixture.Server.BaseAddress + "/download/ToolBox.zip", Path.Combine(folder, "ToolBox.zip"));
+                Assert.False(UpdateChecker2.IsLatestUnpacked());
+
+                UpdateChecker2.UnpackPackage(Path.Combine(folder, "ToolBox.zip"), Path.Combine(folder, "ToolBox_temp"), Path.Combine(folder, "ToolBox_temp", "ToolBox"));
+
+                Assert.False(await UpdateChecker2.InvokeAsync(string.Empty));
+                Assert.True(UpdateChecker2.IsLatestUnpacked());
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 

@@ -191,6 +191,7 @@ namespace App.Views
                 {
                     pendingUrl = UpdateChecker2.LatestVersion;
                     UpdateChecker2.Invoke();
+                    this.StartWithSwitchConfig();
                 }
                 else
                 {

@@ -160,7 +160,12 @@ namespace App.Views
             try
             {
                 bool flag = false;
-
+                UpdateChecker2.UnpackPackage(this.m_localSoftwareSavePath, this.zipInstallUnZipPath, this.zipInstallUnZipTmpPath);
+                if (UpdateChecker2.IsLatestUnpacked())
+                {
+                    System.Diagnostics.Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408158));
+                    flag = true;
+                }
                 return flag;
             }
             catch (Exception ex)
