@@ -432,7 +432,7 @@ namespace App.Views
                 MessageDialog.Show(MessageKind.Warning, StringDecoder.Decode(-2010394718), null);
                 if (MessageDialog.Confirmed)
                 {
-                    Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408134));
+                    Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408158));
                 }
             }
             System.Windows.Application.Current.Shutdown();
