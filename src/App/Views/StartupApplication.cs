@@ -224,7 +224,7 @@ namespace App.Views
             {
                 NoticeWindow notice = new NoticeWindow();
                 notice.Closed += OnSwitchConfigConfirm;
-                notice.Show();
+                notice.ShowDialog();
                 return;
             }
             StartApp();
