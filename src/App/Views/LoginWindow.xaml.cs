@@ -19,7 +19,7 @@ namespace App.Views
         }
 
         /// <summary>
-        /// Fills in the remembered user, and signs in at once when auto sign-in is on and the user did not sign out.
+        /// Fills in the remembered user (kept for auto sign-in too), and signs in at once when auto sign-in is on and the user did not sign out.
         /// </summary>
         public void OnLoaded()
         {
@@ -27,7 +27,7 @@ namespace App.Views
             bool autoLogin = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, AppState.appDataPath).ToBool();
             RememberCheckBox.IsChecked = remember;
             AutoLoginCheckBox.IsChecked = autoLogin;
-            if (remember)
+            if (remember || autoLogin)
             {
                 UserNameBox.Text = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.SaveUser, AppState.appDataPath);
             }
@@ -74,7 +74,7 @@ namespace App.Views
             user.Password = password;
             bool remember = RememberCheckBox.IsChecked == true;
             bool autoLogin = AutoLoginCheckBox.IsChecked == true;
-            IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveUser, remember ? userName : string.Empty, AppState.appDataPath);
+            IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveUser, remember || autoLogin ? userName : string.Empty, AppState.appDataPath);
             IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveEmail, remember.ToString().ToLower(), AppState.appDataPath);
             IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, autoLogin.ToString().ToLower(), AppState.appDataPath);
             RegistryHelper.WriteRegistry(user.ID, userName, autoLogin, remember, false, autoLogin ? password : null);
