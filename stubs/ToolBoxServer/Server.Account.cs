@@ -43,7 +43,8 @@ namespace ToolBoxServer
                     user.Token,
                     SSOToken = Guid.NewGuid().ToString("N"),
                     HeaderUrl = user.HeaderUrl.Replace("{base}", BaseAddress),
-                    LoneConnAddr = BaseAddress + "/events?user=" + user.ID
+                    LoneConnAddr = BaseAddress + "/events?user=" + user.ID,
+                    AccountOf(user.ID)?.Phone
                 }
             };
         }

@@ -59,7 +59,7 @@ namespace ToolBoxServer
             };
         }
 
-        /// <summary>"Sends" a six-digit code to the phone: the stand-in only keeps it, for the binding to check.</summary>
+        /// <summary>"Sends" a six-digit code to the phone: the stand-in keeps it, for the binding to check, and prints it on its console.</summary>
         [Route("/api/phone/code")]
         private object SendPhoneCode(JObject args)
         {
@@ -69,6 +69,7 @@ namespace ToolBoxServer
                 return new { success = false, message = "Unknown user." };
             }
             State.smsCodes[userId] = new SmsCodeRecord { Phone = (string)args["phone"], Code = codes.Next(1000000).ToString("D6") };
+            Console.WriteLine("SMS code for " + State.smsCodes[userId].Phone + ": " + State.smsCodes[userId].Code);
             return new { success = true, message = "The code has been sent." };
         }
 

@@ -60,9 +60,10 @@ namespace ToolBox.Tests
         }
 
         [Fact]
-        public void A_phone_is_bound_with_the_code_sent_to_it_and_refused_with_another()
+        public void A_phone_is_bound_with_the_code_sent_to_it_and_refused_with_another_and_the_sign_in_then_names_it()
         {
             User user = SignIn("demo", "demo123");
+            Assert.True(string.IsNullOrEmpty(user.Phone));
             Assert.True(RenderingRepository.GetUserCode(user.ID, "13812345678").success);
             string code = fixture.Server.State.smsCodes[user.ID].Code;
 
@@ -74,6 +75,7 @@ namespace ToolBox.Tests
             Assert.True(RenderingRepository.BindingNumber(user.ID, "13812345678", code).success);
             Assert.Equal("13812345678", fixture.Server.State.accounts.Find(a => a.UserId == user.ID).Phone);
             Assert.False(RenderingRepository.BindingNumber(user.ID, "13812345678", code).success);
+            Assert.Equal("13812345678", SignIn("demo", "demo123").Phone);
         }
 
         [Fact]

@@ -77,6 +77,7 @@ namespace App.Views
             this.GetCodeButton.IsEnabled = false;
             //获取验证码
             BindingResultData data = RenderingRepository.GetUserCode(AppState.GetCurrentUser().ID, PhoneTextBox.Text.Trim());
+            this.GetCodeButton.IsEnabled = data == null || !data.success;
             if (data != null && data.success)
             {
                 this.DelaySecome = 120;

@@ -71,6 +71,7 @@ namespace App.Views
                 ResendButton.IsEnabled = false;
 
                 BindingResultData data = RenderingRepository.GetUserCode(AppState.GetCurrentUser().ID, PhoneNumberTextBox.Text.Trim());
+                ResendButton.IsEnabled = data == null || !data.success;
                 if (data != null && data.success)
                 {
                     CountdownText.Visibility = System.Windows.Visibility.Collapsed;

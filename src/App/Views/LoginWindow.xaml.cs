@@ -80,6 +80,10 @@ namespace App.Views
             RegistryHelper.WriteRegistry(user.ID, userName, autoLogin, remember, false, autoLogin ? password : null);
             AppState.SetCurrentUser(user);
             new MainWindow2().Show();
+            if (string.IsNullOrEmpty(user.Phone) && !publicSaveClass.InputPhoneNumberIsOpen)
+            {
+                new BindPhoneWindow().Show();
+            }
             Close();
         }
     }

@@ -19,5 +19,8 @@ namespace BrineNix.ToolBox.Model.Entity
 
         /// <summary>The address of the server's event stream for this user.</summary>
         public string LoneConnAddr { get; set; }
+
+        /// <summary>The phone bound to the account; empty when none is (the sign-in then asks for one, BindPhoneWindow).</summary>
+        public string Phone { get; set; }
     }
 }
