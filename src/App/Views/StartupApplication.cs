@@ -191,6 +191,7 @@ namespace App.Views
                 {
                     pendingUrl = UpdateChecker2.LatestVersion;
                     UpdateChecker2.Invoke();
+                    this.StartWithSwitchConfig();
                 }
                 else
                 {
@@ -223,7 +224,7 @@ namespace App.Views
             {
                 NoticeWindow notice = new NoticeWindow();
                 notice.Closed += OnSwitchConfigConfirm;
-                notice.Show();
+                notice.ShowDialog();
                 return;
             }
             StartApp();
