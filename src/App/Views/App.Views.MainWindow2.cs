@@ -397,14 +397,22 @@ namespace App.Views {
 
     public void InvokeSync()
     {
-      // the shortcut chosen in the settings window (e.g. "Ctrl+Alt+T") runs ApplicationCommands.Open
+      // the shortcut chosen in the settings window (e.g. "Ctrl+Alt+T") is registered with Windows under the id
+      // pendingRequestCount, so that HandleHookMessage gets its WM_HOTKEY while the window is hidden too
       string hotkey = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409058), AppState.appDataPath);
-      foreach (InputBinding binding in this.InputBindings.OfType<KeyBinding>().Where(b => b.Command == ApplicationCommands.Open).ToList())
-        this.InputBindings.Remove(binding);
+      if (this.hookHandle == IntPtr.Zero)
+      {
+        this.hookHandle = new WindowInteropHelper(this).EnsureHandle();
+        HwndSource.FromHwnd(this.hookHandle).AddHook(new HwndSourceHook(this.HandleHookMessage));
+      }
+      UnregisterHotKey(this.hookHandle, this.pendingRequestCount);
       try
       {
         if (!string.IsNullOrEmpty(hotkey))
-          this.InputBindings.Add(new KeyBinding(ApplicationCommands.Open, (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(hotkey)));
+        {
+          KeyGesture gesture = (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(hotkey);
+          RegisterHotKey(this.hookHandle, this.pendingRequestCount, (uint) gesture.Modifiers, (uint) KeyInterop.VirtualKeyFromKey(gesture.Key));
+        }
       }
       catch (Exception ex)
       {
@@ -425,8 +433,10 @@ namespace App.Views {
 
     private void InvokeLoad()
     {
-      // after start-up and after the settings window closes: its data folder and shortcut
-      this.pathText.Text = PathStore.GetDataDirectory();
+      // after start-up and after the settings window closes: its data folder (ini DataPath, handed to the library) and shortcut
+      string dataDirectory = AppState.EnsureDataDirectory();
+      PathStore.SetDataDirectory(dataDirectory);
+      this.pathText.Text = dataDirectory;
       this.InvokeSync();
     }
 

@@ -283,7 +283,7 @@ namespace App.Views
                     Convert.ToDecimal(level.RenderCost);
                     toolVersionText.Text = level.AccountCost;
                     toolSizeText.Text = level.RenderCost;
-                    noticeTitleText.Text = level.RollCost;
+                    footerLabel.Content = level.RollCost;
                     bannerTitleText.Text = string.Format("LV.{0}", level.RenderLevel);
                     toolNameText.Text = string.Format("LV.{0}", level.RenderLevel);
                 }

@@ -108,6 +108,10 @@ namespace App.Views
 
         [DllImport("user32.dll", EntryPoint = "SwitchToThisWindow")]
         public static extern void SwitchToThisWindow(IntPtr hwnd, bool fAltTab);
+        [DllImport("user32.dll", EntryPoint = "RegisterHotKey")]
+        public static extern bool RegisterHotKey(IntPtr hwnd, int id, uint modifiers, uint key);
+        [DllImport("user32.dll", EntryPoint = "UnregisterHotKey")]
+        public static extern bool UnregisterHotKey(IntPtr hwnd, int id);
         public bool IsMenuOpen = false;
         private TextBlock TipLabel;
         private object HoverSource = null;

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Entity;
@@ -31,6 +32,31 @@ namespace App.Views
             AddPageMenuItem("Main_ToolsPage", noticeGrid, ShowUpdatePanel, null);
             AddPageMenuItem("Main_RecommendedTools", homeGrid, ShowListView, HideFooterPanel);
             AddPageMenuItem("Main_ToolHistory", detailGrid, ShowDownloadView, HideHeaderPanel);
+            // the account buttons drop down from the user name; the notice bar stops its ticker under the mouse
+            userNameText.MouseLeftButtonDown += delegate { ((Popup)((FrameworkElement)titleLabel.Parent).Parent).IsOpen = true; };
+            FrameworkElement noticeBar = (FrameworkElement)noticeImage.Parent;
+            noticeBar.MouseEnter += OnHoverStart;
+            noticeBar.MouseLeave += OnHoverEnd;
+            noticeTitleText.MouseLeftButtonDown += OpenTagLink;
+        }
+
+        /// <summary>The settings window, made once and kept in stateStore until it closes (its auto-start box applies at once).</summary>
+        private MainWindow3 GetSettingsWindow()
+        {
+            if (stateStore == null)
+            {
+                stateStore = new MainWindow3();
+                stateStore.Closed += ClearCacheOnClose;
+                stateStore.StartupCheckBox.Click += delegate { LoadAutoStartSetting(); };
+            }
+            return stateStore;
+        }
+
+        /// <summary>Opens the settings window from the preferences side page, or shows it again after its "—" button hid it.</summary>
+        internal void OpenSettingsWindow()
+        {
+            GetSettingsWindow().Show();
+            stateStore.Activate();
         }
 
         /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>

@@ -18,7 +18,7 @@ namespace App.Views
 {
     /// <summary>
     /// The main window's shell: the start-up follow-ups, the update pushed on the event stream, the notices,
-    /// the tray balloon, sign-out, and the handlers of MainWindow2.xaml that the decompiled parts name but lack.
+    /// the tray balloon, and the handlers of MainWindow2.xaml that the decompiled parts name but lack.
     /// </summary>
     public sealed partial class MainWindow2
     {
@@ -79,18 +79,6 @@ namespace App.Views
             trayHost = notice == null ? new BalloonPopup(this, trayIcon) : new BalloonPopup(this, notice.Ad_Name, string.Empty, notice.url, trayIcon);
             trayIcon.ShowCustomBalloon(trayHost, PopupAnimation.Slide, 6000);
             trayHost.SubscribeClosed();
-        }
-
-        /// <summary>Signs the user out on the server and in the registry, and restarts the program at the sign-in window.</summary>
-        private void SignOutAndRestart()
-        {
-            User user = AppState.GetCurrentUser();
-            bool autoLogin = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, RegistryHelper.UserKey, "AutoLogin").ToBool();
-            bool remember = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, RegistryHelper.UserKey, "Remember").ToBool();
-            RegistryHelper.WriteRegistry(user.ID, user.UserName, autoLogin, remember, true, null);
-            UserRepository.UserSignOut(user.UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
-            Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408134));
-            Process.GetCurrentProcess().Kill();
         }
 
         private void OnCanvasMouseDown(object sender, MouseButtonEventArgs e)
@@ -190,10 +178,10 @@ namespace App.Views
         {
         }
 
-        /// <summary>Signs in as another user: signs out and restarts at the sign-in window.</summary>
+        /// <summary>Signs in as another user: the settings window's sign-out, which restarts at the sign-in window.</summary>
         private void OnLoginClick(object sender, RoutedEventArgs e)
         {
-            SignOutAndRestart();
+            GetSettingsWindow().Login_out_Click(sender, e);
         }
 
         private void OnRegisterClick(object sender, RoutedEventArgs e)
@@ -203,11 +191,7 @@ namespace App.Views
 
         private void OnLogoutClick(object sender, RoutedEventArgs e)
         {
-            MessageDialog.Show(MessageKind.Question, FindResource("Main_SignOutQuestion").ToString());
-            if (MessageDialog.Confirmed)
-            {
-                SignOutAndRestart();
-            }
+            GetSettingsWindow().Login_out_Click(sender, e);
         }
 
         private void OnWalletClick(object sender, RoutedEventArgs e)

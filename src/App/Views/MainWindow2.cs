@@ -137,6 +137,10 @@ namespace App.Views
                 clickTimer.Interval = new TimeSpan(0, 0, 5);
                 clickTimer.Start();
                 ShowMainPanel(sender, e);
+                StartRefreshTimer2();
+                StartRefreshTimer();
+                StartSlideTimer();
+                LoadAutoStartSetting();
             }
             catch (Exception ex) { Logger.GetInstance().Log(ex); }
         }
@@ -328,6 +332,10 @@ namespace App.Views
                 {
                     UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                     SendHostReset();
+                    if (StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409025), AppState.appDataPath)))
+                    {
+                        OnSignOutAndClearCache(sender, e);
+                    }
                     System.Windows.Application.Current.Shutdown();
                     System.Diagnostics.Process.GetCurrentProcess().Kill();
                 }
@@ -350,6 +358,10 @@ namespace App.Views
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                 SendHostReset();
+                if (StringExtention.ToBool(IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409025), AppState.appDataPath)))
+                {
+                    OnSignOutAndClearCache(sender, e);
+                }
                 System.Windows.Application.Current.Shutdown();
                 System.Diagnostics.Process.GetCurrentProcess().Kill();
             }
@@ -514,7 +526,7 @@ namespace App.Views
         private void OnOpenGuideClick(object sender, RoutedEventArgs e)
         {
             NotifyBusyChanged(false);
-            new SlideShowWindow().Show();
+            NavigateTo(StringDecoder.Decode(-2010394584), true);
         }
 
         private void OnOpenForumClick(object sender, RoutedEventArgs e)
@@ -537,14 +549,9 @@ namespace App.Views
 
         private void OnShowSettingsPanel(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
-            if (stateStore == null)
-            {
-                stateStore = new MainWindow3();
-                stateStore.Closed += ClearCacheOnClose;
-                stateStore.Show();
-            }
-            stateStore.Activate();
+            SidePanelHost.Visibility = Visibility.Visible;
+            OverlayRectangle.Visibility = Visibility.Visible;
+            SidePanelHost.cca(3, this);
         }
 
         private void OnShowAboutPanel(object sender, RoutedEventArgs e)

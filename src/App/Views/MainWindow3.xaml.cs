@@ -87,7 +87,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Login_out_Click(object sender, RoutedEventArgs e)
+        internal void Login_out_Click(object sender, RoutedEventArgs e)
         {
             MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010415089)).ToString(), StringDecoder.Decode(-2010409853));
             if (MessageDialog.Confirmed)

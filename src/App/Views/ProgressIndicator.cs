@@ -8,7 +8,8 @@ namespace App.Views
 {
     /// <summary>
     /// The main window's side panel, opened from the tools menu: page 0 overview, 1 details, 2 log (today's log
-    /// file), 3 preferences, 4 settings, each with its title and text from the language dictionary.
+    /// file), 3 preferences (a button opens the settings window), 4 settings, each with its title and text from the
+    /// language dictionary.
     /// </summary>
     public sealed class ProgressIndicator : ContentControl
     {
@@ -41,6 +42,14 @@ namespace App.Views
             DockPanel.SetDock(back, Dock.Bottom);
             page.Children.Add(title);
             page.Children.Add(back);
+            if (index == 3)
+            {
+                Button open = new Button { HorizontalAlignment = HorizontalAlignment.Left, Padding = new Thickness(8, 2, 8, 2), Margin = new Thickness(0, 8, 0, 0) };
+                open.SetResourceReference(ContentProperty, "Main_Settings");
+                open.Click += (sender, e) => this.owner.OpenSettingsWindow();
+                DockPanel.SetDock(open, Dock.Bottom);
+                page.Children.Add(open);
+            }
             page.Children.Add(new ScrollViewer { Content = text, Margin = new Thickness(0, 8, 0, 0), VerticalScrollBarVisibility = ScrollBarVisibility.Auto });
             Content = new Border { Background = Brushes.White, Width = 320, HorizontalAlignment = HorizontalAlignment.Right, Padding = new Thickness(16), Child = page };
             Visibility = Visibility.Visible;

@@ -113,6 +113,8 @@ namespace App.Views
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveUser, StringDecoder.Decode(-2010409041), AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveEmail, "false", AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, "false", AppState.appDataPath);
+                // first start: the guide
+                new SlideShowWindow().Show();
 
             }
             string envayer = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, AppState.appDataPath);
