@@ -55,6 +55,7 @@ namespace App.Views
         private void ClickLoginOutBtn(object sender, RoutedEventArgs e)
         {
             MainWindow2.UploadPending = true;
+            mainWindow.OnLogoutClick(sender, e);
         }
 
 
