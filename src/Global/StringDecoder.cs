@@ -239,7 +239,7 @@ public static class StringDecoder
             case -2010403743: return "ToolBoxDownload\\";
             case -2010403713: return "\\task.json";
             case -2010403826: return "Task";
-            case -2010403818: return "";
+            case -2010403818: return "0";
             case -2010403814: return "0";
             default: throw new ArgumentOutOfRangeException(nameof(id), id, "No text for this id.");
         }

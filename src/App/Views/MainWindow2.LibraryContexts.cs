@@ -179,11 +179,11 @@ namespace App.Views
 
         /// <summary>
         /// Loads jobs (on a worker thread): refresh loads the pages shown so far again, otherwise the next page is added;
-        /// without paging the first 100 jobs are shown. The filter button's Tag and the count text get the number of jobs.
+        /// without paging or a "more" panel the pages are 100 jobs. The filter button's Tag and the count text get the number of jobs.
         /// </summary>
         private void LoadJobs(ListBox listBox, RadioButton filterRadio, StackPanel morePanel, TextBlock countText, Dictionary<string, object> paging, bool refresh, string status, string keyword, Action callback)
         {
-            int pageSize = paging == null ? 100 : 20;
+            int pageSize = paging == null || morePanel == null ? 100 : 20;
             int pages = paging == null ? 1 : (int)paging[StringDecoder.Decode(-2010404778)] + (refresh ? 0 : 1);
             GarnonexResponse<GarnonexResponsePage<GarnonexTask>> response = refresh
                 ? RenderingRepository.getTaskList1(1, pages * pageSize, status, AppState.GetCurrentUser().ID, keyword)
@@ -663,7 +663,7 @@ namespace App.Views
         #endregion
 
         #region job lists and menus
-        /// <summary>All jobs (the uploads list), 20 a page.</summary>
+        /// <summary>All jobs (the uploads list), 100 a page as the other two lists (it has no "more" panel).</summary>
         private sealed class RecentLoadContext
         {
             public Action Callback;
