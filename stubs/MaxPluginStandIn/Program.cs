@@ -3,7 +3,8 @@
 // command server on port 6036 of the host's last IPv4 address and prints the replies:
 //   MaxPluginStandIn <scene file> ["status"] ["task <job id>"] ["submit <job id>"] ...
 // Before "submit <job id>" it writes the job as the plug-in does: <fixed drive with the most free space>ToolBoxDownload\
-// <job id>\ holds task.json (the render settings) and a copy of the scene. Commands with an empty answer get no reply.
+// <job id>\ holds task.json (the render settings) and a copy of the scene; the drive is picked as ToolBox picks it (free
+// space in whole GB, the last of a tie). Commands with an empty answer get no reply.
 using System;
 using System.IO;
 using System.Linq;
@@ -60,7 +61,7 @@ namespace MaxPluginStandIn
 
         private static void WriteJob(string scene, string id)
         {
-            DriveInfo drive = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed).OrderBy(d => d.TotalFreeSpace).Last();
+            DriveInfo drive = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed).OrderBy(d => d.TotalFreeSpace / 1073741824L).Last();
             string folder = Path.Combine(drive.Name, "ToolBoxDownload", id);
             Directory.CreateDirectory(folder);
             File.Copy(scene, Path.Combine(folder, Path.GetFileName(scene)), true);

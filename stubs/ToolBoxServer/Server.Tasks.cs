@@ -134,7 +134,7 @@ namespace ToolBoxServer
             };
         }
 
-        /// <summary>Type 2: the output image of each finished frame; type 5: the tiles of the frame being rendered.</summary>
+        /// <summary>Type 2: the output image of each finished frame; type 5: the tiles of the frame being rendered (of the last frame once the job is finished).</summary>
         [Route("/api/rendering/task/images")]
         private object GetTaskImages(JObject args)
         {
@@ -145,7 +145,7 @@ namespace ToolBoxServer
             }
             string url = BaseAddress + "/api/rendering/task/image?taskId=" + job.id;
             List<List<object>> grabInfo = (int)args["type"] == 5
-                ? job.taskStatus == 5 ? new List<List<object>> { Enumerable.Range(1, job.tiles).Select(t => (object)new { absolutegrabUrl = url + "&tile=" + t }).ToList() } : null
+                ? job.taskStatus == 5 || job.taskStatus >= 23 ? new List<List<object>> { Enumerable.Range(1, job.tiles).Select(t => (object)new { absolutegrabUrl = url + "&tile=" + t }).ToList() } : null
                 : job.frames.Where(f => f.status == "done").Select(f => new List<object> { new { absolutegrabUrl = url + "&frame=" + f.frame } }).ToList();
             return new { Code = 200, Message = string.Empty, Data = new { grabInfo = grabInfo?.Count > 0 ? grabInfo : null } };
         }

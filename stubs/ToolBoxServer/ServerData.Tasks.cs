@@ -54,6 +54,9 @@ namespace ToolBoxServer
 
         public string outputFileName { get; set; }
 
+        /// <summary>The folder on the user's machine that the job's output is downloaded into (the transfer tool writes it to its outputFileName folder there).</summary>
+        public string locationOutput { get; set; } = @"C:\ToolBoxOutput\";
+
         public List<FrameRecord> frames { get; set; } = new List<FrameRecord>();
 
         /// <summary>Rendering is charged 0.01 per second of finished frames; "0" when nothing is.</summary>

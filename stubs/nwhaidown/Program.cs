@@ -128,7 +128,7 @@ namespace Nwhaidown
             return 0;
         }
 
-        /// <summary>Downloads the output's files into folder\output name (without its extension).</summary>
+        /// <summary>Downloads the output's files into folder\output name.</summary>
         private static int Download(string api, string bid, string folder, string name, Action<string> say)
         {
             Dictionary<string, object> reply = Call(api, "/transfer/output", new { bid, name });
@@ -137,7 +137,7 @@ namespace Nwhaidown
                 say((string)reply["message"]);
                 return 1;
             }
-            string target = Path.Combine(folder, Path.GetFileNameWithoutExtension(name));
+            string target = Path.Combine(folder, name);
             Directory.CreateDirectory(target);
             foreach (Dictionary<string, object> file in (System.Collections.IEnumerable)reply["files"])
             {

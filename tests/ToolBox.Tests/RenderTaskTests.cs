@@ -105,7 +105,6 @@ namespace ToolBox.Tests
             Assert.Equal(new[] { "0:02:00", "0:01:35", "0:02:10" }, renderData.data.Select(f => f.renderDuration));
 
             Assert.Equal(3, RenderingRepository.loadTaskProcessImg(1001, 2, 9).Data.grabInfo.Count);
-            Assert.Null(RenderingRepository.loadTaskProcessImg(1001, 5, 9).Data.grabInfo);
             List<grabInfoDetail> tiles = RenderingRepository.loadTaskProcessImg(1003, 5, 9).Data.grabInfo.SelectMany(row => row).ToList();
             Assert.Equal(9, tiles.Count);
             byte[] image = new WebClient().DownloadData(tiles[8].absolutegrabUrl);
