@@ -25,6 +25,23 @@ namespace ToolBoxServer
             return MaterialPage(State.materials.Where(m => m.CategoryId == categoryId || m.SubCategoryId == categoryId), args);
         }
 
+        /// <summary>The categories, each with its sub-categories, its materials (as the lists give them) and their number.</summary>
+        [Route("/api/library/categories")]
+        private object GetCategories(JObject args)
+        {
+            return State.categories.Select(c => Category(c, (Guid)args["userId"]));
+        }
+
+        private object Category(CategoryRecord category, Guid userId)
+        {
+            List<MaterialRecord> found = State.materials.Where(m => m.CategoryId == category.CategoryId || m.SubCategoryId == category.CategoryId).ToList();
+            return new
+            {
+                category.CategoryId, category.CategoryName, MaterialCount = found.Count, Datas = found.Select(m => Material(m, userId)),
+                SubCategories = category.SubCategories.Select(s => Category(s, userId))
+            };
+        }
+
         [Route("/api/library/recommend")]
         private object GetRecommended(JObject args)
         {
@@ -77,13 +94,19 @@ namespace ToolBoxServer
             {
                 TotalCount = all.Count,
                 TotalPage = (all.Count + pageSize - 1) / pageSize,
-                Data = all.Skip(((int)args["pageIndex"] - 1) * pageSize).Take(pageSize).Select(m => new
-                {
-                    m.ID, MaterialId = m.ID, m.CategoryId, m.SubCategoryId,
-                    LargeCoverPathUrl = BaseAddress + "/images/materials/" + m.ID + ".jpg",
-                    FileUrl = BaseAddress + "/api/library/material/file?id=" + m.ID,
-                    IsCollected = State.favourites.Contains(new KeyValuePair<Guid, Guid>(userId, m.ID))
-                })
+                Data = all.Skip(((int)args["pageIndex"] - 1) * pageSize).Take(pageSize).Select(m => Material(m, userId))
+            };
+        }
+
+        /// <summary>A material as the lists give it, marked with the user's favourites.</summary>
+        private object Material(MaterialRecord m, Guid userId)
+        {
+            return new
+            {
+                m.ID, MaterialId = m.ID, m.CategoryId, m.SubCategoryId,
+                LargeCoverPathUrl = BaseAddress + "/images/materials/" + m.ID + ".jpg",
+                FileUrl = BaseAddress + "/api/library/material/file?id=" + m.ID,
+                IsCollected = State.favourites.Contains(new KeyValuePair<Guid, Guid>(userId, m.ID))
             };
         }
 

@@ -1,4 +1,7 @@
-// Stand-in for the ToolBox server (see Program.cs): the picture a job preview shows for a tile it cannot load.
+// Stand-in for the ToolBox server (see Program.cs): the picture a job preview shows for a tile it cannot load, and the
+// pictures of the materials and tools that the lists hand out (blank placeholders).
+using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace ToolBoxServer
@@ -9,6 +12,18 @@ namespace ToolBoxServer
         private object GetWaitingTile(JObject args)
         {
             return TileImage;
+        }
+
+        [Route("/images/materials/")]
+        private object GetMaterialCover(JObject args)
+        {
+            return State.materials.Any(m => m.ID + ".jpg" == (string)args["file"]) ? TileImage : throw new KeyNotFoundException("No such material.");
+        }
+
+        [Route("/images/tools/")]
+        private object GetToolIcon(JObject args)
+        {
+            return State.tools.Any(t => t.ID + ".png" == (string)args["file"]) ? TileImage : throw new KeyNotFoundException("No such tool.");
         }
     }
 }

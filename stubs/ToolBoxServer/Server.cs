@@ -82,12 +82,19 @@ namespace ToolBoxServer
             HttpListenerResponse response = context.Response;
             try
             {
-                if (!routes.TryGetValue(context.Request.Url.AbsolutePath, out MethodInfo handler))
+                // a route that ends in "/" serves the files of that folder; args["file"] is the file's name
+                string path = context.Request.Url.AbsolutePath, folder = path.Substring(0, path.LastIndexOf('/') + 1);
+                bool inFolder = !routes.TryGetValue(path, out MethodInfo handler) && routes.TryGetValue(folder, out handler);
+                if (handler == null)
                 {
                     response.StatusCode = 404;
                     return;
                 }
                 JObject args = ReadArguments(context.Request);
+                if (inFolder)
+                {
+                    args["file"] = path.Substring(folder.Length);
+                }
                 object result;
                 lock (State)
                 {

@@ -6,12 +6,24 @@ namespace ToolBoxServer
 {
     public sealed partial class ServerData
     {
+        public List<CategoryRecord> categories { get; set; } = new List<CategoryRecord>();
+
         public List<MaterialRecord> materials { get; set; } = new List<MaterialRecord>();
 
         /// <summary>Each user's favourite materials (Key: the user, Value: the material), in the order collected.</summary>
         public List<KeyValuePair<Guid, Guid>> favourites { get; set; } = new List<KeyValuePair<Guid, Guid>>();
 
         public List<MaterialFeedback> materialFeedback { get; set; } = new List<MaterialFeedback>();
+    }
+
+    /// <summary>A category of materials, or a sub-category (no sub-categories of its own).</summary>
+    public sealed class CategoryRecord
+    {
+        public Guid CategoryId { get; set; }
+
+        public string CategoryName { get; set; }
+
+        public List<CategoryRecord> SubCategories { get; set; } = new List<CategoryRecord>();
     }
 
     /// <summary>A material: its download is a zip holding a file by its name with its content.</summary>

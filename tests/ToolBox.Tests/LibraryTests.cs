@@ -70,6 +70,18 @@ namespace ToolBox.Tests
         }
 
         [Fact]
+        public void The_categories_list_their_sub_categories_and_materials_counting_those_in_the_data_folder()
+        {
+            Directory.CreateDirectory(Path.Combine(dataDir, Material(2).ToString()));
+            List<LibCategoryResult> categories = LibResouce.GetCategories(User("demo"), dataDir);
+            Assert.Equal(new[] { "Furniture", "Lighting" }, categories.Select(c => c.CategoryName));
+            LibCategoryResult sofas = categories[0].SubCategories.Single(s => s.CategoryId == Sofas);
+            Assert.Equal(new[] { "Sofas", "1/3", "1/4" }, new[] { sofas.CategoryName, sofas.MaterialCountShow, categories[0].MaterialCountShow });
+            Assert.Equal(new[] { false, true, false }, sofas.Datas.Select(m => m.ExistFile));
+            Assert.True(categories[1].SubCategories.Single().Datas.Single().IsCollected);
+        }
+
+        [Fact]
         public void Material_feedback_is_stored_and_refused_for_an_unknown_material()
         {
             Assert.False(string.IsNullOrEmpty(LibResouce.SetMaterialFeedback(User("demo"), Material(3), "The texture is missing.")));
@@ -87,6 +99,7 @@ namespace ToolBox.Tests
                 Assert.Equal(-1, LibResouce.GetShouchang(User("demo"), 1, 8, dataDir).TotalCount);
                 Assert.False(LibResouce.SetShouchange(User("demo"), Material(1), 1));
                 Assert.Equal(string.Empty, LibResouce.SetMaterialFeedback(User("demo"), Material(1), "text"));
+                Assert.Empty(LibResouce.GetCategories(User("demo"), dataDir));
             }
             finally
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using BrineNix.ToolBox.Model.Data;
+using BrineNix.ToolBox.Model.Repository;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace App.Views
@@ -21,6 +23,9 @@ namespace App.Views
     {
         private volatile bool isImageBusy;
         private bool isUpdating;
+
+        /// <summary>The library's category tree (categoryList), loaded when the library first opens.</summary>
+        private List<LibCategoryResult> libraryCategories = new List<LibCategoryResult>();
 
         /// <summary>Newest job first.</summary>
         private static int GetTaskSortKey(GarnonexTask t)
@@ -68,11 +73,16 @@ namespace App.Views
         {
         }
 
-        /// <summary>Loads the user's whole favourites list for the library page (the detail page pages through it); ShowRenderPanel opens the page.</summary>
+        /// <summary>
+        /// Loads the user's whole favourites list for the library page (the detail page pages through it) and, until it is
+        /// loaded, the category tree; ShowRenderPanel opens the page.
+        /// </summary>
         private void StartUpdate()
         {
             this.isUpdating = true;
             dkd(null);
+            if (libraryCategories.Count == 0)
+                libraryCategories = LibResouce.GetCategories(AppState.GetCurrentUser().ID, PathStore.GetDataDirectory());
             this.ResetFlagAndDispatch();
         }
 
@@ -81,9 +91,14 @@ namespace App.Views
             ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(libraryResources));
             this.failedPanel.Visibility = isLibraryLoaded ? Visibility.Collapsed : Visibility.Visible;
             this.emptyPanel.Visibility = isLibraryLoaded && libraryResources.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
-            // the first page from the favourites just loaded; the "more" panel's loader (LoadCollectedResources) goes on from page 2
-            if (this.PagedListBox.ItemsSource == null && libraryResources.Count > 0)
+            // the first page from the favourites just loaded (until then an empty list, which AppendResource fills too);
+            // the "more" panel's loader (LoadCollectedResources) goes on from page 2
+            if ((this.PagedListBox.ItemsSource == null || this.PagedListBox.Tag == null) && libraryResources.Count > 0)
                 this.LoadCategoryResources(this.PagedListBox, this.PagedMorePanel, this.PagedLessPanel, this.ResourceCountText, null);
+            else if (this.PagedListBox.ItemsSource == null)
+                this.PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>();
+            if (!this.categoryList.HasItems)
+                this.categoryList.ItemsSource = libraryCategories;
             // the page's other sections: the first page of the recommended materials ("more" pages on), the favourites in the data folder
             if (this.ResourceListBox.Tag == null)
                 this.LoadSection(this.ResourceListBox, this.ResourceHeaderPanel, this.ResourceFooterPanel, null, null);

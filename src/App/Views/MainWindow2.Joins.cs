@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Entity;
 
@@ -26,6 +27,20 @@ namespace App.Views
             JoinTileDetails(categoryList, OpenMaterialDetail);
             JoinTileDetails(PagedListBox, OpenMaterialPreview);
             JoinTileDetails(CollectedListBox, OpenMaterialInfo);
+            // a category's "more" panel (stpMore) loads its next page; the click goes no further, since the ToggleFooterPanels
+            // that the template's connector gives the same panel would fold the list it loads into
+            categoryList.AddHandler(PreviewMouseDownEvent, new MouseButtonEventHandler((sender, e) =>
+            {
+                for (DependencyObject d = e.OriginalSource as Visual; d != null && d != categoryList; d = VisualTreeHelperEx.hlc(d))
+                {
+                    if (d is StackPanel more && more.Name == StringDecoder.Decode(-2010406165))
+                    {
+                        e.Handled = true;
+                        ShowCollectionItems(more, e);
+                        return;
+                    }
+                }
+            }));
             // the pages of the left column open from the tools menu (a second click closes them)
             AddPageMenuItem("Main_Library", settingsGrid, ShowRenderPanel, HideNoticePanel);
             AddPageMenuItem("Main_ToolsPage", noticeGrid, ShowUpdatePanel, null);

@@ -442,6 +442,10 @@ namespace App.Views
                         PageResult<List<LibResouceAwaysResult>> all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, page.TotalCount, PathStore.GetDataDirectory());
                         ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(all.Data));
                     }
+                    else
+                    {
+                        ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(page.Data));
+                    }
                     ResourceCache.SetSelectedIndex(count);
                     ResourceCountText.Text = page.TotalCount.ToString();
                 }

@@ -8,6 +8,8 @@ namespace BrineNix.ToolBox.Model.Data
     {
         public Guid CategoryId { get; set; }
 
+        public string CategoryName { get; set; }
+
         public List<LibCategoryResult> SubCategories { get; set; }
 
         public List<LibResouceAwaysResult> Datas { get; set; }

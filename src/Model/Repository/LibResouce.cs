@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using BrineNix.ToolBox.Model.Data;
 
 namespace BrineNix.ToolBox.Model.Repository
@@ -29,6 +30,21 @@ namespace BrineNix.ToolBox.Model.Repository
         public static PageResult<List<LibResouceAwaysResult>> GetRecommend(int pageIndex, int pageSize, string dataDir, Guid userId)
             => GetPage("/library/recommend", new { userId, pageIndex, pageSize }, dataDir);
 
+        /// <summary>
+        /// The categories with their sub-categories, each with its materials and how many of them are in the data folder;
+        /// empty when they cannot be loaded.
+        /// </summary>
+        public static List<LibCategoryResult> GetCategories(Guid userId, string dataDir)
+        {
+            List<LibCategoryResult> categories = ApiClient.PostOrDefault("/library/categories", new { userId }, new List<LibCategoryResult>());
+            foreach (LibCategoryResult category in categories.Concat(categories.SelectMany(c => c.SubCategories)))
+            {
+                MarkDownloaded(category.Datas, dataDir);
+                category.DownloadMaterialCount = category.Datas.Count(m => m.ExistFile);
+            }
+            return categories;
+        }
+
         /// <summary>Reports a problem with a material; the server's thanks, or empty when it was not taken.</summary>
         public static string SetMaterialFeedback(Guid userId, Guid materialId, string text)
         {
@@ -40,8 +56,13 @@ namespace BrineNix.ToolBox.Model.Repository
         {
             PageResult<List<LibResouceAwaysResult>> page = ApiClient.PostOrDefault(path, arguments,
                 new PageResult<List<LibResouceAwaysResult>> { Data = new List<LibResouceAwaysResult>(), TotalCount = -1 });
-            page.Data.ForEach(m => m.ExistFile = Directory.Exists(Path.Combine(dataDir, m.MaterialId.ToString())));
+            MarkDownloaded(page.Data, dataDir);
             return page;
+        }
+
+        private static void MarkDownloaded(List<LibResouceAwaysResult> materials, string dataDir)
+        {
+            materials.ForEach(m => m.ExistFile = Directory.Exists(Path.Combine(dataDir, m.MaterialId.ToString())));
         }
     }
 }
