@@ -39,6 +39,23 @@ namespace ToolBoxServer
             return new { status = true, info = string.Empty, Tools = State.tools.Where(t => t.Name.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).Select(t => ToolItem(t, Guid.Empty)) };
         }
 
+        /// <summary>A tool's page: the uploader is its developer, the uses count the users' tool histories.</summary>
+        [Route("/api/tool/detail")]
+        private object GetToolDetail(JObject args)
+        {
+            ToolRecord tool = State.tools.FirstOrDefault(t => t.ID.ToString() == (string)args["id"]);
+            if (UserByToken((string)args["token"]) == null || tool == null)
+            {
+                return new { };
+            }
+            return new
+            {
+                tool.ID, tool.Name, Ico = BaseAddress + "/images/tools/" + tool.ID + ".png", tool.Author, Username = State.users.First(u => u.ID == tool.DeveloperId).UserName,
+                tool.Category, tool.Is_original, tool.Star, Total_using = State.toolHistories.Count(h => h.toolId == tool.ID), tool.Zan, tool.Comment_num, tool.Update_time,
+                tool.Summary
+            };
+        }
+
         [Route("/api/tool/clienttoken")]
         private object GetClientToken(JObject args)
         {

@@ -32,6 +32,23 @@ namespace ToolBoxServer
         public Guid DeveloperId { get; set; }
 
         public bool Recommended { get; set; }
+
+        /// <summary>The page's details: the author's name, category, 1 original / 2 private / 3 public, rating "0.00"-"5.00", likes, comments.</summary>
+        public string Author { get; set; }
+
+        public string Category { get; set; }
+
+        public int Is_original { get; set; }
+
+        public string Star { get; set; }
+
+        public int Zan { get; set; }
+
+        public int Comment_num { get; set; }
+
+        public DateTime Update_time { get; set; }
+
+        public string Summary { get; set; }
     }
 
     public sealed class ToolUse

@@ -531,6 +531,13 @@ namespace App.Views
                     this.OverlayGrid.Visibility = Visibility.Visible;
                     this.ListPanel.Visibility = Visibility.Collapsed;
                 }
+                else
+                {
+                    // the toggle's other half: the tool row (toolsListBox, filled by LoadMaterialsView) in place of the account row
+                    this.OverlayGrid.Visibility = Visibility.Collapsed;
+                    this.SettingsPanel.Visibility = Visibility.Visible;
+                    this.LoadMaterialsView();
+                }
             }
         }
 

@@ -95,10 +95,12 @@ namespace App.Views
             FailedTaskList.ItemsSource = ToolKits.Histories;
         }
 
-        /// <summary>Opens the tool's own page (its details and files) on the right of the window.</summary>
-        private void ShowToolDetail(Tool tool)
+        /// <summary>Opens the tool's own page (its details from the server, and its files) on the right of the window.</summary>
+        private async void ShowToolDetail(Tool tool)
         {
-            ToolDetails details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name, Ico = tool.Ico };
+            ToolDetails details = await ToolRepository.GetToolDetail(AppState.GetCurrentUser().Token, tool.TID, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+            if (details.ID == Guid.Empty)
+                details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name, Ico = tool.Ico, Category = string.Empty };
             ListBorder.Visibility = Visibility.Visible;
             ErrorBorder.Visibility = Visibility.Collapsed;
             Width = 710.0;

@@ -283,6 +283,15 @@ namespace App.Views
             CommentCountText.Text = GetToolDetails().Comment_num.ToString();
         }
 
+        /// <summary>A file's report mark opens ReportWindow for that file.</summary>
+        private void OnReportFileClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ReportWindow report = new ReportWindow();
+            report.Owner = Window.GetWindow(this);
+            report.LoadFileDetails((FileDetails)((FrameworkElement)sender).DataContext);
+            report.ShowDialog();
+        }
+
         private void DownloadButton_Click(object sender, RoutedEventArgs e)
         {
             this.Dispatcher.Invoke(new Action(StopDownload));

@@ -19,6 +19,9 @@ namespace BrineNix.ToolBox.Model.Repository
         /// <summary>The tool lists and notices for the user of the session token.</summary>
         public static Task<ToolKits> GetAllTool(string token, string lang) => PostAsync<ToolKits>("/tool/all", new { token, lang });
 
+        /// <summary>The tool's page details (an empty ToolDetails when they cannot be loaded).</summary>
+        public static Task<ToolDetails> GetToolDetail(string token, string id, string lang) => PostAsync<ToolDetails>("/tool/detail", new { token, id, lang });
+
         public static Task<ToolSearch> GetSearchTools(string token, string text, string lang) => PostAsync<ToolSearch>("/tool/search", new { token, text, lang });
 
         /// <summary>Likes (isLike) or unlikes the work; the server's word on it, or empty when it was not done.</summary>
