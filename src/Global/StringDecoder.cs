@@ -239,7 +239,7 @@ public static class StringDecoder
             case -2010403743: return "ToolBoxDownload\\";
             case -2010403713: return "\\task.json";
             case -2010403826: return "Task";
-            case -2010403818: return "";
+            case -2010403818: return "0";
             case -2010403814: return "0";
             // the second main window (MainWindow4); the transfer tool's command runs in cmd.exe
             case -2010390585: return "CancelTaskSureCaption";
