@@ -1,5 +1,5 @@
 // Stand-in for the ToolBox server (see Program.cs): the picture a job preview shows for a tile it cannot load, and the
-// pictures of the materials and tools that the lists hand out (blank placeholders).
+// pictures of the materials, tools, works and adverts that the lists hand out (blank placeholders).
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -24,6 +24,18 @@ namespace ToolBoxServer
         private object GetToolIcon(JObject args)
         {
             return State.tools.Any(t => t.ID + ".png" == (string)args["file"]) ? TileImage : throw new KeyNotFoundException("No such tool.");
+        }
+
+        [Route("/images/works/")]
+        private object GetWorkCover(JObject args)
+        {
+            return State.works.Any(w => w.ID + ".jpg" == (string)args["file"]) ? TileImage : throw new KeyNotFoundException("No such work.");
+        }
+
+        [Route("/images/advert.png")]
+        private object GetAdvertPicture(JObject args)
+        {
+            return TileImage;
         }
     }
 }

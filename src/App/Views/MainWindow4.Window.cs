@@ -205,7 +205,7 @@ namespace App.Views
         {
             Guid userId = AppState.GetCurrentUser().ID;
             LibraryLoader loader = new LibraryLoader { Owner = this };
-            loader.Categories = new List<LibCategoryResult>(); //TMP
+            loader.Categories = LibResouce.GetCategories(userId, PathStore.GetDataDirectory());
             loader.SelectedResources = LibResouce.GetRecommend(1, 16, PathStore.GetDataDirectory(), userId).Data ?? new List<LibResouceAwaysResult>();
             loader.MaterialPage = LibResouce.GetShouchang(userId, 1, 8, PathStore.GetDataDirectory());
             LibCategoryResult first = loader.Categories.SelectMany(c => c.SubCategories ?? new List<LibCategoryResult>()).FirstOrDefault();
