@@ -19,8 +19,15 @@ namespace ToolBoxServer
             server.Start(port);
             // the client's speed test of its three lines (settings DUrl, YUrl, LUrl) times a connection to this port
             TcpListener lines = new TcpListener(IPAddress.Loopback, 10405);
-            lines.Start();
-            new Thread(() => { while (true) lines.AcceptTcpClient().Close(); }) { IsBackground = true }.Start();
+            try
+            {
+                lines.Start();
+                new Thread(() => { while (true) lines.AcceptTcpClient().Close(); }) { IsBackground = true }.Start();
+            }
+            catch (SocketException ex)
+            {
+                Console.WriteLine("Port 10405 is taken (" + ex.Message + "): serving without the speed test's lines.");
+            }
             Console.WriteLine("ToolBox server stand-in listening on " + server.BaseAddress);
             Thread.Sleep(Timeout.Infinite);
         }

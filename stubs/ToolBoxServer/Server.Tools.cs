@@ -1,4 +1,4 @@
-// Stand-in for the ToolBox server (see Program.cs): tool lists and search, client tokens, works and their likes, tool tasks.
+// Stand-in for the ToolBox server (see Program.cs): tool lists and search, client tokens (new session tokens), works and their likes, tool tasks.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,8 +64,9 @@ namespace ToolBoxServer
             {
                 return new { status = false, info = "Please sign in again." };
             }
-            State.clientTokens[user.ID] = Guid.NewGuid().ToString("N");
-            return new { status = true, info = State.clientTokens[user.ID] };
+            // the client token is the user's new session token, as /user/ssotoken gives one
+            user.Token = Guid.NewGuid().ToString("N");
+            return new { status = true, info = user.Token };
         }
 
         [Route("/api/works/list")]

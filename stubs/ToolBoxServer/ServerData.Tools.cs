@@ -17,9 +17,6 @@ namespace ToolBoxServer
         public List<WorkRecord> works { get; set; } = new List<WorkRecord>();
 
         public List<ToolTask> toolTasks { get; set; } = new List<ToolTask>();
-
-        /// <summary>The client token given to each user for the tool pages.</summary>
-        public Dictionary<Guid, string> clientTokens { get; set; } = new Dictionary<Guid, string>();
     }
 
     public sealed class ToolRecord

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Repository;
@@ -91,6 +92,16 @@ namespace ToolBox.Tests
             UserRepository.UserSignOut("artist", "zh-CN");
             Assert.Null(UserRepository.getUserBalance(renewed.info, "zh-CN"));
             Assert.False(UserRepository.GetSsoToken("artist", "zh-CN").status);
+        }
+
+        [Fact]
+        public async Task The_client_token_that_the_second_main_window_loads_is_a_session_that_the_other_calls_accept()
+        {
+            User user = SignIn("demo", "demo123");
+            ClientTokenResult token = await ToolRepository.GetClientToken(user.Token, "zh-CN");
+            Assert.True(token.status);
+            Assert.NotNull(UserRepository.getUserBalance(token.info, "zh-CN"));
+            Assert.True((await ToolRepository.GetSearchTools(token.info, "", "zh-CN")).status);
         }
     }
 }

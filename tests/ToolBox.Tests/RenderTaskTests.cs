@@ -39,7 +39,7 @@ namespace ToolBox.Tests
             Assert.Equal(ids.OrderByDescending(id => id), ids);
             Assert.DoesNotContain(1101, ids);
 
-            Assert.Equal(ids, Ids("", 1, 2).Concat(Ids("", 2, 2)).Concat(Ids("", 3, 2)).Concat(Ids("", 4, 2)));
+            Assert.Equal(ids, Enumerable.Range(1, (ids.Count + 1) / 2).SelectMany(page => Ids("", page, 2)));
             Assert.Equal(ids.Count, RenderingRepository.getTaskList1(2, 2, string.Empty, demo, string.Empty).Data.Total);
 
             Assert.Contains(1001, Ids("25"));

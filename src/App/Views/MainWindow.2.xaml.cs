@@ -575,10 +575,16 @@ namespace App.Views
                     this.ErrorBorder.Visibility = Visibility.Collapsed;
                     this.Width = 710f;
                     this.ContentFrame.Content = new TaskPreviewPage(task, task.taskStatus);
-                    RenderData<List<RenderDetails>> frames = BrineNix.ToolBox.Model.Repository.RenderingRepository.getrenderdata(task.id.ToString());
-                    new RenderDetailsWindow(task.id.ToString(), frames != null && frames.data != null ? frames.data.Count : 0).Show();
+                    OpenRenderDetails(task);
                 }
             }
+        }
+
+        /// <summary>The frame details of a job, from its preview image in either main window.</summary>
+        internal static void OpenRenderDetails(GarnonexTask task)
+        {
+            RenderData<List<RenderDetails>> frames = BrineNix.ToolBox.Model.Repository.RenderingRepository.getrenderdata(task.id.ToString());
+            new RenderDetailsWindow(task.id.ToString(), frames != null && frames.data != null ? frames.data.Count : 0).Show();
         }
 
         private void OnBlankRoutedClick(object sender, RoutedEventArgs e)

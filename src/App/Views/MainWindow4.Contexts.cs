@@ -311,14 +311,13 @@ namespace App.Views
 
         private sealed partial class LibraryCategoryMatcher
         {
-            /// <summary>The material left the data folder: its category shows the count again.</summary>
+            /// <summary>The material came into or left the data folder: the category's copy of it follows (the count and the marks show it themselves).</summary>
             public void RefreshResource()
             {
                 if (Resource != null)
                 {
-                    Resource.ExistFile = false;
+                    Resource.ExistFile = Target.ExistFile;
                 }
-                Owner.SubCategoryList.Items.Refresh();
             }
         }
 

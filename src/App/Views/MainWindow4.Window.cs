@@ -187,14 +187,11 @@ namespace App.Views
             StartCategoryItemsLoad(CategoryList, CategoryContentPanel, CategoryStatusPanel, selectedCategoryId, new Action(binder.InitializeOnUi));
         }
 
-        /// <summary>A material came into the data folder (downloaded) or left it (its category counts one less).</summary>
+        /// <summary>A material came into the data folder (downloaded: its tiles show the mark, its category counts one more) or left it (one less).</summary>
         private void gbb(LibResouceAwaysResult material, bool downloaded)
         {
             material.ExistFile = downloaded;
-            if (!downloaded)
-            {
-                DecrementDownloadCount(material);
-            }
+            DecrementDownloadCount(material);
         }
 
         /// <summary>

@@ -363,7 +363,7 @@ namespace App.Views
             {
                 return;
             }
-            matcher.Category.DownloadMaterialCount -= 1;
+            matcher.Category.DownloadMaterialCount += resource.ExistFile ? 1 : -1;
 
             matcher.Resource = matcher.Category.Datas.FirstOrDefault(matcher.MatchesMaterial);
 

@@ -56,6 +56,10 @@ namespace App.Views
 		{
 			LoadCounters.AverageLoad(Top);
 			LoadCounters.PeakLoad(Left);
+			if((sender as Image)?.Tag is GarnonexTask task)
+			{
+				MainWindow2.OpenRenderDetails(task);
+			}
 		}
 
 		private void OnPlaceholderClick(object sender, RoutedEventArgs e)

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace BrineNix.ToolBox.Model.Data
 {
-    /// <summary>A category of the resource library with its sub-categories and materials.</summary>
-    public sealed class LibCategoryResult
+    /// <summary>A category of the resource library with its sub-categories and materials. Its shown count follows DownloadMaterialCount.</summary>
+    public sealed class LibCategoryResult : INotifyPropertyChanged
     {
+        private int downloadMaterialCount;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public Guid CategoryId { get; set; }
 
         public string CategoryName { get; set; }
@@ -20,7 +25,15 @@ namespace BrineNix.ToolBox.Model.Data
         public int MaterialCount { get; set; }
 
         /// <summary>How many of its materials are in the local data folder.</summary>
-        public int DownloadMaterialCount { get; set; }
+        public int DownloadMaterialCount
+        {
+            get => downloadMaterialCount;
+            set
+            {
+                downloadMaterialCount = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(MaterialCountShow)));
+            }
+        }
 
         public string MaterialCountShow => DownloadMaterialCount + "/" + MaterialCount;
     }

@@ -1,10 +1,15 @@
 using System;
+using System.ComponentModel;
 
 namespace BrineNix.ToolBox.Model.Data
 {
-    /// <summary>A material of the resource library, as a category, the favourites or the recommendations list it.</summary>
-    public sealed class LibResouceAwaysResult
+    /// <summary>A material of the resource library, as a category, the favourites or the recommendations list it. Its tiles' mark follows ExistFile.</summary>
+    public sealed class LibResouceAwaysResult : INotifyPropertyChanged
     {
+        private bool existFile;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public Guid ID { get; set; }
 
         public Guid MaterialId { get; set; }
@@ -27,6 +32,14 @@ namespace BrineNix.ToolBox.Model.Data
         public bool IsCollected { get; set; }
 
         /// <summary>Whether the material is already unzipped in the local data folder (set by LibResouce).</summary>
-        public bool ExistFile { get; set; }
+        public bool ExistFile
+        {
+            get => existFile;
+            set
+            {
+                existFile = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ExistFile)));
+            }
+        }
     }
 }
