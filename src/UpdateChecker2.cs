@@ -153,6 +153,13 @@ public sealed class UpdateChecker2
         Directory.Delete(unZipPath, true);
     }
 
+    /// <summary>Unpacks a package downloaded into the update folder (the pushed update's) as the start-up update is unpacked, in a temporary folder beside it.</summary>
+    public static void UnpackPackage(string zipPath)
+    {
+        string unZipPath = Path.Combine(Path.GetDirectoryName(zipPath), "ToolBox_temp");
+        UnpackPackage(zipPath, unZipPath, Path.Combine(unZipPath, "ToolBox"));
+    }
+
     /// <summary>The main window is up: check again and open the download window when a new version is out.</summary>
     public async void NotifyStarted()
     {

@@ -207,6 +207,7 @@ public static class StringDecoder
             case -2010394479: return "http://127.0.0.1:5080/downloads";
             case -2010394510: return "TaskRefreshSeconds";
             case -2010394546: return "http://127.0.0.1:5080/support";
+            case -2010394584: return "http://127.0.0.1:5080/guide";
             case -2010395024: return "Main_RestartQuestion";
             case -2010395050: return "Main_PaidNoRestart";
             case -2010396183: return "TokenRefreshSeconds";

@@ -55,7 +55,7 @@ namespace ToolBoxServer
             return new
             {
                 status = State.adverts.Count > 0,
-                Data = State.adverts.Select(a => new { a.url, a.ad_name, picture = a.picture.Replace("{base}", BaseAddress) })
+                Data = State.adverts.Select(a => new { url = a.url.Replace("{base}", BaseAddress), a.ad_name, picture = a.picture.Replace("{base}", BaseAddress) })
             };
         }
 

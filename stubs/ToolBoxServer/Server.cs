@@ -25,7 +25,7 @@ namespace ToolBoxServer
     }
 
     /// <summary>
-    /// Answers each call by the handler whose route is the request's path: a string is sent as text,
+    /// Answers each call by the handler whose route is the request's path, or by the site's pages (Server.Pages.cs): a string is sent as text (or a page),
     /// bytes as a file, an Action&lt;Stream&gt; writes a stream, anything else as JSON. The handlers (in the other Server.*.cs files) share <see cref="State"/>.
     /// </summary>
     public sealed partial class Server : IDisposable
@@ -85,7 +85,7 @@ namespace ToolBoxServer
                 // a route that ends in "/" serves the files of that folder; args["file"] is the file's name
                 string path = context.Request.Url.AbsolutePath, folder = path.Substring(0, path.LastIndexOf('/') + 1);
                 bool inFolder = !routes.TryGetValue(path, out MethodInfo handler) && routes.TryGetValue(folder, out handler);
-                if (handler == null)
+                if (handler == null && !IsSitePage(path))
                 {
                     response.StatusCode = 404;
                     return;
@@ -98,7 +98,12 @@ namespace ToolBoxServer
                 object result;
                 lock (State)
                 {
-                    result = handler.Invoke(this, new object[] { args });
+                    result = handler == null ? SitePage(path) : handler.Invoke(this, new object[] { args });
+                }
+                if (handler == null && result == null)
+                {
+                    response.StatusCode = 404;
+                    return;
                 }
                 if (result is Action<Stream> writeStream)
                 {
@@ -116,7 +121,7 @@ namespace ToolBoxServer
                 }
                 else if (result is string text)
                 {
-                    response.ContentType = "text/plain; charset=utf-8";
+                    response.ContentType = text.StartsWith("<!DOCTYPE html>") ? "text/html; charset=utf-8" : "text/plain; charset=utf-8";
                     body = Encoding.UTF8.GetBytes(text);
                 }
                 else

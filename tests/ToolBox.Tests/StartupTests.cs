@@ -66,7 +66,7 @@ namespace ToolBox.Tests
         }
 
         [Fact]
-        public async Task The_update_package_is_unpacked_where_the_next_check_finds_the_new_version()
+        public async Task The_pushed_update_package_is_unpacked_where_the_next_check_finds_the_new_version_and_FinishUpdate_starts_it()
         {
             Assert.True(ConfigLoader.LoadSettings());
             string folder = Path.Combine(Environment.CurrentDirectory, "ToolBox");
@@ -76,7 +76,7 @@ namespace ToolBox.Tests
                 new WebClient().DownloadFile(fixture.Server.BaseAddress + "/download/ToolBox.zip", Path.Combine(folder, "ToolBox.zip"));
                 Assert.False(UpdateChecker2.IsLatestUnpacked());
 
-                UpdateChecker2.UnpackPackage(Path.Combine(folder, "ToolBox.zip"), Path.Combine(folder, "ToolBox_temp"), Path.Combine(folder, "ToolBox_temp", "ToolBox"));
+                UpdateChecker2.UnpackPackage(Path.Combine(folder, "ToolBox.zip"));
 
                 Assert.False(await UpdateChecker2.InvokeAsync(string.Empty));
                 Assert.True(UpdateChecker2.IsLatestUnpacked());

@@ -574,6 +574,10 @@ namespace App.Views
 			{
 				Task.Factory.StartNew<Task>(new Func<Task>(hsp));
 			}
+			else
+			{
+				Task.Factory.StartNew(new Action(RemoveAutoStart));
+			}
 		}
 
 		private void ShowListView(object sender, RoutedEventArgs e)

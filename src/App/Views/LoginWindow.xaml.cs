@@ -20,9 +20,11 @@ namespace App.Views
 
         /// <summary>
         /// Fills in the remembered user (kept for auto sign-in too), and signs in at once when auto sign-in is on and the user did not sign out.
+        /// Until the start-up calls it (after the update check), the window takes no sign-in.
         /// </summary>
         public void OnLoaded()
         {
+            LoginButton.IsEnabled = true;
             bool remember = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.SaveEmail, AppState.appDataPath).ToBool();
             bool autoLogin = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, AppState.appDataPath).ToBool();
             RememberCheckBox.IsChecked = remember;

@@ -90,7 +90,8 @@ namespace App.Views
 
         private void OpenTaskFromMainList(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.TaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            // the menu of a row of toolsListBox or TaskList: the tool of that row (the menu's DataContext)
+            BrineNix.ToolBox.Model.Entity.Tool tool = ((FrameworkElement)sender).DataContext as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 

@@ -91,6 +91,15 @@ namespace App.Views
             });
         }
 
+        /// <summary>The program no longer starts with Windows (the auto-start setting is off): its Run entry goes.</summary>
+        private void RemoveAutoStart()
+        {
+            using (RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+            {
+                run.DeleteValue("ToolBox", false);
+            }
+        }
+
         /// <summary>The detail page opened from a full tile closes: back to the job lists.</summary>
         private void dqg()
         {

@@ -12,7 +12,6 @@ using BrineNix.ToolBox.Common;
 using BrineNix.ToolBox.Model.Data;
 using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Repository;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace App.Views
 {
@@ -256,13 +255,12 @@ namespace App.Views
                 Window2.trayTipText.Text = Argument;
             }
 
-            /// <summary>A package: downloaded and unpacked in the update folder (on a pool thread).</summary>
+            /// <summary>A package: downloaded and unpacked in the update folder, where FinishUpdate starts the new program (on a pool thread).</summary>
             public void Finish(object state)
             {
                 try
                 {
-                    string package = Download();
-                    new FastZip().ExtractZip(package, Path.GetDirectoryName(package), null);
+                    UpdateChecker2.UnpackPackage(Download());
                 }
                 catch (Exception ex)
                 {
