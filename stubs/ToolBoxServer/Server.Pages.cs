@@ -11,13 +11,7 @@ namespace ToolBoxServer
         /// <summary>The site's sections that the client links to (help, docs, ...); each answers a plain page with its title, at its address and below it.</summary>
         private static readonly string[] SiteSections = { "help", "docs", "news", "account", "forum", "downloads", "support", "notice", "recharge", "tag", "version.html", "guide" };
 
-        private static bool IsSitePage(string path)
-        {
-            string section = path.Split('/')[1];
-            return section == "tool" || SiteSections.Contains(section, StringComparer.OrdinalIgnoreCase);
-        }
-
-        /// <summary>/tool/&lt;id&gt;.html: the tool's name, author and summary; /tool/&lt;category&gt;/: the category's tools ("all": every tool); any other: its title. Null for no such tool.</summary>
+        /// <summary>/tool/&lt;id&gt;.html: the tool's name, author and summary; /tool/&lt;category&gt;/: the category's tools ("all": every tool); a section's: its title. Null for no such tool or section.</summary>
         private string SitePage(string path)
         {
             string[] parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
@@ -31,7 +25,7 @@ namespace ToolBoxServer
                 IEnumerable<ToolRecord> tools = State.tools.Where(t => parts[1] == "all" || string.Equals(t.Category, parts[1], StringComparison.OrdinalIgnoreCase));
                 return Page(parts[1], "<ul>" + string.Concat(tools.Select(t => "<li><a href=\"/tool/" + t.ID + ".html\">" + WebUtility.HtmlEncode(t.Name) + "</a></li>")) + "</ul>");
             }
-            return Page(string.Join(" / ", parts), string.Empty);
+            return parts.Length > 0 && SiteSections.Contains(parts[0], StringComparer.OrdinalIgnoreCase) ? Page(string.Join(" / ", parts), string.Empty) : null;
         }
 
         private static string Page(string title, string body)

@@ -85,12 +85,7 @@ namespace ToolBoxServer
                 // a route that ends in "/" serves the files of that folder; args["file"] is the file's name
                 string path = context.Request.Url.AbsolutePath, folder = path.Substring(0, path.LastIndexOf('/') + 1);
                 bool inFolder = !routes.TryGetValue(path, out MethodInfo handler) && routes.TryGetValue(folder, out handler);
-                if (handler == null && !IsSitePage(path))
-                {
-                    response.StatusCode = 404;
-                    return;
-                }
-                JObject args = ReadArguments(context.Request);
+                JObject args = handler == null ? null : ReadArguments(context.Request);
                 if (inFolder)
                 {
                     args["file"] = path.Substring(folder.Length);

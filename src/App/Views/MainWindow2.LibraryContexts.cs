@@ -78,13 +78,16 @@ namespace App.Views
             StartScrollAnimation();
         }
 
+        /// <summary>Where Windows finds the programs it starts for the user (the auto-start setting's entry).</summary>
+        private const string AutoStartKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+
         /// <summary>Starts the program with Windows (the auto-start setting).</summary>
         private Task hsp()
         {
             string program = Process.GetCurrentProcess().MainModule.FileName;
             return Task.Run(delegate
             {
-                using (RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+                using (RegistryKey run = Registry.CurrentUser.CreateSubKey(AutoStartKey))
                 {
                     run.SetValue("ToolBox", "\"" + program + "\"");
                 }
@@ -94,7 +97,7 @@ namespace App.Views
         /// <summary>The program no longer starts with Windows (the auto-start setting is off): its Run entry goes.</summary>
         private void RemoveAutoStart()
         {
-            using (RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+            using (RegistryKey run = Registry.CurrentUser.CreateSubKey(AutoStartKey))
             {
                 run.DeleteValue("ToolBox", false);
             }
