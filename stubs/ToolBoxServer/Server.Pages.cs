@@ -9,9 +9,9 @@ namespace ToolBoxServer
     public sealed partial class Server
     {
         /// <summary>The site's sections that the client links to (help, docs, ...); each answers a plain page with its title, at its address and below it.</summary>
-        private static readonly string[] SiteSections = { "help", "docs", "news", "account", "forum", "downloads", "support", "notice", "recharge", "tag", "version.html", "guide" };
+        private static readonly string[] SiteSections = { "help", "docs", "news", "account", "forum", "downloads", "support", "notice", "recharge", "tag", "version.html", "guide", "register" };
 
-        /// <summary>/tool/&lt;id&gt;.html: the tool's name, author and summary; /tool/&lt;category&gt;/: the category's tools ("all": every tool); a section's: its title. Null for no such tool or section.</summary>
+        /// <summary>/tool/&lt;id&gt;.html: the tool's name, author and summary; /tool/&lt;category&gt;/: the category's tools ("all": every tool); /works/&lt;id&gt;: the work's title and cover; /: the home page, linking the sections; a section's: its title. Null for no such tool or section.</summary>
         private string SitePage(string path)
         {
             string[] parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
@@ -25,7 +25,16 @@ namespace ToolBoxServer
                 IEnumerable<ToolRecord> tools = State.tools.Where(t => parts[1] == "all" || string.Equals(t.Category, parts[1], StringComparison.OrdinalIgnoreCase));
                 return Page(parts[1], "<ul>" + string.Concat(tools.Select(t => "<li><a href=\"/tool/" + t.ID + ".html\">" + WebUtility.HtmlEncode(t.Name) + "</a></li>")) + "</ul>");
             }
-            return parts.Length > 0 && SiteSections.Contains(parts[0], StringComparer.OrdinalIgnoreCase) ? Page(string.Join(" / ", parts), string.Empty) : null;
+            if (parts.Length == 2 && parts[0] == "works")
+            {
+                WorkRecord work = State.works.FirstOrDefault(w => w.ID.ToString() == parts[1]);
+                return work == null ? null : Page(work.Title, "<img src=\"/images/works/" + work.ID + ".jpg\" alt=\"\">");
+            }
+            if (parts.Length == 0)
+            {
+                return Page("ToolBox", "<ul>" + string.Concat(SiteSections.Select(s => "<li><a href=\"/" + s + "\">" + s + "</a></li>")) + "</ul>");
+            }
+            return SiteSections.Contains(parts[0], StringComparer.OrdinalIgnoreCase) ? Page(string.Join(" / ", parts), string.Empty) : null;
         }
 
         private static string Page(string title, string body)

@@ -24,7 +24,7 @@ namespace ToolBoxServer
                 Developers = State.tools.Where(t => t.DeveloperId == user.ID).Select(t => ToolItem(t, Guid.Empty)),
                 Recommends = State.tools.Where(t => t.Recommended).Select(t => ToolItem(t, Guid.Empty)),
                 Histories = State.toolHistories.Where(h => h.userId == user.ID).Reverse().Select(h => ToolItem(State.tools.First(t => t.ID == h.toolId), h.ID)),
-                Notices = State.notices
+                Notices = State.notices.Select(n => new { n.Ad_Name, url = n.url.Replace("{base}", BaseAddress) })
             };
         }
 

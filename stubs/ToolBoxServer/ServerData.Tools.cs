@@ -61,6 +61,7 @@ namespace ToolBoxServer
     {
         public string Ad_Name { get; set; }
 
+        /// <summary>"{base}" stands for the server's own address.</summary>
         public string url { get; set; }
     }
 
