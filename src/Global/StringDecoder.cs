@@ -253,9 +253,9 @@ public static class StringDecoder
             case -2010390895: return ":::手动删除,点击";
             case -2010390924: return "A paid job cannot be rendered again.";
             case -2010391069: return "worksSearchBox";
-            case -2010391367: return "http://account.example/login?username={0}&password={1}&taskId={2}";
+            case -2010391367: return "http://account.example/login?token={0}&taskId={1}";
             case -2010391386: return "http://account.example/login?token={0}&language=cn";
-            case -2010391458: return "http://account.example/login?username={0}&password={1}";
+            case -2010391458: return "http://account.example/login?token={0}&language=cn";
             case -2010398963: return "3dsmax";
             case -2010406747: return "3dsmax";
             case -2010405950: return "3dsmax";

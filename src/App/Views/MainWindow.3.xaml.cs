@@ -101,7 +101,7 @@ namespace App.Views
                         MessageDialog.Show(MessageKind.Information, message, null);
                         return;
                     }
-                    string urls = string.Format(StringDecoder.Decode(-2010391367), AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower(), example.task.id.ToString());
+                    string urls = string.Format(StringDecoder.Decode(-2010391367), AppState.GetCurrentUser().SSOToken, example.task.id.ToString());
                     Process.Start(urls);
                 }
             }

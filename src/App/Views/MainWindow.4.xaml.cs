@@ -29,7 +29,7 @@ namespace App.Views
                 AdvertBanner.Height = 0d;
                 return;
             }
-            Thread.Sleep(1000);
+            await Task.Delay(1000);
             this.Dispatcher.Invoke(new Action(holder.ShowAdvert));
         }
 
@@ -71,7 +71,6 @@ namespace App.Views
                     RenderTask.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), startValue.ToString(), StringDecoder.Decode(-2010405736));
                     if (RenderTask != null)
                     {
-                        Dispatch.Owner.timeoutTaskId = RenderTask.id;
                         RenderingRepository.addrenderovertime(RenderTask.id, AppState.GetCurrentUser().ID, 3);
                         if (RenderTask.isOpen == 1)
                         {
@@ -96,6 +95,7 @@ namespace App.Views
                     MainWindow4 owner = Dispatch.Owner;
                     lock (owner.downloadLock)
                     {
+                        owner.timeoutTaskId = RenderTask.id;
                         try
                         {
                             string outputDir = string.Empty;

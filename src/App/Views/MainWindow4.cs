@@ -41,7 +41,6 @@ namespace App.Views
 								item.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), initialProgress.ToString(), StringDecoder.Decode(-2010405736));
 								if (item != null)
 								{
-									window.timeoutTaskId = item.id;
 									RenderingRepository.addrenderovertime(item.id, AppState.GetCurrentUser().ID, 3);
 									if (item.isOpen == 1)
 									{
@@ -64,6 +63,7 @@ namespace App.Views
 								}
 								lock (window.downloadLock)
 								{
+									window.timeoutTaskId = item.id;
 									try
 									{
 										string outputDirectory = string.Empty;
@@ -261,17 +261,23 @@ namespace App.Views
 				while (true)
 				{
 					Socket client = Listener.Accept();
-					byte[] buffer = new byte[1024];
-					int received = client.Receive(buffer);
-					string message = Encoding.UTF8.GetString(buffer, 0, received);
-					string[] separators = new string[] { StringDecoder.Decode(-2010411911) };
-					string[] parts = message.Split(separators, StringSplitOptions.RemoveEmptyEntries);
-					string commandName = parts[0];
-					Func<string[], string> handler = MainWindow2.hostCommandFormats[commandName];
-					string reply = handler.Invoke(parts.Skip(1).ToArray());
-					buffer = Encoding.UTF8.GetBytes(reply);
-					client.Send(buffer);
-					client.Close();
+					try
+					{
+						byte[] buffer = new byte[1024];
+						int received = client.Receive(buffer);
+						string message = Encoding.UTF8.GetString(buffer, 0, received);
+						string[] separators = new string[] { StringDecoder.Decode(-2010411911) };
+						string[] parts = message.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+						string commandName = parts.Length > 0 ? parts[0] : string.Empty;
+						Func<string[], string> handler;
+						string reply = MainWindow2.hostCommandFormats.TryGetValue(commandName, out handler) ? handler.Invoke(parts.Skip(1).ToArray()) : string.Empty;
+						buffer = Encoding.UTF8.GetBytes(reply);
+						client.Send(buffer);
+					}
+					finally
+					{
+						client.Close();
+					}
 				}
 			}
 		}

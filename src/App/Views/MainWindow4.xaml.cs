@@ -239,7 +239,7 @@ namespace App.Views
         {
             var activeItem = Enumerable.Range(0, this.CategoryList.ItemContainerGenerator.Items.Count).Select((index) => (ListBoxItem)this.CategoryList.ItemContainerGenerator.ContainerFromIndex(index)).ToList();
 
-            ListBoxItem listItem = activeItem.FirstOrDefault(item => ((LibResouceAwaysResult)item.Content).MaterialId == rid);
+            ListBoxItem listItem = activeItem.FirstOrDefault(item => item != null && ((LibResouceAwaysResult)item.Content).MaterialId == rid);
             if (listItem == null)
             {
                 return;
@@ -251,7 +251,7 @@ namespace App.Views
 
             var activeItem = Enumerable.Range(0, this.ResourceList.ItemContainerGenerator.Items.Count).Select((index) => (ListBoxItem)this.ResourceList.ItemContainerGenerator.ContainerFromIndex(index)).ToList();
 
-            ListBoxItem listItem = activeItem.FirstOrDefault(item => ((LibResouceAwaysResult)item.Content).MaterialId == rid);
+            ListBoxItem listItem = activeItem.FirstOrDefault(item => item != null && ((LibResouceAwaysResult)item.Content).MaterialId == rid);
             if (listItem == null)
             {
                 return;

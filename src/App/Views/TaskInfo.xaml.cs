@@ -511,7 +511,7 @@ namespace App.Views
 			var taskIdList = new List<int>();
 			taskIdList.Add(garnonexTask.id);
 			RenderingResultData renderingResultData = RenderingRepository.restartFailedFrames(taskIdList, publicSaveClass.platform);
-			if(renderingResultData == null)
+			if(renderingResultData == null || renderingResultData.code != 200)
 			{
 				return;
 			}
@@ -545,7 +545,7 @@ namespace App.Views
 
 		private void OpenUserPage(object sender, RoutedEventArgs e)
 		{
-			var str = string.Format(StringDecoder.Decode(-2010391458), AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower());
+			var str = string.Format(StringDecoder.Decode(-2010391458), AppState.GetCurrentUser().SSOToken);
 			Process.Start(str);
 		}
 
