@@ -49,6 +49,7 @@ namespace App.Views
 
             MemoryStream ms = new MemoryStream();
             bmp1.Save(ms, ImageFormat.Bmp);
+            bmp1.Dispose();
             BitmapImage image = new BitmapImage();
             image.BeginInit();
             image.StreamSource = new MemoryStream(ms.ToArray());

@@ -132,6 +132,17 @@ namespace App.Views
                     thread.IsBackground = true;
                     thread.Priority = ThreadPriority.BelowNormal;
                     thread.Start(); 
+                    // 页面卸载后停止刷新，再次显示时重新开始
+                    Unloaded += delegate { autoRefresh = false; };
+                    Loaded += delegate
+                    {
+                        if (!autoRefresh)
+                        {
+                            autoRefresh = true;
+                            thread = new Thread(LoadingRealTimeImage) { Name = thread.Name, IsBackground = true, Priority = ThreadPriority.BelowNormal };
+                            thread.Start();
+                        }
+                    };
                 }
             }
         }
@@ -139,7 +150,7 @@ namespace App.Views
         /// <summary>
         /// 获取小图
         /// </summary>
-        private void LoadingImageSmall2()
+        private bool LoadingImageSmall2()
         {
             var response = RenderingRepository.loadTaskProcessImg(_taskID, 5, BrineNix.ToolBox.Model.Entity.publicSaveClass.platform);
             if (response != null && response.Data != null && response.Data.grabInfo != null)
@@ -161,13 +172,16 @@ namespace App.Views
                     //获取小图资料图
                     this.Dispatcher.Invoke(new Action(LaodingImage));
                 }
-                Thread.Sleep(8000);
-                LoadingImageSmall2();
+                return true;
             }
+            return false;
         }
         private void LoadingRealTimeImage()
         {
-            LoadingImageSmall2();
+            while (autoRefresh && thread == Thread.CurrentThread && LoadingImageSmall2())
+            {
+                Thread.Sleep(8000);
+            }
         }
         private void LoadingRealTimeImage1()
         {
@@ -209,14 +223,14 @@ namespace App.Views
             return result;
         }
 
-       public static int tiles { get; set; }
+       public int tiles { get; set; }
        public static object syncLock = new object();
         /// <summary>
         /// 资料图马赛克
         /// </summary>
         /// <param name="list"></param>
         /// <returns></returns>
-        public static object ComposeGridImage(List<grabInfoDetail> list)
+        public object ComposeGridImage(List<grabInfoDetail> list)
         {
             var number = 4;
             if (tiles == 1)
@@ -284,6 +298,13 @@ namespace App.Views
                 graphics.Save();
                 MemoryStream stream = new MemoryStream();
                 bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                stream.Position = 0;
+                graphics.Dispose();
+                bitmap.Dispose();
+                foreach (Image img in images)
+                {
+                    img?.Dispose();
+                }
                 return stream;
             }
             return null;
@@ -300,7 +321,14 @@ namespace App.Views
             catch (Exception)
             {
                 //加载资料图
-                image = Image.FromStream(new MemoryStream(new WebClient().DownloadData(StringDecoder.Decode(-2010401273))));
+                try
+                {
+                    image = Image.FromStream(new MemoryStream(new WebClient().DownloadData(StringDecoder.Decode(-2010401273))));
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
                 image.Tag = StringDecoder.Decode(-2010401240);
                 return image;
             }

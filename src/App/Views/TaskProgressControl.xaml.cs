@@ -62,7 +62,7 @@ namespace App.Views
             }
             else
             {
-                b.ReportProgress(Convert.ToInt32(this.PValue));
+                b.ReportProgress(Convert.ToInt32(e.Argument));
                 Thread.Sleep(100);
             }
 
@@ -82,7 +82,7 @@ namespace App.Views
           bool flag =  worker.IsBusy;
           if (!flag)
           {
-              worker.RunWorkerAsync();
+              worker.RunWorkerAsync(this.PValue);
           }
         }
     }

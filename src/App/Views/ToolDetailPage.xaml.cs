@@ -208,7 +208,12 @@ namespace App.Views
         {
             try
             {
-                Task.Factory.StartNew<Task>(DownloadAll);
+                Task.Factory.StartNew<Task>(DownloadAll).Unwrap().ContinueWith(t =>
+                {
+                    Logger.GetInstance().Log(t.Exception.GetBaseException());
+                    ShowDetails();
+                    this.Dispatcher.Invoke(new Action(ShowPauseButton));
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
@@ -354,6 +359,7 @@ namespace App.Views
                 }
                 else if (!_isDownloadFinish && hasData)
                 {
+                    _isDownloadFinish = true;
                     StartDownload();
                 }
                 else if (!hasData)

@@ -98,6 +98,7 @@ namespace App.Views
 
             var stream = new MemoryStream();
             copy.Save(stream, ImageFormat.Bmp);
+            copy.Dispose();
             var image = new BitmapImage();
             image.BeginInit();
             image.StreamSource = new MemoryStream(stream.ToArray());

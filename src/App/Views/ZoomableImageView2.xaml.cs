@@ -60,6 +60,11 @@ namespace App.Views
             }
             BitmapImage newImageUrl = (BitmapImage)e.NewValue;
             ZoomableImageView2 fiImage = d as ZoomableImageView2;
+            if (newImageUrl.UriSource == null)
+            {
+                fiImage.zoomImage.Source = newImageUrl;
+                return;
+            }
             BitmapImage bImage = new BitmapImage();
             bImage.BeginInit();
             bImage.UriSource = newImageUrl.UriSource;
@@ -95,6 +100,7 @@ namespace App.Views
 
             System.IO.MemoryStream tempMS = new System.IO.MemoryStream();
             tempBmp.Save(tempMS, System.Drawing.Imaging.ImageFormat.Bmp);
+            tempBmp.Dispose();
             BitmapImage retImage = new BitmapImage();
             retImage.BeginInit();
 
@@ -115,6 +121,7 @@ namespace App.Views
             Point rick_point = e.GetPosition(zoomImage);
             //滚轮的大小设置放大,这里注意下，滚轮Delta方向大小不固定的，一般是120.
             double zoomfix = zoomTransform.ScaleX * (e.Delta > 0 ? 1.2 : (1 / 1.2));
+            zoomfix = System.Math.Max(zoomfix, 1);
             zoomTransform.ScaleX = (zoomfix);
             zoomTransform.ScaleY = (zoomfix);
             if (zoomfix == 1)

@@ -35,6 +35,7 @@ namespace App.Views
         private List<CircleContent> circles = new List<CircleContent>();
         private ScrollViewer scrollViewer = new ScrollViewer();
         private int mouseState = 0;
+        private bool loadingPage;
 
         public CirclePage()
         {
@@ -108,11 +109,12 @@ namespace App.Views
         private void CircleScrollViewer_ScrollChanged(object d, ScrollChangedEventArgs e)
         {
             this.scrollViewer = d as ScrollViewer;
-            if ((this.scrollViewer.VerticalOffset != 0.0) && ((this.scrollViewer.VerticalOffset + 10.0) >= this.scrollViewer.ScrollableHeight))
+            if (!this.loadingPage && (this.scrollViewer.VerticalOffset != 0.0) && ((this.scrollViewer.VerticalOffset + 10.0) >= this.scrollViewer.ScrollableHeight))
             {
                 this.pageIndex++;
                 if ((this.circles != null) && (this.circles.Count > 0))
                 {
+                    this.loadingPage = true;
                     ThreadPool.QueueUserWorkItem(new WaitCallback(this.RefreshRenderData));
                 }
             }
@@ -177,7 +179,7 @@ namespace App.Views
                             fs.FIcon = "微";
                             fs.Foreground = new SolidColorBrush(Colors.DarkOrange);
                         }
-                        else
+                        else if (cpResult != null && cpResult.result)
                         {
                             fs.Content = Convert.ToString(n - 1);
                             fs.FIcon  = "陷";
@@ -206,7 +208,7 @@ namespace App.Views
                             fs.FIcon = "微";
                             fs.Foreground = new SolidColorBrush(Colors.DarkOrange);
                         }
-                        else
+                        else if (cpResult != null && cpResult.result)
                         {
                             fs.Content = Convert.ToString(n - 1);
                             fs.FIcon  = "陷";
@@ -235,7 +237,7 @@ namespace App.Views
                             fs.FIcon = "微";
                             fs.Foreground = new SolidColorBrush(Colors.DarkOrange);
                         }
-                        else
+                        else if (cpResult != null && cpResult.result)
                         {
                             fs.Content = Convert.ToString(n - 1);
                             fs.FIcon  = "陷";
@@ -494,12 +496,14 @@ namespace App.Views
             RenderingResult<List<CircleContent>> renderdata = await UserRepository.getrenderdata(this.pageIndex, this.pageSize, AppState.GetCurrentUser().ID);
             if ((renderdata == null) || (renderdata.data == null))
             {
+                this.loadingPage = false;
                 return;
             }
             this.Dispatcher.Invoke(delegate
             {
                 this.circles.AddRange(renderdata.data);
                 this.CircleList.Items.Refresh();
+                this.loadingPage = false;
             });
         }
 
