@@ -129,6 +129,8 @@ namespace App.Views {
         try
         {
           int count = socket.Receive(buffer);
+          if (count == 0)
+            break;
           string @string = Encoding.UTF8.GetString(buffer, 0, count);
           Console.WriteLine("chat:" + @string);
         }
@@ -138,6 +140,7 @@ namespace App.Views {
           break;
         }
       }
+      socket.Close();
     }
 
     private static void SendHeartbeat(object object_0)
@@ -188,6 +191,7 @@ namespace App.Views {
       }
       catch (Exception ex)
       {
+        this.serverSocket?.Close();
         Logger.GetInstance().Log(ex);
       }
     }
@@ -363,6 +367,7 @@ namespace App.Views {
       {
         string key = sendState.Socket.RemoteEndPoint.ToString();
         this.socketsByKey.Remove(key);
+        sendState.Socket.Close();
       }
     }
 

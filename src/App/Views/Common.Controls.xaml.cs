@@ -359,7 +359,7 @@ namespace App.Views
 
         private void OnOpenUserPageClick(object d, RoutedEventArgs e)
         {
-            string url = string.Format("http://account.example/login?username={0}&password={1}", AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower());
+            string url = string.Format("http://account.example/login?token={0}&language=cn", AppState.GetCurrentUser().SSOToken);
             Process.Start(url);
         }
 
@@ -499,7 +499,7 @@ namespace App.Views
                         }
                         else
                         {
-                            string url = string.Format("http://account.example/login?username={0}&password={1}&taskId={2}", AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower(), context.Task.id.ToString());
+                            string url = string.Format("http://account.example/login?token={0}&taskId={1}", AppState.GetCurrentUser().SSOToken, context.Task.id.ToString());
                             Process.Start(url);
                             new CouponSelectionWindow(context.Task.id.ToString(), renderingTask.Cost).ShowDialog();
                         }

@@ -76,7 +76,7 @@ namespace App.Views
                             index++;
                         }
 
-                        string target = versions.OrderByDescending(ker => ker.Key).FirstOrDefault().Value.Replace(StringDecoder.Decode(-2010405920), StringDecoder.Decode(-2010408475));
+                        string target = (versions.OrderByDescending(ker => ker.Key).FirstOrDefault().Value ?? folder).Replace(StringDecoder.Decode(-2010405920), StringDecoder.Decode(-2010408475));
                         Process.Start(target);
                     }
                 }

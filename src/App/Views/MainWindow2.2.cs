@@ -151,7 +151,7 @@ namespace App.Views
                         p2.Close();
 
                         int path_r_index = path.IndexOf(".");
-                        string path_r = path.Substring(0, path_r_index);
+                        string path_r = path_r_index < 0 ? path : path.Substring(0, path_r_index);
                         Logger.GetInstance().Log(@"exitcode2=" + exitcode2 + "*********************" + path_r);
 
                         int exitcode3 = -1;
@@ -252,6 +252,8 @@ namespace App.Views
                 catch (Exception exc)
                 {
                     Logger.GetInstance().Log(exc.Message);
+                    ml.downloadValueText = Application.Current.FindResource("Download_Text4").ToString();
+                    MessageDialog.Show(MessageKind.Information, Application.Current.FindResource("Download_Text4").ToString(), "Common_Error", Application.Current.FindResource("Common_Error").ToString(), Application.Current.FindResource("Common_Ok").ToString());
                 }
             }
         }
@@ -364,7 +366,7 @@ namespace App.Views
                     string line_t2 = string.Empty;
                     double RealProgress2 = 0;
 
-                    GarnonexTask rayvisionTask31 = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
+                    GarnonexTask rayvisionTask31 = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d)) ?? new GarnonexTask();
                     rayvisionTask31.taskStatus = -1;
                     rayvisionTask31.UploadText = Application.Current.FindResource("Upload_Analysis").ToString();
 
@@ -397,6 +399,7 @@ namespace App.Views
                     }
                     p2.WaitForExit();
                     int exitcode2 = p2.ExitCode;
+                    runningProcesses.TryRemove(d, out _);
                     p2.Close();
                     int exitcode4 = -1;
                     Logger.GetInstance().Log(@"exitcode2=" + exitcode2.ToString());
@@ -431,7 +434,7 @@ namespace App.Views
                             string line_t4 = str4.ReadLine();
                             RealProgress2 = 0;
 
-                            rayvisionTask31 = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d));
+                            rayvisionTask31 = publicSaveClass.GarnonexTaskList.FindLast(rayvision => rayvision.id == Convert.ToInt32(d)) ?? rayvisionTask31;
                             rayvisionTask31.taskStatus = -1;
 
 
@@ -465,6 +468,7 @@ namespace App.Views
 
                             p4.WaitForExit();
                             exitcode4 = p4.ExitCode;
+                            runningProcesses.TryRemove(d, out _);
                             p4.Close();
                         }
                     }
@@ -526,7 +530,7 @@ namespace App.Views
                             }
                             else
                             {
-                                rayvisionTask31.UploadText = Application.Current.FindResource("Common_Ok").ToString();
+                                rayvisionTask31.UploadText = Application.Current.FindResource("Common_Error").ToString();
                             }
 
                             rayvisionTask31.taskStatus = -3;

@@ -98,13 +98,20 @@ namespace App.Views
         /// <summary>Opens the tool's own page (its details from the server, and its files) on the right of the window.</summary>
         private async void ShowToolDetail(Tool tool)
         {
-            ToolDetails details = await ToolRepository.GetToolDetail(AppState.GetCurrentUser().Token, tool.TID, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
-            if (details.ID == Guid.Empty)
-                details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name, Ico = tool.Ico, Category = string.Empty };
-            ListBorder.Visibility = Visibility.Visible;
-            ErrorBorder.Visibility = Visibility.Collapsed;
-            Width = 710.0;
-            ContentFrame.Content = new ToolDetailPage(details, null, AppState.appDataPath);
+            try
+            {
+                ToolDetails details = await ToolRepository.GetToolDetail(AppState.GetCurrentUser().Token, tool.TID, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                if (details.ID == Guid.Empty)
+                    details = new ToolDetails { ID = Guid.Parse(tool.TID), Name = tool.Name, Ico = tool.Ico, Category = string.Empty };
+                ListBorder.Visibility = Visibility.Visible;
+                ErrorBorder.Visibility = Visibility.Collapsed;
+                Width = 710.0;
+                ContentFrame.Content = new ToolDetailPage(details, null, AppState.appDataPath);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Log(ex);
+            }
         }
 
         /// <summary>Searches the tools for what was typed into the search box, once typing pauses.</summary>

@@ -690,16 +690,27 @@ namespace App.Views
             dbl = sender;
         }
 
+        /// <summary>The drag cursor shown last; the next one set releases it.</summary>
+        private Cursor dragCursor;
+
         private void OnImageGiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
             System.Windows.Controls.Image image = (System.Windows.Controls.Image)sender;
             PngBitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create((BitmapSource)image.Source));
-            MemoryStream stream = new MemoryStream();
-            encoder.Save(stream);
-            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
-            System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hse), IntPtr.Zero));
-            Mouse.SetCursor(CursorHandle.CreateCursor(thumbnail));
+            using (MemoryStream stream = new MemoryStream())
+            {
+                encoder.Save(stream);
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
+                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hse), IntPtr.Zero))
+                using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
+                {
+                    Cursor previous = dragCursor;
+                    dragCursor = CursorHandle.CreateCursor(thumbnail);
+                    Mouse.SetCursor(dragCursor);
+                    previous?.Dispose();
+                }
+            }
             e.UseDefaultCursors = false;
             e.Handled = true;
         }
@@ -709,14 +720,22 @@ namespace App.Views
             NotifierControl carousel = (NotifierControl)sender;
             Uri uri = new Uri(carousel.Source, UriKind.RelativeOrAbsolute);
             StreamResourceInfo info = System.Windows.Application.GetResourceStream(uri);
-            MemoryStream stream = new MemoryStream((int)info.Stream.Length);
-            BinaryReader reader = new BinaryReader(info.Stream);
-            byte[] buffer = reader.ReadBytes((int)info.Stream.Length);
-            stream.Write(buffer, 0, (int)info.Stream.Length);
-            stream.Flush();
-            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
-            System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hsk), IntPtr.Zero));
-            Mouse.SetCursor(CursorHandle.CreateCursor(thumbnail));
+            using (MemoryStream stream = new MemoryStream((int)info.Stream.Length))
+            using (BinaryReader reader = new BinaryReader(info.Stream))
+            {
+                byte[] buffer = reader.ReadBytes((int)info.Stream.Length);
+                stream.Write(buffer, 0, (int)info.Stream.Length);
+                stream.Flush();
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
+                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hsk), IntPtr.Zero))
+                using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
+                {
+                    Cursor previous = dragCursor;
+                    dragCursor = CursorHandle.CreateCursor(thumbnail);
+                    Mouse.SetCursor(dragCursor);
+                    previous?.Dispose();
+                }
+            }
             e.UseDefaultCursors = false;
             e.Handled = true;
         }
@@ -832,11 +851,15 @@ namespace App.Views
         public static IntPtr CreateCursorFromBitmap(System.Drawing.Bitmap bitmap)
         {
             NativeMethods.IconInfo info = default(NativeMethods.IconInfo);
-            NativeMethods.ecy(bitmap.GetHicon(), ref info);
+            IntPtr icon = bitmap.GetHicon();
+            NativeMethods.ecy(icon, ref info);
             info.eda = 0;
             info.edb = 0;
             info.ecz = false;
             IntPtr cursor = NativeMethods.ecy(ref info);
+            NativeMethods.DestroyIcon(icon);
+            NativeMethods.DeleteObject(info.hbmMask);
+            NativeMethods.DeleteObject(info.hbmColor);
             return cursor;
         }
 

@@ -5,7 +5,7 @@ using System.Windows;
 namespace App.Views
 {
     /// <summary>
-    /// The user32 calls that place a window over an element and build a cursor from an icon.
+    /// The user32 and gdi32 calls that place a window over an element and build a cursor from an icon (and release the icon and its bitmaps).
     /// </summary>
     public static class NativeMethods
     {
@@ -50,5 +50,12 @@ namespace App.Views
         /// <summary>CreateIconIndirect: makes an icon or cursor from the info.</summary>
         [DllImport("user32.dll", EntryPoint = "CreateIconIndirect")]
         public static extern IntPtr ecy(ref IconInfo info);
+
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
+
+        /// <summary>Releases a GDI bitmap, e.g. those that GetIconInfo makes.</summary>
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteObject(IntPtr hObject);
     }
 }
