@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using Microsoft.Win32;
 
 namespace BrineNix.ToolBox.Common
@@ -23,7 +25,7 @@ namespace BrineNix.ToolBox.Common
             }
         }
 
-        /// <summary>Stores who signed in, whether to remember and auto-sign-in them, whether they signed out, and the password to remember (none when null).</summary>
+        /// <summary>Stores who signed in, whether to remember and auto-sign-in them, whether they signed out, and the password to remember (none when null), protected for the current Windows user (DPAPI, base64).</summary>
         public static void WriteRegistry(Guid userId, string userName, bool autoLogin, bool remember, bool signedOut, string password)
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(UserKey))
@@ -35,7 +37,7 @@ namespace BrineNix.ToolBox.Common
                 key.SetValue("SignedOut", signedOut.ToString());
                 if (password != null)
                 {
-                    key.SetValue("Password", password);
+                    key.SetValue("Password", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser)));
                 }
                 else if (!remember)
                 {

@@ -63,7 +63,7 @@ public static class StringDecoder
             case -2010413465: return "http://127.0.0.1:5080/help/toolbox";
             case -2010409456: return "{0}";
             case -2010409245: return "Your ID is copied.";
-            case -2010409314: return "http://127.0.0.1:5080/account/personal?user={0}&key={1}";
+            case -2010409314: return "http://127.0.0.1:5080/account/personal?ssoToken={0}";
             case -2010395398: return "href";
             case -2010415012: return "explorer.exe";
             case -2010413624: return "ImagePath";

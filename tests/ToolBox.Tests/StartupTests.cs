@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using BrineNix.ToolBox.Common;
 using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Repository;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ToolBox.Tests
@@ -98,6 +103,38 @@ namespace ToolBox.Tests
 
             Assert.Null(UserRepository.Login("demo", "wrong", ref errMsg));
             Assert.Equal("Wrong user name or password.", errMsg);
+        }
+
+        [Fact]
+        public void The_auto_sign_in_password_is_stored_protected_for_the_user_and_unprotects_to_itself()
+        {
+            Dictionary<string, object> kept;
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryHelper.UserKey))
+            {
+                kept = key.GetValueNames().ToDictionary(name => name, name => key.GetValue(name));
+            }
+            try
+            {
+                RegistryHelper.WriteRegistry(Guid.NewGuid(), "demo", true, false, false, "demo123");
+
+                string stored = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, RegistryHelper.UserKey, "Password").ToString();
+                Assert.NotEqual("demo123", stored);
+                Assert.Equal("demo123", Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(stored), null, DataProtectionScope.CurrentUser)));
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistryHelper.UserKey))
+                {
+                    foreach (string name in key.GetValueNames())
+                    {
+                        key.DeleteValue(name);
+                    }
+                    foreach (KeyValuePair<string, object> value in kept)
+                    {
+                        key.SetValue(value.Key, value.Value);
+                    }
+                }
+            }
         }
 
         [Fact]

@@ -52,7 +52,7 @@ namespace App.Views
         /// <param name="e"></param>
         private void Individuation6Btn_Click(object sender, RoutedEventArgs e)
         {
-            string strURL = string.Format(StringDecoder.Decode(-2010409314), AppState.GetCurrentUser().UserName, AppState.GetCurrentUser().Password.ToLower());
+            string strURL = string.Format(StringDecoder.Decode(-2010409314), AppState.GetCurrentUser().SSOToken);
             System.Diagnostics.Process.Start(strURL);
 
         }

@@ -57,10 +57,10 @@ namespace App.Views
         }
         public static bool IsValidPhoneNumber(string str_Mobile)
         {
-            //检查输入手机格式 ^[1][3-8]+\\d{9}
+            //检查输入手机格式 ^[1][3-9]+\\d{9}
             if (str_Mobile.Length == 0)
                 return false;
-            return str_Mobile.Length != 11 ? false : Regex.IsMatch(str_Mobile, "^[1][3-8]+\\d{9}");
+            return str_Mobile.Length != 11 ? false : Regex.IsMatch(str_Mobile, "^[1][3-9]+\\d{9}");
         }
         private void AccessCode_Click(object sender, RoutedEventArgs e)
         {
@@ -139,6 +139,8 @@ namespace App.Views
                 if (data != null && data.success)
                 {
                     MessageDialog.Show(MessageKind.Information, "绑定手机成功", null);
+                    sign_dispatcherTimer.Stop();
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.InputPhoneNumberIsOpen = false;
                     this.Close();
                 }
                 else if (data != null && !string.IsNullOrEmpty(data.message))

@@ -35,11 +35,17 @@ namespace App.Views
             }
             else
             {
-                ownerWindow.IsVisibleChanged += delegate
+                DependencyPropertyChangedEventHandler showWithOwner = null;
+                showWithOwner = delegate (object sender, DependencyPropertyChangedEventArgs e)
                 {
-                    Owner = ownerWindow;
-                    Show();
+                    if ((bool)e.NewValue)
+                    {
+                        ownerWindow.IsVisibleChanged -= showWithOwner;
+                        Owner = ownerWindow;
+                        Show();
+                    }
                 };
+                ownerWindow.IsVisibleChanged += showWithOwner;
             }
         }
 
@@ -66,11 +72,17 @@ namespace App.Views
             }
             else
             {
-                ownerWindow.IsVisibleChanged += delegate
+                DependencyPropertyChangedEventHandler showWithOwner = null;
+                showWithOwner = delegate (object sender, DependencyPropertyChangedEventArgs e)
                 {
-                    Owner = ownerWindow;
-                    Show();
+                    if ((bool)e.NewValue)
+                    {
+                        ownerWindow.IsVisibleChanged -= showWithOwner;
+                        Owner = ownerWindow;
+                        Show();
+                    }
                 };
+                ownerWindow.IsVisibleChanged += showWithOwner;
             }
         }
 

@@ -56,7 +56,7 @@ namespace App.Views
             if (phoneNumber.Length == 0) { return false; }
             if (phoneNumber.Length != 11)
                 return false;
-            return Regex.IsMatch(phoneNumber, "^1[3578][0-9]{9}$");
+            return Regex.IsMatch(phoneNumber, "^1[3-9][0-9]{9}$");
         }
 
         private void OnGetCodeClick(object sender, RoutedEventArgs e)
@@ -127,6 +127,8 @@ namespace App.Views
                     if (data != null && data.success)
                     {
                         MessageDialog.Show(MessageKind.Information, "绑定成功", null);
+                        _timer.Stop();
+                        publicSaveClass.TwoInputPhoneNumberIsOpen = false;
                         this.Close();
                     }
                     else if (data != null && !string.IsNullOrEmpty(data.message))

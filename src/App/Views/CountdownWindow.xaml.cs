@@ -23,7 +23,7 @@ namespace App.Views
 
         private int countdown = 3;
 
-        public static bool SkipCountdown = false;
+        public bool SkipCountdown = false;
 
         public CountdownWindow(string url, bool skipCountdown)
         {

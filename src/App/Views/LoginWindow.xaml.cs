@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Animation;
@@ -37,7 +39,15 @@ namespace App.Views
             bool signedOut = RegistryHelper.GetRegistryValue(RegistryType.CURRENT_USER, RegistryHelper.UserKey, "SignedOut").ToBool();
             if (autoLogin && !signedOut && password != null && UserNameBox.Text != string.Empty)
             {
-                PasswordBox.Password = password.ToString();
+                try
+                {
+                    PasswordBox.Password = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(password.ToString()), null, DataProtectionScope.CurrentUser));
+                }
+                catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+                {
+                    // kept in plain text before it was protected; the sign-in stores it protected
+                    PasswordBox.Password = password.ToString();
+                }
                 SignIn();
             }
         }

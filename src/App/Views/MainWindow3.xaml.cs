@@ -99,7 +99,7 @@ namespace App.Views
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName,
                   ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                 //跳转登录
-                string CurrentAppPath = Environment.CurrentDirectory + StringDecoder.Decode(-2010408134);
+                string CurrentAppPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\') + StringDecoder.Decode(-2010408134);
                 Process.Start(CurrentAppPath);
                 Process.GetCurrentProcess().Kill();
             }

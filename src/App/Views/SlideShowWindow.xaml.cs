@@ -25,6 +25,7 @@ namespace App.Views
             _lastMouseActionTimer.AutoReset = true;
             System.Threading.Thread.Sleep(1000);
             _lastMouseActionTimer.Start();
+            Closed += delegate { _lastMouseActionTimer.Dispose(); };
         }
 
         private void AppCloseBtn_Click(object sender, RoutedEventArgs e)

@@ -99,6 +99,7 @@ namespace App.Views
 
         private void DownLoadCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            ((WebClient)sender).Dispose();
 
             if (e.UserState != null || e.Error != null || e.Cancelled)
             {
