@@ -333,7 +333,7 @@ namespace App.Views
                     context.Task2.id
                 };
                 RenderingResultData result = RenderingRepository.restartFailedFrames(ids, publicSaveClass.platform);
-                if (result != null)
+                if (result != null && result.code == 200)
                 {
                     if (!publicSaveClass.taskIds.Contains(context.Task2.id))
                     {
