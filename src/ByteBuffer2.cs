@@ -523,6 +523,6 @@ internal sealed class ByteBuffer2 : IDisposable
             position = length;
             throw new Exception();
         }
-        return (int)buffer[num2 - 1] | ((int)buffer[num2 - 3] << 8) | ((int)buffer[num2 - 2] << 24) | ((int)buffer[num2 - 4] << 16);
+        return (int)buffer[num2 - 1] | ((int)buffer[num2 - 3] << 16) | ((int)buffer[num2 - 2] << 8) | ((int)buffer[num2 - 4] << 24);
     }
 }

@@ -21,11 +21,16 @@ public static  class NetworkHelper
         try
         {
             WebRequest request = WebRequest.Create(StringDecoder.Decode(-2010407707));    //访问指定的网页
-            Stream stream = request.GetResponse().GetResponseStream();    //取到网页流
-            var sr = new StreamReader(stream, Encoding.Default);
+            using Stream stream = request.GetResponse().GetResponseStream();    //取到网页流
+            using var sr = new StreamReader(stream, Encoding.Default);
             webCode = sr.ReadToEnd();    //读取网页源文件
             
-            versionIndex = webCode.IndexOf(StringDecoder.Decode(-2010407793)) + 9;    //获取版本号在源文件中的位置
+            versionIndex = webCode.IndexOf(StringDecoder.Decode(-2010407793));    //获取版本号在源文件中的位置
+            if (versionIndex < 0)
+            {
+                return version;
+            }
+            versionIndex += 9;
             endIndex = webCode.IndexOf(StringDecoder.Decode(-2010407226), versionIndex);
             version = webCode.Substring(versionIndex, endIndex - versionIndex);
             sr.Close();
@@ -55,6 +60,10 @@ public static  class NetworkHelper
         catch (Exception ex)
         {
             Logger.GetInstance().Log(ipArdress + v + StringDecoder.Decode(-2010407770) + ex.Message);
+        }
+        finally
+        {
+            ping.Dispose();
         }
         if (pingReply != null)
         {

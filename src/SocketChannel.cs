@@ -132,8 +132,11 @@ public sealed class SocketChannel
     {
         try
         {
-            this.clientSocket = this.socket.Accept();
-            this.ReceiveLoop(clientSocket);
+            while (!this.stopped)
+            {
+                this.clientSocket = this.socket.Accept();
+                this.ReceiveLoop(clientSocket);
+            }
         }
         catch (Exception)
         {
@@ -297,6 +300,7 @@ public sealed class SocketChannel
             }
             catch
             {
+                Interlocked.CompareExchange(ref this.socket, null, source);
                 try
                 {
                     source.Shutdown(SocketShutdown.Both);

@@ -46,12 +46,12 @@ public sealed class UpdateChecker2
         Logger.GetInstance().Log(StringDecoder.Decode(-2010408783) + updateUrl);
 
         Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;
-        HttpClient httpClient = new HttpClient();
-        HttpResponseMessage response = await httpClient.GetAsync(updateUrl);
+        using HttpClient httpClient = new HttpClient();
+        using HttpResponseMessage response = await httpClient.GetAsync(updateUrl);
         if (response.IsSuccessStatusCode)
         {
-            Stream contentStream = await response.Content.ReadAsStreamAsync();
-            StreamReader streamReader = new StreamReader(contentStream, Encoding.GetEncoding(StringDecoder.Decode(-2010408632)));
+            using Stream contentStream = await response.Content.ReadAsStreamAsync();
+            using StreamReader streamReader = new StreamReader(contentStream, Encoding.GetEncoding(StringDecoder.Decode(-2010408632)));
             string xmlText = streamReader.ReadToEnd();
             streamReader.Close();
             contentStream.Close();

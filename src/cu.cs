@@ -543,6 +543,19 @@ internal static class TypeComparer
             return false;
         }
 
+        if (first.IsGenericType && !first.IsGenericTypeDefinition && second.IsGenericType && !second.IsGenericTypeDefinition)
+        {
+            Type[] firstArguments = first.GetGenericArguments();
+            Type[] secondArguments = second.GetGenericArguments();
+            for (int i = 0; i < firstArguments.Length && i < secondArguments.Length; i++)
+            {
+                if (!AreTypesEquivalent(firstArguments[i], secondArguments[i]))
+                {
+                    return false;
+                }
+            }
+        }
+
         if (first.IsGenericType && !first.IsGenericTypeDefinition)
         {
             first = first.GetGenericTypeDefinition();

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using BrineNix.ToolBox.Common;
@@ -70,6 +71,73 @@ namespace ToolBox.Tests
                 channel.Stop();
                 again?.Stop();
             }
+        }
+
+        [Fact]
+        public void A_second_plug_in_is_served_after_the_first_one_disconnects()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            BlockingCollection<string> messages = new BlockingCollection<string>();
+            SocketChannel channel = new SocketChannel("127.0.0.1", port);
+            channel.AddMessageReceived(messages.Add);
+            try
+            {
+                Assert.True(channel.StartListening());
+                SendAndClose(port, @"D:\scenes\room.max");
+                Assert.True(messages.TryTake(out string message, 5000));
+                SendAndClose(port, @"D:\scenes\hall.max");
+                Assert.True(messages.TryTake(out message, 5000));
+                Assert.Equal(@"D:\scenes\hall.max", message);
+            }
+            finally
+            {
+                channel.Stop();
+            }
+        }
+
+        [Fact]
+        public void After_the_server_closes_the_connection_the_next_send_connects_again()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            ManualResetEventSlim disconnected = new ManualResetEventSlim();
+            SocketChannel channel = new SocketChannel("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port);
+            channel.AddDisconnected(disconnected.Set);
+            try
+            {
+                Assert.True(channel.Connect());
+                server.AcceptTcpClient().Close();
+                Assert.True(disconnected.Wait(5000));
+                Assert.True(channel.SendToServer("status"));
+                NetworkStream stream = server.AcceptTcpClient().GetStream();
+                stream.ReadTimeout = 5000;
+                byte[] buffer = new byte[6];
+                Assert.Equal(6, stream.Read(buffer, 0, 6));
+                Assert.Equal("status", Encoding.ASCII.GetString(buffer));
+            }
+            finally
+            {
+                channel.Stop();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void A_four_byte_big_endian_integer_is_read_in_big_endian_order()
+        {
+            Type type = typeof(SocketChannel).Assembly.GetType("ByteBuffer2");
+            object buffer = Activator.CreateInstance(type, new object[] { new byte[] { 1, 2, 3, 4 } });
+            Assert.Equal(0x01020304, type.GetMethod("ReadBigEndianInt32", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(buffer, null));
+        }
+
+        [Fact]
+        public void Constructions_of_a_generic_type_with_different_type_arguments_are_not_equivalent()
+        {
+            MethodInfo equivalent = typeof(SocketChannel).Assembly.GetType("TypeComparer").GetMethod("AreTypesEquivalent");
+            Assert.False((bool)equivalent.Invoke(null, new object[] { typeof(List<int>), typeof(List<string>) }));
         }
 
         [Fact]
