@@ -424,7 +424,7 @@ namespace App.Views
                 MessageDialog.Show(MessageKind.Warning, StringDecoder.Decode(-2010394625), null);
                 if (MessageDialog.Confirmed)
                 {
-                    Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408134));
+                    Process.Start(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\') + StringDecoder.Decode(-2010408134));
                 }
             }
             else
