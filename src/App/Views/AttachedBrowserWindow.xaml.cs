@@ -35,17 +35,7 @@ namespace App.Views
             }
             else
             {
-                DependencyPropertyChangedEventHandler showWithOwner = null;
-                showWithOwner = delegate (object sender, DependencyPropertyChangedEventArgs e)
-                {
-                    if ((bool)e.NewValue)
-                    {
-                        ownerWindow.IsVisibleChanged -= showWithOwner;
-                        Owner = ownerWindow;
-                        Show();
-                    }
-                };
-                ownerWindow.IsVisibleChanged += showWithOwner;
+                ShowWhenOwnerVisible(ownerWindow);
             }
         }
 
@@ -72,18 +62,24 @@ namespace App.Views
             }
             else
             {
-                DependencyPropertyChangedEventHandler showWithOwner = null;
-                showWithOwner = delegate (object sender, DependencyPropertyChangedEventArgs e)
-                {
-                    if ((bool)e.NewValue)
-                    {
-                        ownerWindow.IsVisibleChanged -= showWithOwner;
-                        Owner = ownerWindow;
-                        Show();
-                    }
-                };
-                ownerWindow.IsVisibleChanged += showWithOwner;
+                ShowWhenOwnerVisible(ownerWindow);
             }
+        }
+
+        /// <summary>Shows the window over its owner once the owner becomes visible.</summary>
+        private void ShowWhenOwnerVisible(Window ownerWindow)
+        {
+            DependencyPropertyChangedEventHandler showWithOwner = null;
+            showWithOwner = delegate (object sender, DependencyPropertyChangedEventArgs e)
+            {
+                if ((bool)e.NewValue)
+                {
+                    ownerWindow.IsVisibleChanged -= showWithOwner;
+                    Owner = ownerWindow;
+                    Show();
+                }
+            };
+            ownerWindow.IsVisibleChanged += showWithOwner;
         }
 
         /// <summary>

@@ -693,6 +693,15 @@ namespace App.Views
         /// <summary>The drag cursor shown last; the next one set releases it.</summary>
         private Cursor dragCursor;
 
+        /// <summary>Shows the drag cursor made from the thumbnail and releases the one shown before.</summary>
+        private void SetDragCursor(System.Drawing.Bitmap thumbnail)
+        {
+            Cursor previous = dragCursor;
+            dragCursor = CursorHandle.CreateCursor(thumbnail);
+            Mouse.SetCursor(dragCursor);
+            previous?.Dispose();
+        }
+
         private void OnImageGiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
             System.Windows.Controls.Image image = (System.Windows.Controls.Image)sender;
@@ -705,10 +714,7 @@ namespace App.Views
                 using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hse), IntPtr.Zero))
                 using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
                 {
-                    Cursor previous = dragCursor;
-                    dragCursor = CursorHandle.CreateCursor(thumbnail);
-                    Mouse.SetCursor(dragCursor);
-                    previous?.Dispose();
+                    SetDragCursor(thumbnail);
                 }
             }
             e.UseDefaultCursors = false;
@@ -730,10 +736,7 @@ namespace App.Views
                 using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hsk), IntPtr.Zero))
                 using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
                 {
-                    Cursor previous = dragCursor;
-                    dragCursor = CursorHandle.CreateCursor(thumbnail);
-                    Mouse.SetCursor(dragCursor);
-                    previous?.Dispose();
+                    SetDragCursor(thumbnail);
                 }
             }
             e.UseDefaultCursors = false;
