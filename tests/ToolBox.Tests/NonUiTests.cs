@@ -27,10 +27,7 @@ namespace ToolBox.Tests
         [Fact]
         public void The_plug_in_path_reaches_the_callback_and_after_a_disconnect_the_channel_listens_again()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ServerFixture.FreePort();
             BlockingCollection<string> messages = new BlockingCollection<string>();
             ManualResetEventSlim disconnected = new ManualResetEventSlim();
             int disconnects = 0;
@@ -76,10 +73,7 @@ namespace ToolBox.Tests
         [Fact]
         public void A_second_plug_in_is_served_after_the_first_one_disconnects()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ServerFixture.FreePort();
             BlockingCollection<string> messages = new BlockingCollection<string>();
             SocketChannel channel = new SocketChannel("127.0.0.1", port);
             channel.AddMessageReceived(messages.Add);

@@ -12,13 +12,20 @@ namespace ToolBox.Tests
     {
         public ServerFixture()
         {
+            int port = FreePort();
+            Server = new ToolBoxServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"));
+            Server.Start(port);
+            ApiClient.BaseAddress = Server.BaseAddress + "/api";
+        }
+
+        /// <summary>A loopback port that nothing listens on.</summary>
+        public static int FreePort()
+        {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Server = new ToolBoxServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"));
-            Server.Start(port);
-            ApiClient.BaseAddress = Server.BaseAddress + "/api";
+            return port;
         }
 
         public ToolBoxServer.Server Server { get; }
