@@ -5,7 +5,7 @@ using System.Windows.Input;
 namespace App.Views
 {
     /// <summary>
-    /// Interaction logic for ErrorMessageWindow.xaml
+    /// Interaction logic for CopyTextWindow.xaml
     /// </summary>
     public sealed partial class CopyTextWindow : Window
     {

@@ -12,7 +12,7 @@ using System.Text.RegularExpressions;
 namespace App.Views
 {
     /// <summary>
-    /// BindingNewPhoneNumberWindow.xaml 的交互逻辑
+    /// PhoneVerificationWindow.xaml 的交互逻辑
     /// </summary>
     public sealed partial class PhoneVerificationWindow : Window
     {

@@ -12,7 +12,7 @@ using BrineNix.ToolBox.Model.Entity;
 namespace App.Views
 {
     /// <summary>
-    /// AddMobile.xaml 的交互逻辑
+    /// BindPhoneWindow.xaml 的交互逻辑
     /// </summary>
     public sealed partial class BindPhoneWindow : Window
     {

@@ -9,7 +9,7 @@ using System.Windows;
 namespace App.Views
 {
     /// <summary>
-    /// Interaction logic for App.xaml
+    /// Interaction logic for StartupApplication.xaml
     /// </summary>
     public sealed partial class StartupApplication : Application
     {
