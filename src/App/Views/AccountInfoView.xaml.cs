@@ -25,9 +25,9 @@ namespace App.Views
         /// <summary>
         /// 设置所属窗口
         /// </summary>
-        public void SetOwner(MainWindow4 A)
+        public void SetOwner(MainWindow4 window)
         {
-            owner = A;
+            owner = window;
         }
 
         #region  复制我的ID
@@ -50,7 +50,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Individuation6Btn_Click(object sender, RoutedEventArgs e)
+        private void IndividuationBtn_Click(object sender, RoutedEventArgs e)
         {
             string strURL = string.Format(StringDecoder.Decode(-2010409314), AppState.GetCurrentUser().SSOToken);
             System.Diagnostics.Process.Start(strURL);

@@ -50,8 +50,8 @@ namespace App.Views
             BrineNix.ToolBox.Model.Entity.publicSaveClass.InputPhoneNumberIsOpen = false;
             if (!BrineNix.ToolBox.Model.Entity.publicSaveClass.TwoInputPhoneNumberIsOpen)
             {
-                PhoneVerificationWindow tt = new PhoneVerificationWindow();
-                tt.Show();
+                PhoneVerificationWindow phoneWindow = new PhoneVerificationWindow();
+                phoneWindow.Show();
             }
             this.Close();   
         }
@@ -163,8 +163,8 @@ namespace App.Views
             BrineNix.ToolBox.Model.Entity.publicSaveClass.InputPhoneNumberIsOpen = false;
             if (!BrineNix.ToolBox.Model.Entity.publicSaveClass.TwoInputPhoneNumberIsOpen)
             {
-                PhoneVerificationWindow tt = new PhoneVerificationWindow();
-                tt.Show();
+                PhoneVerificationWindow phoneWindow = new PhoneVerificationWindow();
+                phoneWindow.Show();
             }
             this.Close(); 
         }

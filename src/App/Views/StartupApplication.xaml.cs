@@ -14,7 +14,7 @@ namespace App.Views
     public sealed partial class StartupApplication : Application
     {
 
-        LoginWindow MainWindowPage = null;
+        LoginWindow loginWindow = null;
 
         #region 字段
         private LierdaCracker lierdaCracker = new LierdaCracker();
@@ -117,16 +117,16 @@ namespace App.Views
                 new SlideShowWindow().Show();
 
             }
-            string envayer = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, AppState.appDataPath);
+            string environment = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, AppState.appDataPath);
 
-            if (envayer == string.Empty)
+            if (environment == string.Empty)
             {
-                envayer = "other";
+                environment = "other";
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", AppState.appDataPath);
 
             }
 
-            if (envayer=="other")
+            if (environment=="other")
             {
                 ThemeManager.SetThemeName(StringDecoder.Decode(-2010409888));
             }
@@ -185,13 +185,13 @@ namespace App.Views
                     return;
                 }
 
-                MainWindowPage = new LoginWindow();
-                MainWindowPage.Show();
+                loginWindow = new LoginWindow();
+                loginWindow.Show();
 
-                string pendingUrl = string.Empty;
+                string latestVersion = string.Empty;
                 if (await UpdateChecker2.InvokeAsync(string.Empty))
                 {
-                    pendingUrl = UpdateChecker2.LatestVersion;
+                    latestVersion = UpdateChecker2.LatestVersion;
                     UpdateChecker2.Invoke();
                     this.StartWithSwitchConfig();
                 }
@@ -245,13 +245,13 @@ namespace App.Views
         /// </summary>
         private void StartApp()
         {
-            MainWindowPage.OnLoaded();
-            MainWindowPage.Topmost = true;
-            MainWindowPage.ShowActivated = true;
-            MainWindowPage.Show();
-            MainWindowPage.Activate();
-            MainWindowPage.Focus();
-            MainWindowPage.PlayLoginAnimation();
+            loginWindow.OnLoaded();
+            loginWindow.Topmost = true;
+            loginWindow.ShowActivated = true;
+            loginWindow.Show();
+            loginWindow.Activate();
+            loginWindow.Focus();
+            loginWindow.PlayLoginAnimation();
         }
 
 
