@@ -34,14 +34,14 @@ namespace App.Views
             {
                 CountLabel.Visibility = Visibility.Visible;
                 CountText.Visibility = Visibility.Visible;
-                RetryButton.Visibility = Visibility.Collapsed;
+                HideButton.Visibility = Visibility.Collapsed;
                 CloseButton.Visibility = Visibility.Collapsed;
             }
             else
             {
                 CountLabel.Visibility = Visibility.Collapsed;
                 CountText.Visibility = Visibility.Collapsed;
-                RetryButton.Visibility = Visibility.Visible;
+                HideButton.Visibility = Visibility.Visible;
                 CloseButton.Visibility = Visibility.Visible;
             }
             closeTimer.Tick += new EventHandler(OnCloseTimerTick);
@@ -135,7 +135,7 @@ namespace App.Views
         {
             CountLabel.Visibility = Visibility.Collapsed;
             CountText.Visibility = Visibility.Collapsed;
-            RetryButton.Visibility = Visibility.Collapsed;
+            HideButton.Visibility = Visibility.Collapsed;
             CloseButton.Visibility = Visibility.Visible;
         }
 

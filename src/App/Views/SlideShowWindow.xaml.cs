@@ -33,7 +33,7 @@ namespace App.Views
             this.Close();
         }
 
-        private void p_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void Dot_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Rectangle rec = sender as Rectangle;
             ChangeImages(rec.Tag.ToString());
@@ -64,35 +64,35 @@ namespace App.Views
             var tempRec = new Rectangle();
             if (namemark == "0")
             {
-                tempRec = FirstSlide;
-                IndicatorOne.Opacity = 1;
-                IndicatorTwo.Opacity = 0;
-                IndicatorThree.Opacity = 0;
-                IndicatorFour.Opacity = 0;
+                tempRec = DotOne;
+                SlideOne.Opacity = 1;
+                SlideTwo.Opacity = 0;
+                SlideThree.Opacity = 0;
+                SlideFour.Opacity = 0;
             }
             else if (namemark == "1")
             {
-                tempRec = SecondSlide;
-                IndicatorOne.Opacity = 0;
-                IndicatorTwo.Opacity = 1;
-                IndicatorThree.Opacity = 0;
-                IndicatorFour.Opacity = 0;
+                tempRec = DotTwo;
+                SlideOne.Opacity = 0;
+                SlideTwo.Opacity = 1;
+                SlideThree.Opacity = 0;
+                SlideFour.Opacity = 0;
             }
             else if (namemark == "2")
             {
-                tempRec = ThirdSlide;
-                IndicatorOne.Opacity = 0;
-                IndicatorTwo.Opacity = 0;
-                IndicatorThree.Opacity = 1;
-                IndicatorFour.Opacity = 0;
+                tempRec = DotThree;
+                SlideOne.Opacity = 0;
+                SlideTwo.Opacity = 0;
+                SlideThree.Opacity = 1;
+                SlideFour.Opacity = 0;
             }
             else if (namemark == "3")
             {
-                tempRec = FourthSlide;
-                IndicatorOne.Opacity = 0;
-                IndicatorTwo.Opacity = 0;
-                IndicatorThree.Opacity = 0;
-                IndicatorFour.Opacity = 1;
+                tempRec = DotFour;
+                SlideOne.Opacity = 0;
+                SlideTwo.Opacity = 0;
+                SlideThree.Opacity = 0;
+                SlideFour.Opacity = 1;
             }
             tempRec.Opacity = 0.8;
             _lastSelectedRecPic = tempRec;
