@@ -118,7 +118,7 @@ namespace App.Views
             }
 
             double total = Convert.ToDouble(TotalText.Text);
-            double saved = Convert.ToDouble(RemainingText.Text);
+            double saved = Convert.ToDouble(SavedText.Text);
             if (saved >= total)
             {
                 MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010386334), StringDecoder.Decode(-2010409853));
@@ -156,7 +156,7 @@ namespace App.Views
             RecalculateTotals(StringDecoder.Decode(-2010391479));
         }
 
-        private void RecalculateTotals(string remainingWhenNoneSelected)
+        private void RecalculateTotals(string savedWhenNoneSelected)
         {
             if (selectedCoupons.Count > 0 && allCoupons.Count > 0)
             {
@@ -188,13 +188,13 @@ namespace App.Views
                     PayableText.Text = payable.ToString(StringDecoder.Decode(-2010391479));
                     FinalText.Text = payable.ToString(StringDecoder.Decode(-2010391479));
                 }
-                RemainingText.Text = (Convert.ToDouble(TotalText.Text) - Convert.ToDouble(PayableText.Text)).ToString();
+                SavedText.Text = (Convert.ToDouble(TotalText.Text) - Convert.ToDouble(PayableText.Text)).ToString();
             }
             else
             {
                 PayableText.Text = TotalText.Text;
                 FinalText.Text = TotalText.Text;
-                RemainingText.Text = remainingWhenNoneSelected;
+                SavedText.Text = savedWhenNoneSelected;
                 SelectedCountText.Text = StringDecoder.Decode(-2010401152);
             }
         }

@@ -33,7 +33,7 @@ namespace App.Views
         /// <summary>
         /// 上次输入的内容
         /// </summary>
-        string StrFileName = string.Empty;
+        string lastDescription = string.Empty;
 
         #endregion
 
@@ -66,7 +66,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private async void CloseBtn_Click(object sender, RoutedEventArgs e)
+        private async void SubmitBtn_Click(object sender, RoutedEventArgs e)
         {
             string strTxt = DescriptionTextBox.Text;
             if (string.IsNullOrWhiteSpace(strTxt))
@@ -129,16 +129,16 @@ namespace App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ilayout_TextChanged(object sender, TextChangedEventArgs e)
+        private void DescriptionTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             string strMap = DescriptionTextBox.Text;
             if (strMap.Length > 150)
             {
-                DescriptionTextBox.Text = StrFileName;
+                DescriptionTextBox.Text = lastDescription;
             }
             else
             {
-                StrFileName = strMap;
+                lastDescription = strMap;
             }
         }
         #endregion
@@ -147,7 +147,7 @@ namespace App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void odbrother_lMouseDown(object sender, MouseButtonEventArgs e)
+        private void TitleBar_MouseDown(object sender, MouseButtonEventArgs e)
         {
             this.DragMove();
         }
