@@ -46,7 +46,7 @@ namespace App.Views
             this.zipInstallUnZipTmpPath = Environment.CurrentDirectory + "\\" + UpdateProgressWindow.product_nme + "\\" + UpdateProgressWindow.product_nme + "_temp" + "\\" + UpdateProgressWindow.product_nme;
             this.InitializeComponent();
             this.m_downLoadUrl =System.Configuration.ConfigurationManager.AppSettings["GetToolBoxDownUrl"];
-            LoadSettings();
+            DownloadPackage();
 
         }
 
@@ -58,7 +58,7 @@ namespace App.Views
         /// <summary>
         /// 下载文件
         /// </summary>
-        public void LoadSettings()
+        public void DownloadPackage()
         {
             BeginUpdate();
         }
@@ -113,7 +113,7 @@ namespace App.Views
             else
             {
                 //加载zip包
-                CancelUpdate();
+                LoadZipPackage();
             }
             
         }
@@ -122,7 +122,7 @@ namespace App.Views
         /// <summary>
         /// Loads the zip package.
         /// </summary>
-        public void CancelUpdate()
+        public void LoadZipPackage()
         {
             try
             {
@@ -135,7 +135,7 @@ namespace App.Views
                 System.Threading.Thread.Sleep(100);
 
                 //Open installation pack update window
-                bool isUpdate = this.IsUpdateRequired();
+                bool isUpdate = this.OpenUpdateWindow();
 
                 if (isUpdate)
                 {
@@ -156,7 +156,7 @@ namespace App.Views
         /// Opens the update window.
         /// </summary>
         /// <returns>Whether an update is required.</returns>
-        public bool IsUpdateRequired()
+        public bool OpenUpdateWindow()
         {
             try
             {
@@ -178,9 +178,9 @@ namespace App.Views
         #endregion
         #endregion
 
-        private void ReloadSettings()
+        private void RedownloadPackage()
         {
-            this.LoadSettings();
+            this.DownloadPackage();
         }
        
     }
