@@ -31,11 +31,11 @@ namespace App.Views
 
         private static void OnIsActiveChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var progressBar = d as ActiveStateControl;
-            if (progressBar == null)
+            var control = d as ActiveStateControl;
+            if (control == null)
             { return; }
 
-            progressBar.UpdateState();
+            control.UpdateState();
         }
 
 
