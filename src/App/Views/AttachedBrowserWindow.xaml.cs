@@ -117,9 +117,7 @@ namespace App.Views
         /// </summary>
         public System.Windows.Forms.WebBrowser GetBrowser()
         {
-            var browser = Browser;
-
-            return browser;
+            return Browser;
         }
 
         /// <summary>
@@ -152,7 +150,7 @@ namespace App.Views
                 var origin = attachedElement.TranslatePoint(new Point(), Owner);
                 var size = new Point(attachedElement.ActualWidth, attachedElement.ActualHeight);
                 var ownerSource = (HwndSource) PresentationSource.FromVisual(Owner);
-                var target = (CompositionTarget) ownerSource.CompositionTarget;
+                var target = ownerSource.CompositionTarget;
                 var transform = target.TransformToDevice;
                 origin = transform.Transform(origin);
                 transform = target.TransformToDevice;

@@ -64,7 +64,7 @@ namespace App.Views
             {
                 if (SkipCountdown)
                 {
-                    this.Dispatcher.BeginInvoke(new Action(ShowCloseButton), new object[0]);
+                    this.Dispatcher.BeginInvoke(new Action(ShowCloseButton));
                 }
             }
             catch (Exception)
@@ -77,7 +77,7 @@ namespace App.Views
             if (SkipCountdown)
             {
                 countdown--;
-                this.Dispatcher.BeginInvoke(new Action(UpdateCountText), new object[0]);
+                this.Dispatcher.BeginInvoke(new Action(UpdateCountText));
                 if (countdown == 0)
                 {
                     countTimer.Stop();

@@ -21,8 +21,7 @@ namespace App.Views
 
 		public List<FileDetails> Files()
 		{
-            List<FileDetails> result = this.files;
-			return result;
+			return this.files;
 		}
 
 		public void Files(List<FileDetails> value)
@@ -42,8 +41,7 @@ namespace App.Views
 
 		private void OnHeaderMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
-			bool small = e.LeftButton != MouseButtonState.Pressed;
-			if (!small)
+			if (e.LeftButton == MouseButtonState.Pressed)
 			{
 				try
 				{
@@ -114,7 +112,7 @@ namespace App.Views
 				this.FilesGrid.ItemsSource = this.Files();
 				this.FilesGrid.UpdateLayout();
 				checkBox = this.FindChild<CheckBox>(this.FilesGrid, (CheckBox d) => d.Name == StringDecoder.Decode(-2010413482));
-				checkBox.IsChecked = new bool?(true);
+				checkBox.IsChecked = true;
 			}
 		}
 
@@ -122,7 +120,7 @@ namespace App.Views
 		{
 			base.Close();
 			List<FileDetails> source = this.Files();
-			List<FileDetails> list = (from FileDetails d in source
+			List<FileDetails> list = (from d in source
 			where d.IsSelected
 			select d).ToList<FileDetails>();
 			EventHandler<FileDetailsEventArgs> handler = FileSelectionWindow.SelectionCompleted;
@@ -136,7 +134,7 @@ namespace App.Views
 		private void OnGridMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			List<FileDetails> source = this.Files();
-			int count = (from FileDetails d in source
+			int count = (from d in source
 			where d.IsSelected
 			select d).ToList<FileDetails>().Count;
 			CheckBox checkBox;
@@ -144,12 +142,12 @@ namespace App.Views
 			if (flag)
 			{
                 checkBox = this.FindChild<CheckBox>(this.FilesGrid, (CheckBox d) => d.Name == StringDecoder.Decode(-2010413482));
-				checkBox.IsChecked = new bool?(false);
+				checkBox.IsChecked = false;
 			}
 			else
 			{
                 checkBox = this.FindChild<CheckBox>(this.FilesGrid, (CheckBox d) => d.Name == StringDecoder.Decode(-2010413482));
-				checkBox.IsChecked = new bool?(true);
+				checkBox.IsChecked = true;
 			}
 		}
 

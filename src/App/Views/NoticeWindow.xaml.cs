@@ -12,8 +12,7 @@ namespace App.Views
 		private void OnConfirmClick(object sender, RoutedEventArgs e)
 		{
 			MessageDialog.Show(MessageKind.Question, base.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
-			bool small = !MessageDialog.Confirmed;
-			if (small)
+			if (!MessageDialog.Confirmed)
 			{
 				IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010408962), StringDecoder.Decode(-2010409805), AppState.appDataPath);
 			}

@@ -167,7 +167,7 @@ namespace App.Views
 		if (time == 0)
 		{
             ResendButton.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#4AA3DF"));
-            ResendButton.Content = string.Format("获取验证码", new object[0]);
+            ResendButton.Content = string.Format("获取验证码");
             ResendButton.IsEnabled = true;
             _timer.Stop();
 		}

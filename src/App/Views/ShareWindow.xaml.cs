@@ -22,8 +22,7 @@ namespace App.Views
 
 		public string GetShareUrl()
 		{
-			string result = this.shareUrl;
-			return result;
+			return this.shareUrl;
 		}
 
 		public void SetShareUrl(string value)
@@ -35,8 +34,7 @@ namespace App.Views
 		{
 			get
 			{
-				string result = this.title;
-				return result;
+				return this.title;
 			}
 			set
 			{
@@ -46,8 +44,7 @@ namespace App.Views
 
 		public string GetShareText()
 		{
-			string result = this.shareText;
-			return result;
+			return this.shareText;
 		}
 
 		public void SetShareText(string value)
