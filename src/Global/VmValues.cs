@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-// Base types of the obfuscator's virtual-machine runtime (cu.cs, cl.Item.cs, ArrayItem2.cs, TextItem.cs,
-// ValueRecord.cs): only what those files call. Nothing in the app uses that runtime.
+// Base types of the virtual machine's value runtime (KeyTable.cs, Int16Item.cs, ArrayItem.cs, TextItem.cs,
+// ValueRecord.cs). Nothing in the app uses that runtime.
 
 /// <summary>A value of the virtual machine with a tag; the type code tells the value classes apart.</summary>
 internal abstract class ValueBase
@@ -36,9 +36,9 @@ internal sealed class ByteValue : ValueBase { public override int TypeCode => 9;
 
 internal sealed class PointerValue : ValueBase { public override int TypeCode => 10; public IntPtr GetPointer() => (IntPtr)Value; }
 
-internal sealed class DoubleValue : ValueBase { public override int TypeCode => 11; public new float Value() => (float)base.Value; }
+internal sealed class SingleValue : ValueBase { public override int TypeCode => 11; public new float Value() => (float)base.Value; }
 
-internal sealed class CodeNode : ValueBase { public override int TypeCode => 12; public uint GetValue() => (uint)Value; }
+internal sealed class UInt32Value : ValueBase { public override int TypeCode => 12; public uint GetValue() => (uint)Value; }
 
 internal sealed class ObjectValue : ValueBase { public override int TypeCode => 13; public new object Value() => base.Value; }
 
@@ -48,7 +48,7 @@ internal sealed class LongValue : ValueBase { public override int TypeCode => 17
 
 internal sealed class UShortValue : ValueBase { public override int TypeCode => 18; public new ushort Value() => (ushort)base.Value; }
 
-internal sealed class FlagNode : ValueBase { public override int TypeCode => 20; public sbyte GetValue() => (sbyte)Value; }
+internal sealed class SByteValue : ValueBase { public override int TypeCode => 20; public sbyte GetValue() => (sbyte)Value; }
 
 internal sealed class BooleanValue : ValueBase { public override int TypeCode => 21; public bool GetValue() => (bool)Value; }
 

@@ -122,7 +122,7 @@ namespace ToolBox.Tests
         [Fact]
         public void A_four_byte_big_endian_integer_is_read_in_big_endian_order()
         {
-            Type type = typeof(SocketChannel).Assembly.GetType("ByteBuffer2");
+            Type type = typeof(SocketChannel).Assembly.GetType("ByteBuffer");
             object buffer = Activator.CreateInstance(type, new object[] { new byte[] { 1, 2, 3, 4 } });
             Assert.Equal(0x01020304, type.GetMethod("ReadBigEndianInt32", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(buffer, null));
         }

@@ -442,7 +442,7 @@ internal sealed partial class KeyTable
         KeySlot098 = new KeyedInt(-1480031899, 11);
     }
 
-    public bool Dirty2
+    public bool Dirty
     {
         get { return dirty; }
         set { dirty = value; }

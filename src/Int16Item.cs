@@ -89,7 +89,7 @@ internal sealed class Int16Item : ValueBase
                 SetValue((short)((ByteValue)source).Number());
                 break;
             case 20:
-                SetValue((short)((FlagNode)source).GetValue());
+                SetValue((short)((SByteValue)source).GetValue());
                 break;
             case 24:
                 SetValue(((Int16Item)source).GetValue());
@@ -107,13 +107,13 @@ internal sealed class Int16Item : ValueBase
                 SetValue((short)((UShortValue)source).Value());
                 break;
             case 12:
-                SetValue((short)((CodeNode)source).GetValue());
+                SetValue((short)((UInt32Value)source).GetValue());
                 break;
             case 8:
                 SetValue((short)((UInt64Value)source).Number());
                 break;
             case 11:
-                SetValue((short)((DoubleValue)source).Value());
+                SetValue((short)((SingleValue)source).Value());
                 break;
             case 23:
                 SetValue((short)((DoubleItem)source).GetValue());

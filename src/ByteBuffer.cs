@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 #pragma warning disable CS0219
 #pragma warning disable CS0649
 
-internal sealed class ByteBuffer2 : IDisposable
+internal sealed class ByteBuffer : IDisposable
 {
 #pragma warning disable CS1591
 
@@ -26,11 +26,11 @@ internal sealed class ByteBuffer2 : IDisposable
     private bool disposed;
 #pragma warning restore CS1591
 
-    public ByteBuffer2() : this(0)
+    public ByteBuffer() : this(0)
     {
     }
 
-    public ByteBuffer2(int initialCapacity)
+    public ByteBuffer(int initialCapacity)
     {
         if (initialCapacity < 0)
         {
@@ -44,11 +44,11 @@ internal sealed class ByteBuffer2 : IDisposable
         isOpen = true;
     }
 
-    public ByteBuffer2(byte[] data) : this(data, true)
+    public ByteBuffer(byte[] data) : this(data, true)
     {
     }
 
-    public ByteBuffer2(byte[] data, bool canWrite)
+    public ByteBuffer(byte[] data, bool canWrite)
     {
         if (data == null)
         {
@@ -61,11 +61,11 @@ internal sealed class ByteBuffer2 : IDisposable
         isOpen = true;
     }
 
-    public ByteBuffer2(byte[] data, int index, int count) : this(data, index, count, true)
+    public ByteBuffer(byte[] data, int index, int count) : this(data, index, count, true)
     {
     }
 
-    public ByteBuffer2(byte[] data, int index, int count, bool canWrite)
+    public ByteBuffer(byte[] data, int index, int count, bool canWrite)
     {
         if (data == null)
         {

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// 数组值
 /// </summary>
-internal sealed class ArrayItem2 : ValueBase
+internal sealed class ArrayItem : ValueBase
 {
     private Array items;
 }
