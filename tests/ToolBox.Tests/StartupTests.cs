@@ -56,12 +56,12 @@ namespace ToolBox.Tests
             try
             {
                 fixture.Server.State.updateVersion = "1.0.0.0";
-                Assert.False(await UpdateChecker2.InvokeAsync(string.Empty));
-                Assert.Equal("1.0.0.0", UpdateChecker2.LatestVersion);
+                Assert.False(await UpdateChecker.InvokeAsync(string.Empty));
+                Assert.Equal("1.0.0.0", UpdateChecker.LatestVersion);
 
                 fixture.Server.State.updateVersion = "1.2.0.0";
-                Assert.True(await UpdateChecker2.InvokeAsync(string.Empty));
-                Assert.Equal("1.2.0.0", UpdateChecker2.LatestVersion);
+                Assert.True(await UpdateChecker.InvokeAsync(string.Empty));
+                Assert.Equal("1.2.0.0", UpdateChecker.LatestVersion);
                 Assert.Equal("true", IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, AppState.appDataPath));
             }
             finally
@@ -79,12 +79,12 @@ namespace ToolBox.Tests
             try
             {
                 new WebClient().DownloadFile(fixture.Server.BaseAddress + "/download/ToolBox.zip", Path.Combine(folder, "ToolBox.zip"));
-                Assert.False(UpdateChecker2.IsLatestUnpacked());
+                Assert.False(UpdateChecker.IsLatestUnpacked());
 
-                UpdateChecker2.UnpackPackage(Path.Combine(folder, "ToolBox.zip"));
+                UpdateChecker.UnpackPackage(Path.Combine(folder, "ToolBox.zip"));
 
-                Assert.False(await UpdateChecker2.InvokeAsync(string.Empty));
-                Assert.True(UpdateChecker2.IsLatestUnpacked());
+                Assert.False(await UpdateChecker.InvokeAsync(string.Empty));
+                Assert.True(UpdateChecker.IsLatestUnpacked());
             }
             finally
             {

@@ -227,7 +227,7 @@ namespace App.Views
         /// <summary>
         /// One named event of the update that the server pushes on the event stream (RunUpdateStep): Argument is
         /// the address of a file of the new version, which goes to the update folder (CurrentDirectory\ToolBox, where
-        /// UpdateChecker2 looks); a text is shown in the window. A failed step makes the update fail.
+        /// UpdateChecker looks); a text is shown in the window. A failed step makes the update fail.
         /// </summary>
         private sealed class UpdateContext
         {
@@ -260,7 +260,7 @@ namespace App.Views
             {
                 try
                 {
-                    UpdateChecker2.UnpackPackage(Download());
+                    UpdateChecker.UnpackPackage(Download());
                 }
                 catch (Exception ex)
                 {

@@ -131,7 +131,7 @@ namespace App.Views
                 day.Tick += new EventHandler(OnRefreshTick);
                 day.Interval = new TimeSpan(0, 0, num);
                 day.Start();
-                UpdateChecker2 checker = new UpdateChecker2();
+                UpdateChecker checker = new UpdateChecker();
                 checker.NotifyStarted();
                 clickTimer.Tick += new EventHandler(OnDelayedInitTick);
                 clickTimer.Interval = new TimeSpan(0, 0, 5);
@@ -225,7 +225,7 @@ namespace App.Views
 
         private void OnNetworkCheckTick(object sender, EventArgs e)
         {
-            bool flag = NetworkHelper2.huq();
+            bool flag = NetworkState.IsAvailable();
             if (flag)
             {
                 bool flag2 = isFirstRun || dbb;

@@ -189,10 +189,10 @@ namespace App.Views
                 MainWindowPage.Show();
 
                 string pendingUrl = string.Empty;
-                if (await UpdateChecker2.InvokeAsync(string.Empty))
+                if (await UpdateChecker.InvokeAsync(string.Empty))
                 {
-                    pendingUrl = UpdateChecker2.LatestVersion;
-                    UpdateChecker2.Invoke();
+                    pendingUrl = UpdateChecker.LatestVersion;
+                    UpdateChecker.Invoke();
                     this.StartWithSwitchConfig();
                 }
                 else

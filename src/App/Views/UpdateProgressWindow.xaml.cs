@@ -161,8 +161,8 @@ namespace App.Views
             try
             {
                 bool flag = false;
-                UpdateChecker2.UnpackPackage(this.m_localSoftwareSavePath, this.zipInstallUnZipPath, this.zipInstallUnZipTmpPath);
-                if (UpdateChecker2.IsLatestUnpacked())
+                UpdateChecker.UnpackPackage(this.m_localSoftwareSavePath, this.zipInstallUnZipPath, this.zipInstallUnZipTmpPath);
+                if (UpdateChecker.IsLatestUnpacked())
                 {
                     System.Diagnostics.Process.Start(Environment.CurrentDirectory + StringDecoder.Decode(-2010408158));
                     flag = true;

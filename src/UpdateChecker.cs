@@ -12,7 +12,7 @@ using ICSharpCode.SharpZipLib.Zip;
 /// <summary>
 /// 检查更新
 /// </summary>
-public sealed class UpdateChecker2
+public sealed class UpdateChecker
 {
     #region 公开属性
 

@@ -2,10 +2,10 @@ using System.Net.NetworkInformation;
 
 namespace BrineNix.ToolBox.Common
 {
-    public static class NetworkHelper2
+    public static class NetworkState
     {
         /// <summary>Whether any network connection is up.</summary>
-        public static bool huq()
+        public static bool IsAvailable()
         {
             return NetworkInterface.GetIsNetworkAvailable();
         }
