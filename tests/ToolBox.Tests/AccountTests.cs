@@ -43,7 +43,7 @@ namespace ToolBox.Tests
         public void The_waiting_coupon_is_received_once_and_then_listed_with_the_others()
         {
             string userId = SignIn("demo", "demo123").ID.ToString();
-            CouponData<List<CouponDetail1>> before = RenderingRepository.GetUserRolls(userId);
+            CouponData<List<UserCoupon>> before = RenderingRepository.GetUserRolls(userId);
             Assert.True(before.success);
             Assert.Equal(new long[] { 1, 2 }, before.data.ConvertAll(c => c.Id));
             Assert.Equal(8.5m, before.data[1].Value);

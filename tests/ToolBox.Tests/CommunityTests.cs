@@ -24,7 +24,7 @@ namespace ToolBox.Tests
             Assert.Equal(2, feed[1].likeCount);
             Assert.Equal("artist", feed[1].userName);
 
-            RenderingResultData1 again = UserRepository.LikeTopiccomment(Demo, "demo", 0L, "1");
+            CommunityResult again = UserRepository.LikeTopiccomment(Demo, "demo", 0L, "1");
             Assert.True(again.result);
             Assert.NotEqual("点赞成功", again.message);
             Assert.Equal(1, (await UserRepository.getrenderdata(2, 1, Demo)).data[0].likeCount);
@@ -58,7 +58,7 @@ namespace ToolBox.Tests
         [Fact]
         public void Following_an_author_twice_follows_then_unfollows()
         {
-            RenderingResultData1 follow = UserRepository.togglefollow(Demo, Artist);
+            CommunityResult follow = UserRepository.togglefollow(Demo, Artist);
             Assert.True(follow.result);
             Assert.Equal(StringDecoder.Decode(-2010408331), follow.message);
             Assert.Equal(StringDecoder.Decode(-2010408367), UserRepository.togglefollow(Demo, Artist).message);

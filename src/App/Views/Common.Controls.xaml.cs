@@ -296,12 +296,12 @@ namespace App.Views
 
         private void LoadCouponList()
         {
-            CouponData<List<CouponDetail1>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
+            CouponData<List<UserCoupon>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
             if (rolls != null && rolls.data != null && rolls.data.Count > 0)
             {
                 if (couponCodeSelector == null)
                 {
-                    couponCodeSelector = new Func<CouponDetail1, string>(dkb);
+                    couponCodeSelector = new Func<UserCoupon, string>(dkb);
                 }
                 summaryItems.ItemsSource = rolls.data.OrderBy(couponCodeSelector);
             }

@@ -20,9 +20,9 @@ namespace App.Views
         public string RenderId = string.Empty;
         public bool CouponApplied = false;
 
-        private List<CouponDetail1> allCoupons = new List<CouponDetail1>();
-        private List<CouponDetail1> selectedCoupons = new List<CouponDetail1>();
-        private List<CouponDetail1> exclusiveCoupons = new List<CouponDetail1>();
+        private List<UserCoupon> allCoupons = new List<UserCoupon>();
+        private List<UserCoupon> selectedCoupons = new List<UserCoupon>();
+        private List<UserCoupon> exclusiveCoupons = new List<UserCoupon>();
 
         public CouponSelectionWindow(string renderId, string amount)
         {
@@ -39,7 +39,7 @@ namespace App.Views
                 DrawBalanceText.Text = balance.draw_balance;
             }
 
-            CouponData<List<CouponDetail1>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
+            CouponData<List<UserCoupon>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
             if (rolls != null && rolls.data != null && rolls.data.Count > 0)
             {
                 ContentGrid.Visibility = Visibility.Visible;
@@ -89,7 +89,7 @@ namespace App.Views
                 return;
             }
 
-            CouponDetail1 coupon = (CouponDetail1)box.Tag;
+            UserCoupon coupon = (UserCoupon)box.Tag;
             if (exclusiveCoupons.Count > 0)
             {
                 MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385427), StringDecoder.Decode(-2010409853));
@@ -126,7 +126,7 @@ namespace App.Views
                 return;
             }
 
-            CouponDetail1 existing = selectedCoupons.FindLast(c => c.Id == coupon.Id);
+            UserCoupon existing = selectedCoupons.FindLast(c => c.Id == coupon.Id);
             if (existing == null)
             {
                 selectedCoupons.Add(coupon);
@@ -139,15 +139,15 @@ namespace App.Views
             CheckBox box = sender as CheckBox;
             if (box != null)
             {
-                CouponDetail1 coupon = (CouponDetail1)box.Tag;
+                UserCoupon coupon = (UserCoupon)box.Tag;
 
-                CouponDetail1 selected = allCoupons.FindLast(c => c.Id == coupon.Id);
+                UserCoupon selected = allCoupons.FindLast(c => c.Id == coupon.Id);
                 if (selected != null && selectedCoupons != null && selectedCoupons.Count > 0)
                 {
                     selectedCoupons.Remove(selected);
                 }
 
-                CouponDetail1 exclusive = allCoupons.FindLast(c => c.Id == coupon.Id);
+                UserCoupon exclusive = allCoupons.FindLast(c => c.Id == coupon.Id);
                 if (exclusive != null && exclusiveCoupons != null && exclusiveCoupons.Count > 0)
                 {
                     exclusiveCoupons.Remove(exclusive);
@@ -161,7 +161,7 @@ namespace App.Views
             if (selectedCoupons.Count > 0 && allCoupons.Count > 0)
             {
                 double discount = 0d;
-                foreach (CouponDetail1 item in selectedCoupons)
+                foreach (UserCoupon item in selectedCoupons)
                 {
                     if (item.Type == 0)
                     {
@@ -219,7 +219,7 @@ namespace App.Views
                 return;
             }
 
-            CouponData<List<CouponDetail1>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
+            CouponData<List<UserCoupon>> rolls = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
             if (rolls != null && rolls.data != null && rolls.data.Count > 0)
             {
                 RollsItemsControl.ItemsSource = rolls.data.OrderBy(c => c.ExpiredTime);

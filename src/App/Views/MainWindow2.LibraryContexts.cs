@@ -29,12 +29,12 @@ namespace App.Views
 
         internal static Func<DependencyObject, bool> ImageFinder;
         private static WaitCallback poolCallback;
-        private static Func<CouponDetail1, string> couponCodeSelector;
+        private static Func<UserCoupon, string> couponCodeSelector;
 
         internal static bool IsImageChild(DependencyObject d) => d is Image;
 
         /// <summary>Orders the coupons by expiry.</summary>
-        private static string dkb(CouponDetail1 c) => c.ExpiredTimeString;
+        private static string dkb(UserCoupon c) => c.ExpiredTimeString;
 
         private ListBoxItem GetResourceListItem(int index) => (ListBoxItem)ResourceListBox.ItemContainerGenerator.ContainerFromIndex(index);
 

@@ -461,7 +461,7 @@ namespace App.Views
 				orgBalanceinWithdraw.Text = userBalance.draw_balance;
 				orgBalanceinCreditpay.Text = userBalance.draw_balance;
 			}
-			CouponData<List<CouponDetail1>> couponData = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
+			CouponData<List<UserCoupon>> couponData = RenderingRepository.GetUserRolls(AppState.GetCurrentUser().ID.ToString());
 			if(couponData != null && couponData.data != null)
 			{
 				if(couponData.data.Count > 0)

@@ -270,7 +270,7 @@ namespace App.Views
                     }
                     else
                     {
-                        RenderingResultData1 retData = UserRepository.savecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, cc.topicId, inputBox.Text);
+                        CommunityResult retData = UserRepository.savecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, cc.topicId, inputBox.Text);
                         if (retData != null && retData.result)
                         {
                             ListBox topicList = VisualTreeHelperEx.FindChildren<ListBox>(((StackPanel)sender.Parent).Parent).ToList()[0];
@@ -344,7 +344,7 @@ namespace App.Views
                         }
                         else
                         {
-                            RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, 0L);
+                            CommunityResult rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, 0L);
                             if ((rdata != null) && rdata.result)
                             {
                                 ListBox replyList = VisualTreeHelperEx.FindChildren<ListBox>(((StackPanel)sender.Parent).Parent).First();
@@ -389,7 +389,7 @@ namespace App.Views
                         }
                         else
                         {
-                            RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, (long)tag.ReplyId);
+                            CommunityResult rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, (long)tag.ReplyId);
                             if ((rdata != null) && rdata.result)
                             {
                                 RenderingResult<List<CommentReply>> replies = UserRepository.getrecomment(tag.CommentId, 1, 10);
@@ -457,7 +457,7 @@ namespace App.Views
                     CircleContent cc = button.Tag as CircleContent;
                     if (cc != null)
                     {
-                        RenderingResultData1 retData = UserRepository.togglefollow(AppState.GetCurrentUser().ID, cc.createBy);
+                        CommunityResult retData = UserRepository.togglefollow(AppState.GetCurrentUser().ID, cc.createBy);
                         if (retData.result && retData.message == StringDecoder.Decode(-2010408367))
                         {
                             button.Foreground = new SolidColorBrush(Colors.DarkOrange);

@@ -7,9 +7,9 @@ namespace BrineNix.ToolBox.Model.Repository
     public static partial class RenderingRepository
     {
         /// <summary>The coupons the user holds.</summary>
-        public static CouponData<List<CouponDetail1>> GetUserRolls(string userId)
+        public static CouponData<List<UserCoupon>> GetUserRolls(string userId)
         {
-            return ApiClient.PostOrDefault<CouponData<List<CouponDetail1>>>("/coupon/list", new { userId });
+            return ApiClient.PostOrDefault<CouponData<List<UserCoupon>>>("/coupon/list", new { userId });
         }
 
         /// <summary>Receives the coupon waiting for the user; success false, with the reason in message, when there is none.</summary>

@@ -20,26 +20,26 @@ namespace BrineNix.ToolBox.Model.Repository
         }
 
         /// <summary>Likes the topic (commentId 0) or the comment, or takes the like back; "点赞成功" when liked.</summary>
-        public static RenderingResultData1 LikeTopiccomment(Guid userId, string userName, long commentId, string topicId)
+        public static CommunityResult LikeTopiccomment(Guid userId, string userName, long commentId, string topicId)
         {
-            return ApiClient.PostOrDefault<RenderingResultData1>("/community/like", new { userId, userName, commentId, topicId });
+            return ApiClient.PostOrDefault<CommunityResult>("/community/like", new { userId, userName, commentId, topicId });
         }
 
         /// <summary>Likes the reply, or takes the like back; "点赞成功" when liked.</summary>
-        public static RenderingResultData1 likerecomment(Guid userId, string userName, long replyId)
+        public static CommunityResult likerecomment(Guid userId, string userName, long replyId)
         {
-            return ApiClient.PostOrDefault<RenderingResultData1>("/community/likereply", new { userId, userName, replyId });
+            return ApiClient.PostOrDefault<CommunityResult>("/community/likereply", new { userId, userName, replyId });
         }
 
-        public static RenderingResultData1 savecomment(Guid userId, string userName, long topicId, string text)
+        public static CommunityResult savecomment(Guid userId, string userName, long topicId, string text)
         {
-            return ApiClient.PostOrDefault<RenderingResultData1>("/community/comment", new { userId, userName, topicId, text });
+            return ApiClient.PostOrDefault<CommunityResult>("/community/comment", new { userId, userName, topicId, text });
         }
 
         /// <summary>Stores a reply to the comment, answering the reply parentReplyId (0: the comment itself).</summary>
-        public static RenderingResultData1 saverecomment(Guid userId, string userName, long commentId, string text, long parentReplyId)
+        public static CommunityResult saverecomment(Guid userId, string userName, long commentId, string text, long parentReplyId)
         {
-            return ApiClient.PostOrDefault<RenderingResultData1>("/community/reply", new { userId, userName, commentId, text, parentReplyId });
+            return ApiClient.PostOrDefault<CommunityResult>("/community/reply", new { userId, userName, commentId, text, parentReplyId });
         }
 
         /// <summary>A page of the comment's replies, newest first.</summary>
@@ -49,9 +49,9 @@ namespace BrineNix.ToolBox.Model.Repository
         }
 
         /// <summary>Follows the topic's author, or stops following; the message tells which (StringDecoder -2010408331 / -2010408367).</summary>
-        public static RenderingResultData1 togglefollow(Guid userId, Guid createBy)
+        public static CommunityResult togglefollow(Guid userId, Guid createBy)
         {
-            return ApiClient.PostOrDefault<RenderingResultData1>("/community/follow", new { userId, createBy });
+            return ApiClient.PostOrDefault<CommunityResult>("/community/follow", new { userId, createBy });
         }
     }
 }

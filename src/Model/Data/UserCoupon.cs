@@ -3,7 +3,7 @@ using System;
 namespace BrineNix.ToolBox.Model.Data
 {
     /// <summary>A coupon of the user: type 0 discount (Value tenths), 1 credit, 2 free job.</summary>
-    public sealed class CouponDetail1
+    public sealed class UserCoupon
     {
         public long Id { get; set; }
 

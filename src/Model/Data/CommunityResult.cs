@@ -1,7 +1,7 @@
 namespace BrineNix.ToolBox.Model.Data
 {
     /// <summary>The server's answer to a community action (like, comment, follow).</summary>
-    public sealed class RenderingResultData1
+    public sealed class CommunityResult
     {
         public bool result { get; set; }
 
