@@ -9,7 +9,7 @@ namespace BrineNix.ToolBox.Common
         public static string loginSection = "Config";
 
         /// <summary>The language choice: "other" is Chinese, anything else English.</summary>
-        public static string UserNameKey = "Environment";
+        public static string EnvironmentKey = "Environment";
 
         /// <summary>Set when an update is found (id -2010408962); the start-up then asks in NoticeWindow.</summary>
         public static string switchConfigKey = "SwitchConfig";

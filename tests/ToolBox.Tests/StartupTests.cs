@@ -169,12 +169,12 @@ namespace ToolBox.Tests
             {
                 Assert.Equal(string.Empty, IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, path));
 
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", path);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, "other", path);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, "false", path);
                 IniFileHelper.WriteFileKeyContent("Other", FilePath.AutoLogin, "true", path);
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "en", path);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, "en", path);
 
-                Assert.Equal("en", IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, path));
+                Assert.Equal("en", IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, path));
                 Assert.False(IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.AutoLogin, path).ToBool());
                 Assert.True(IniFileHelper.ReadFileKeyContent("Other", FilePath.AutoLogin, path).ToBool());
             }

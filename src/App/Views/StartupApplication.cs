@@ -108,7 +108,7 @@ namespace App.Views
             if (!File.Exists(AppState.appDataPath))
             {
 
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", AppState.appDataPath);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, "other", AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, "false", AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveUser, StringDecoder.Decode(-2010409041), AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveEmail, "false", AppState.appDataPath);
@@ -117,12 +117,12 @@ namespace App.Views
                 new SlideShowWindow().Show();
 
             }
-            string envayer = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, AppState.appDataPath);
+            string envayer = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, AppState.appDataPath);
 
             if (envayer == string.Empty)
             {
                 envayer = "other";
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", AppState.appDataPath);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, "other", AppState.appDataPath);
 
             }
 
