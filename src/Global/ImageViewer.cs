@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 
 /// <summary>
-/// Shows a library material's picture from its address (ImagePath); fjk is the picture shown.
+/// Shows a library material's picture from its address (ImagePath); Picture is the picture shown.
 /// </summary>
 public class ImageViewer : UserControl
 {
@@ -24,7 +24,7 @@ public class ImageViewer : UserControl
         set { SetValue(ImagePathProperty, value); }
     }
 
-    public object fjk
+    public object Picture
     {
         get { return image.Source; }
     }

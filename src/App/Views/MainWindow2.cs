@@ -745,7 +745,7 @@ namespace App.Views
 
         public void OnItemDrop(object sender, DragEventArgs e)
         {
-            var source = ((ImageViewer)sender).fjk;
+            var source = ((ImageViewer)sender).Picture;
             LibResouceAwaysResult item = (LibResouceAwaysResult)((ImageViewer)sender).Tag;
         }
 
