@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The texts that the obfuscator took out of the code, by id; the same id is the same text everywhere.
+/// The program's texts by id; the same id is the same text everywhere.
 /// </summary>
 public static class StringDecoder
 {
@@ -167,7 +167,7 @@ public static class StringDecoder
             case -2010406180: return "txtMaterialCount";
             case -2010392348: return "/black/";
             case -2010392343: return "/white/";
-            // main window: shell and event stream (mw2a)
+            // main window: shell and event stream
             case -2010412742: return "\\ToolIcons\\";
             case -2010404727: return "keepAlive";
             case -2010404474: return "Transfer ids: ";
@@ -185,7 +185,7 @@ public static class StringDecoder
             case -2010404700: return "status";
             case -2010404695: return "task";
             case -2010404675: return "submit";
-            // main window: MainWindow2.cs, MainWindow.2.xaml.cs, MainWindow2.2.cs (mw2b)
+            // main window: stopping jobs, exit and restart, site pages, pin on top
             case -2010390949: return " stop failed: ";
             case -2010390974: return " stopped: ";
             case -2010392145: return " stop requested";
@@ -219,7 +219,7 @@ public static class StringDecoder
             case -2010404624: return "ToolBoxPath.txt";
             case -2010405920: return "/";
             case -2010413817: return "http://127.0.0.1:5080/notice";
-            // main window: resource library, job lists and menus (mw2c)
+            // main window: resource library, job lists and menus
             case -2010406200: return "pageIndex";
             case -2010404778: return "page";
             case -2010403556: return "Are you sure?";
@@ -236,7 +236,7 @@ public static class StringDecoder
             case -2010391315: return "Discount coupon: pay {0}/10 of the price";
             case -2010391304: return "Credit coupon: {0} off the bill";
             case -2010391405: return "Coupon: one job free";
-            // main window: jobs handed over by the 3ds Max plug-in (mw2d); the job file is <drive>ToolBoxDownload\<id>\task.json
+            // main window: jobs handed over by the 3ds Max plug-in; the job file is <drive>ToolBoxDownload\<id>\task.json
             case -2010403743: return "ToolBoxDownload\\";
             case -2010403713: return "\\task.json";
             case -2010403826: return "Task";
