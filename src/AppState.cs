@@ -25,8 +25,7 @@ public static class AppState
 
     public static User GetCurrentUser()
     {
-        var user = currentUser;
-        return user;
+        return currentUser;
     }
 
     public static void SetCurrentUser(User user)

@@ -271,7 +271,7 @@ internal sealed class ByteBuffer : IDisposable
         {
             throw new ArgumentOutOfRangeException();
         }
-        if (value > 2147483647L)
+        if (value > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException();
         }
@@ -344,7 +344,7 @@ internal sealed class ByteBuffer : IDisposable
         {
             throw new Exception();
         }
-        if (offset > 2147483647L)
+        if (offset > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException();
         }
@@ -383,11 +383,11 @@ internal sealed class ByteBuffer : IDisposable
         {
             throw new Exception();
         }
-        if (value > 2147483647L)
+        if (value > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException();
         }
-        if (value < 0L || value > (long)(int.MaxValue - origin))
+        if (value < 0L || value > int.MaxValue - origin)
         {
             throw new ArgumentOutOfRangeException();
         }
@@ -523,6 +523,6 @@ internal sealed class ByteBuffer : IDisposable
             position = length;
             throw new Exception();
         }
-        return (int)buffer[num2 - 1] | ((int)buffer[num2 - 3] << 16) | ((int)buffer[num2 - 2] << 8) | ((int)buffer[num2 - 4] << 24);
+        return buffer[num2 - 1] | (buffer[num2 - 3] << 16) | (buffer[num2 - 2] << 8) | (buffer[num2 - 4] << 24);
     }
 }

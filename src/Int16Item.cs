@@ -83,13 +83,13 @@ internal sealed class Int16Item : ValueBase
         switch (source.TypeCode)
         {
             case 21:
-                SetValue((short)Convert.ToByte(((BooleanValue)source).GetValue()));
+                SetValue(Convert.ToByte(((BooleanValue)source).GetValue()));
                 break;
             case 9:
-                SetValue((short)((ByteValue)source).Number());
+                SetValue(((ByteValue)source).Number());
                 break;
             case 20:
-                SetValue((short)((SByteValue)source).GetValue());
+                SetValue(((SByteValue)source).GetValue());
                 break;
             case 24:
                 SetValue(((Int16Item)source).GetValue());
