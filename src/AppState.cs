@@ -7,16 +7,6 @@ using BrineNix.ToolBox.Common;
 using BrineNix.ToolBox.Model.Entity;
 using BrineNix.ToolBox.Model.Data;
 
-#pragma warning disable CS1591
-#pragma warning disable CS1572
-#pragma warning disable CS3008
-#pragma warning disable CS3016
-#pragma warning disable CS0162
-#pragma warning disable CS0168
-#pragma warning disable CS0219
-#pragma warning disable CS0649
-#pragma warning disable CS0169
-
 public static class AppState
 {
     private static User currentUser;

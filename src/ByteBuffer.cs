@@ -2,19 +2,8 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 
-#pragma warning disable CS1591
-#pragma warning disable CS1572
-#pragma warning disable CS3008
-#pragma warning disable CS3016
-#pragma warning disable CS0162
-#pragma warning disable CS0168
-#pragma warning disable CS0219
-#pragma warning disable CS0649
-
 internal sealed class ByteBuffer : IDisposable
 {
-#pragma warning disable CS1591
-
     private byte[] buffer;
     private int origin;
     private int position;
@@ -24,7 +13,6 @@ internal sealed class ByteBuffer : IDisposable
     private bool writable;
     private bool isOpen;
     private bool disposed;
-#pragma warning restore CS1591
 
     public ByteBuffer() : this(0)
     {

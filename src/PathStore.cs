@@ -3,15 +3,6 @@ using System.IO;
 using System.Text;
 using BrineNix.ToolBox.Common;
 
-#pragma warning disable CS1591
-#pragma warning disable CS1572
-#pragma warning disable CS3008
-#pragma warning disable CS3016
-#pragma warning disable CS0162
-#pragma warning disable CS0168
-#pragma warning disable CS0219
-#pragma warning disable CS0649
-
 public sealed class PathStore
 {
     static object syncRoot = new object();

@@ -4,16 +4,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-#pragma warning disable CS1591
-#pragma warning disable CS1572
-#pragma warning disable CS3008
-#pragma warning disable CS3016
-#pragma warning disable CS0162
-#pragma warning disable CS0168
-#pragma warning disable CS0219
-#pragma warning disable CS0067
-#pragma warning disable CS0169
-
 public sealed class SocketChannel
 {
     public delegate void MessageReceivedCallback(string message);

@@ -1,20 +1,8 @@
-#pragma warning disable CS1591
-#pragma warning disable CS1572
-#pragma warning disable CS3008
-#pragma warning disable CS3016
-#pragma warning disable CS0162
-#pragma warning disable CS0168
-#pragma warning disable CS0219
-#pragma warning disable CS0649
-
 internal sealed class ValueRecord
 {
-#pragma warning disable CS1591
-
     private byte flag;
     private int index;
     private FlaggedNode node;
-#pragma warning restore CS1591
 
     public ValueRecord()
     {
