@@ -299,7 +299,7 @@ namespace App.Views
                     PageResult<List<LibResouceAwaysResult>> favourites = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, MaterialPage.TotalCount, PathStore.GetDataDirectory());
                     ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(favourites.Data));
                 }
-                ResourceCache.SetSelectedIndex(8);
+                ResourceCache.SetShownCount(8);
                 Owner.ResultCountText.Text = MaterialPage.TotalCount.ToString();
                 if (MaterialPage.TotalPage > 1)
                 {

@@ -571,13 +571,13 @@ namespace App.Views
                 int pages = (int)Paging[StringDecoder.Decode(-2010406200)] + 1;
                 int pageIndex = pages;
                 int size = PageSize;
-                int shown = ResourceCache.GetSelectedIndex();
+                int shown = ResourceCache.GetShownCount();
                 if (shown != 8)
                 {
                     pages = shown < PageSize ? 1 : shown / PageSize + 1;
                     pageIndex = 1;
                     size = pages * PageSize;
-                    ResourceCache.SetSelectedIndex(8);
+                    ResourceCache.SetShownCount(8);
                 }
                 PageResult<List<LibResouceAwaysResult>> result = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, pageIndex, size, PathStore.GetDataDirectory());
                 if (result.TotalCount >= 0)

@@ -446,7 +446,7 @@ namespace App.Views
                     {
                         ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(page.Data));
                     }
-                    ResourceCache.SetSelectedIndex(count);
+                    ResourceCache.SetShownCount(count);
                     ResourceCountText.Text = page.TotalCount.ToString();
                 }
                 if (page.TotalCount > count)
@@ -485,7 +485,7 @@ namespace App.Views
                         PageResult<List<LibResouceAwaysResult>> all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, page.TotalCount, PathStore.GetDataDirectory());
                         ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(all.Data));
                     }
-                    ResourceCache.SetSelectedIndex(count);
+                    ResourceCache.SetShownCount(count);
                     ResourceCountText.Text = page.TotalCount.ToString();
                 }
             }

@@ -110,9 +110,9 @@ namespace App.Views
 			{
 				FavoritesPage page = new FavoritesPage();
 				page.loader = this;
-				if (ResourceCache.GetSelectedIndex() != 8)
+				if (ResourceCache.GetShownCount() != 8)
 				{
-					double pageCount = ResourceCache.GetSelectedIndex() / 8;
+					double pageCount = ResourceCache.GetShownCount() / 8;
 					if (pageCount < 1.0)
 					{
 						pageCount = 1.0;
@@ -123,7 +123,7 @@ namespace App.Views
 					}
 					this.pageSize = (int)pageCount * 8;
 					page.pageIndex = 1;
-					ResourceCache.SetSelectedIndex(8);
+					ResourceCache.SetShownCount(8);
 					page.result = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, page.pageIndex, this.pageSize, PathStore.GetDataDirectory());
 					this.owner.Dispatcher.Invoke(new Action(page.hcg));
 					this.state[StringDecoder.Decode(-2010406200)] = (int)pageCount;

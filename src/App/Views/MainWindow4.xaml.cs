@@ -295,7 +295,7 @@ namespace App.Views
                             );
                     }
 
-                    ResourceCache.SetSelectedIndex(count);
+                    ResourceCache.SetShownCount(count);
 
 
                     this.ResultCountText.Text = mpageResult.TotalCount.ToString();
@@ -343,7 +343,7 @@ namespace App.Views
                 var all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, pageResult.TotalCount, PathStore.GetDataDirectory());
                 ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(all.Data));
             }
-            ResourceCache.SetSelectedIndex(count);
+            ResourceCache.SetShownCount(count);
             ResultCountText.Text = pageResult.TotalCount.ToString();
         }
 

@@ -9,14 +9,14 @@ namespace BrineNix.ToolBox.Model.Data
         private static ObservableCollection<LibResouceAwaysResult> libraryResults = new ObservableCollection<LibResouceAwaysResult>();
 
         /// <summary>One page (8) at first.</summary>
-        private static int selectedIndex = 8;
+        private static int shownCount = 8;
 
         public static IEnumerable<LibResouceAwaysResult> GetLibraryResults() => libraryResults;
 
         public static void SetLibraryResults(ObservableCollection<LibResouceAwaysResult> results) => libraryResults = results;
 
-        public static int GetSelectedIndex() => selectedIndex;
+        public static int GetShownCount() => shownCount;
 
-        public static void SetSelectedIndex(int index) => selectedIndex = index;
+        public static void SetShownCount(int count) => shownCount = count;
     }
 }
