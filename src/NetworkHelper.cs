@@ -13,7 +13,7 @@ public static  class NetworkHelper
     /// 获取目标地址的版本号
     /// </summary>
     /// <returns>版本号,失败时为空</returns>
-    public static string FetchTextFromUrl()
+    public static string FetchVersion()
     {
         string webCode = "";
         int versionIndex, endIndex;
