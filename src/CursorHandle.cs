@@ -8,7 +8,7 @@ internal sealed class CursorHandle : System.Runtime.InteropServices.SafeHandle
     [System.Runtime.InteropServices.DllImport("user32", EntryPoint = "DestroyIcon")]
     private static extern bool DestroyIcon(IntPtr handle);
 
-    protected CursorHandle(System.Drawing.Bitmap bitmap)
+    private CursorHandle(System.Drawing.Bitmap bitmap)
         : base(new IntPtr(-1), true)
     {
         base.handle = bitmap.GetHicon();
