@@ -108,7 +108,7 @@ namespace App.Views
             if (!File.Exists(AppState.appDataPath))
             {
 
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", AppState.appDataPath);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, "other", AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.switchConfigKey, "false", AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveUser, StringDecoder.Decode(-2010409041), AppState.appDataPath);
                 IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.SaveEmail, "false", AppState.appDataPath);
@@ -117,12 +117,12 @@ namespace App.Views
                 new SlideShowWindow().Show();
 
             }
-            string environment = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, AppState.appDataPath);
+            string environment = IniFileHelper.ReadFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, AppState.appDataPath);
 
             if (environment == string.Empty)
             {
                 environment = "other";
-                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.UserNameKey, "other", AppState.appDataPath);
+                IniFileHelper.WriteFileKeyContent(FilePath.loginSection, FilePath.EnvironmentKey, "other", AppState.appDataPath);
 
             }
 
@@ -189,10 +189,10 @@ namespace App.Views
                 loginWindow.Show();
 
                 string latestVersion = string.Empty;
-                if (await UpdateChecker2.InvokeAsync(string.Empty))
+                if (await UpdateChecker.InvokeAsync(string.Empty))
                 {
-                    latestVersion = UpdateChecker2.LatestVersion;
-                    UpdateChecker2.Invoke();
+                    latestVersion = UpdateChecker.LatestVersion;
+                    UpdateChecker.Invoke();
                     this.StartWithSwitchConfig();
                 }
                 else

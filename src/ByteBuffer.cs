@@ -2,19 +2,8 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 
-#pragma warning disable CS1591
-#pragma warning disable CS1572
-#pragma warning disable CS3008
-#pragma warning disable CS3016
-#pragma warning disable CS0162
-#pragma warning disable CS0168
-#pragma warning disable CS0219
-#pragma warning disable CS0649
-
-internal sealed class ByteBuffer2 : IDisposable
+internal sealed class ByteBuffer : IDisposable
 {
-#pragma warning disable CS1591
-
     private byte[] buffer;
     private int origin;
     private int position;
@@ -24,13 +13,12 @@ internal sealed class ByteBuffer2 : IDisposable
     private bool writable;
     private bool isOpen;
     private bool disposed;
-#pragma warning restore CS1591
 
-    public ByteBuffer2() : this(0)
+    public ByteBuffer() : this(0)
     {
     }
 
-    public ByteBuffer2(int initialCapacity)
+    public ByteBuffer(int initialCapacity)
     {
         if (initialCapacity < 0)
         {
@@ -44,11 +32,11 @@ internal sealed class ByteBuffer2 : IDisposable
         isOpen = true;
     }
 
-    public ByteBuffer2(byte[] data) : this(data, true)
+    public ByteBuffer(byte[] data) : this(data, true)
     {
     }
 
-    public ByteBuffer2(byte[] data, bool canWrite)
+    public ByteBuffer(byte[] data, bool canWrite)
     {
         if (data == null)
         {
@@ -61,11 +49,11 @@ internal sealed class ByteBuffer2 : IDisposable
         isOpen = true;
     }
 
-    public ByteBuffer2(byte[] data, int index, int count) : this(data, index, count, true)
+    public ByteBuffer(byte[] data, int index, int count) : this(data, index, count, true)
     {
     }
 
-    public ByteBuffer2(byte[] data, int index, int count, bool canWrite)
+    public ByteBuffer(byte[] data, int index, int count, bool canWrite)
     {
         if (data == null)
         {
@@ -271,7 +259,7 @@ internal sealed class ByteBuffer2 : IDisposable
         {
             throw new ArgumentOutOfRangeException();
         }
-        if (value > 2147483647L)
+        if (value > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException();
         }
@@ -344,7 +332,7 @@ internal sealed class ByteBuffer2 : IDisposable
         {
             throw new Exception();
         }
-        if (offset > 2147483647L)
+        if (offset > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException();
         }
@@ -383,11 +371,11 @@ internal sealed class ByteBuffer2 : IDisposable
         {
             throw new Exception();
         }
-        if (value > 2147483647L)
+        if (value > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException();
         }
-        if (value < 0L || value > (long)(int.MaxValue - origin))
+        if (value < 0L || value > int.MaxValue - origin)
         {
             throw new ArgumentOutOfRangeException();
         }
@@ -523,6 +511,6 @@ internal sealed class ByteBuffer2 : IDisposable
             position = length;
             throw new Exception();
         }
-        return (int)buffer[num2 - 1] | ((int)buffer[num2 - 3] << 16) | ((int)buffer[num2 - 2] << 8) | ((int)buffer[num2 - 4] << 24);
+        return buffer[num2 - 1] | (buffer[num2 - 3] << 16) | (buffer[num2 - 2] << 8) | (buffer[num2 - 4] << 24);
     }
 }
