@@ -264,7 +264,7 @@ namespace App.Views
             dialogHost.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
             MaskGrid.Visibility = Visibility.Collapsed;
-            dialogHost.ffq(this);
+            dialogHost.ShowChoice(this);
         }
 
         private void OnOpenAccountPageClick(object d, RoutedEventArgs e)

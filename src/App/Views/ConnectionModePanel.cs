@@ -13,7 +13,7 @@ namespace App.Views
     public sealed class ConnectionModePanel : ContentControl
     {
         /// <summary>Shows the choice over the owner window; OK keeps it and closes the dialog.</summary>
-        public void ffq(object owner)
+        public void ShowChoice(object owner)
         {
             MainWindow2 window = (MainWindow2)owner;
             TextBlock title = new TextBlock { FontSize = 16, FontWeight = FontWeights.Bold, Margin = new Thickness(0, 0, 0, 8) };

@@ -197,7 +197,7 @@ namespace App.Views
         {
             this.SidePanelHost.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
-            this.SidePanelHost.cca(0, this);
+            this.SidePanelHost.ShowPage(0, this);
         }
 
         private void ShowSettingsPage(object sender, RoutedEventArgs e)
@@ -206,21 +206,21 @@ namespace App.Views
            
             this.SidePanelHost.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
-            this.SidePanelHost.cca(4, this);
+            this.SidePanelHost.ShowPage(4, this);
         }
 
         private void ShowDetailPage(object sender, RoutedEventArgs e)
         {
             this.SidePanelHost.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
-            this.SidePanelHost.cca(1, this);
+            this.SidePanelHost.ShowPage(1, this);
         }
 
         private void ShowLogPage(object sender, RoutedEventArgs e)
         {
             this.SidePanelHost.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
-            this.SidePanelHost.cca(2, this);
+            this.SidePanelHost.ShowPage(2, this);
         }
 
         private void HighlightMenuItemIcon(object sender, System.Windows.Input.MouseEventArgs e)
@@ -275,13 +275,13 @@ namespace App.Views
         private void ResetSidePanel(object sender, RoutedEventArgs e)
         {
             this.NotifyBusyChanged(false);
-            this.SidePanelHost.ccb();
+            this.SidePanelHost.ClosePanel();
         }
 
         private void HideSidePanel(object sender, RoutedEventArgs e)
         {
             this.NotifyBusyChanged(false);
-            this.SidePanelHost.ccb();
+            this.SidePanelHost.ClosePanel();
         }
 
         private void OpenFeedbackPage(object sender, MouseButtonEventArgs e)

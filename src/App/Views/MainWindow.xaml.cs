@@ -269,7 +269,7 @@ namespace App.Views
         internal Grid headerGrid;
         internal Grid RootGrid;
         internal System.Windows.Shapes.Rectangle OverlayRectangle;
-        internal ProgressIndicator SidePanelHost;
+        internal SidePanel SidePanelHost;
         internal ConnectionModePanel dialogHost;
         internal AccountInfoView updateChecker;
         internal Grid updateGrid;

@@ -954,7 +954,7 @@ OverlayRectangle = ((System.Windows.Shapes.Rectangle)(target));
 return;
 
 case 237:
-SidePanelHost = ((ProgressIndicator)(target));
+SidePanelHost = ((SidePanel)(target));
 return;
 
 case 238:

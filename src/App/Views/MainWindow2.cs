@@ -551,7 +551,7 @@ namespace App.Views
         {
             SidePanelHost.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
-            SidePanelHost.cca(3, this);
+            SidePanelHost.ShowPage(3, this);
         }
 
         private void OnShowAboutPanel(object sender, RoutedEventArgs e)

@@ -11,14 +11,14 @@ namespace App.Views
     /// file), 3 preferences (a button opens the settings window), 4 settings, each with its title and text from the
     /// language dictionary.
     /// </summary>
-    public sealed class ProgressIndicator : ContentControl
+    public sealed class SidePanel : ContentControl
     {
         private static readonly string[] titleKeys = { "Main_Overview", "Main_Detail", "Main_Log", "Main_Preferences", "Main_Settings" };
 
         private MainWindow2 owner;
 
         /// <summary>Shows page index over the owner window.</summary>
-        public void cca(int index, object owner)
+        public void ShowPage(int index, object owner)
         {
             this.owner = (MainWindow2)owner;
             this.owner.RootGrid.Visibility = Visibility.Visible;
@@ -36,7 +36,7 @@ namespace App.Views
             }
             Button back = new Button { HorizontalAlignment = HorizontalAlignment.Right, Padding = new Thickness(8, 2, 8, 2), Margin = new Thickness(0, 8, 0, 0) };
             back.SetResourceReference(ContentProperty, "Main_Back");
-            back.Click += (sender, e) => ccb();
+            back.Click += (sender, e) => ClosePanel();
             DockPanel page = new DockPanel();
             DockPanel.SetDock(title, Dock.Top);
             DockPanel.SetDock(back, Dock.Bottom);
@@ -56,7 +56,7 @@ namespace App.Views
         }
 
         /// <summary>Closes the side panel and the overlay under it.</summary>
-        public void ccb()
+        public void ClosePanel()
         {
             Visibility = Visibility.Collapsed;
             if (owner != null)
