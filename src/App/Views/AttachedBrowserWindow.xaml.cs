@@ -158,9 +158,9 @@ namespace App.Views
                 transform = target.TransformToDevice;
                 size = transform.Transform(size);
 
-                var screenPoint = new NativeMethods.Point2(origin);
+                var screenPoint = new NativeMethods.Win32Point(origin);
                 NativeMethods.ClientToScreen(ownerSource.Handle, ref screenPoint);
-                var screenSize = new NativeMethods.Point2(size);
+                var screenSize = new NativeMethods.Win32Point(size);
                 NativeMethods.MoveWindow(((HwndSource) PresentationSource.FromVisual(this)).Handle,
                     screenPoint.X, screenPoint.Y, screenSize.X, screenSize.Y, true);
                 if (closeHandler != null)

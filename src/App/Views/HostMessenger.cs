@@ -10,7 +10,7 @@ namespace App.Views
     {
         /// <summary>A point on the screen (Win32 POINT).</summary>
         [StructLayout(LayoutKind.Sequential)]
-        public struct LoginState
+        public struct Win32Point
         {
             public int X;
 
@@ -19,10 +19,10 @@ namespace App.Views
 
         /// <summary>Where the cursor is (GetCursorPos).</summary>
         [DllImport("user32.dll", EntryPoint = "GetCursorPos")]
-        public static extern bool egp(out LoginState point);
+        public static extern bool GetCursorPos(out Win32Point point);
 
         /// <summary>Sends a message with a text to a window (SendMessage), e.g. 12 (WM_SETTEXT) to the 3ds Max window.</summary>
         [DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
-        public static extern IntPtr egp(IntPtr handle, int msg, int wParam, string lParam);
+        public static extern IntPtr SendMessage(IntPtr handle, int msg, int wParam, string lParam);
     }
 }

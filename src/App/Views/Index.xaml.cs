@@ -416,7 +416,7 @@ namespace App.Views
 
 		private void CloseOverlay(object sender, MouseButtonEventArgs e)
 		{
-			HostMessenger.egp(out activeSession);
+			HostMessenger.GetCursorPos(out activeSession);
 			helpGrid.Visibility = Visibility.Collapsed;
 		}
 

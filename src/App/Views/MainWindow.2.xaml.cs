@@ -63,7 +63,7 @@ namespace App.Views
                                      '\\',
 
                                  }).Last<string>();
-                                string version = StringHelper.yp<string>(fileName.Split(new char[]
+                                string version = StringHelper.FirstItem<string>(fileName.Split(new char[]
                                     {
                                    '.',
 

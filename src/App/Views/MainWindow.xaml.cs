@@ -78,7 +78,7 @@ namespace App.Views
         private object listLock = new object();
         public int selectedTabIndex = 0;
         public bool isExpanded = false;
-        private HostMessenger.LoginState activeSession = default(HostMessenger.LoginState);
+        private HostMessenger.Win32Point activeSession = default(HostMessenger.Win32Point);
         private bool isDocked = false;
         private PropertyChangedEventHandler propertyChangedHandler;
         private bool isLoaded = false;

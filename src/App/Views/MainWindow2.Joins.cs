@@ -32,7 +32,7 @@ namespace App.Views
             // that the template's connector gives the same panel would fold the list it loads into
             categoryList.AddHandler(PreviewMouseDownEvent, new MouseButtonEventHandler((sender, e) =>
             {
-                for (DependencyObject d = e.OriginalSource as Visual; d != null && d != categoryList; d = VisualTreeHelperEx.hlc(d))
+                for (DependencyObject d = e.OriginalSource as Visual; d != null && d != categoryList; d = VisualTreeHelperEx.GetParent(d))
                 {
                     if (d is StackPanel more && more.Name == StringDecoder.Decode(-2010406165))
                     {

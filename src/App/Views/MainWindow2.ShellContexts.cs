@@ -51,7 +51,7 @@ namespace App.Views
                 AdverImageResult adverts = await UserRepository.GetAdverImage(ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
                 if (adverts != null && adverts.status && adverts.Data != null && adverts.Data.Count > 0)
                 {
-                    AdverImageData advert = StringHelper.yq(adverts.Data);
+                    AdverImageData advert = StringHelper.FirstItem(adverts.Data);
                     await Dispatcher.BeginInvoke(new Action(delegate
                     {
                         bannerCarousel.Source = advert.pictureUrl;

@@ -790,12 +790,12 @@ namespace App.Views
 
         public void SendHostMessage(IntPtr handle, string message)
         {
-            HostMessenger.egp(handle, 12, 0, message);
+            HostMessenger.SendMessage(handle, 12, 0, message);
         }
 
         public void SendHostCommand(IntPtr handle)
         {
-            HostMessenger.egp(handle, 12, 0, string.Empty);
+            HostMessenger.SendMessage(handle, 12, 0, string.Empty);
         }
 
         private void NotifyHostReady()
@@ -855,11 +855,11 @@ namespace App.Views
         {
             NativeMethods.IconInfo info = default(NativeMethods.IconInfo);
             IntPtr icon = bitmap.GetHicon();
-            NativeMethods.ecy(icon, ref info);
-            info.eda = 0;
-            info.edb = 0;
-            info.ecz = false;
-            IntPtr cursor = NativeMethods.ecy(ref info);
+            NativeMethods.GetIconInfo(icon, ref info);
+            info.xHotspot = 0;
+            info.yHotspot = 0;
+            info.fIcon = false;
+            IntPtr cursor = NativeMethods.CreateIconIndirect(ref info);
             NativeMethods.DestroyIcon(icon);
             NativeMethods.DeleteObject(info.hbmMask);
             NativeMethods.DeleteObject(info.hbmColor);

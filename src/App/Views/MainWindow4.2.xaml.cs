@@ -268,7 +268,7 @@ namespace App.Views
 			public void Unmark()
 			{
 				this.owner.HighlightCategoryItem(this.resource.MaterialId);
-				Image marker = (Image)((Grid)VisualTreeHelperEx.hlc(this.image.Parent)).FindName(StringDecoder.Decode(-2010406060));
+				Image marker = (Image)((Grid)VisualTreeHelperEx.GetParent(this.image.Parent)).FindName(StringDecoder.Decode(-2010406060));
 				marker.Visibility = Visibility.Visible;
 				this.owner.gbb((LibResouceAwaysResult)this.image.Tag, false);
 			}
@@ -619,9 +619,9 @@ namespace App.Views
 					this.Owner.RootGrid.RowDefinitions[0].Height = new GridLength(130.0);
 					this.Owner.AdvertBanner.Height = 0.0;
 				}
-				this.Owner.AdvertBanner.Tag = StringHelper.yq<AdverImageData>(this.Result.Data).url;
-				this.Owner.AdvertBanner.ToolTip = StringHelper.yq<AdverImageData>(this.Result.Data).ad_name;
-				this.Owner.AdvertBanner.Source = StringHelper.yq<AdverImageData>(this.Result.Data).picture;
+				this.Owner.AdvertBanner.Tag = StringHelper.FirstItem<AdverImageData>(this.Result.Data).url;
+				this.Owner.AdvertBanner.ToolTip = StringHelper.FirstItem<AdverImageData>(this.Result.Data).ad_name;
+				this.Owner.AdvertBanner.Source = StringHelper.FirstItem<AdverImageData>(this.Result.Data).picture;
 			}
 		}
 

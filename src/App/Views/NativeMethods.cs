@@ -10,27 +10,27 @@ namespace App.Views
     public static class NativeMethods
     {
         /// <summary>A point in device pixels (POINT).</summary>
-        public struct Point2
+        public struct Win32Point
         {
             public int X;
 
             public int Y;
 
-            public Point2(Point point)
+            public Win32Point(Point point)
             {
                 X = (int)point.X;
                 Y = (int)point.Y;
             }
         }
 
-        /// <summary>ICONINFO: ecz is fIcon (false for a cursor), eda/edb the hot spot.</summary>
+        /// <summary>ICONINFO: fIcon is false for a cursor, xHotspot/yHotspot the hot spot.</summary>
         public struct IconInfo
         {
-            public bool ecz;
+            public bool fIcon;
 
-            public int eda;
+            public int xHotspot;
 
-            public int edb;
+            public int yHotspot;
 
             public IntPtr hbmMask;
 
@@ -38,18 +38,18 @@ namespace App.Views
         }
 
         [DllImport("user32.dll")]
-        public static extern bool ClientToScreen(IntPtr hwnd, ref Point2 point);
+        public static extern bool ClientToScreen(IntPtr hwnd, ref Win32Point point);
 
         [DllImport("user32.dll")]
         public static extern bool MoveWindow(IntPtr hwnd, int x, int y, int width, int height, bool repaint);
 
         /// <summary>GetIconInfo: reads an icon's bitmaps and hot spot.</summary>
         [DllImport("user32.dll", EntryPoint = "GetIconInfo")]
-        public static extern bool ecy(IntPtr hIcon, ref IconInfo info);
+        public static extern bool GetIconInfo(IntPtr hIcon, ref IconInfo info);
 
         /// <summary>CreateIconIndirect: makes an icon or cursor from the info.</summary>
         [DllImport("user32.dll", EntryPoint = "CreateIconIndirect")]
-        public static extern IntPtr ecy(ref IconInfo info);
+        public static extern IntPtr CreateIconIndirect(ref IconInfo info);
 
         [DllImport("user32.dll")]
         public static extern bool DestroyIcon(IntPtr hIcon);

@@ -40,7 +40,7 @@ namespace App.Views
         }
 
         /// <summary>The visual parent of child.</summary>
-        public static DependencyObject hlc(DependencyObject child)
+        public static DependencyObject GetParent(DependencyObject child)
         {
             return VisualTreeHelper.GetParent(child);
         }
