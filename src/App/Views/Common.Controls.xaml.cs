@@ -569,8 +569,8 @@ namespace App.Views
 
         private void OnShowTaskDetailClick(object d, RoutedEventArgs e)
         {
-            LoadCounters.AverageLoad(Top);
-            LoadCounters.PeakLoad(Left);
+            MainWindowPosition.SavedTop(Top);
+            MainWindowPosition.SavedLeft(Left);
             GarnonexTask task = null;
             MenuItem menuItem = d as MenuItem;
             if (menuItem == null)

@@ -561,8 +561,8 @@ namespace App.Views
 
         private void SaveWindowPosition(object sender, MouseButtonEventArgs e)
         {
-            LoadCounters.AverageLoad((double)Top);
-            LoadCounters.PeakLoad((double)Left);
+            MainWindowPosition.SavedTop((double)Top);
+            MainWindowPosition.SavedLeft((double)Left);
             Image image = sender as Image;
             bool found = image != null;
             GarnonexTask task;
@@ -768,8 +768,8 @@ namespace App.Views
 
         private void ShowTaskDetail(object sender, MouseButtonEventArgs e)
         {
-            LoadCounters.AverageLoad((double)Top);
-            LoadCounters.PeakLoad((double)Left);
+            MainWindowPosition.SavedTop((double)Top);
+            MainWindowPosition.SavedLeft((double)Left);
             ListBox listBox = sender as ListBox;
             bool found = listBox != null;
             GarnonexTask garnonexTask;

@@ -111,8 +111,8 @@ namespace App.Views
         #region 任务菜单
         private void windowinfoMenu_PopupOpened(object sender, RoutedEventArgs e)
         {
-            LoadCounters.AverageLoad(Top);
-            LoadCounters.PeakLoad(Left);
+            MainWindowPosition.SavedTop(Top);
+            MainWindowPosition.SavedLeft(Left);
         }
 
         /// <summary>

@@ -423,8 +423,8 @@ namespace App.Views
                 try
                 {
                     this.DragMove();
-                    LoadCounters.AverageLoad(Top);
-                    LoadCounters.PeakLoad(Left);
+                    MainWindowPosition.SavedTop(Top);
+                    MainWindowPosition.SavedLeft(Left);
                 }
                 catch
                 {

@@ -37,8 +37,8 @@ namespace App.Views
                 this.countLabel.Text = count.ToString();
             }
             base.WindowStartupLocation = WindowStartupLocation.Manual;
-            base.Left = LoadCounters.PeakLoad() - 300.0;
-            base.Top = LoadCounters.AverageLoad();
+            base.Left = MainWindowPosition.SavedLeft() - 300.0;
+            base.Top = MainWindowPosition.SavedTop();
         }
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)

@@ -54,8 +54,8 @@ namespace App.Views
 
 		private void OnImageClick(object sender, MouseButtonEventArgs e)
 		{
-			LoadCounters.AverageLoad(Top);
-			LoadCounters.PeakLoad(Left);
+			MainWindowPosition.SavedTop(Top);
+			MainWindowPosition.SavedLeft(Left);
 			if((sender as Image)?.Tag is GarnonexTask task)
 			{
 				MainWindow2.OpenRenderDetails(task);
@@ -193,8 +193,8 @@ namespace App.Views
 
 		private void OnTaskListClick(object sender, MouseButtonEventArgs e)
 		{
-			LoadCounters.AverageLoad(Top);
-			LoadCounters.PeakLoad(Left);
+			MainWindowPosition.SavedTop(Top);
+			MainWindowPosition.SavedLeft(Left);
 		}
 
 		private void StopRenderingTask(object sender, RoutedEventArgs e)

@@ -1,31 +1,31 @@
 namespace App.Views
 {
     /// <summary>
-    /// Where the main window was last placed: AverageLoad is its Top, PeakLoad its Left
+    /// Where the main window was last placed: SavedTop is its Top, SavedLeft its Left
     /// (the main window stores them when it moves; RenderDetailsWindow opens beside it).
     /// </summary>
-    public static class LoadCounters
+    public static class MainWindowPosition
     {
         private static double top;
 
         private static double left;
 
-        public static void AverageLoad(double value)
+        public static void SavedTop(double value)
         {
             top = value;
         }
 
-        public static double AverageLoad()
+        public static double SavedTop()
         {
             return top;
         }
 
-        public static void PeakLoad(double value)
+        public static void SavedLeft(double value)
         {
             left = value;
         }
 
-        public static double PeakLoad()
+        public static double SavedLeft()
         {
             return left;
         }
