@@ -9,9 +9,9 @@ using System.Windows.Media.Imaging;
 namespace App.Views
 {
     /// <summary>
-    /// ZoomableImageView2.xaml 的交互逻辑
+    /// ZoomableBitmapView.xaml 的交互逻辑
     /// </summary>
-    public sealed partial class ZoomableImageView2 : UserControl
+    public sealed partial class ZoomableBitmapView : UserControl
     {
         /// <summary>
         /// 鼠标按下位置
@@ -21,7 +21,7 @@ namespace App.Views
         /// <summary>
         /// 构造函数
         /// </summary>
-        public ZoomableImageView2()
+        public ZoomableBitmapView()
         {
             this.InitializeComponent();
         }
@@ -32,7 +32,7 @@ namespace App.Views
         /// 图片源
         /// </summary>
         public static readonly DependencyProperty ImageSourceProperty =
-    DependencyProperty.Register(StringDecoder.Decode(-2010413673), typeof(BitmapImage), typeof(ZoomableImageView2),
+    DependencyProperty.Register(StringDecoder.Decode(-2010413673), typeof(BitmapImage), typeof(ZoomableBitmapView),
     new PropertyMetadata(new BitmapImage(), IImageSourceChanged));
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace App.Views
                 return;
             }
             BitmapImage newImageUrl = (BitmapImage)e.NewValue;
-            ZoomableImageView2 fiImage = d as ZoomableImageView2;
+            ZoomableBitmapView fiImage = d as ZoomableBitmapView;
             if (newImageUrl.UriSource == null)
             {
                 fiImage.zoomImage.Source = newImageUrl;
