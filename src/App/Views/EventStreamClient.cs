@@ -11,7 +11,7 @@ namespace App.Views
     /// </summary>
     public sealed class EventStreamClient
     {
-        public delegate void ClosedHandler();
+        public delegate void ConnectionHandler();
 
         public delegate void MessageHandler(string message, int? eventId);
 
@@ -19,9 +19,9 @@ namespace App.Views
 
         private readonly string address;
 
-        private ClosedHandler openHandler;
+        private ConnectionHandler openHandler;
 
-        private ClosedHandler closeHandler;
+        private ConnectionHandler closeHandler;
 
         private MessageHandler messageHandler;
 
@@ -32,12 +32,12 @@ namespace App.Views
             this.address = address;
         }
 
-        public void SetOpenHandler(ClosedHandler handler)
+        public void SetOpenHandler(ConnectionHandler handler)
         {
             openHandler = handler;
         }
 
-        public void SetCloseHandler(ClosedHandler handler)
+        public void SetCloseHandler(ConnectionHandler handler)
         {
             closeHandler = handler;
         }

@@ -147,7 +147,7 @@ namespace App.Views
         internal Grid SettingsPanel;
         internal ListBox toolsListBox;
         internal Grid ListPanel;
-        internal NotifierControl bannerCarousel;
+        internal PathImage bannerCarousel;
         internal Grid OverlayGrid;
         internal System.Windows.Shapes.Ellipse statusDot;
         internal Button refreshButton;
@@ -477,10 +477,10 @@ namespace App.Views
             try
             {
                 EventStreamClient eventStream = new EventStreamClient(AppState.GetCurrentUser().LoneConnAddr);
-                eventStream.SetOpenHandler(new EventStreamClient.ClosedHandler(LogStartup));
+                eventStream.SetOpenHandler(new EventStreamClient.ConnectionHandler(LogStartup));
                 eventStream.SetMessageHandler(new EventStreamClient.MessageHandler(RecordUpdateFailure));
                 eventStream.SetNamedMessageHandler(new EventStreamClient.NamedMessageHandler(RunUpdateStep));
-                eventStream.SetCloseHandler(new EventStreamClient.ClosedHandler(ScheduleShutdown));
+                eventStream.SetCloseHandler(new EventStreamClient.ConnectionHandler(ScheduleShutdown));
                 eventStream.Start();
             }
             catch (System.Exception ex)

@@ -209,7 +209,7 @@ ListPanel = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 42:
-bannerCarousel = ((NotifierControl)(target));
+bannerCarousel = ((PathImage)(target));
 return;
 
 case 43:

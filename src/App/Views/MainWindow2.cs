@@ -723,7 +723,7 @@ namespace App.Views
 
         private void OnResourceGiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
-            NotifierControl carousel = (NotifierControl)sender;
+            PathImage carousel = (PathImage)sender;
             Uri uri = new Uri(carousel.Source, UriKind.RelativeOrAbsolute);
             StreamResourceInfo info = System.Windows.Application.GetResourceStream(uri);
             using (MemoryStream stream = new MemoryStream((int)info.Stream.Length))

@@ -8,14 +8,14 @@ namespace App.Views
     /// <summary>
     /// Shows the image at a path or address (Source): the guide's slides, a tool's icon.
     /// </summary>
-    public class NotifierControl : UserControl
+    public class PathImage : UserControl
     {
         public static readonly DependencyProperty SourceProperty =
-            DependencyProperty.Register("Source", typeof(string), typeof(NotifierControl), new PropertyMetadata(null, OnSourceChanged));
+            DependencyProperty.Register("Source", typeof(string), typeof(PathImage), new PropertyMetadata(null, OnSourceChanged));
 
         private readonly Image image = new Image();
 
-        public NotifierControl()
+        public PathImage()
         {
             Content = image;
         }
@@ -29,7 +29,7 @@ namespace App.Views
         private static void OnSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             string path = (string)e.NewValue;
-            ((NotifierControl)d).image.Source = string.IsNullOrEmpty(path) ? null : new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));
+            ((PathImage)d).image.Source = string.IsNullOrEmpty(path) ? null : new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));
         }
     }
 }
