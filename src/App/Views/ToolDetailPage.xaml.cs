@@ -27,7 +27,7 @@ namespace App.Views
         public FileDetails SelectedFile = null;
 
         private ToolDetails toolDetail;
-        private string _toolName;
+        private string _iniFilePath;
         private FileResult fileResult = new FileResult();
         private string appDataPath = string.Empty;
         private bool nameSort = true;
@@ -36,12 +36,12 @@ namespace App.Views
         private List<FileDetails> toolFilesList = new List<FileDetails>();
         private bool _isDownloadFinish = false;
         private int finishedCount;
-        public ToolDetailPage(ToolDetails d, FileDetails _fd, string _name)
+        public ToolDetailPage(ToolDetails d, FileDetails _fd, string _iniPath)
         {
             InitializeComponent();
             SetToolDetails(d);
             SelectedFile = _fd;
-            SetIniFileKey(_name);
+            SetIniFilePath(_iniPath);
             ShowToolDetails(d);
         }
 
@@ -55,14 +55,14 @@ namespace App.Views
             toolDetail = d;
         }
 
-        public string GetIniFileKey()
+        public string GetIniFilePath()
         {
-            return _toolName;
+            return _iniFilePath;
         }
 
-        public void SetIniFileKey(string d)
+        public void SetIniFilePath(string d)
         {
-            _toolName = d;
+            _iniFilePath = d;
         }
 
         /// <summary>
@@ -193,10 +193,10 @@ namespace App.Views
         {
             try
             {
-                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), GetIniFileKey());
-                string cacheKey = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
+                appDataPath = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010407218), GetIniFilePath());
+                string toolFolder = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
                 fileResult = await FileRepository.GetFileList(AppState.GetCurrentUser().Token, StringDecoder.Decode(-2010412662), GetToolDetails().ID.ToString(), ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
-                this.Dispatcher.Invoke(new Action(() => FillFileList(cacheKey)));
+                this.Dispatcher.Invoke(new Action(() => FillFileList(toolFolder)));
             }
             catch (Exception ex)
             {
@@ -212,7 +212,7 @@ namespace App.Views
                 {
                     Logger.GetInstance().Log(t.Exception.GetBaseException());
                     ShowDetails();
-                    this.Dispatcher.Invoke(new Action(ShowPauseButton));
+                    this.Dispatcher.Invoke(new Action(ShowContinueButton));
                 }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
@@ -297,26 +297,26 @@ namespace App.Views
             report.ShowDialog();
         }
 
-        private void DownloadButton_Click(object sender, RoutedEventArgs e)
+        private void PauseDownloadButton_Click(object sender, RoutedEventArgs e)
         {
             this.Dispatcher.Invoke(new Action(StopDownload));
         }
 
         private void SetDetailsVisible()
         {
-            LoadingGrid.Visibility = Visibility.Visible;
-            ProgressGrid.Visibility = Visibility.Visible;
-            DownloadGrid.Visibility = Visibility.Visible;
+            StatsGrid.Visibility = Visibility.Visible;
+            SummaryGrid.Visibility = Visibility.Visible;
+            ActionGrid.Visibility = Visibility.Visible;
             FileListGrid.Visibility = Visibility.Collapsed;
             ReloadButton.Visibility = Visibility.Collapsed;
-            LoadingOverlayPanel.Visibility = Visibility.Collapsed;
+            NoFilesNotice.Visibility = Visibility.Collapsed;
         }
 
         private void SetFileListVisible()
         {
-            LoadingGrid.Visibility = Visibility.Collapsed;
-            ProgressGrid.Visibility = Visibility.Collapsed;
-            DownloadGrid.Visibility = Visibility.Collapsed;
+            StatsGrid.Visibility = Visibility.Collapsed;
+            SummaryGrid.Visibility = Visibility.Collapsed;
+            ActionGrid.Visibility = Visibility.Collapsed;
             FileListGrid.Visibility = Visibility.Visible;
             FileListBox.ItemsSource = null;
             FileListBox.ItemsSource = fileResult.list;
@@ -328,7 +328,7 @@ namespace App.Views
             bool hasData = false;
             int errorCount = 0;
             bool reportSucceeded = false;
-            string cacheKey = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
+            string toolFolder = appDataPath + StringDecoder.Decode(-2010408475) + GetToolDetails().ID.ToString();
             if (toolFilesList.Count > 0)
             {
                 this.Dispatcher.Invoke(new Action(StartBusy));
@@ -342,12 +342,12 @@ namespace App.Views
                 DownloadDataResult downloadResult = await FileRepository.DownloadCheckData(AppState.GetCurrentUser().Token, fileIds.ToArray(), ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
                 ParallelOptions parallelOptions = new ParallelOptions();
                 parallelOptions.MaxDegreeOfParallelism = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010385178)]);
-                Parallel.For(0, toolFilesList.Count, parallelOptions, (index, loopState) => DownloadFileItem(index, loopState, downloadResult, cacheKey, ref hasData, ref errorCount, ref reportSucceeded));
+                Parallel.For(0, toolFilesList.Count, parallelOptions, (index, loopState) => DownloadFileItem(index, loopState, downloadResult, toolFolder, ref hasData, ref errorCount, ref reportSucceeded));
                 ShowDetails();
-                this.Dispatcher.Invoke(new Action(ShowCancelButton));
+                this.Dispatcher.Invoke(new Action(ShowRedownloadButton));
                 if (errorCount == 0 && hasData)
                 {
-                    this.Dispatcher.Invoke(new Action(HideDownloadButton));
+                    this.Dispatcher.Invoke(new Action(HidePauseDownloadButton));
                     if (reportSucceeded)
                     {
                         MessageDialog.Show(MessageKind.Information, StringDecoder.Decode(-2010385162), null);
@@ -368,7 +368,7 @@ namespace App.Views
                 }
                 else
                 {
-                    this.Dispatcher.Invoke(new Action(ShowPauseButton));
+                    this.Dispatcher.Invoke(new Action(ShowContinueButton));
                 }
             }
             else
@@ -381,64 +381,64 @@ namespace App.Views
         {
             finishedCount = 0;
             DownloadProgressBar.Value = 0;
-            DownloadButton.Content = StringDecoder.Decode(-2010404742);
-            DownloadButton.IsEnabled = true;
-            DownloadButton.Visibility = Visibility.Visible;
+            PauseDownloadButton.Content = StringDecoder.Decode(-2010404742);
+            PauseDownloadButton.IsEnabled = true;
+            PauseDownloadButton.Visibility = Visibility.Visible;
         }
 
-        private void ShowCancelButton()
+        private void ShowRedownloadButton()
         {
-            CancelButton.Visibility = Visibility.Visible;
-            PauseButton.Visibility = Visibility.Collapsed;
+            RedownloadButton.Visibility = Visibility.Visible;
+            ContinueButton.Visibility = Visibility.Collapsed;
             StartButton.Visibility = Visibility.Collapsed;
         }
 
-        private void HideDownloadButton()
+        private void HidePauseDownloadButton()
         {
-            DownloadButton.Visibility = Visibility.Collapsed;
+            PauseDownloadButton.Visibility = Visibility.Collapsed;
         }
 
         private void ShowRetryView()
         {
-            DownloadButton.Visibility = Visibility.Collapsed;
-            CancelButton.Visibility = Visibility.Visible;
-            PauseButton.Visibility = Visibility.Collapsed;
+            PauseDownloadButton.Visibility = Visibility.Collapsed;
+            RedownloadButton.Visibility = Visibility.Visible;
+            ContinueButton.Visibility = Visibility.Collapsed;
             StartButton.Visibility = Visibility.Collapsed;
             FileListGrid.Visibility = Visibility.Visible;
             FileListBox.ItemsSource = null;
             FileListBox.ItemsSource = fileResult.list;
             FileListBox.UpdateLayout();
             ReloadButton.Visibility = Visibility.Visible;
-            LoadingOverlayPanel.Visibility = Visibility.Visible;
+            NoFilesNotice.Visibility = Visibility.Visible;
         }
 
-        private void ShowPauseButton()
+        private void ShowContinueButton()
         {
-            CancelButton.Visibility = Visibility.Collapsed;
-            PauseButton.Visibility = Visibility.Visible;
-            DownloadButton.Visibility = Visibility.Collapsed;
+            RedownloadButton.Visibility = Visibility.Collapsed;
+            ContinueButton.Visibility = Visibility.Visible;
+            PauseDownloadButton.Visibility = Visibility.Collapsed;
         }
 
         private void ShowEmptyView()
         {
-            DownloadButton.Visibility = Visibility.Collapsed;
-            CancelButton.Visibility = Visibility.Visible;
-            PauseButton.Visibility = Visibility.Collapsed;
+            PauseDownloadButton.Visibility = Visibility.Collapsed;
+            RedownloadButton.Visibility = Visibility.Visible;
+            ContinueButton.Visibility = Visibility.Collapsed;
             StartButton.Visibility = Visibility.Collapsed;
             FileListGrid.Visibility = Visibility.Visible;
             FileListBox.ItemsSource = null;
             FileListBox.ItemsSource = fileResult.list;
             FileListBox.UpdateLayout();
             ReloadButton.Visibility = Visibility.Visible;
-            LoadingOverlayPanel.Visibility = Visibility.Visible;
+            NoFilesNotice.Visibility = Visibility.Visible;
         }
 
         private void StopDownload()
         {
             _isDownloadFinish = true;
             FileRepository.isStop = true;
-            DownloadButton.IsEnabled = false;
-            DownloadButton.Content = StringDecoder.Decode(-2010383769);
+            PauseDownloadButton.IsEnabled = false;
+            PauseDownloadButton.Content = StringDecoder.Decode(-2010383769);
         }
 
         /// <summary>
@@ -466,24 +466,24 @@ namespace App.Views
 
         /// <summary>
         /// Shows the tool's files from the server's reply; they are the files to download. A tool whose files
-        /// are all in its folder (cacheKey) offers to download them again instead.
+        /// are all in its folder (toolFolder) offers to download them again instead.
         /// </summary>
-        private void FillFileList(string cacheKey)
+        private void FillFileList(string toolFolder)
         {
             toolFilesList = fileResult.list;
             FileListBox.ItemsSource = null;
             FileListBox.ItemsSource = toolFilesList;
-            bool downloaded = toolFilesList.Count > 0 && toolFilesList.All(file => File.Exists(Path.Combine(cacheKey, file.name)));
+            bool downloaded = toolFilesList.Count > 0 && toolFilesList.All(file => File.Exists(Path.Combine(toolFolder, file.name)));
             StartButton.Visibility = downloaded ? Visibility.Collapsed : Visibility.Visible;
-            CancelButton.Visibility = downloaded ? Visibility.Visible : Visibility.Collapsed;
+            RedownloadButton.Visibility = downloaded ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
         /// Downloads the file at index from its address in downloadResult and unpacks it into the tool's folder
-        /// (cacheKey). hasData: some file had an address; errorCount: the files without an address, failed or
+        /// (toolFolder). hasData: some file had an address; errorCount: the files without an address, failed or
         /// stopped; reportSucceeded: a file replaced an older copy (the tool was updated).
         /// </summary>
-        private void DownloadFileItem(int index, ParallelLoopState loopState, DownloadDataResult downloadResult, string cacheKey, ref bool hasData, ref int errorCount, ref bool reportSucceeded)
+        private void DownloadFileItem(int index, ParallelLoopState loopState, DownloadDataResult downloadResult, string toolFolder, ref bool hasData, ref int errorCount, ref bool reportSucceeded)
         {
             FileDetails file = toolFilesList[index];
             string url = null;
@@ -495,9 +495,9 @@ namespace App.Views
             hasData = true;
             try
             {
-                Directory.CreateDirectory(cacheKey);
-                string zipPath = Path.Combine(cacheKey, file.file_id + ".zip");
-                bool existed = File.Exists(Path.Combine(cacheKey, file.name));
+                Directory.CreateDirectory(toolFolder);
+                string zipPath = Path.Combine(toolFolder, file.file_id + ".zip");
+                bool existed = File.Exists(Path.Combine(toolFolder, file.name));
                 if (!FileRepository.isStop)
                 {
                     FileRepository.FileDownload(url, zipPath);
@@ -508,7 +508,7 @@ namespace App.Views
                     loopState.Stop();
                     return;
                 }
-                new FastZip().ExtractZip(zipPath, cacheKey, null);
+                new FastZip().ExtractZip(zipPath, toolFolder, null);
                 File.Delete(zipPath);
                 if (existed)
                 {
