@@ -355,7 +355,7 @@ namespace App.Views
 			state.enz = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.enz, false, true, false, item.IsCollected, this, item);
-			page.OnClose = new Action(state.eob);
+			page.OnDownload = new Action(state.eob);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -373,7 +373,7 @@ namespace App.Views
 			state.eru = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.eru, false, true, false, item.IsCollected, this, item);
-			page.OnClose = new Action(state.erw);
+			page.OnDownload = new Action(state.erw);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -391,7 +391,7 @@ namespace App.Views
 			state.dvd = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.dvd, false, true, false, item.IsCollected, this, item);
-			page.OnClose = new Action(state.dvf);
+			page.OnDownload = new Action(state.dvf);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -407,7 +407,7 @@ namespace App.Views
 			Image cover = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, cover, false, true, true, item.IsCollected, this, item);
-			page.OnClose = new Action(dqg);
+			page.OnDownload = new Action(dqg);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;

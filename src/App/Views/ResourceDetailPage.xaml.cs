@@ -27,7 +27,7 @@ namespace App.Views
             ResourceItem = resourceItem;
             if (IsLocal || IsExternal)
             {
-                DisabledIcon.Visibility = Visibility.Collapsed;
+                DownloadIcon.Visibility = Visibility.Collapsed;
             }
             UpdateCollectState();
             PreviewImage.ImagePath = ImagePath;
@@ -47,7 +47,7 @@ namespace App.Views
 
         public bool ShowDetail { get; set; }
 
-        public Action OnClose { get; set; }
+        public Action OnDownload { get; set; }
 
         public bool IsExternal { get; set; }
 
@@ -61,12 +61,12 @@ namespace App.Views
         {
         }
 
-        private void OnDisableMouseDown(object sender, MouseButtonEventArgs e)
+        private void OnDownloadMouseDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
             IsPrimary = true;
-            DisabledIcon.Visibility = Visibility.Collapsed;
-            OnClose.Invoke();
+            DownloadIcon.Visibility = Visibility.Collapsed;
+            OnDownload.Invoke();
         }
 
         private void OnCollectMouseDown(object sender, MouseButtonEventArgs e)
@@ -89,8 +89,8 @@ namespace App.Views
 
         private void UpdateCollectState()
         {
-            CollectedIcon.Visibility = Visibility.Collapsed;
-            AvailableIcon.Visibility = Visibility.Collapsed;
+            CollectIcon.Visibility = Visibility.Collapsed;
+            UncollectIcon.Visibility = Visibility.Collapsed;
             if (ResourceCache.GetLibraryResults().Count() > 0)
             {
                 List<LibResouceAwaysResult> results = ResourceCache.GetLibraryResults().ToList();
@@ -106,17 +106,17 @@ namespace App.Views
             }
             if (IsCollected)
             {
-                AvailableIcon.Visibility = Visibility.Visible;
-                CollectedIcon.Visibility = Visibility.Collapsed;
+                UncollectIcon.Visibility = Visibility.Visible;
+                CollectIcon.Visibility = Visibility.Collapsed;
             }
             else
             {
-                CollectedIcon.Visibility = Visibility.Visible;
-                AvailableIcon.Visibility = Visibility.Collapsed;
+                CollectIcon.Visibility = Visibility.Visible;
+                UncollectIcon.Visibility = Visibility.Collapsed;
             }
         }
 
-        private void OnDetailMouseDown(object sender, MouseButtonEventArgs e)
+        private void OnFeedbackMouseDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
             FeedbackWindow window = new FeedbackWindow();
@@ -125,7 +125,7 @@ namespace App.Views
             window.SetResourceName(ResourceItem.LargeCoverPathUrl);
             window.ShowActivated = true;
             window.SetSubmitted(ResourceItem.ExistFile);
-            window.SetStatusImage(DetailIcon);
+            window.SetStatusImage(FeedbackIcon);
             window.SetMaterialId(ResourceItem.MaterialId);
             window.SetLoading(true);
             window.SetRetryPending(ResourceItem.IsCollected);
