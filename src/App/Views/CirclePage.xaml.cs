@@ -40,7 +40,7 @@ namespace App.Views
         public CirclePage()
         {
             this.InitializeComponent();
-            this.RegisterWithHost();
+            this.BindCircleList();
         }
 
         private void CommentList_MouseEnter(object d, MouseEventArgs e)
@@ -48,7 +48,7 @@ namespace App.Views
         }
 
         // The feed list shows the topics kept in circles: the first page is loaded when the page loads, later pages are added on scroll.
-        private void RegisterWithHost()
+        private void BindCircleList()
         {
             this.CircleList.ItemsSource = this.circles;
         }

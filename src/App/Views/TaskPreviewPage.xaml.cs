@@ -371,7 +371,7 @@ namespace App.Views
             this.imageHost.Visibility = Visibility.Visible;
             this.previewImage.Visibility = Visibility.Collapsed;
         }
-        private void img_Loaded(object sender, RoutedEventArgs e)
+        private void OnBackClick(object sender, RoutedEventArgs e)
         {
             Messenger.Default.Send<string>(string.Empty, MessageKeys.returnToolList);
         }
