@@ -389,7 +389,7 @@ namespace App.Views
                         }
                         else
                         {
-                            RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, (long)tag.ReplyId);
+                            RenderingResultData1 rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, tag.ReplyId);
                             if ((rdata != null) && rdata.result)
                             {
                                 RenderingResult<List<CommentReply>> replies = UserRepository.getrecomment(tag.CommentId, 1, 10);

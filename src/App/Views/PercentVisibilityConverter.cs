@@ -14,9 +14,8 @@ namespace App.Views
 		public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
 		{
 			double num = (double)value;
-			bool flag = num > 0.0 && num < 100.0;
 			object result;
-			if (flag)
+			if (num > 0.0 && num < 100.0)
 			{
 				result = Visibility.Visible;
 			}

@@ -190,7 +190,7 @@ namespace App.Views
             DrawingContext dc = group.Open();
             PrintBack(dc, fill, total, cx, cy, orind, sk);
             DrawingBrush brush =new DrawingBrush(group);
-            return (Brush)brush;
+            return brush;
         }
     }
 }

@@ -45,8 +45,7 @@ namespace App.Views
         {
             get
             {
-                var path = (string)GetValue(ImagePathProperty);
-                return path;
+                return (string)GetValue(ImagePathProperty);
             }
 
             set
@@ -104,8 +103,7 @@ namespace App.Views
             image.StreamSource = new MemoryStream(stream.ToArray());
             image.EndInit();
 
-            var result = image;
-            return result;
+            return image;
         }
 
         /// <summary>
