@@ -13,14 +13,14 @@ namespace App.Views
             InitializeComponent();
         }
 
-        public void Manager(MainWindow2 manager)
+        public void SetManager(MainWindow2 manager)
         {
             this.manager = manager;
         }
 
         private void OnOpenClick(object sender, RoutedEventArgs e)
         {
-            string url = string.Format(StringDecoder.Decode(-2010413465), new object[0]);
+            string url = string.Format(StringDecoder.Decode(-2010413465));
             Process.Start(url);
         }
     }
