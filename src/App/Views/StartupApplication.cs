@@ -128,11 +128,11 @@ namespace App.Views
 
             if (envayer=="other")
             {
-                ThemeManager.SetThemeName(StringDecoder.Decode(-2010409888));
+                LanguageManager.SetLanguageName(StringDecoder.Decode(-2010409888));
             }
             else
             {
-                ThemeManager.SetThemeName(StringDecoder.Decode(-2010409857));
+                LanguageManager.SetLanguageName(StringDecoder.Decode(-2010409857));
             }
 
             Process currentProcess = Process.GetCurrentProcess();

@@ -16,7 +16,7 @@ namespace App.Views
             if (value[3].ToString() == "绑定手机号") { return null; }
 
             DateTime time = (DateTime)value[2];
-            if (ThemeManager.GetThemeName() == "zh-CN")
+            if (LanguageManager.GetLanguageName() == "zh-CN")
             {
                 return "手机号：" + value[0] + "\r绑定时间：" + value[1] + "\r到期时间：" + time.ToString("yyyy-MM-dd");
             }

@@ -259,7 +259,7 @@ namespace App.Views
                     UsernameLabel.Visibility = Visibility.Visible;
                     UsernameHeader.Visibility = Visibility.Visible;
                     UsernameText.Visibility = Visibility.Visible;
-                    PrivateBadge.Visibility = ThemeManager.GetThemeName() == StringDecoder.Decode(-2010409888) ? Visibility.Visible : Visibility.Collapsed;
+                    PrivateBadge.Visibility = LanguageManager.GetLanguageName() == StringDecoder.Decode(-2010409888) ? Visibility.Visible : Visibility.Collapsed;
                     PublicBadge.Visibility = Visibility.Collapsed;
                     break;
                 case 3:
@@ -268,7 +268,7 @@ namespace App.Views
                     UsernameHeader.Visibility = Visibility.Visible;
                     UsernameText.Visibility = Visibility.Visible;
                     PrivateBadge.Visibility = Visibility.Collapsed;
-                    PublicBadge.Visibility = ThemeManager.GetThemeName() == StringDecoder.Decode(-2010409888) ? Visibility.Visible : Visibility.Collapsed;
+                    PublicBadge.Visibility = LanguageManager.GetLanguageName() == StringDecoder.Decode(-2010409888) ? Visibility.Visible : Visibility.Collapsed;
                     break;
             }
             AuthorText.Text = GetToolDetails().Author;

@@ -7,16 +7,16 @@ namespace App.Views
     /// <summary>
     /// Puts the texts of one language (Language/&lt;name&gt;.xaml) into the application's resources.
     /// </summary>
-    public static class ThemeManager
+    public static class LanguageManager
     {
-        private static string themeName;
+        private static string languageName;
 
-        public static string GetThemeName()
+        public static string GetLanguageName()
         {
-            return themeName;
+            return languageName;
         }
 
-        public static void SetThemeName(string name)
+        public static void SetLanguageName(string name)
         {
             ResourceDictionary language = new ResourceDictionary { Source = new Uri("/ToolBox;component/Language/" + name + ".xaml", UriKind.Relative) };
             ResourceDictionary previous = Application.Current.Resources.MergedDictionaries
@@ -26,7 +26,7 @@ namespace App.Views
                 Application.Current.Resources.MergedDictionaries.Remove(previous);
             }
             Application.Current.Resources.MergedDictionaries.Add(language);
-            themeName = name;
+            languageName = name;
         }
     }
 }
