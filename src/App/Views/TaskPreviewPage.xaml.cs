@@ -50,10 +50,10 @@ namespace App.Views
 
                 if (task.isOpen == 1)
                 {
-                    this.primaryRadio.Visibility = Visibility.Visible;
-                    this.secondaryRadio.Visibility = Visibility.Visible;
-                    this.primaryRadio.IsChecked = true;
-                    this.secondaryRadio.IsChecked = false;
+                    this.finalRadio.Visibility = Visibility.Visible;
+                    this.realTimeRadio.Visibility = Visibility.Visible;
+                    this.finalRadio.IsChecked = true;
+                    this.realTimeRadio.IsChecked = false;
                     imageHost.Visibility = Visibility.Collapsed;
                     previewImage.Visibility = Visibility.Visible;
                     var response = RenderingRepository.loadTaskProcessImg(_taskID, 2, BrineNix.ToolBox.Model.Entity.publicSaveClass.platform);
@@ -65,9 +65,9 @@ namespace App.Views
                 }
                 else
                 {
-                    this.primaryRadio.Visibility = Visibility.Collapsed;
-                    this.secondaryRadio.Visibility = Visibility.Visible;
-                    this.secondaryRadio.IsChecked = true;
+                    this.finalRadio.Visibility = Visibility.Collapsed;
+                    this.realTimeRadio.Visibility = Visibility.Visible;
+                    this.realTimeRadio.IsChecked = true;
                     imageHost.Visibility = Visibility.Visible;
                     previewImage.Visibility = Visibility.Collapsed;
                 }
