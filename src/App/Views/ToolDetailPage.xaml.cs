@@ -82,7 +82,7 @@ namespace App.Views
             StartDownload();
         }
 
-        public void PostToHost(string url)
+        public void OpenInBrowser(string url)
         {
             System.Diagnostics.Process.Start(url);
         }
@@ -93,7 +93,7 @@ namespace App.Views
             object _o = _b.DataContext;
             string downLoadHandlerServerAddress = EncryptHelper.Decrypt(ConfigLoader.settings[StringDecoder.Decode(-2010393727)]);
             string _newWebSerAdd = downLoadHandlerServerAddress.Replace(StringDecoder.Decode(-2010407594), string.Empty) + this.GetToolDetails().ID + StringDecoder.Decode(-2010393697);
-            PostToHost(_newWebSerAdd);
+            OpenInBrowser(_newWebSerAdd);
         }
 
         private void toolCategory_Click(object sender, RoutedEventArgs e)
@@ -108,7 +108,7 @@ namespace App.Views
 
             string _newWebSerAdd = downLoadHandlerServerAddress.Replace(StringDecoder.Decode(-2010407594), string.Empty) + category + StringDecoder.Decode(-2010408035);
 
-            PostToHost(_newWebSerAdd);
+            OpenInBrowser(_newWebSerAdd);
 
             e.Handled = true;
         }
