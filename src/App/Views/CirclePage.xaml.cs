@@ -115,7 +115,7 @@ namespace App.Views
                 if ((this.circles != null) && (this.circles.Count > 0))
                 {
                     this.loadingPage = true;
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(this.RefreshRenderData));
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoadMoreCircles));
                 }
             }
         }
@@ -491,7 +491,7 @@ namespace App.Views
             }
         }
 
-        private async void RefreshRenderData(object state)
+        private async void LoadMoreCircles(object state)
         {
             RenderingResult<List<CircleContent>> renderdata = await UserRepository.getrenderdata(this.pageIndex, this.pageSize, AppState.GetCurrentUser().ID);
             if ((renderdata == null) || (renderdata.data == null))
