@@ -264,7 +264,7 @@ namespace App.Views
             dialogHost.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
             MaskGrid.Visibility = Visibility.Collapsed;
-            dialogHost.ffq(this);
+            dialogHost.ShowChoice(this);
         }
 
         private void OnOpenAccountPageClick(object d, RoutedEventArgs e)
@@ -569,8 +569,8 @@ namespace App.Views
 
         private void OnShowTaskDetailClick(object d, RoutedEventArgs e)
         {
-            LoadCounters.AverageLoad(Top);
-            LoadCounters.PeakLoad(Left);
+            MainWindowPosition.SavedTop(Top);
+            MainWindowPosition.SavedLeft(Left);
             GarnonexTask task = null;
             MenuItem menuItem = d as MenuItem;
             if (menuItem == null)

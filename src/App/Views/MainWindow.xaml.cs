@@ -78,7 +78,7 @@ namespace App.Views
         private object listLock = new object();
         public int selectedTabIndex = 0;
         public bool isExpanded = false;
-        private HostMessenger.LoginState activeSession = default(HostMessenger.LoginState);
+        private HostMessenger.Win32Point activeSession = default(HostMessenger.Win32Point);
         private bool isDocked = false;
         private PropertyChangedEventHandler propertyChangedHandler;
         private bool isLoaded = false;
@@ -147,7 +147,7 @@ namespace App.Views
         internal Grid SettingsPanel;
         internal ListBox toolsListBox;
         internal Grid ListPanel;
-        internal NotifierControl bannerCarousel;
+        internal PathImage bannerCarousel;
         internal Grid OverlayGrid;
         internal System.Windows.Shapes.Ellipse statusDot;
         internal Button refreshButton;
@@ -269,7 +269,7 @@ namespace App.Views
         internal Grid headerGrid;
         internal Grid RootGrid;
         internal System.Windows.Shapes.Rectangle OverlayRectangle;
-        internal ProgressIndicator SidePanelHost;
+        internal SidePanel SidePanelHost;
         internal ConnectionModePanel dialogHost;
         internal AccountInfoView updateChecker;
         internal Grid updateGrid;
@@ -477,10 +477,10 @@ namespace App.Views
             try
             {
                 EventStreamClient eventStream = new EventStreamClient(AppState.GetCurrentUser().LoneConnAddr);
-                eventStream.SetOpenHandler(new EventStreamClient.ClosedHandler(LogStartup));
+                eventStream.SetOpenHandler(new EventStreamClient.ConnectionHandler(LogStartup));
                 eventStream.SetMessageHandler(new EventStreamClient.MessageHandler(RecordUpdateFailure));
                 eventStream.SetNamedMessageHandler(new EventStreamClient.NamedMessageHandler(RunUpdateStep));
-                eventStream.SetCloseHandler(new EventStreamClient.ClosedHandler(ScheduleShutdown));
+                eventStream.SetCloseHandler(new EventStreamClient.ConnectionHandler(ScheduleShutdown));
                 eventStream.Start();
             }
             catch (System.Exception ex)

@@ -209,7 +209,7 @@ ListPanel = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 42:
-bannerCarousel = ((NotifierControl)(target));
+bannerCarousel = ((PathImage)(target));
 return;
 
 case 43:
@@ -954,7 +954,7 @@ OverlayRectangle = ((System.Windows.Shapes.Rectangle)(target));
 return;
 
 case 237:
-SidePanelHost = ((ProgressIndicator)(target));
+SidePanelHost = ((SidePanel)(target));
 return;
 
 case 238:

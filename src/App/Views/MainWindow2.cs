@@ -423,8 +423,8 @@ namespace App.Views
                 try
                 {
                     this.DragMove();
-                    LoadCounters.AverageLoad(Top);
-                    LoadCounters.PeakLoad(Left);
+                    MainWindowPosition.SavedTop(Top);
+                    MainWindowPosition.SavedLeft(Left);
                 }
                 catch
                 {
@@ -551,7 +551,7 @@ namespace App.Views
         {
             SidePanelHost.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
-            SidePanelHost.cca(3, this);
+            SidePanelHost.ShowPage(3, this);
         }
 
         private void OnShowAboutPanel(object sender, RoutedEventArgs e)
@@ -723,7 +723,7 @@ namespace App.Views
 
         private void OnResourceGiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
-            NotifierControl carousel = (NotifierControl)sender;
+            PathImage carousel = (PathImage)sender;
             Uri uri = new Uri(carousel.Source, UriKind.RelativeOrAbsolute);
             StreamResourceInfo info = System.Windows.Application.GetResourceStream(uri);
             using (MemoryStream stream = new MemoryStream((int)info.Stream.Length))
@@ -790,12 +790,12 @@ namespace App.Views
 
         public void SendHostMessage(IntPtr handle, string message)
         {
-            HostMessenger.egp(handle, 12, 0, message);
+            HostMessenger.SendMessage(handle, 12, 0, message);
         }
 
         public void SendHostCommand(IntPtr handle)
         {
-            HostMessenger.egp(handle, 12, 0, string.Empty);
+            HostMessenger.SendMessage(handle, 12, 0, string.Empty);
         }
 
         private void NotifyHostReady()
@@ -855,11 +855,11 @@ namespace App.Views
         {
             NativeMethods.IconInfo info = default(NativeMethods.IconInfo);
             IntPtr icon = bitmap.GetHicon();
-            NativeMethods.ecy(icon, ref info);
-            info.eda = 0;
-            info.edb = 0;
-            info.ecz = false;
-            IntPtr cursor = NativeMethods.ecy(ref info);
+            NativeMethods.GetIconInfo(icon, ref info);
+            info.xHotspot = 0;
+            info.yHotspot = 0;
+            info.fIcon = false;
+            IntPtr cursor = NativeMethods.CreateIconIndirect(ref info);
             NativeMethods.DestroyIcon(icon);
             NativeMethods.DeleteObject(info.hbmMask);
             NativeMethods.DeleteObject(info.hbmColor);

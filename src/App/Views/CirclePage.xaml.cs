@@ -40,7 +40,7 @@ namespace App.Views
         public CirclePage()
         {
             this.InitializeComponent();
-            this.RegisterWithHost();
+            this.BindCircleList();
         }
 
         private void CommentList_MouseEnter(object d, MouseEventArgs e)
@@ -48,7 +48,7 @@ namespace App.Views
         }
 
         // The feed list shows the topics kept in circles: the first page is loaded when the page loads, later pages are added on scroll.
-        private void RegisterWithHost()
+        private void BindCircleList()
         {
             this.CircleList.ItemsSource = this.circles;
         }
@@ -115,7 +115,7 @@ namespace App.Views
                 if ((this.circles != null) && (this.circles.Count > 0))
                 {
                     this.loadingPage = true;
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(this.RefreshRenderData));
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoadMoreCircles));
                 }
             }
         }
@@ -389,7 +389,7 @@ namespace App.Views
                         }
                         else
                         {
-                            CommunityResult rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, (long)tag.ReplyId);
+                            CommunityResult rdata = UserRepository.saverecomment(AppState.GetCurrentUser().ID, AppState.GetCurrentUser().UserName, tag.CommentId, box2.Text, tag.ReplyId);
                             if ((rdata != null) && rdata.result)
                             {
                                 RenderingResult<List<CommentReply>> replies = UserRepository.getrecomment(tag.CommentId, 1, 10);
@@ -491,7 +491,7 @@ namespace App.Views
             }
         }
 
-        private async void RefreshRenderData(object state)
+        private async void LoadMoreCircles(object state)
         {
             RenderingResult<List<CircleContent>> renderdata = await UserRepository.getrenderdata(this.pageIndex, this.pageSize, AppState.GetCurrentUser().ID);
             if ((renderdata == null) || (renderdata.data == null))
