@@ -327,7 +327,7 @@ namespace App.Views
             public MainWindow4 Owner;
             public LibResouceAwaysResult Resource;
 
-            public void Execute() => Owner.gbb(Resource, true);
+            public void Execute() => Owner.SetDownloaded(Resource, true);
         }
 
         /// <summary>A favourite is downloaded: its tile shows the mark.</summary>
@@ -356,7 +356,7 @@ namespace App.Views
             {
                 public void hej()
                 {
-                    searcher.owner.fqg = result;
+                    searcher.owner.toolSearchResult = result;
                     searcher.owner.fuj.ItemsSource = result.Tools;
                 }
             }

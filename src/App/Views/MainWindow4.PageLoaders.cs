@@ -40,11 +40,11 @@ namespace App.Views
 						if (!(timings == null || timings.Count <= 0))
 						{
 							int position = 1;
-							if (MainWindow4.gax == null)
+							if (MainWindow4.timeSelector == null)
 							{
-								MainWindow4.gax = new Func<KeyValuePair<string, double>, double>(MainWindow4.gbb);
+								MainWindow4.timeSelector = new Func<KeyValuePair<string, double>, double>(MainWindow4.GetLineTime);
 							}
-							IEnumerator<KeyValuePair<string, double>> enumerator = timings.OrderBy(MainWindow4.gax).GetEnumerator();
+							IEnumerator<KeyValuePair<string, double>> enumerator = timings.OrderBy(MainWindow4.timeSelector).GetEnumerator();
 							try
 							{
 								while (enumerator.MoveNext())
@@ -67,7 +67,7 @@ namespace App.Views
 							}
 							message = message + StringDecoder.Decode(-2010406274) + fastest + StringDecoder.Decode(-2010406379);
 						}
-						this.hbs.Dispatcher.Invoke(new Action(this.hbs.ghh));
+						this.hbs.Dispatcher.Invoke(new Action(this.hbs.EnableSpeedTest));
 						MessageDialog.Show(MessageKind.Information, message, StringDecoder.Decode(-2010409853));
 					}
 				}
@@ -247,7 +247,7 @@ namespace App.Views
 			{
 				Image marker = (Image)((Image)this.context.Tag).FindName(StringDecoder.Decode(-2010406214));
 				LibResouceAwaysResult data = (LibResouceAwaysResult)this.image.Tag;
-				this.context.Owner.gbb(data, true);
+				this.context.Owner.SetDownloaded(data, true);
 				marker.Visibility = Visibility.Visible;
 			}
 		}
@@ -270,7 +270,7 @@ namespace App.Views
 				this.owner.HighlightCategoryItem(this.resource.MaterialId);
 				Image marker = (Image)((Grid)VisualTreeHelperEx.hlc(this.image.Parent)).FindName(StringDecoder.Decode(-2010406060));
 				marker.Visibility = Visibility.Visible;
-				this.owner.gbb((LibResouceAwaysResult)this.image.Tag, false);
+				this.owner.SetDownloaded((LibResouceAwaysResult)this.image.Tag, false);
 			}
 		}
 
@@ -339,7 +339,7 @@ namespace App.Views
 
 			private void ClearResults()
 			{
-				this.owner.fqg = null;
+				this.owner.toolSearchResult = null;
 				this.owner.fuj.ItemsSource = null;
 			}
 
@@ -612,7 +612,7 @@ namespace App.Views
 				{
 					this.Owner.RootGrid.RowDefinitions[0].Height = new GridLength(180.0);
 					this.Owner.AdvertBanner.Height = 50.0;
-					this.Owner.fpo = true;
+					this.Owner.isAdvertShown = true;
 				}
 				else
 				{
@@ -725,22 +725,22 @@ namespace App.Views
 							this.owner.RefreshToolPanel();
 							this.owner.ShowNotices();
 							this.owner.ShowHistories(this.owner.GetToolHistory().Histories);
-							this.owner.gdg();
-							this.owner.gdi();
+							this.owner.ClearToolSearch();
+							this.owner.RefreshToolPanel();
 							TaskFactory factory = Task.Factory;
 							if (this.backgroundTask == null)
 							{
-								this.backgroundTask = new Func<Task>(this.owner.hwg);
+								this.backgroundTask = new Func<Task>(this.owner.DownloadToolIconsAsync);
 							}
 							factory.StartNew(this.backgroundTask);
-							Task.Factory.StartNew(new Action(this.owner.gdc));
+							Task.Factory.StartNew(new Action(this.owner.CacheToolKits));
 							Dispatcher dispatcher2 = this.owner.Dispatcher;
 							if (this.completedAction == null)
 							{
-								this.completedAction = new Action(this.owner.ggy);
+								this.completedAction = new Action(this.owner.EndToolLoad);
 							}
 							dispatcher2.Invoke(this.completedAction);
-							this.owner.fqu = false;
+							this.owner.isToolLoading = false;
 						}
 						catch (Exception ex)
 						{

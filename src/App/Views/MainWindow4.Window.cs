@@ -42,17 +42,17 @@ namespace App.Views
         /// <summary>The tool search waits until typing pauses (TimerHandler).</summary>
         private DispatcherTimer messageTimer;
         /// <summary>The last tool search's result.</summary>
-        private object fqg;
+        private object toolSearchResult;
         /// <summary>The tools are loading.</summary>
-        private bool fqu;
+        private bool isToolLoading;
         /// <summary>An advert is shown.</summary>
-        private bool fpo;
+        private bool isAdvertShown;
 
         private WorksViewResult worksView;
         /// <summary>The category whose materials the library shows first (CategoryList).</summary>
         private Guid selectedCategoryId;
 
-        private static Func<KeyValuePair<string, double>, double> gax;
+        private static Func<KeyValuePair<string, double>, double> timeSelector;
         private static bool isTokenLoading;
         private static bool isImageLoading;
 
@@ -188,7 +188,7 @@ namespace App.Views
         }
 
         /// <summary>A material came into the data folder (downloaded: its tiles show the mark, its category counts one more) or left it (one less).</summary>
-        private void gbb(LibResouceAwaysResult material, bool downloaded)
+        private void SetDownloaded(LibResouceAwaysResult material, bool downloaded)
         {
             material.ExistFile = downloaded;
             DecrementDownloadCount(material);
@@ -275,24 +275,22 @@ namespace App.Views
             ToolSearcher searcher = new ToolSearcher { owner = this, searchText = text };
             if (string.IsNullOrWhiteSpace(text))
             {
-                fqg = null;
+                toolSearchResult = null;
                 fuj.ItemsSource = null;
                 return;
             }
             searcher.Search(toolSearchBox);
         }
 
-        /// <summary>The tool load of the other copy (LoadToolsStateMachine): the tools' icons are fetched.</summary>
-        private Task hwg() => Task.Run(new Action(mainWindow.DownloadToolIcons));
+        /// <summary>LoadToolsStateMachine's tool load: the tools' icons are fetched.</summary>
+        private Task DownloadToolIconsAsync() => Task.Run(new Action(mainWindow.DownloadToolIcons));
 
         /// <summary>... and the history is kept for the next start.</summary>
-        private void gdc() => toolKitCache[AppState.GetCurrentUser().ID] = toolKits;
+        private void CacheToolKits() => toolKitCache[AppState.GetCurrentUser().ID] = toolKits;
 
-        private void gdg() => fuj.ItemsSource = null;
+        private void ClearToolSearch() => fuj.ItemsSource = null;
 
-        private void gdi() => RefreshToolPanel();
-
-        private void ggy() => fqu = false;
+        private void EndToolLoad() => isToolLoading = false;
         #endregion
 
         #region speed test of the three lines
@@ -310,10 +308,10 @@ namespace App.Views
         }
 
         /// <summary>The lines are ordered by their time.</summary>
-        private static double gbb(KeyValuePair<string, double> timing) => timing.Value;
+        private static double GetLineTime(KeyValuePair<string, double> timing) => timing.Value;
 
         /// <summary>The test is over: it can run again.</summary>
-        private void ghh() => SpeedTestMenuItem.IsEnabled = true;
+        private void EnableSpeedTest() => SpeedTestMenuItem.IsEnabled = true;
         #endregion
 
         #region works
