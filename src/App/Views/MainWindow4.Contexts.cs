@@ -173,7 +173,7 @@ namespace App.Views
         {
             internal sealed partial class TaskListPage
             {
-                public void hdg() => loader.owner.ShowJobPage(loader.state, pageIndex, loader.keepPage, response, loader.listBox, loader.firstPanel, loader.textBlock, loader.callback);
+                public void ApplyPage() => loader.owner.ShowJobPage(loader.state, pageIndex, loader.keepPage, response, loader.listBox, loader.firstPanel, loader.textBlock, loader.callback);
             }
         }
 
@@ -257,9 +257,9 @@ namespace App.Views
             internal sealed partial class FavoritesPage
             {
                 /// <summary>The favourites are loaded again from the first page: the list starts empty.</summary>
-                public void hcg() => loader.listBox.ItemsSource = null;
+                public void ClearList() => loader.listBox.ItemsSource = null;
 
-                public void hch() => loader.owner.mainWindow.ShowMaterials(loader.listBox, result, false, pageIndex * loader.pageSize < result.TotalCount, loader.firstPanel, loader.secondPanel, loader.textBlock, loader.callback);
+                public void ApplyPage() => loader.owner.mainWindow.ShowMaterials(loader.listBox, result, false, pageIndex * loader.pageSize < result.TotalCount, loader.firstPanel, loader.secondPanel, loader.textBlock, loader.callback);
             }
         }
 
@@ -267,7 +267,7 @@ namespace App.Views
         {
             internal sealed partial class CachedPage
             {
-                public void hgo()
+                public void ApplyPage()
                 {
                     loader.state[StringDecoder.Decode(-2010406200)] = pageIndex;
                     if (loader.textBlock != null)
@@ -283,7 +283,7 @@ namespace App.Views
         {
             internal sealed partial class RecommendPage
             {
-                public void hhe()
+                public void ApplyPage()
                 {
                     if (result.TotalCount >= 0)
                     {
@@ -354,7 +354,7 @@ namespace App.Views
         {
             internal sealed partial class SearchResultHolder
             {
-                public void hej()
+                public void ShowResults()
                 {
                     searcher.owner.toolSearchResult = result;
                     searcher.owner.fuj.ItemsSource = result.Tools;
@@ -373,7 +373,7 @@ namespace App.Views
         {
             internal sealed partial class FirstProcessState
             {
-                public void hez()
+                public void ActivateIfRunning()
                 {
                     if (isRunning) activator.ActivateWindow();
                 }
@@ -381,7 +381,7 @@ namespace App.Views
 
             internal sealed partial class SecondProcessState
             {
-                public void hfd()
+                public void ActivateIfRunning()
                 {
                     if (isRunning) activator.ActivateWindow();
                 }
@@ -389,7 +389,7 @@ namespace App.Views
 
             internal sealed partial class ThirdProcessState
             {
-                public void hfg()
+                public void ActivateIfRunning()
                 {
                     if (isRunning) activator.ActivateWindow();
                 }

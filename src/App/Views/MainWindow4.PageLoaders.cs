@@ -125,7 +125,7 @@ namespace App.Views
 					page.pageIndex = 1;
 					ResourceCache.SetSelectedIndex(8);
 					page.result = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, page.pageIndex, this.pageSize, PathStore.GetDataDirectory());
-					this.owner.Dispatcher.Invoke(new Action(page.hcg));
+					this.owner.Dispatcher.Invoke(new Action(page.ClearList));
 					this.state[StringDecoder.Decode(-2010406200)] = (int)pageCount;
 				}
 				else
@@ -134,7 +134,7 @@ namespace App.Views
 					page.result = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, page.pageIndex, this.pageSize, PathStore.GetDataDirectory());
 					this.state[StringDecoder.Decode(-2010406200)] = page.pageIndex;
 				}
-				this.owner.Dispatcher.Invoke(new Action(page.hch));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class FavoritesPage
@@ -217,7 +217,7 @@ namespace App.Views
 					page.pageIndex = (int)this.state[StringDecoder.Decode(-2010404778)];
 				}
 				page.response = RenderingRepository.getTaskList1(page.pageIndex, 5, StringDecoder.Decode(-2010409853), AppState.GetCurrentUser().ID, PathStore.GetPlaceholder());
-				this.owner.Dispatcher.Invoke(new Action(page.hdg));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class TaskListPage
@@ -414,7 +414,7 @@ namespace App.Views
 								Dispatcher dispatcher2 = this.searcher.owner.Dispatcher;
 								if (this.successAction == null)
 								{
-									this.successAction = new Action(this.holder.hej);
+									this.successAction = new Action(this.holder.ShowResults);
 								}
 								dispatcher2.Invoke(this.successAction);
 							}
@@ -513,7 +513,7 @@ namespace App.Views
 						found.isRunning = true;
 					}
 				}
-				Application.Current.Dispatcher.BeginInvoke(new Action(found.hez), new object[0]);
+				Application.Current.Dispatcher.BeginInvoke(new Action(found.ActivateIfRunning), new object[0]);
 			}
 
 			public void FindSecondProcess()
@@ -531,7 +531,7 @@ namespace App.Views
 						found.isRunning = true;
 					}
 				}
-				Application.Current.Dispatcher.BeginInvoke(new Action(found.hfd), new object[0]);
+				Application.Current.Dispatcher.BeginInvoke(new Action(found.ActivateIfRunning), new object[0]);
 			}
 
 			public void ActivateOnDispatcher()
@@ -552,7 +552,7 @@ namespace App.Views
 						found.isRunning = true;
 					}
 				}
-				Application.Current.Dispatcher.BeginInvoke(new Action(found.hfg), new object[0]);
+				Application.Current.Dispatcher.BeginInvoke(new Action(found.ActivateIfRunning), new object[0]);
 			}
 
 			public void ActivateWindow()
@@ -803,7 +803,7 @@ namespace App.Views
 						page.pageCount++;
 					}
 				}
-				this.owner.Dispatcher.Invoke(new Action(page.hgo));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class CachedPage
@@ -849,7 +849,7 @@ namespace App.Views
 				page.loader = this;
 				page.pageIndex = (int)this.state[StringDecoder.Decode(-2010406200)] + 1;
 				page.result = LibResouce.GetRecommend(page.pageIndex, 16, PathStore.GetDataDirectory(), AppState.GetCurrentUser().ID);
-				this.owner.Dispatcher.Invoke(new Action(page.hhe));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class RecommendPage
