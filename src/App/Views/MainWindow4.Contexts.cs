@@ -364,9 +364,9 @@ namespace App.Views
 
         private partial struct SpeedTestStateMachine
         {
-            public int hbq;
-            public AsyncVoidMethodBuilder hbr;
-            public MainWindow4 hbs;
+            public int state;
+            public AsyncVoidMethodBuilder builder;
+            public MainWindow4 owner;
         }
 
         private sealed partial class ProcessWindowActivator

@@ -23,7 +23,7 @@ namespace App.Views
 		{
 			void IAsyncStateMachine.MoveNext()
 			{
-				int num = this.hbq;
+				int num = this.state;
 				try
 				{
 					if (num != -3)
@@ -67,24 +67,24 @@ namespace App.Views
 							}
 							message = message + StringDecoder.Decode(-2010406274) + fastest + StringDecoder.Decode(-2010406379);
 						}
-						this.hbs.Dispatcher.Invoke(new Action(this.hbs.EnableSpeedTest));
+						this.owner.Dispatcher.Invoke(new Action(this.owner.EnableSpeedTest));
 						MessageDialog.Show(MessageKind.Information, message, StringDecoder.Decode(-2010409853));
 					}
 				}
 				catch (Exception exception)
 				{
-					this.hbq = -2;
-					this.hbr.SetException(exception);
+					this.state = -2;
+					this.builder.SetException(exception);
 					return;
 				}
-				this.hbq = -2;
-				this.hbr.SetResult();
+				this.state = -2;
+				this.builder.SetResult();
 			}
 
 			[DebuggerHidden]
 			void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
 			{
-				this.hbr.SetStateMachine(stateMachine);
+				this.builder.SetStateMachine(stateMachine);
 			}
 		}
 

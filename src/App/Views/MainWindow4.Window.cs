@@ -302,8 +302,8 @@ namespace App.Views
             publicSaveClass.LUrl = ConfigLoader.settings["LUrl"];
             Task.Run(delegate
             {
-                SpeedTestStateMachine test = new SpeedTestStateMachine { hbs = this, hbr = AsyncVoidMethodBuilder.Create(), hbq = -1 };
-                test.hbr.Start(ref test);
+                SpeedTestStateMachine test = new SpeedTestStateMachine { owner = this, builder = AsyncVoidMethodBuilder.Create(), state = -1 };
+                test.builder.Start(ref test);
             });
         }
 
