@@ -20,7 +20,7 @@ namespace App.Views
     public sealed partial class MainWindow4
     {
         /// <summary>The closure that held TaskIdMatcher; nothing of it is read.</summary>
-        private sealed class rh
+        private sealed class TaskIdScope
         {
         }
 
@@ -357,7 +357,7 @@ namespace App.Views
                 public void ShowResults()
                 {
                     searcher.owner.toolSearchResult = result;
-                    searcher.owner.fuj.ItemsSource = result.Tools;
+                    searcher.owner.toolSearchList.ItemsSource = result.Tools;
                 }
             }
         }

@@ -340,7 +340,7 @@ namespace App.Views
 			private void ClearResults()
 			{
 				this.owner.toolSearchResult = null;
-				this.owner.fuj.ItemsSource = null;
+				this.owner.toolSearchList.ItemsSource = null;
 			}
 
 			[StructLayout(LayoutKind.Auto)]
@@ -447,7 +447,7 @@ namespace App.Views
 
 		private sealed class TaskIdMatcher
 		{
-			public rh context;
+			public TaskIdScope context;
 
 			public int taskId;
 

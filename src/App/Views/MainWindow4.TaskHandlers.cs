@@ -24,7 +24,7 @@ namespace App.Views
 			simpleChart.ScrollToVerticalOffset(0);
 			if(RTaskDTO != null && RTaskDTO.Data != null)
 			{
-				gdgVisible.ItemsSource = RTaskDTO.Data.Take(_pageindex);
+				allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
 			}
 		}
 
@@ -37,7 +37,7 @@ namespace App.Views
 			simpleChart.ScrollToVerticalOffset(0);
 			if(RTaskDTO != null && RTaskDTO.Data != null)
 			{
-				gdgVisible.ItemsSource = RTaskDTO.Data.Take(_pageindex);
+				allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
 			}
 		}
 

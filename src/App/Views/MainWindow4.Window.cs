@@ -25,7 +25,7 @@ namespace App.Views
     {
         private readonly MainWindow2 mainWindow;
 
-        /// <summary>All the user's jobs, shown _pageindex at a time in gdgVisible.</summary>
+        /// <summary>All the user's jobs, shown _pageindex at a time in allTaskList.</summary>
         private GarnonexResponse<List<GarnonexTask>> RTaskDTO;
         private int _pageindex = 20;
         private bool isalltaskflag = true;
@@ -111,7 +111,7 @@ namespace App.Views
                 if (all != null && all.Data != null)
                 {
                     RTaskDTO = new GarnonexResponse<List<GarnonexTask>> { Code = all.Code, Message = all.Message, Data = all.Data.Items };
-                    gdgVisible.ItemsSource = RTaskDTO.Data.Take(_pageindex);
+                    allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
                 }
                 StartSubCategoryLoad(primaryTaskList, null, null, true, null, null);
                 secondaryTaskList.Tag = null;
@@ -131,7 +131,7 @@ namespace App.Views
             if (e.VerticalChange > 0 && simpleChart.VerticalOffset >= simpleChart.ScrollableHeight && RTaskDTO != null && RTaskDTO.Data != null && _pageindex < RTaskDTO.Data.Count)
             {
                 _pageindex += 20;
-                gdgVisible.ItemsSource = RTaskDTO.Data.Take(_pageindex);
+                allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
             }
         }
 
@@ -276,7 +276,7 @@ namespace App.Views
             if (string.IsNullOrWhiteSpace(text))
             {
                 toolSearchResult = null;
-                fuj.ItemsSource = null;
+                toolSearchList.ItemsSource = null;
                 return;
             }
             searcher.Search(toolSearchBox);
@@ -288,7 +288,7 @@ namespace App.Views
         /// <summary>... and the history is kept for the next start.</summary>
         private void CacheToolKits() => toolKitCache[AppState.GetCurrentUser().ID] = toolKits;
 
-        private void ClearToolSearch() => fuj.ItemsSource = null;
+        private void ClearToolSearch() => toolSearchList.ItemsSource = null;
 
         private void EndToolLoad() => isToolLoading = false;
         #endregion
