@@ -657,14 +657,14 @@ namespace App.Views
 
 		private sealed class TimerHandler
 		{
-			public string Message;
+			public string SearchText;
 			public MainWindow4 Owner;
 
 			public void OnTick(object sender, EventArgs e)
 			{
-				Owner.ShowMessage(Message);
-				Owner.messageTimer.Stop();
-				Owner.messageTimer = null;
+				Owner.SearchTools(SearchText);
+				Owner.searchTimer.Stop();
+				Owner.searchTimer = null;
 			}
 		}
 

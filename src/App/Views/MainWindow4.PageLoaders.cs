@@ -465,9 +465,9 @@ namespace App.Views
 
 			public void OnTick(object sender, EventArgs e)
 			{
-				this.owner.ShowMessage(this.text);
-				this.owner.messageTimer.Stop();
-				this.owner.messageTimer = null;
+				this.owner.SearchTools(this.text);
+				this.owner.searchTimer.Stop();
+				this.owner.searchTimer = null;
 			}
 		}
 

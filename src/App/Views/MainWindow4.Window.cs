@@ -40,7 +40,7 @@ namespace App.Views
         private readonly Dictionary<Guid, ToolKits> toolKitCache = new Dictionary<Guid, ToolKits>();
         private List<Notice> notices = new List<Notice>();
         /// <summary>The tool search waits until typing pauses (TimerHandler).</summary>
-        private DispatcherTimer messageTimer;
+        private DispatcherTimer searchTimer;
         /// <summary>The last tool search's result.</summary>
         private object toolSearchResult;
         /// <summary>The tools are loading.</summary>
@@ -260,17 +260,17 @@ namespace App.Views
         /// <summary>Typing in the tool search box: the search runs once typing pauses.</summary>
         private void OnToolSearchTextChanged(object sender, TextChangedEventArgs e)
         {
-            if (messageTimer != null)
+            if (searchTimer != null)
             {
-                messageTimer.Stop();
+                searchTimer.Stop();
             }
-            messageTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
-            messageTimer.Tick += new TimerHandler { Message = toolSearchBox.Text, Owner = this }.OnTick;
-            messageTimer.Start();
+            searchTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+            searchTimer.Tick += new TimerHandler { SearchText = toolSearchBox.Text, Owner = this }.OnTick;
+            searchTimer.Start();
         }
 
         /// <summary>Searches the tools for text (no text: no results).</summary>
-        private void ShowMessage(string text)
+        private void SearchTools(string text)
         {
             ToolSearcher searcher = new ToolSearcher { owner = this, searchText = text };
             if (string.IsNullOrWhiteSpace(text))
