@@ -108,7 +108,7 @@ namespace App.Views
         }
 
         #region job lists
-        /// <summary>StartCategoryLoad's jobs: TaskListPageLoader's pages.</summary>
+        /// <summary>StartTaskPageLoad's jobs: TaskListPageLoader's pages.</summary>
         private sealed class TaskPageLoader
         {
             public StackPanel emptyPanel;

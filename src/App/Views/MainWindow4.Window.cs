@@ -113,7 +113,7 @@ namespace App.Views
                     RTaskDTO = new GarnonexResponse<List<GarnonexTask>> { Code = all.Code, Message = all.Message, Data = all.Data.Items };
                     allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
                 }
-                StartSubCategoryLoad(primaryTaskList, null, null, true, null, null);
+                StartTaskListLoad(primaryTaskList, null, null, true, null, null);
                 secondaryTaskList.Tag = null;
                 StartResourceListLoad(secondaryTaskList, worksMorePanel, null, true, secondaryCountText, null);
             }));

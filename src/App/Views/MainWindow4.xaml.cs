@@ -15,7 +15,7 @@ namespace App.Views
 {
     public sealed partial class MainWindow4 : System.Windows.Window
     {
-        private void StartCategoryLoad(ListBox listBox, StackPanel contentPanel, StackPanel loadingPanel, bool isReload, TextBlock statusText, Action onLoaded)
+        private void StartTaskPageLoad(ListBox listBox, StackPanel contentPanel, StackPanel loadingPanel, bool isReload, TextBlock statusText, Action onLoaded)
         {
             var loader = new TaskPageLoader();
             loader.taskListBox = listBox;
@@ -29,7 +29,7 @@ namespace App.Views
             Task.Factory.StartNew(new Action(loader.LoadTaskPage));
         }
 
-        private void StartSubCategoryLoad(ListBox listBox, StackPanel contentPanel, StackPanel loadingPanel, bool isNextPage, TextBlock pageText, Action onLoaded)
+        private void StartTaskListLoad(ListBox listBox, StackPanel contentPanel, StackPanel loadingPanel, bool isNextPage, TextBlock pageText, Action onLoaded)
         {
             var loader = new TaskListLoader();
             loader.TaskListBox = listBox;
@@ -195,7 +195,7 @@ namespace App.Views
             }
         }
 
-        private void OnCategoryMouseMove(object sender, MouseEventArgs e)
+        private void OnCategoryMoreMouseDown(object sender, MouseEventArgs e)
         {
             var hider = new PanelHider();
             var header = (StackPanel)sender;
