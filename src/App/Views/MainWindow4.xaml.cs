@@ -154,11 +154,11 @@ namespace App.Views
             e.Handled = true;
             state.Header = (StackPanel)sender;
 
-            ListBox 效果 = (ListBox)state.Header.FindName(StringDecoder.Decode(-2010406252));
+            ListBox materialList = (ListBox)state.Header.FindName(StringDecoder.Decode(-2010406252));
 
-            bool expand = 效果.Visibility != Visibility.Visible;
+            bool expand = materialList.Visibility != Visibility.Visible;
 
-            效果.Visibility = expand ? Visibility.Visible : Visibility.Collapsed;
+            materialList.Visibility = expand ? Visibility.Visible : Visibility.Collapsed;
 
             IEnumerable<DependencyObject> children = Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(state.Header)).Select(new Func<int, DependencyObject>(state.GetChild));
             if (MainWindow2.ImageFinder == null)
@@ -181,7 +181,7 @@ namespace App.Views
                 {
                     category.Loaded = true;
 
-                    StartCategoryItemsLoad(效果, state.ContentPanel, state.LoadingPanel, category.CategoryId, null);
+                    StartCategoryItemsLoad(materialList, state.ContentPanel, state.LoadingPanel, category.CategoryId, null);
                 }
                 else
                 {
@@ -261,25 +261,25 @@ namespace App.Views
 
         public void RemoveSelectedResource(Guid id)
         {
-            var PersonPreview = (ObservableCollection<LibResouceAwaysResult>)SelectedResourceList.ItemsSource;
+            var selectedResources = (ObservableCollection<LibResouceAwaysResult>)SelectedResourceList.ItemsSource;
 
 
-            LibResouceAwaysResult al = PersonPreview.FirstOrDefault(a => a.MaterialId == id);
+            LibResouceAwaysResult al = selectedResources.FirstOrDefault(a => a.MaterialId == id);
 
             if (al == null)
             {
                 return;
             }
-            PersonPreview.Remove(al);
-            ItemCountText.Text = PersonPreview.Count.ToString();
+            selectedResources.Remove(al);
+            ItemCountText.Text = selectedResources.Count.ToString();
 
         }
         public void LoadMoreResources(Guid id)
         {
-            var 我的资源 = (ObservableCollection<LibResouceAwaysResult>)this.ResourceList.ItemsSource;
-            var count = 我的资源.Count;
-            List<LibResouceAwaysResult> 最近下载 = 我的资源.Where(r => r.MaterialId == id).ToList();
-            if (最近下载.Count > 0)
+            var favouriteItems = (ObservableCollection<LibResouceAwaysResult>)this.ResourceList.ItemsSource;
+            var count = favouriteItems.Count;
+            List<LibResouceAwaysResult> matching = favouriteItems.Where(r => r.MaterialId == id).ToList();
+            if (matching.Count > 0)
             {
                 PageResult<List<LibResouceAwaysResult>> mpageResult = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, count, PathStore.GetDataDirectory());
                 if (mpageResult.TotalCount >= 0)
@@ -288,9 +288,9 @@ namespace App.Views
                     ResourceList.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(mpageResult.Data);
                     if (mpageResult.TotalCount > 0)
                     {
-                        var filter = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, mpageResult.TotalCount, PathStore.GetDataDirectory());
+                        var allFavourites = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, mpageResult.TotalCount, PathStore.GetDataDirectory());
                         ResourceCache.SetLibraryResults(
-                            new ObservableCollection<LibResouceAwaysResult>(filter.Data)
+                            new ObservableCollection<LibResouceAwaysResult>(allFavourites.Data)
 
                             );
                     }
