@@ -274,7 +274,7 @@ namespace App.Views
             ItemCountText.Text = selectedResources.Count.ToString();
 
         }
-        public void LoadMoreResources(Guid id)
+        public void RefreshCollectedPage(Guid id)
         {
             var favouriteItems = (ObservableCollection<LibResouceAwaysResult>)this.ResourceList.ItemsSource;
             var count = favouriteItems.Count;
