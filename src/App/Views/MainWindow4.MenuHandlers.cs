@@ -68,40 +68,40 @@ namespace App.Views
         }
 
 
-        private void topOutstarNose_MouseDown(object sender, RoutedEventArgs e)
+        private void OnPayTaskClick(object sender, RoutedEventArgs e)
         {
             Button s = sender as Button;
             if (s != null)
             {
-                TaskContext example = new TaskContext();
+                TaskContext context = new TaskContext();
 
-                example.task = s.Tag as GarnonexTask;
-                if (example.task == null)
+                context.task = s.Tag as GarnonexTask;
+                if (context.task == null)
                     return;
 
-                int id = example.task.id;
+                int id = context.task.id;
                 RenderingTask renderingTask = RenderingRepository.gettaskbyid(id.ToString());
                 if (renderingTask != null && (renderingTask.PaymentStatus == 1 || renderingTask.PaymentStatus == 3))
                 {
-                    int taskStatus = example.task.taskStatus;
+                    int taskStatus = context.task.taskStatus;
                     if (taskStatus == 10 || taskStatus == 20 || taskStatus == 23)
                     {
 
-                        string message = string.Format(StringDecoder.Decode(-2010404082), example.task.id.ToString());
+                        string message = string.Format(StringDecoder.Decode(-2010404082), context.task.id.ToString());
                         MessageDialog.Show(MessageKind.Information, message, null);
                         return;
                     }
 
                     List<BrineNix.ToolBox.Model.Data.GarnonexTask> garnonexTaskList = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList;
-                    Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask> match = new Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask>(example.IsSameTask);
+                    Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask> match = new Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask>(context.IsSameTask);
                     BrineNix.ToolBox.Model.Data.GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
                     if (garnonexTask != null)
                     {
-                        string message = string.Format(StringDecoder.Decode(-2010403877), example.task.id.ToString());
+                        string message = string.Format(StringDecoder.Decode(-2010403877), context.task.id.ToString());
                         MessageDialog.Show(MessageKind.Information, message, null);
                         return;
                     }
-                    string urls = string.Format(StringDecoder.Decode(-2010391367), AppState.GetCurrentUser().SSOToken, example.task.id.ToString());
+                    string urls = string.Format(StringDecoder.Decode(-2010391367), AppState.GetCurrentUser().SSOToken, context.task.id.ToString());
                     Process.Start(urls);
                 }
             }
@@ -122,32 +122,32 @@ namespace App.Views
         /// <param name="e"></param>
         private void OndeleteTask(object sender, RoutedEventArgs e)
         {
-            DeleteContext example1 = new DeleteContext();
+            DeleteContext deleteContext = new DeleteContext();
             MenuItem s = sender as MenuItem;
-            example1.TargetTask = s.Tag as BrineNix.ToolBox.Model.Data.GarnonexTask;
-            if (example1.TargetTask == null)
+            deleteContext.TargetTask = s.Tag as BrineNix.ToolBox.Model.Data.GarnonexTask;
+            if (deleteContext.TargetTask == null)
                 return;
-            MessageDialog.Show(MessageKind.Question, string.Format(this.FindResource(StringDecoder.Decode(-2010390585)).ToString(), example1.TargetTask.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+            MessageDialog.Show(MessageKind.Question, string.Format(this.FindResource(StringDecoder.Decode(-2010390585)).ToString(), deleteContext.TargetTask.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
             if (!MessageDialog.Confirmed)
                 return;
 
-            RenderingResultData renderingResultData1 = RenderingRepository.deletetask(example1.TargetTask.id.ToString());
+            RenderingResultData renderingResultData1 = RenderingRepository.deletetask(deleteContext.TargetTask.id.ToString());
             if (renderingResultData1 == null || renderingResultData1.code != 200)
             {
                 if (renderingResultData1 == null || renderingResultData1.code != 500)
                     return;
-                MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), example1.TargetTask.taskAlias), null);
+                MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), deleteContext.TargetTask.taskAlias), null);
             }
             else
             {
-                if (BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Contains(example1.TargetTask.id))
+                if (BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Contains(deleteContext.TargetTask.id))
                 {
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Remove(example1.TargetTask.id);
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds4.Remove(example1.TargetTask.id);
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds9.Remove(example1.TargetTask.id);
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Remove(deleteContext.TargetTask.id);
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds4.Remove(deleteContext.TargetTask.id);
+                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds9.Remove(deleteContext.TargetTask.id);
                 }
                 List<GarnonexTask> garnonexTaskList = publicSaveClass.PaystatusTaskids;
-                Predicate<GarnonexTask> match = new Predicate<GarnonexTask>(example1.IsSameTask);
+                Predicate<GarnonexTask> match = new Predicate<GarnonexTask>(deleteContext.IsSameTask);
                 GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
                 if (garnonexTask != null)
                     BrineNix.ToolBox.Model.Entity.publicSaveClass.PaystatusTaskids.Remove(garnonexTask);
@@ -181,10 +181,10 @@ namespace App.Views
             {
                 if (sender != null)
                 {
-                    ItemTemplate example1 = sender as ItemTemplate;
-                    if (example1 != null)
+                    ItemTemplate shareItem = sender as ItemTemplate;
+                    if (shareItem != null)
                     {
-                        WorksViewDto tag = example1.Tag as WorksViewDto;
+                        WorksViewDto tag = shareItem.Tag as WorksViewDto;
                         System.Drawing.Point cursorPosition = System.Windows.Forms.Cursor.Position;
                         if (tag != null)
                         {
@@ -208,25 +208,25 @@ namespace App.Views
         {
             if (sender != null)
             {
-                ItemTemplate example1 = sender as ItemTemplate;
-                int id = Convert.ToInt32(example1.Content);
-                if (example1 != null)
+                ItemTemplate likeItem = sender as ItemTemplate;
+                int id = Convert.ToInt32(likeItem.Content);
+                if (likeItem != null)
                 {
-                    if (example1.Tag != null)
+                    if (likeItem.Tag != null)
                     {
-                        BrineNix.ToolBox.Model.Entity.WorksViewDto worksvewDto = example1.Tag as BrineNix.ToolBox.Model.Entity.WorksViewDto;
+                        BrineNix.ToolBox.Model.Entity.WorksViewDto worksvewDto = likeItem.Tag as BrineNix.ToolBox.Model.Entity.WorksViewDto;
                         var isLike = true;
                         Guid isLi = Guid.Parse(worksvewDto.florilegiumId);
                         if (worksvewDto.IsLike)
                         {
                             isLike = false;
-                            example1.Content = Convert.ToString(id - 1);
-                            example1.FIcon = StringDecoder.Decode(-2010409580);
+                            likeItem.Content = Convert.ToString(id - 1);
+                            likeItem.FIcon = StringDecoder.Decode(-2010409580);
                         }
                         else
                         {
-                            example1.Content = Convert.ToString(id + 1);
-                            example1.FIcon = StringDecoder.Decode(-2010409587);
+                            likeItem.Content = Convert.ToString(id + 1);
+                            likeItem.FIcon = StringDecoder.Decode(-2010409587);
                         }
 
                         var result = ToolRepository.SetisLike(isLi, isLike, AppState.GetCurrentUser().ID.ToString());
