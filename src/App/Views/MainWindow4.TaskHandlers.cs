@@ -274,9 +274,9 @@ namespace App.Views
 							process.Kill();
 							process.WaitForExit(100);
 						}
-						var defaultArgs = new Process();
+						var removed = new Process();
 						garnonexTask.taskStatus = -4;
-						MainWindow2.runningProcesses.TryRemove(garnonexTask.id.ToString(), out defaultArgs);
+						MainWindow2.runningProcesses.TryRemove(garnonexTask.id.ToString(), out removed);
 					}
 				}
 			}
@@ -323,7 +323,7 @@ namespace App.Views
 		private void OpenTaskOutput(object sender, RoutedEventArgs e)
 		{
 			PathStore.GetPlaceholder();
-			string empty = string.Empty;
+			string outputFileName = string.Empty;
 			if(!(sender is Button button))
 			{
 				return;
@@ -340,23 +340,23 @@ namespace App.Views
 					{
 						if(garnonexTask.respRenderingTaskList[i].taskType == StringDecoder.Decode(-2010405728))
 						{
-							empty = garnonexTask.respRenderingTaskList[i].outputFileName;
+							outputFileName = garnonexTask.respRenderingTaskList[i].outputFileName;
 						}
 					}
 				}
 			}
 			else
 			{
-				empty = garnonexTask.outputFileName;
+				outputFileName = garnonexTask.outputFileName;
 			}
-			string text = garnonexTask.locationOutput + empty;
+			string text = garnonexTask.locationOutput + outputFileName;
 			if(!Directory.Exists(text))
 			{
-				string jsonPath = MainWindow2.GetFixedDriveWithMostSpace();
-				if(!string.IsNullOrEmpty(jsonPath))
+				string fixedDrive = MainWindow2.GetFixedDriveWithMostSpace();
+				if(!string.IsNullOrEmpty(fixedDrive))
 				{
-					string text2 = jsonPath + StringDecoder.Decode(-2010390766);
-					text = text2 + empty;
+					string text2 = fixedDrive + StringDecoder.Decode(-2010390766);
+					text = text2 + outputFileName;
 				}
 				if(Directory.Exists(text))
 				{
@@ -449,13 +449,13 @@ namespace App.Views
 		private void RefreshBalanceAndCoupons()
 		{
 			decimal couponTotal = new decimal(0);
-			decimal num = new decimal(0);
+			decimal drawBalance = new decimal(0);
 			balanceResult userBalance = UserRepository.getUserBalance(AppState.GetCurrentUser().Token, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
 			if(userBalance != null)
 			{
 				orgBalance1.Content = userBalance.balance;
 				drawableBalance1.Content = userBalance.draw_balance;
-				num = Convert.ToDecimal(userBalance.draw_balance);
+				drawBalance = Convert.ToDecimal(userBalance.draw_balance);
 				orgBalanceInWithdraw.Text = userBalance.balance;
 				orgBalanceInCreditpay.Text = userBalance.balance;
 				orgBalanceinWithdraw.Text = userBalance.draw_balance;
@@ -484,7 +484,7 @@ namespace App.Views
 				recharge.Visibility = Visibility.Collapsed;
 				recharge2.Visibility = Visibility.Collapsed;
 			}
-			else if(couponTotal == new decimal(0) && num == new decimal(0))
+			else if(couponTotal == new decimal(0) && drawBalance == new decimal(0))
 			{
 				withdraw.Visibility = Visibility.Visible;
 				creditpay.Visibility = Visibility.Visible;
