@@ -13,18 +13,18 @@ using BrineNix.ToolBox.Model.Repository;
 namespace App.Views
 {
     /// <summary>
-    /// MainWindow4: the closures that its files use and that were never written, and the members of its nested types
-    /// that the decompilation lost. The loaders put their pages on the window through MainWindow2's list helpers
+    /// MainWindow4: the small helper classes that its handlers and loaders use, and the members of its nested types
+    /// that show what they load. The loaders put their pages on the window through MainWindow2's list helpers
     /// (ShowPage, ShowMaterials, LoadJobs); a list's paging stays in its Tag.
     /// </summary>
     public sealed partial class MainWindow4
     {
-        /// <summary>The closure that held TaskIdMatcher; nothing of it is read.</summary>
+        /// <summary>TaskIdMatcher's context; nothing of it is read.</summary>
         private sealed class TaskIdScope
         {
         }
 
-        /// <summary>The closure that held ItemUpdater; nothing of it is read.</summary>
+        /// <summary>ItemUpdater's owner; nothing of it is read.</summary>
         private sealed class ItemHolder
         {
         }
@@ -426,7 +426,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>The other copy of the results' download (DownloadStateMachine), on a worker thread.</summary>
+        /// <summary>Downloads the results of the job in the sender's Tag (DownloadStateMachine), on a worker thread.</summary>
         private sealed partial class DownloadCommands
         {
             public MainWindow4 Owner;

@@ -18,7 +18,7 @@ namespace App.Views
 {
     /// <summary>
     /// MainWindow4, the second main window (opened from MainWindow2's tools menu): its constructor, its start-up, and the
-    /// members that its files use and that were never written. What it shares with MainWindow2 (the job and upload state,
+    /// members that its other files use. What it shares with MainWindow2 (the job and upload state,
     /// the download queue, links, the sign-in token) it reaches through the MainWindow2 that opens it.
     /// </summary>
     public sealed partial class MainWindow4
