@@ -37,7 +37,7 @@ namespace App.Views
 								string localOutput = string.Empty;
 								Random random = new Random();
 								int initialProgress = random.Next(1, 20);
-								item.downloadValue = (double)initialProgress;
+								item.downloadValue = initialProgress;
 								item.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), initialProgress.ToString(), StringDecoder.Decode(-2010405736));
 								if (item != null)
 								{
@@ -574,8 +574,7 @@ namespace App.Views
 
 			public IntPtr GetHandle()
 			{
-				IntPtr handle = Handle;
-				return handle;
+				return Handle;
 			}
 
 			public void SetHandle(IntPtr handle)
@@ -585,8 +584,7 @@ namespace App.Views
 
 			public string GetTitle()
 			{
-				string title = Title;
-				return title;
+				return Title;
 			}
 
 			public void SetTitle(string title)
@@ -596,8 +594,7 @@ namespace App.Views
 
 			public string GetClassName()
 			{
-				string className = ClassName;
-				return className;
+				return ClassName;
 			}
 
 			public void SetClassName(string className)
@@ -613,8 +610,7 @@ namespace App.Views
 
 			public bool Matches(Tool tool)
 			{
-				bool matches = tool.UsingId == Tool.UsingId;
-				return matches;
+				return tool.UsingId == Tool.UsingId;
 			}
 		}
 
@@ -681,7 +677,7 @@ namespace App.Views
 				info.SetTitle(buffer.ToString());
 				NativeWindow.GetClassName(handle, buffer, buffer.Capacity);
 				info.SetClassName(buffer.ToString());
-				if (info.GetClassName().ToString() == StringDecoder.Decode(-2010399937))
+				if (info.GetClassName() == StringDecoder.Decode(-2010399937))
 				{
 					Found = handle;
 				}

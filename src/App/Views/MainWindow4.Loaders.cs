@@ -67,7 +67,7 @@ namespace App.Views
                     string outputFile = string.Empty;
                     string location = string.Empty;
                     int startValue = new Random().Next(1, 20);
-                    RenderTask.downloadValue = (double)startValue;
+                    RenderTask.downloadValue = startValue;
                     RenderTask.downloadValueText = string.Concat(StringDecoder.Decode(-2010405751), startValue.ToString(), StringDecoder.Decode(-2010405736));
                     if (RenderTask != null)
                     {

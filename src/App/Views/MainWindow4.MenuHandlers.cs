@@ -192,8 +192,8 @@ namespace App.Views
                             shareWindow.SetShareUrl(tag.MemberUrl);
                             shareWindow.SetShareText(tag.DefaultCoverFileUrl);
                             shareWindow.ShareTitle = tag.Title;
-                            shareWindow.Left = (double)cursorPosition.X;
-                            shareWindow.Top = (double)cursorPosition.Y + 6;
+                            shareWindow.Left = cursorPosition.X;
+                            shareWindow.Top = cursorPosition.Y + 6;
                             shareWindow.Show();
 
                         }

@@ -282,8 +282,7 @@ namespace App.Views
 
 			public int GetIndex()
 			{
-				int result = this.index;
-				return result;
+				return this.index;
 			}
 
 			public void SetIndex(int value)
@@ -293,8 +292,7 @@ namespace App.Views
 
 			public System.Drawing.Image GetImage()
 			{
-				System.Drawing.Image result = this.image;
-				return result;
+				return this.image;
 			}
 
 			public void SetImage(System.Drawing.Image value)
