@@ -92,9 +92,7 @@ namespace App.Views
                         return;
                     }
 
-                    List<BrineNix.ToolBox.Model.Data.GarnonexTask> garnonexTaskList = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList;
-                    Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask> match = new Predicate<BrineNix.ToolBox.Model.Data.GarnonexTask>(context.IsSameTask);
-                    BrineNix.ToolBox.Model.Data.GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
+                    GarnonexTask garnonexTask = publicSaveClass.GarnonexTaskList.FindLast(context.IsSameTask);
                     if (garnonexTask != null)
                     {
                         string message = string.Format(StringDecoder.Decode(-2010403877), context.task.id.ToString());
@@ -146,9 +144,7 @@ namespace App.Views
                     BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds4.Remove(deleteContext.TargetTask.id);
                     BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds9.Remove(deleteContext.TargetTask.id);
                 }
-                List<GarnonexTask> garnonexTaskList = publicSaveClass.PaystatusTaskids;
-                Predicate<GarnonexTask> match = new Predicate<GarnonexTask>(deleteContext.IsSameTask);
-                GarnonexTask garnonexTask = garnonexTaskList.FindLast(match);
+                GarnonexTask garnonexTask = publicSaveClass.PaystatusTaskids.FindLast(deleteContext.IsSameTask);
                 if (garnonexTask != null)
                     BrineNix.ToolBox.Model.Entity.publicSaveClass.PaystatusTaskids.Remove(garnonexTask);
                 MainWindow2.RefreshRequested = true;
