@@ -122,7 +122,7 @@ namespace App.Views
         {
             DeleteContext deleteContext = new DeleteContext();
             MenuItem s = sender as MenuItem;
-            deleteContext.TargetTask = s.Tag as BrineNix.ToolBox.Model.Data.GarnonexTask;
+            deleteContext.TargetTask = s.Tag as GarnonexTask;
             if (deleteContext.TargetTask == null)
                 return;
             MessageDialog.Show(MessageKind.Question, string.Format(this.FindResource(StringDecoder.Decode(-2010390585)).ToString(), deleteContext.TargetTask.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
@@ -138,15 +138,15 @@ namespace App.Views
             }
             else
             {
-                if (BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Contains(deleteContext.TargetTask.id))
+                if (publicSaveClass.completeTaskIds.Contains(deleteContext.TargetTask.id))
                 {
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds.Remove(deleteContext.TargetTask.id);
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds4.Remove(deleteContext.TargetTask.id);
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.completeTaskIds9.Remove(deleteContext.TargetTask.id);
+                    publicSaveClass.completeTaskIds.Remove(deleteContext.TargetTask.id);
+                    publicSaveClass.completeTaskIds4.Remove(deleteContext.TargetTask.id);
+                    publicSaveClass.completeTaskIds9.Remove(deleteContext.TargetTask.id);
                 }
                 GarnonexTask garnonexTask = publicSaveClass.PaystatusTaskids.FindLast(deleteContext.IsSameTask);
                 if (garnonexTask != null)
-                    BrineNix.ToolBox.Model.Entity.publicSaveClass.PaystatusTaskids.Remove(garnonexTask);
+                    publicSaveClass.PaystatusTaskids.Remove(garnonexTask);
                 MainWindow2.RefreshRequested = true;
             }
         }
@@ -162,9 +162,9 @@ namespace App.Views
         private void shar_MouseDown(object sender, RoutedEventArgs e)
         {
            
-            if (BrineNix.ToolBox.Model.Entity.publicSaveClass.ShareWindowIsOpen)
+            if (publicSaveClass.ShareWindowIsOpen)
             {
-                BrineNix.ToolBox.Model.Entity.publicSaveClass.ShareWindowIsOpen = false;
+                publicSaveClass.ShareWindowIsOpen = false;
                 foreach (System.Windows.Window win in Application.Current.Windows)
                 {
                     if (win.Title == StringDecoder.Decode(-2010391083))
@@ -210,7 +210,7 @@ namespace App.Views
                 {
                     if (likeItem.Tag != null)
                     {
-                        BrineNix.ToolBox.Model.Entity.WorksViewDto worksvewDto = likeItem.Tag as BrineNix.ToolBox.Model.Entity.WorksViewDto;
+                        WorksViewDto worksvewDto = likeItem.Tag as WorksViewDto;
                         var isLike = true;
                         Guid isLi = Guid.Parse(worksvewDto.florilegiumId);
                         if (worksvewDto.IsLike)
