@@ -210,10 +210,10 @@ namespace App.Views
                 {
                     if (likeItem.Tag != null)
                     {
-                        WorksViewDto worksvewDto = likeItem.Tag as WorksViewDto;
+                        WorksViewDto works = likeItem.Tag as WorksViewDto;
                         var isLike = true;
-                        Guid isLi = Guid.Parse(worksvewDto.florilegiumId);
-                        if (worksvewDto.IsLike)
+                        Guid worksId = Guid.Parse(works.florilegiumId);
+                        if (works.IsLike)
                         {
                             isLike = false;
                             likeItem.Content = Convert.ToString(id - 1);
@@ -225,7 +225,7 @@ namespace App.Views
                             likeItem.FIcon = StringDecoder.Decode(-2010409587);
                         }
 
-                        var result = ToolRepository.SetisLike(isLi, isLike, AppState.GetCurrentUser().ID.ToString());
+                        var result = ToolRepository.SetisLike(worksId, isLike, AppState.GetCurrentUser().ID.ToString());
                         if (!string.IsNullOrEmpty(result))
                         {
                             Listview();

@@ -352,13 +352,13 @@ namespace App.Views
             var matcher = new LibraryCategoryMatcher();
             matcher.Target = resource;
             matcher.Owner = this;
-            var res = SubCategoryList.Items.Cast<LibCategoryResult>().FirstOrDefault(matcher.MatchesFirstCategory);
+            var firstCategory = SubCategoryList.Items.Cast<LibCategoryResult>().FirstOrDefault(matcher.MatchesFirstCategory);
 
-            if (res == null)
+            if (firstCategory == null)
             {
                 return;
             }
-            matcher.Category = res.SubCategories.FirstOrDefault(matcher.MatchesSecondCategory);
+            matcher.Category = firstCategory.SubCategories.FirstOrDefault(matcher.MatchesSecondCategory);
             if (matcher.Category == null)
             {
                 return;
