@@ -13,18 +13,18 @@ using BrineNix.ToolBox.Model.Repository;
 namespace App.Views
 {
     /// <summary>
-    /// MainWindow4: the closures that its files use and that were never written, and the members of its nested types
-    /// that the decompilation lost. The loaders put their pages on the window through MainWindow2's list helpers
+    /// MainWindow4: the small helper classes that its handlers and loaders use, and the members of its nested types
+    /// that show what they load. The loaders put their pages on the window through MainWindow2's list helpers
     /// (ShowPage, ShowMaterials, LoadJobs); a list's paging stays in its Tag.
     /// </summary>
     public sealed partial class MainWindow4
     {
-        /// <summary>The closure that held TaskIdMatcher; nothing of it is read.</summary>
-        private sealed class rh
+        /// <summary>TaskIdMatcher's context; nothing of it is read.</summary>
+        private sealed class TaskIdScope
         {
         }
 
-        /// <summary>The closure that held ItemUpdater; nothing of it is read.</summary>
+        /// <summary>ItemUpdater's owner; nothing of it is read.</summary>
         private sealed class ItemHolder
         {
         }
@@ -108,7 +108,7 @@ namespace App.Views
         }
 
         #region job lists
-        /// <summary>StartCategoryLoad's jobs: TaskListPageLoader's pages.</summary>
+        /// <summary>StartTaskPageLoad's jobs: TaskListPageLoader's pages.</summary>
         private sealed class TaskPageLoader
         {
             public StackPanel emptyPanel;
@@ -173,7 +173,7 @@ namespace App.Views
         {
             internal sealed partial class TaskListPage
             {
-                public void hdg() => loader.owner.ShowJobPage(loader.state, pageIndex, loader.keepPage, response, loader.listBox, loader.firstPanel, loader.textBlock, loader.callback);
+                public void ApplyPage() => loader.owner.ShowJobPage(loader.state, pageIndex, loader.keepPage, response, loader.listBox, loader.firstPanel, loader.textBlock, loader.callback);
             }
         }
 
@@ -257,9 +257,9 @@ namespace App.Views
             internal sealed partial class FavoritesPage
             {
                 /// <summary>The favourites are loaded again from the first page: the list starts empty.</summary>
-                public void hcg() => loader.listBox.ItemsSource = null;
+                public void ClearList() => loader.listBox.ItemsSource = null;
 
-                public void hch() => loader.owner.mainWindow.ShowMaterials(loader.listBox, result, false, pageIndex * loader.pageSize < result.TotalCount, loader.firstPanel, loader.secondPanel, loader.textBlock, loader.callback);
+                public void ApplyPage() => loader.owner.mainWindow.ShowMaterials(loader.listBox, result, false, pageIndex * loader.pageSize < result.TotalCount, loader.firstPanel, loader.secondPanel, loader.textBlock, loader.callback);
             }
         }
 
@@ -267,7 +267,7 @@ namespace App.Views
         {
             internal sealed partial class CachedPage
             {
-                public void hgo()
+                public void ApplyPage()
                 {
                     loader.state[StringDecoder.Decode(-2010406200)] = pageIndex;
                     if (loader.textBlock != null)
@@ -283,7 +283,7 @@ namespace App.Views
         {
             internal sealed partial class RecommendPage
             {
-                public void hhe()
+                public void ApplyPage()
                 {
                     if (result.TotalCount >= 0)
                     {
@@ -327,7 +327,7 @@ namespace App.Views
             public MainWindow4 Owner;
             public LibResouceAwaysResult Resource;
 
-            public void Execute() => Owner.gbb(Resource, true);
+            public void Execute() => Owner.SetDownloaded(Resource, true);
         }
 
         /// <summary>A favourite is downloaded: its tile shows the mark.</summary>
@@ -354,26 +354,26 @@ namespace App.Views
         {
             internal sealed partial class SearchResultHolder
             {
-                public void hej()
+                public void ShowResults()
                 {
-                    searcher.owner.fqg = result;
-                    searcher.owner.fuj.ItemsSource = result.Tools;
+                    searcher.owner.toolSearchResult = result;
+                    searcher.owner.toolSearchList.ItemsSource = result.Tools;
                 }
             }
         }
 
         private partial struct SpeedTestStateMachine
         {
-            public int hbq;
-            public AsyncVoidMethodBuilder hbr;
-            public MainWindow4 hbs;
+            public int state;
+            public AsyncVoidMethodBuilder builder;
+            public MainWindow4 owner;
         }
 
         private sealed partial class ProcessWindowActivator
         {
             internal sealed partial class FirstProcessState
             {
-                public void hez()
+                public void ActivateIfRunning()
                 {
                     if (isRunning) activator.ActivateWindow();
                 }
@@ -381,7 +381,7 @@ namespace App.Views
 
             internal sealed partial class SecondProcessState
             {
-                public void hfd()
+                public void ActivateIfRunning()
                 {
                     if (isRunning) activator.ActivateWindow();
                 }
@@ -389,7 +389,7 @@ namespace App.Views
 
             internal sealed partial class ThirdProcessState
             {
-                public void hfg()
+                public void ActivateIfRunning()
                 {
                     if (isRunning) activator.ActivateWindow();
                 }
@@ -426,7 +426,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>The other copy of the results' download (DownloadStateMachine), on a worker thread.</summary>
+        /// <summary>Downloads the results of the job in the sender's Tag (DownloadStateMachine), on a worker thread.</summary>
         private sealed partial class DownloadCommands
         {
             public MainWindow4 Owner;

@@ -18,14 +18,14 @@ namespace App.Views
 {
     /// <summary>
     /// MainWindow4, the second main window (opened from MainWindow2's tools menu): its constructor, its start-up, and the
-    /// members that its files use and that were never written. What it shares with MainWindow2 (the job and upload state,
+    /// members that its other files use. What it shares with MainWindow2 (the job and upload state,
     /// the download queue, links, the sign-in token) it reaches through the MainWindow2 that opens it.
     /// </summary>
     public sealed partial class MainWindow4
     {
         private readonly MainWindow2 mainWindow;
 
-        /// <summary>All the user's jobs, shown _pageindex at a time in gdgVisible.</summary>
+        /// <summary>All the user's jobs, shown _pageindex at a time in allTaskList.</summary>
         private GarnonexResponse<List<GarnonexTask>> RTaskDTO;
         private int _pageindex = 20;
         private bool isalltaskflag = true;
@@ -40,19 +40,19 @@ namespace App.Views
         private readonly Dictionary<Guid, ToolKits> toolKitCache = new Dictionary<Guid, ToolKits>();
         private List<Notice> notices = new List<Notice>();
         /// <summary>The tool search waits until typing pauses (TimerHandler).</summary>
-        private DispatcherTimer messageTimer;
+        private DispatcherTimer searchTimer;
         /// <summary>The last tool search's result.</summary>
-        private object fqg;
+        private object toolSearchResult;
         /// <summary>The tools are loading.</summary>
-        private bool fqu;
+        private bool isToolLoading;
         /// <summary>An advert is shown.</summary>
-        private bool fpo;
+        private bool isAdvertShown;
 
         private WorksViewResult worksView;
         /// <summary>The category whose materials the library shows first (CategoryList).</summary>
         private Guid selectedCategoryId;
 
-        private static Func<KeyValuePair<string, double>, double> gax;
+        private static Func<KeyValuePair<string, double>, double> timeSelector;
         private static bool isTokenLoading;
         private static bool isImageLoading;
 
@@ -111,9 +111,9 @@ namespace App.Views
                 if (all != null && all.Data != null)
                 {
                     RTaskDTO = new GarnonexResponse<List<GarnonexTask>> { Code = all.Code, Message = all.Message, Data = all.Data.Items };
-                    gdgVisible.ItemsSource = RTaskDTO.Data.Take(_pageindex);
+                    allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
                 }
-                StartSubCategoryLoad(primaryTaskList, null, null, true, null, null);
+                StartTaskListLoad(primaryTaskList, null, null, true, null, null);
                 secondaryTaskList.Tag = null;
                 StartResourceListLoad(secondaryTaskList, worksMorePanel, null, true, secondaryCountText, null);
             }));
@@ -131,7 +131,7 @@ namespace App.Views
             if (e.VerticalChange > 0 && simpleChart.VerticalOffset >= simpleChart.ScrollableHeight && RTaskDTO != null && RTaskDTO.Data != null && _pageindex < RTaskDTO.Data.Count)
             {
                 _pageindex += 20;
-                gdgVisible.ItemsSource = RTaskDTO.Data.Take(_pageindex);
+                allTaskList.ItemsSource = RTaskDTO.Data.Take(_pageindex);
             }
         }
 
@@ -188,7 +188,7 @@ namespace App.Views
         }
 
         /// <summary>A material came into the data folder (downloaded: its tiles show the mark, its category counts one more) or left it (one less).</summary>
-        private void gbb(LibResouceAwaysResult material, bool downloaded)
+        private void SetDownloaded(LibResouceAwaysResult material, bool downloaded)
         {
             material.ExistFile = downloaded;
             DecrementDownloadCount(material);
@@ -260,39 +260,37 @@ namespace App.Views
         /// <summary>Typing in the tool search box: the search runs once typing pauses.</summary>
         private void OnToolSearchTextChanged(object sender, TextChangedEventArgs e)
         {
-            if (messageTimer != null)
+            if (searchTimer != null)
             {
-                messageTimer.Stop();
+                searchTimer.Stop();
             }
-            messageTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
-            messageTimer.Tick += new TimerHandler { Message = toolSearchBox.Text, Owner = this }.OnTick;
-            messageTimer.Start();
+            searchTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+            searchTimer.Tick += new TimerHandler { SearchText = toolSearchBox.Text, Owner = this }.OnTick;
+            searchTimer.Start();
         }
 
         /// <summary>Searches the tools for text (no text: no results).</summary>
-        private void ShowMessage(string text)
+        private void SearchTools(string text)
         {
             ToolSearcher searcher = new ToolSearcher { owner = this, searchText = text };
             if (string.IsNullOrWhiteSpace(text))
             {
-                fqg = null;
-                fuj.ItemsSource = null;
+                toolSearchResult = null;
+                toolSearchList.ItemsSource = null;
                 return;
             }
             searcher.Search(toolSearchBox);
         }
 
-        /// <summary>The tool load of the other copy (LoadToolsStateMachine): the tools' icons are fetched.</summary>
-        private Task hwg() => Task.Run(new Action(mainWindow.DownloadToolIcons));
+        /// <summary>LoadToolsStateMachine's tool load: the tools' icons are fetched.</summary>
+        private Task DownloadToolIconsAsync() => Task.Run(new Action(mainWindow.DownloadToolIcons));
 
         /// <summary>... and the history is kept for the next start.</summary>
-        private void gdc() => toolKitCache[AppState.GetCurrentUser().ID] = toolKits;
+        private void CacheToolKits() => toolKitCache[AppState.GetCurrentUser().ID] = toolKits;
 
-        private void gdg() => fuj.ItemsSource = null;
+        private void ClearToolSearch() => toolSearchList.ItemsSource = null;
 
-        private void gdi() => RefreshToolPanel();
-
-        private void ggy() => fqu = false;
+        private void EndToolLoad() => isToolLoading = false;
         #endregion
 
         #region speed test of the three lines
@@ -304,16 +302,16 @@ namespace App.Views
             publicSaveClass.LUrl = ConfigLoader.settings["LUrl"];
             Task.Run(delegate
             {
-                SpeedTestStateMachine test = new SpeedTestStateMachine { hbs = this, hbr = AsyncVoidMethodBuilder.Create(), hbq = -1 };
-                test.hbr.Start(ref test);
+                SpeedTestStateMachine test = new SpeedTestStateMachine { owner = this, builder = AsyncVoidMethodBuilder.Create(), state = -1 };
+                test.builder.Start(ref test);
             });
         }
 
         /// <summary>The lines are ordered by their time.</summary>
-        private static double gbb(KeyValuePair<string, double> timing) => timing.Value;
+        private static double GetLineTime(KeyValuePair<string, double> timing) => timing.Value;
 
         /// <summary>The test is over: it can run again.</summary>
-        private void ghh() => SpeedTestMenuItem.IsEnabled = true;
+        private void EnableSpeedTest() => SpeedTestMenuItem.IsEnabled = true;
         #endregion
 
         #region works

@@ -23,7 +23,7 @@ namespace App.Views
 		{
 			void IAsyncStateMachine.MoveNext()
 			{
-				int num = this.hbq;
+				int num = this.state;
 				try
 				{
 					if (num != -3)
@@ -40,11 +40,11 @@ namespace App.Views
 						if (!(timings == null || timings.Count <= 0))
 						{
 							int position = 1;
-							if (MainWindow4.gax == null)
+							if (MainWindow4.timeSelector == null)
 							{
-								MainWindow4.gax = new Func<KeyValuePair<string, double>, double>(MainWindow4.gbb);
+								MainWindow4.timeSelector = new Func<KeyValuePair<string, double>, double>(MainWindow4.GetLineTime);
 							}
-							IEnumerator<KeyValuePair<string, double>> enumerator = timings.OrderBy(MainWindow4.gax).GetEnumerator();
+							IEnumerator<KeyValuePair<string, double>> enumerator = timings.OrderBy(MainWindow4.timeSelector).GetEnumerator();
 							try
 							{
 								while (enumerator.MoveNext())
@@ -67,24 +67,24 @@ namespace App.Views
 							}
 							message = message + StringDecoder.Decode(-2010406274) + fastest + StringDecoder.Decode(-2010406379);
 						}
-						this.hbs.Dispatcher.Invoke(new Action(this.hbs.ghh));
+						this.owner.Dispatcher.Invoke(new Action(this.owner.EnableSpeedTest));
 						MessageDialog.Show(MessageKind.Information, message, StringDecoder.Decode(-2010409853));
 					}
 				}
 				catch (Exception exception)
 				{
-					this.hbq = -2;
-					this.hbr.SetException(exception);
+					this.state = -2;
+					this.builder.SetException(exception);
 					return;
 				}
-				this.hbq = -2;
-				this.hbr.SetResult();
+				this.state = -2;
+				this.builder.SetResult();
 			}
 
 			[DebuggerHidden]
 			void IAsyncStateMachine.SetStateMachine(IAsyncStateMachine stateMachine)
 			{
-				this.hbr.SetStateMachine(stateMachine);
+				this.builder.SetStateMachine(stateMachine);
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace App.Views
 					page.pageIndex = 1;
 					ResourceCache.SetShownCount(8);
 					page.result = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, page.pageIndex, this.pageSize, PathStore.GetDataDirectory());
-					this.owner.Dispatcher.Invoke(new Action(page.hcg));
+					this.owner.Dispatcher.Invoke(new Action(page.ClearList));
 					this.state[StringDecoder.Decode(-2010406200)] = (int)pageCount;
 				}
 				else
@@ -134,7 +134,7 @@ namespace App.Views
 					page.result = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, page.pageIndex, this.pageSize, PathStore.GetDataDirectory());
 					this.state[StringDecoder.Decode(-2010406200)] = page.pageIndex;
 				}
-				this.owner.Dispatcher.Invoke(new Action(page.hch));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class FavoritesPage
@@ -217,7 +217,7 @@ namespace App.Views
 					page.pageIndex = (int)this.state[StringDecoder.Decode(-2010404778)];
 				}
 				page.response = RenderingRepository.getTaskList1(page.pageIndex, 5, StringDecoder.Decode(-2010409853), AppState.GetCurrentUser().ID, PathStore.GetPlaceholder());
-				this.owner.Dispatcher.Invoke(new Action(page.hdg));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class TaskListPage
@@ -247,7 +247,7 @@ namespace App.Views
 			{
 				Image marker = (Image)((Image)this.context.Tag).FindName(StringDecoder.Decode(-2010406214));
 				LibResouceAwaysResult data = (LibResouceAwaysResult)this.image.Tag;
-				this.context.Owner.gbb(data, true);
+				this.context.Owner.SetDownloaded(data, true);
 				marker.Visibility = Visibility.Visible;
 			}
 		}
@@ -270,7 +270,7 @@ namespace App.Views
 				this.owner.HighlightCategoryItem(this.resource.MaterialId);
 				Image marker = (Image)((Grid)VisualTreeHelperEx.GetParent(this.image.Parent)).FindName(StringDecoder.Decode(-2010406060));
 				marker.Visibility = Visibility.Visible;
-				this.owner.gbb((LibResouceAwaysResult)this.image.Tag, false);
+				this.owner.SetDownloaded((LibResouceAwaysResult)this.image.Tag, false);
 			}
 		}
 
@@ -282,8 +282,7 @@ namespace App.Views
 
 			public int GetIndex()
 			{
-				int result = this.index;
-				return result;
+				return this.index;
 			}
 
 			public void SetIndex(int value)
@@ -293,8 +292,7 @@ namespace App.Views
 
 			public System.Drawing.Image GetImage()
 			{
-				System.Drawing.Image result = this.image;
-				return result;
+				return this.image;
 			}
 
 			public void SetImage(System.Drawing.Image value)
@@ -339,8 +337,8 @@ namespace App.Views
 
 			private void ClearResults()
 			{
-				this.owner.fqg = null;
-				this.owner.fuj.ItemsSource = null;
+				this.owner.toolSearchResult = null;
+				this.owner.toolSearchList.ItemsSource = null;
 			}
 
 			[StructLayout(LayoutKind.Auto)]
@@ -414,7 +412,7 @@ namespace App.Views
 								Dispatcher dispatcher2 = this.searcher.owner.Dispatcher;
 								if (this.successAction == null)
 								{
-									this.successAction = new Action(this.holder.hej);
+									this.successAction = new Action(this.holder.ShowResults);
 								}
 								dispatcher2.Invoke(this.successAction);
 							}
@@ -447,7 +445,7 @@ namespace App.Views
 
 		private sealed class TaskIdMatcher
 		{
-			public rh context;
+			public TaskIdScope context;
 
 			public int taskId;
 
@@ -465,9 +463,9 @@ namespace App.Views
 
 			public void OnTick(object sender, EventArgs e)
 			{
-				this.owner.ShowMessage(this.text);
-				this.owner.messageTimer.Stop();
-				this.owner.messageTimer = null;
+				this.owner.SearchTools(this.text);
+				this.owner.searchTimer.Stop();
+				this.owner.searchTimer = null;
 			}
 		}
 
@@ -513,7 +511,7 @@ namespace App.Views
 						found.isRunning = true;
 					}
 				}
-				Application.Current.Dispatcher.BeginInvoke(new Action(found.hez), new object[0]);
+				Application.Current.Dispatcher.BeginInvoke(new Action(found.ActivateIfRunning), new object[0]);
 			}
 
 			public void FindSecondProcess()
@@ -531,7 +529,7 @@ namespace App.Views
 						found.isRunning = true;
 					}
 				}
-				Application.Current.Dispatcher.BeginInvoke(new Action(found.hfd), new object[0]);
+				Application.Current.Dispatcher.BeginInvoke(new Action(found.ActivateIfRunning), new object[0]);
 			}
 
 			public void ActivateOnDispatcher()
@@ -552,7 +550,7 @@ namespace App.Views
 						found.isRunning = true;
 					}
 				}
-				Application.Current.Dispatcher.BeginInvoke(new Action(found.hfg), new object[0]);
+				Application.Current.Dispatcher.BeginInvoke(new Action(found.ActivateIfRunning), new object[0]);
 			}
 
 			public void ActivateWindow()
@@ -612,7 +610,7 @@ namespace App.Views
 				{
 					this.Owner.RootGrid.RowDefinitions[0].Height = new GridLength(180.0);
 					this.Owner.AdvertBanner.Height = 50.0;
-					this.Owner.fpo = true;
+					this.Owner.isAdvertShown = true;
 				}
 				else
 				{
@@ -725,22 +723,22 @@ namespace App.Views
 							this.owner.RefreshToolPanel();
 							this.owner.ShowNotices();
 							this.owner.ShowHistories(this.owner.GetToolHistory().Histories);
-							this.owner.gdg();
-							this.owner.gdi();
+							this.owner.ClearToolSearch();
+							this.owner.RefreshToolPanel();
 							TaskFactory factory = Task.Factory;
 							if (this.backgroundTask == null)
 							{
-								this.backgroundTask = new Func<Task>(this.owner.hwg);
+								this.backgroundTask = new Func<Task>(this.owner.DownloadToolIconsAsync);
 							}
 							factory.StartNew(this.backgroundTask);
-							Task.Factory.StartNew(new Action(this.owner.gdc));
+							Task.Factory.StartNew(new Action(this.owner.CacheToolKits));
 							Dispatcher dispatcher2 = this.owner.Dispatcher;
 							if (this.completedAction == null)
 							{
-								this.completedAction = new Action(this.owner.ggy);
+								this.completedAction = new Action(this.owner.EndToolLoad);
 							}
 							dispatcher2.Invoke(this.completedAction);
-							this.owner.fqu = false;
+							this.owner.isToolLoading = false;
 						}
 						catch (Exception ex)
 						{
@@ -803,7 +801,7 @@ namespace App.Views
 						page.pageCount++;
 					}
 				}
-				this.owner.Dispatcher.Invoke(new Action(page.hgo));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class CachedPage
@@ -849,7 +847,7 @@ namespace App.Views
 				page.loader = this;
 				page.pageIndex = (int)this.state[StringDecoder.Decode(-2010406200)] + 1;
 				page.result = LibResouce.GetRecommend(page.pageIndex, 16, PathStore.GetDataDirectory(), AppState.GetCurrentUser().ID);
-				this.owner.Dispatcher.Invoke(new Action(page.hhe));
+				this.owner.Dispatcher.Invoke(new Action(page.ApplyPage));
 			}
 
 			internal sealed partial class RecommendPage
