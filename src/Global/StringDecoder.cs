@@ -185,7 +185,7 @@ public static class StringDecoder
             case -2010404700: return "status";
             case -2010404695: return "task";
             case -2010404675: return "submit";
-            // main window: MainWindow2.cs, MainWindow.2.xaml.cs, MainWindow2.2.cs (mw2b)
+            // main window: MainWindow2.cs, MainWindow2.Menus.cs, MainWindow2.Transfers.cs (mw2b)
             case -2010390949: return " stop failed: ";
             case -2010390974: return " stopped: ";
             case -2010392145: return " stop requested";

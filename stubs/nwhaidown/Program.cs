@@ -1,6 +1,6 @@
 // Stand-in for the render farm's transfer tool Script/nwhaidown.exe, which is not part of this repository. It moves a
 // job's files to and from the ToolBox server stand-in (stubs/ToolBoxServer, Server.Transfer.cs) with the command lines
-// that the client builds (MainWindow2.2.cs):
+// that the client builds (MainWindow2.Transfers.cs):
 //   nwhaidown -o <folder> <job id> <0|1>                  lists the job's files (the analysis before an upload)
 //   nwhaidown -B<messages> -o <folder> <job id> <0|1>     uploads them under the transfer id in <messages>: ./message/<id>/vray.out
 //   nwhaidown -B<messages> -o <folder> <output> <0|1>     downloads the job output named <output> into <folder>\<output>\

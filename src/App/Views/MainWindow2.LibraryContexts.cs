@@ -18,7 +18,7 @@ namespace App.Views
 {
     /// <summary>
     /// MainWindow2: the closures and members that the resource library lists, the job lists and their menus
-    /// (Index.xaml.cs, MainWindow2.xaml.cs, Common.Controls.xaml.cs) use.
+    /// (MainWindow2.Library.cs, MainWindow2.xaml.cs, MainWindow2.JobMenu.cs) use.
     /// Lists keep their paging in ListBox.Tag (pages shown so far) and their items in an ObservableCollection.
     /// </summary>
     public sealed partial class MainWindow2

@@ -11,7 +11,7 @@ using BrineNix.ToolBox.Model.Repository;
 namespace App.Views
 {
     /// <summary>
-    /// MainWindow2's shell (MainWindow2.cs, MainWindow.2.xaml.cs, MainWindow2.2.cs): the members and the closures
+    /// MainWindow2's shell (MainWindow2.cs, MainWindow2.Menus.cs, MainWindow2.Transfers.cs): the members and the closures
     /// that the decompiled code uses and that were never written.
     /// </summary>
     public sealed partial class MainWindow2
