@@ -80,7 +80,7 @@ namespace App.Views
         private void StartUpdate()
         {
             this.isUpdating = true;
-            dkd(null);
+            LoadFavouritesCache(null);
             if (libraryCategories.Count == 0)
                 libraryCategories = LibResouce.GetCategories(AppState.GetCurrentUser().ID, PathStore.GetDataDirectory());
             this.ResetFlagAndDispatch();

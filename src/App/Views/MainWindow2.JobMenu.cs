@@ -22,37 +22,37 @@ namespace App.Views
             if (d is MenuItem menuItem)
             {
                 var context = new StopTaskContext();
-                context.Task2 = menuItem.Tag as GarnonexTask;
-                if (context.Task2 != null)
+                context.Job = menuItem.Tag as GarnonexTask;
+                if (context.Job != null)
                 {
-                    if (context.Task2.taskStatus == -1 || context.Task2.taskStatus == -2 || context.Task2.taskStatus == -3 || context.Task2.taskStatus == -4)
+                    if (context.Job.taskStatus == -1 || context.Job.taskStatus == -2 || context.Job.taskStatus == -3 || context.Job.taskStatus == -4)
                     {
-                        MessageDialog.Show(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                         if (!MessageDialog.Confirmed) return;
-                        if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
+                        if (runningProcesses.TryGetValue(context.Job.id.ToString(), out Process process))
                         {
                             if (!process.HasExited)
                             {
                                 process.Kill();
                                 process.WaitForExit(100);
                             }
-                            runningProcesses.TryRemove(context.Task2.id.ToString(), out Process removedProcess);
+                            runningProcesses.TryRemove(context.Job.id.ToString(), out Process removedProcess);
                         }
                         UploadPending = false;
-                        publicSaveClass.NeedUploadList.Remove(context.Task2.id.ToString().Trim());
-                        var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.eae);
+                        publicSaveClass.NeedUploadList.Remove(context.Job.id.ToString().Trim());
+                        var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesJob);
                         if (listedTask != null)
                         {
                             publicSaveClass.GarnonexTaskList.Remove(listedTask);
                         }
                         taskListDirty = true;
-                        Logger.GetInstance().Log(context.Task2.id.ToString() + ":::手动删除,点击");
+                        Logger.GetInstance().Log(context.Job.id.ToString() + ":::手动删除,点击");
                     }
-                    else if (context.Task2.taskStatus == 0 || context.Task2.taskStatus == 5 || context.Task2.taskStatus == 8)
+                    else if (context.Job.taskStatus == 0 || context.Job.taskStatus == 5 || context.Job.taskStatus == 8)
                     {
-                        MessageDialog.Show(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                         if (!MessageDialog.Confirmed) return;
-                        MessageDialog.Show(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                     }
                 }
             }
@@ -61,54 +61,54 @@ namespace App.Views
         internal void OnAddTaskClick(object d, RoutedEventArgs e)
         {
             var context = new AddTaskContext();
-            context.Task2 = null;
+            context.Job = null;
             if (d is MenuItem menuItem)
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
             else if (d is Button button)
             {
-                context.Task2 = button.Tag as GarnonexTask;
+                context.Job = button.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
-                publicSaveClass.GarnonexTaskList.Add(context.Task2);
-                publicSaveClass.NeedUploadList.Add(context.Task2.id.ToString());
+                publicSaveClass.GarnonexTaskList.Add(context.Job);
+                publicSaveClass.NeedUploadList.Add(context.Job.id.ToString());
                 UploadPending = true;
-                ThreadPool.QueueUserWorkItem(context.eej);
+                ThreadPool.QueueUserWorkItem(context.Requeue);
             }
         }
 
         private void OnCancelTaskClick(object d, RoutedEventArgs e)
         {
             var context = new CancelContext();
-            context.Task2 = null;
+            context.Job = null;
             if (d is MenuItem menuItem)
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
             else if (d is Button button)
             {
-                context.Task2 = button.Tag as GarnonexTask;
+                context.Job = button.Tag as GarnonexTask;
             }
-            if (context.Task2 == null) return;
-            if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
+            if (context.Job == null) return;
+            if (runningProcesses.TryGetValue(context.Job.id.ToString(), out Process process))
             {
                 if (!process.HasExited)
                 {
                     process.Kill();
                     process.WaitForExit(100);
                 }
-                context.Task2.taskStatus = -4;
-                runningProcesses.TryRemove(context.Task2.id.ToString(), out Process removedProcess);
+                context.Job.taskStatus = -4;
+                runningProcesses.TryRemove(context.Job.id.ToString(), out Process removedProcess);
             }
-            publicSaveClass.NeedUploadList.Remove(context.Task2.id.ToString().Trim());
-            var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.emd);
+            publicSaveClass.NeedUploadList.Remove(context.Job.id.ToString().Trim());
+            var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesJob);
             if (listedTask != null)
             {
                 publicSaveClass.GarnonexTaskList.Remove(listedTask);
             }
-            context.Task2.taskStatus = -4;
+            context.Job.taskStatus = -4;
         }
 
         private void OnOpenFolderClick(object d, RoutedEventArgs e)
@@ -136,9 +136,9 @@ namespace App.Views
         {
             var scope = new DownloadScope();
             scope.Sender = d;
-            scope.Window2 = this;
+            scope.Main = this;
             Logger.GetInstance().Log("双击重启操作");
-            Dispatcher.BeginInvoke(new Action(scope.eho));
+            Dispatcher.BeginInvoke(new Action(scope.DownloadResults));
         }
 
         private void OnOpenOutputClick(object d, RoutedEventArgs e)
@@ -195,10 +195,10 @@ namespace App.Views
 
         private void OnRefreshClick(object d, RoutedEventArgs e)
         {
-            var context = new RefreshContext3();
+            var context = new ReloadContext();
             context.Sender = d;
-            context.Window2 = this;
-            Dispatcher.BeginInvoke(new Action(context.eox));
+            context.Main = this;
+            Dispatcher.BeginInvoke(new Action(context.ReloadJobs));
         }
 
         private static void OnProcessOutputReceived(object d, DataReceivedEventArgs e)
@@ -215,35 +215,35 @@ namespace App.Views
         {
             var context = new UiDispatchContext();
             context.Sender = d;
-            context.Window2 = this;
-            Dispatcher.BeginInvoke(new Action(context.etd));
+            context.Main = this;
+            Dispatcher.BeginInvoke(new Action(context.OpenPreview));
         }
 
         private void OnRefreshPanelClick(object d, RoutedEventArgs e)
         {
             var context = new RefreshPanelContext();
             context.Sender = d;
-            context.Window2 = this;
-            Dispatcher.BeginInvoke(new Action(context.dwh));
+            context.Main = this;
+            Dispatcher.BeginInvoke(new Action(context.ReloadUploads));
         }
 
         private void OnDeleteTaskClick(object d, RoutedEventArgs e)
         {
             var context = new DeleteTaskContext();
             MenuItem menuItem = d as MenuItem;
-            context.Task2 = menuItem.Tag as GarnonexTask;
-            if (context.Task2 != null)
+            context.Job = menuItem.Tag as GarnonexTask;
+            if (context.Job != null)
             {
                 string caption = FindResource("CancelTaskSureCaption").ToString();
-                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                 if (!MessageDialog.Confirmed) return;
-                RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
+                RenderingResultData result = RenderingRepository.deletetask(context.Job.id.ToString());
                 if (result != null && result.code == 200)
                 {
-                    if (publicSaveClass.completeSettlementTaskIds.Contains(context.Task2.id))
+                    if (publicSaveClass.completeSettlementTaskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.completeSettlementTaskIds.Remove(context.Task2.id);
-                        var settledTask = publicSaveClass.SettlementPaystatusTaskids.FindLast(context.eag);
+                        publicSaveClass.completeSettlementTaskIds.Remove(context.Job.id);
+                        var settledTask = publicSaveClass.SettlementPaystatusTaskids.FindLast(context.MatchesJob);
                         if (settledTask != null)
                         {
                             publicSaveClass.SettlementPaystatusTaskids.Remove(settledTask);
@@ -253,7 +253,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), (string)null);
                 }
             }
         }
@@ -301,7 +301,7 @@ namespace App.Views
             {
                 if (couponCodeSelector == null)
                 {
-                    couponCodeSelector = new Func<CouponDetail1, string>(dkb);
+                    couponCodeSelector = new Func<CouponDetail1, string>(CouponExpiry);
                 }
                 summaryItems.ItemsSource = rolls.data.OrderBy(couponCodeSelector);
             }
@@ -310,7 +310,7 @@ namespace App.Views
         private void OnRestartFailedFramesClick(object d, RoutedEventArgs e)
         {
             var context = new RestartContext();
-            context.Task2 = null;
+            context.Job = null;
             MenuItem menuItem = d as MenuItem;
             if (menuItem == null)
             {
@@ -318,39 +318,39 @@ namespace App.Views
                 Grid grid = radioButton.Parent as Grid;
                 if (grid != null)
                 {
-                    context.Task2 = grid.Tag as GarnonexTask;
+                    context.Job = grid.Tag as GarnonexTask;
                     grid.Visibility = Visibility.Collapsed;
                 }
             }
             else
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
                 List<int> ids = new List<int>
                 {
-                    context.Task2.id
+                    context.Job.id
                 };
                 RenderingResultData result = RenderingRepository.restartFailedFrames(ids, publicSaveClass.platform);
                 if (result != null && result.code == 200)
                 {
-                    if (!publicSaveClass.taskIds.Contains(context.Task2.id))
+                    if (!publicSaveClass.taskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.taskIds.Add(context.Task2.id);
+                        publicSaveClass.taskIds.Add(context.Job.id);
                     }
                     if (publicSaveClass.GarnonexTaskList != null)
                     {
-                        publicSaveClass.GarnonexTaskList.Add(context.Task2);
-                        var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.eep);
+                        publicSaveClass.GarnonexTaskList.Add(context.Job);
+                        var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.MatchesJob);
                         if (paidTask != null)
                         {
                             publicSaveClass.PaystatusTaskids.Remove(paidTask);
                         }
                     }
-                    if (publicSaveClass.completeTaskIds.Contains(context.Task2.id))
+                    if (publicSaveClass.completeTaskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.completeTaskIds.Remove(context.Task2.id);
+                        publicSaveClass.completeTaskIds.Remove(context.Job.id);
                     }
                     RefreshRequested = true;
                 }
@@ -445,21 +445,21 @@ namespace App.Views
         private void OnRequeueDownloadClick(object d, RoutedEventArgs e)
         {
             var context = new RequeueContext();
-            context.Task2 = null;
+            context.Job = null;
             if (d is MenuItem menuItem)
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
             else if (d is Button button)
             {
-                context.Task2 = button.Tag as GarnonexTask;
+                context.Job = button.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
-                publicSaveClass.GarnonexTaskList.Add(context.Task2);
-                publicSaveClass.NeedUploadList.Add(context.Task2.id.ToString());
+                publicSaveClass.GarnonexTaskList.Add(context.Job);
+                publicSaveClass.NeedUploadList.Add(context.Job.id.ToString());
                 UploadPending = true;
-                ThreadPool.QueueUserWorkItem(context.emf);
+                ThreadPool.QueueUserWorkItem(context.Requeue);
             }
         }
 
@@ -511,7 +511,7 @@ namespace App.Views
         private void OnDeleteResultClick(object d, RoutedEventArgs e)
         {
             var context = new DeleteResultContext();
-            context.Task2 = null;
+            context.Job = null;
             MenuItem menuItem = d as MenuItem;
             if (menuItem == null)
             {
@@ -521,34 +521,34 @@ namespace App.Views
                     Grid grid = radioButton.Parent as Grid;
                     if (grid != null)
                     {
-                        context.Task2 = grid.Tag as GarnonexTask;
+                        context.Job = grid.Tag as GarnonexTask;
                         grid.Visibility = Visibility.Collapsed;
                     }
                 }
                 else if (d is Button button)
                 {
-                    context.Task2 = button.Tag as GarnonexTask;
+                    context.Job = button.Tag as GarnonexTask;
                 }
             }
             else
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
                 string caption = FindResource("CancelTaskSureCaption").ToString();
-                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                 if (!MessageDialog.Confirmed) return;
-                RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
+                RenderingResultData result = RenderingRepository.deletetask(context.Job.id.ToString());
                 if (result != null && result.code == 200)
                 {
-                    if (publicSaveClass.completeTaskIds.Contains(context.Task2.id))
+                    if (publicSaveClass.completeTaskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.completeTaskIds.Remove(context.Task2.id);
-                        publicSaveClass.completeTaskIds4.Remove(context.Task2.id);
-                        publicSaveClass.completeTaskIds9.Remove(context.Task2.id);
+                        publicSaveClass.completeTaskIds.Remove(context.Job.id);
+                        publicSaveClass.completeTaskIds4.Remove(context.Job.id);
+                        publicSaveClass.completeTaskIds9.Remove(context.Job.id);
                     }
-                    var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.epj);
+                    var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.MatchesJob);
                     if (paidTask != null)
                     {
                         publicSaveClass.PaystatusTaskids.Remove(paidTask);
@@ -557,7 +557,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), (string)null);
                 }
             }
         }

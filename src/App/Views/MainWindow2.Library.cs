@@ -115,27 +115,27 @@ namespace App.Views
 		{
 			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
 			CategoryClickState state = new CategoryClickState();
-			state.dud = l;
-			state.duc = this;
+			state.TileResource = l;
+			state.Main = this;
 			if (firstOrDefault == null)
 			{
 				return;
 			}
-			state.dua = firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.dud.SubCategoryId);
-			if (state.dua == null)
+			state.SubCategory = firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.TileResource.SubCategoryId);
+			if (state.SubCategory == null)
 			{
 				return;
 			}
-			state.dua.DownloadMaterialCount--;
-			state.dub = state.dua.Datas.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(state.due));
-			this.Dispatcher.Invoke(new Action(state.due));
+			state.SubCategory.DownloadMaterialCount--;
+			state.Listed = state.SubCategory.Datas.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(state.MatchesTileResource));
+			this.Dispatcher.Invoke(new Action(state.MarkNotDownloaded));
 		}
 
 		private void EnqueueImageClick(object da, MouseButtonEventArgs ev)
 		{
 			ImageClickState state = new ImageClickState();
-			state.dyk = da;
-			state.dyj = this;
+			state.ClickedImage = da;
+			state.Main = this;
 			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
 			{
 				if (ev != null)
@@ -143,26 +143,26 @@ namespace App.Views
 					ev.Handled = true;
 				}
 				this.ShowDownloadProgress((Image)da);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.dyl)));
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.OnDownloaded)));
 			}
 		}
 
 		private void EnqueueMaterialClick(object da, MouseButtonEventArgs ev)
 		{
-			ImageClickContext2 acc = new ImageClickContext2();
-			acc.ecn = da;
-			acc.ecm = this;
+			MaterialClickContext acc = new MaterialClickContext();
+			acc.ClickedImage = da;
+			acc.Main = this;
 			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
 			{
 				ImageClickTask task = new ImageClickTask();
-				task.eke = acc;
+				task.Clicked = acc;
 				if (ev != null)
 				{
 					ev.Handled = true;
 				}
-				task.ekf = (Image)acc.ecn;
-				this.ShowDownloadProgress(task.ekf);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)acc.ecn, new Action(task.ekg)));
+				task.TileImage = (Image)acc.ClickedImage;
+				this.ShowDownloadProgress(task.TileImage);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)acc.ClickedImage, new Action(task.OnDownloaded)));
 			}
 		}
 
@@ -204,8 +204,8 @@ namespace App.Views
 		private void EnqueueImageTap(object da, MouseButtonEventArgs ev)
 		{
 			ImageTapState state = new ImageTapState();
-			state.eno = da;
-			state.enn = this;
+			state.ClickedImage = da;
+			state.Main = this;
 			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
 			{
 				if (ev != null)
@@ -213,38 +213,38 @@ namespace App.Views
 					ev.Handled = true;
 				}
 				this.ShowDownloadProgress((Image)da);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.enp)));
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.OnDownloaded)));
 			}
 		}
 
 		private void ClearCachedMaterial(Image image, Action action, int i)
 		{
-			DownloadState state = new DownloadState();
-			state.erq = action;
-			state.err = i;
-			state.erp = this;
+			FolderDeleteState state = new FolderDeleteState();
+			state.Done = action;
+			state.Mode = i;
+			state.Main = this;
 			this.ShowDownloadProgress(image);
-			state.erm = (LibResouceAwaysResult)image.Tag;
-			state.ern = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
-			state.ero = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
-			if (state.err == 2)
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			state.Progress = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.ProgressPanel = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
+			if (state.Mode == 2)
 			{
 				try
 				{
-					Directory.Delete(Path.Combine(PathStore.GetDataDirectory(), state.erm.MaterialId.ToString()), true);
+					Directory.Delete(Path.Combine(PathStore.GetDataDirectory(), state.TileResource.MaterialId.ToString()), true);
 				}
 				catch
 				{
 					MessageDialog.Show(MessageKind.Error, StringDecoder.Decode(-2010403487), null);
-					state.ern.Visibility = Visibility.Collapsed;
-					state.ero.Visibility = Visibility.Collapsed;
+					state.Progress.Visibility = Visibility.Collapsed;
+					state.ProgressPanel.Visibility = Visibility.Collapsed;
 					image.Visibility = Visibility.Visible;
 					return;
 				}
 			}
 			try
 			{
-				Task.Factory.StartNew(new Action(state.ers));
+				Task.Factory.StartNew(new Action(state.DeleteFolder));
 			}
 			catch { }
 		}
@@ -252,16 +252,16 @@ namespace App.Views
 		private void StartDownloadTask(Image image, Action action, int i)
 		{
 			DownloadContext state = new DownloadContext();
-			state.duy = action;
-			state.dux = this;
+			state.Done = action;
+			state.Main = this;
 			this.ShowDownloadProgress(image);
 			LibResouceAwaysResult libResouceAwaysResult = (LibResouceAwaysResult)image.Tag;
 			libResouceAwaysResult.IsCollected = false;
-			state.duv = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
-			state.duw = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
+			state.Progress = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.ProgressPanel = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
 			try
 			{
-				Task.Factory.StartNew(new Action(state.duz));
+				Task.Factory.StartNew(new Action(state.HideProgress));
 			}
 			catch { }
 		}
@@ -273,7 +273,7 @@ namespace App.Views
 				return;
 			}
 			DownloadClickState state = new DownloadClickState();
-			state.dys = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
@@ -281,8 +281,8 @@ namespace App.Views
 				return;
 			}
 			Image image = (Image)sender;
-			state.dyr = (LibResouceAwaysResult)image.Tag;
-			this.ClearCachedMaterial(image, new Action(state.dyt), 1);
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			this.ClearCachedMaterial(image, new Action(state.OnDeleted), 1);
 		}
 
 		private void HandleRetryClick(object sender, MouseButtonEventArgs e)
@@ -292,7 +292,7 @@ namespace App.Views
 				return;
 			}
 			RetryClickState state = new RetryClickState();
-			state.ecv = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
@@ -300,8 +300,8 @@ namespace App.Views
 				return;
 			}
 			Image image = (Image)sender;
-			state.ecu = (LibResouceAwaysResult)image.Tag;
-			this.ClearCachedMaterial(image, new Action(state.ecw), 1);
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			this.ClearCachedMaterial(image, new Action(state.OnDeleted), 1);
 		}
 
 		private void HandleCancelClick(object sender, MouseButtonEventArgs e)
@@ -311,16 +311,16 @@ namespace App.Views
 				return;
 			}
 			CancelClickState state = new CancelClickState();
-			state.eku = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
 			{
 				return;
 			}
-			state.eks = (Image)sender;
-			state.ekt = (LibResouceAwaysResult)state.eks.Tag;
-			this.ClearCachedMaterial(state.eks, new Action(state.ekv), 2);
+			state.TileImage = (Image)sender;
+			state.TileResource = (LibResouceAwaysResult)state.TileImage.Tag;
+			this.ClearCachedMaterial(state.TileImage, new Action(state.OnDeleted), 2);
 		}
 
 		private void HandleCollectionRemove(object sender, MouseButtonEventArgs e)
@@ -330,7 +330,7 @@ namespace App.Views
 				return;
 			}
 			CollectionRemoveState state = new CollectionRemoveState();
-			state.egn = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
@@ -338,24 +338,24 @@ namespace App.Views
 				return;
 			}
 			Image image = (Image)sender;
-			state.egm = (LibResouceAwaysResult)image.Tag;
-			state.egm.IsCollected = false;
-			LibResouce.SetShouchange(AppState.GetCurrentUser().ID, state.egm.MaterialId, 2);
-			this.Dispatcher.Invoke(new Action(state.ego));
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			state.TileResource.IsCollected = false;
+			LibResouce.SetShouchange(AppState.GetCurrentUser().ID, state.TileResource.MaterialId, 2);
+			this.Dispatcher.Invoke(new Action(state.RefreshCollected));
 		}
 
 		private void OpenMaterialDetail(object sender, MouseButtonEventArgs e)
 		{
 			DetailOpenState state = new DetailOpenState();
-			state.eoa = this;
+			state.Main = this;
 			e.Handled = true;
 			ImageViewer viewer = (ImageViewer)sender;
 			Grid grid = (Grid)viewer.Parent;
 			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-			state.enz = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			state.DownloadImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
-			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.enz, false, true, false, item.IsCollected, this, item);
-			page.OnClose = new Action(state.eob);
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.DownloadImage, false, true, false, item.IsCollected, this, item);
+			page.OnClose = new Action(state.QueueDownload);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -365,15 +365,15 @@ namespace App.Views
 		private void OpenMaterialPreview(object sender, MouseButtonEventArgs e)
 		{
 			PreviewOpenState state = new PreviewOpenState();
-			state.erv = this;
+			state.Main = this;
 			e.Handled = true;
 			ImageViewer viewer = (ImageViewer)sender;
 			Grid grid = (Grid)viewer.Parent;
 			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-			state.eru = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			state.DownloadImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
-			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.eru, false, true, false, item.IsCollected, this, item);
-			page.OnClose = new Action(state.erw);
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.DownloadImage, false, true, false, item.IsCollected, this, item);
+			page.OnClose = new Action(state.QueueDownload);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -383,15 +383,15 @@ namespace App.Views
 		private void OpenMaterialInfo(object sender, MouseButtonEventArgs e)
 		{
 			InfoOpenState state = new InfoOpenState();
-			state.dve = this;
+			state.Main = this;
 			e.Handled = true;
 			ImageViewer viewer = (ImageViewer)sender;
 			Grid grid = (Grid)viewer.Parent;
 			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-			state.dvd = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			state.DownloadImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
-			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.dvd, false, true, false, item.IsCollected, this, item);
-			page.OnClose = new Action(state.dvf);
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.DownloadImage, false, true, false, item.IsCollected, this, item);
+			page.OnClose = new Action(state.QueueDownload);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -407,7 +407,7 @@ namespace App.Views
 			Image cover = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, cover, false, true, true, item.IsCollected, this, item);
-			page.OnClose = new Action(dqg);
+			page.OnClose = new Action(OnFullDetailClosed);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -446,9 +446,9 @@ namespace App.Views
 			try
 			{
 				RefreshState state = new RefreshState();
-				state.edf = this;
-				state.ede = CollectionViewSource.GetDefaultView(this.GetKitTools());
-				this.Dispatcher.Invoke(new Action(state.edj));
+				state.Main = this;
+				state.ToolsView = CollectionViewSource.GetDefaultView(this.GetKitTools());
+				this.Dispatcher.Invoke(new Action(state.ShowTools));
 			}
 			catch (Exception ex)
 			{
@@ -527,12 +527,12 @@ namespace App.Views
 		private void StartRefreshTimer()
 		{
 			TimerState state = new TimerState();
-			state.eoj = this;
-			state.eoi = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010393879)]);
+			state.Main = this;
+			state.IntervalSeconds = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010393879)]);
 			if (carouselTimer == null)
 			{
 				carouselTimer = new DispatcherTimer();
-				carouselTimer.Tick += new EventHandler(state.eok);
+				carouselTimer.Tick += new EventHandler(state.OnReloadTick);
 				carouselTimer.Interval = TimeSpan.FromMilliseconds(10000d);
 				carouselTimer.Start();
 			}
@@ -542,7 +542,7 @@ namespace App.Views
 		{
 			if (poolCallback == null)
 			{
-				poolCallback = new WaitCallback(MainWindow2.dkd);
+				poolCallback = new WaitCallback(MainWindow2.LoadFavouritesCache);
 			}
 			ThreadPool.QueueUserWorkItem(poolCallback);
 		}
@@ -552,7 +552,7 @@ namespace App.Views
 			if (autoHideTimer == null)
 			{
 				autoHideTimer = new DispatcherTimer();
-				autoHideTimer.Tick += new EventHandler(dkq);
+				autoHideTimer.Tick += new EventHandler(OnNoticeTick);
 				autoHideTimer.Interval = TimeSpan.FromMilliseconds(3000d);
 				autoHideTimer.Start();
 			}
@@ -572,7 +572,7 @@ namespace App.Views
 			}
 			if (autoStartEnabled)
 			{
-				Task.Factory.StartNew<Task>(new Func<Task>(hsp));
+				Task.Factory.StartNew<Task>(new Func<Task>(AddAutoStart));
 			}
 			else
 			{

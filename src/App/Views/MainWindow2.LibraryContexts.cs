@@ -34,7 +34,7 @@ namespace App.Views
         internal static bool IsImageChild(DependencyObject d) => d is Image;
 
         /// <summary>Orders the coupons by expiry.</summary>
-        private static string dkb(CouponDetail1 c) => c.ExpiredTimeString;
+        private static string CouponExpiry(CouponDetail1 c) => c.ExpiredTimeString;
 
         private ListBoxItem GetResourceListItem(int index) => (ListBoxItem)ResourceListBox.ItemContainerGenerator.ContainerFromIndex(index);
 
@@ -55,7 +55,7 @@ namespace App.Views
         }
 
         /// <summary>Loads all the user's favourites into the cache that the downloaded list pages through.</summary>
-        private static void dkd(object state)
+        private static void LoadFavouritesCache(object state)
         {
             Guid userId = AppState.GetCurrentUser().ID;
             int count = LibResouce.GetShouchang(userId, 1, 1, PathStore.GetDataDirectory()).TotalCount;
@@ -68,7 +68,7 @@ namespace App.Views
         }
 
         /// <summary>The notice line shows the next notice and scrolls; the animation's end starts this timer again.</summary>
-        private void dkq(object sender, EventArgs e)
+        private void OnNoticeTick(object sender, EventArgs e)
         {
             autoHideTimer.Stop();
             autoHideTimer = null;
@@ -82,7 +82,7 @@ namespace App.Views
         private const string AutoStartKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
 
         /// <summary>Starts the program with Windows (the auto-start setting).</summary>
-        private Task hsp()
+        private Task AddAutoStart()
         {
             string program = Process.GetCurrentProcess().MainModule.FileName;
             return Task.Run(delegate
@@ -104,7 +104,7 @@ namespace App.Views
         }
 
         /// <summary>The detail page opened from a full tile closes: back to the job lists.</summary>
-        private void dqg()
+        private void OnFullDetailClosed()
         {
             ShowError(null);
         }
@@ -240,50 +240,50 @@ namespace App.Views
         #region resource library
         private sealed class CategoryClickState
         {
-            public LibCategoryResult dua;
-            public LibResouceAwaysResult dub;
-            public MainWindow2 duc;
-            public LibResouceAwaysResult dud;
+            public LibCategoryResult SubCategory;
+            public LibResouceAwaysResult Listed;
+            public MainWindow2 Main;
+            public LibResouceAwaysResult TileResource;
 
-            public bool due(LibResouceAwaysResult a0) => a0.MaterialId == dud.MaterialId;
+            public bool MatchesTileResource(LibResouceAwaysResult a0) => a0.MaterialId == TileResource.MaterialId;
 
-            public void due()
+            public void MarkNotDownloaded()
             {
-                if (dub != null)
+                if (Listed != null)
                 {
-                    dub.ExistFile = false;
+                    Listed.ExistFile = false;
                 }
             }
         }
 
         private sealed class ImageClickState
         {
-            public MainWindow2 dyj;
-            public object dyk;
+            public MainWindow2 Main;
+            public object ClickedImage;
 
-            public void dyl() => dyj.OnMaterialDownloaded((LibResouceAwaysResult)((Image)dyk).Tag);
+            public void OnDownloaded() => Main.OnMaterialDownloaded((LibResouceAwaysResult)((Image)ClickedImage).Tag);
         }
 
-        private sealed class ImageClickContext2
+        private sealed class MaterialClickContext
         {
-            public MainWindow2 ecm;
-            public object ecn;
+            public MainWindow2 Main;
+            public object ClickedImage;
         }
 
         private sealed class ImageClickTask
         {
-            public ImageClickContext2 eke;
-            public Image ekf;
+            public MaterialClickContext Clicked;
+            public Image TileImage;
 
-            public void ekg() => eke.ecm.OnMaterialDownloaded((LibResouceAwaysResult)ekf.Tag);
+            public void OnDownloaded() => Clicked.Main.OnMaterialDownloaded((LibResouceAwaysResult)TileImage.Tag);
         }
 
         private sealed class ImageTapState
         {
-            public MainWindow2 enn;
-            public object eno;
+            public MainWindow2 Main;
+            public object ClickedImage;
 
-            public void enp() => enn.OnMaterialDownloaded((LibResouceAwaysResult)((Image)eno).Tag);
+            public void OnDownloaded() => Main.OnMaterialDownloaded((LibResouceAwaysResult)((Image)ClickedImage).Tag);
         }
 
         private sealed class ImageClickContext
@@ -295,22 +295,22 @@ namespace App.Views
         }
 
         /// <summary>Deletes a material's folder (mode 2: already deleted), then hides the progress and runs the callback.</summary>
-        private sealed class DownloadState
+        private sealed class FolderDeleteState
         {
-            public LibResouceAwaysResult erm;
-            public ProgressBar ern;
-            public StackPanel ero;
-            public MainWindow2 erp;
-            public Action erq;
-            public int err;
+            public LibResouceAwaysResult TileResource;
+            public ProgressBar Progress;
+            public StackPanel ProgressPanel;
+            public MainWindow2 Main;
+            public Action Done;
+            public int Mode;
 
-            public void ers()
+            public void DeleteFolder()
             {
                 bool deleted = true;
-                string folder = Path.Combine(PathStore.GetDataDirectory(), erm.MaterialId.ToString());
+                string folder = Path.Combine(PathStore.GetDataDirectory(), TileResource.MaterialId.ToString());
                 try
                 {
-                    if (err != 2 && Directory.Exists(folder))
+                    if (Mode != 2 && Directory.Exists(folder))
                     {
                         Directory.Delete(folder, true);
                     }
@@ -320,13 +320,13 @@ namespace App.Views
                     Logger.GetInstance().Log(ex);
                     deleted = false;
                 }
-                erp.Dispatcher.Invoke(new Action(delegate
+                Main.Dispatcher.Invoke(new Action(delegate
                 {
-                    ern.Visibility = Visibility.Collapsed;
-                    ero.Visibility = Visibility.Collapsed;
+                    Progress.Visibility = Visibility.Collapsed;
+                    ProgressPanel.Visibility = Visibility.Collapsed;
                     if (deleted)
                     {
-                        erq();
+                        Done();
                     }
                     else
                     {
@@ -338,20 +338,20 @@ namespace App.Views
 
         private sealed class DownloadContext
         {
-            public ProgressBar duv;
-            public StackPanel duw;
-            public MainWindow2 dux;
-            public Action duy;
+            public ProgressBar Progress;
+            public StackPanel ProgressPanel;
+            public MainWindow2 Main;
+            public Action Done;
 
-            public void duz()
+            public void HideProgress()
             {
-                dux.Dispatcher.Invoke(new Action(delegate
+                Main.Dispatcher.Invoke(new Action(delegate
                 {
-                    duv.Visibility = Visibility.Collapsed;
-                    duw.Visibility = Visibility.Collapsed;
-                    if (duy != null)
+                    Progress.Visibility = Visibility.Collapsed;
+                    ProgressPanel.Visibility = Visibility.Collapsed;
+                    if (Done != null)
                     {
-                        duy();
+                        Done();
                     }
                 }));
             }
@@ -359,31 +359,31 @@ namespace App.Views
 
         private sealed class DownloadClickState
         {
-            public LibResouceAwaysResult dyr;
-            public MainWindow2 dys;
+            public LibResouceAwaysResult TileResource;
+            public MainWindow2 Main;
 
-            public void dyt() => dys.OnMaterialDeleted(dyr);
+            public void OnDeleted() => Main.OnMaterialDeleted(TileResource);
         }
 
         private sealed class RetryClickState
         {
-            public LibResouceAwaysResult ecu;
-            public MainWindow2 ecv;
+            public LibResouceAwaysResult TileResource;
+            public MainWindow2 Main;
 
-            public void ecw() => ecv.OnMaterialDeleted(ecu);
+            public void OnDeleted() => Main.OnMaterialDeleted(TileResource);
         }
 
         private sealed class CancelClickState
         {
-            public Image eks;
-            public LibResouceAwaysResult ekt;
-            public MainWindow2 eku;
+            public Image TileImage;
+            public LibResouceAwaysResult TileResource;
+            public MainWindow2 Main;
 
             /// <summary>The tile offers the download again.</summary>
-            public void ekv()
+            public void OnDeleted()
             {
-                eku.OnMaterialDeleted(ekt);
-                Image download = eks.FindName(StringDecoder.Decode(-2010406060)) as Image;
+                Main.OnMaterialDeleted(TileResource);
+                Image download = TileImage.FindName(StringDecoder.Decode(-2010406060)) as Image;
                 if (download != null)
                 {
                     download.Visibility = Visibility.Visible;
@@ -393,54 +393,54 @@ namespace App.Views
 
         private sealed class CollectionRemoveState
         {
-            public LibResouceAwaysResult egm;
-            public MainWindow2 egn;
+            public LibResouceAwaysResult TileResource;
+            public MainWindow2 Main;
 
-            public void ego() => egn.RefreshCollectedPage(egm.MaterialId);
+            public void RefreshCollected() => Main.RefreshCollectedPage(TileResource.MaterialId);
         }
 
         /// <summary>The detail pages' download button downloads the tile's material.</summary>
         private sealed class DetailOpenState
         {
-            public Image enz;
-            public MainWindow2 eoa;
+            public Image DownloadImage;
+            public MainWindow2 Main;
 
-            public void eob() => eoa.EnqueueMaterialClick(enz, null);
+            public void QueueDownload() => Main.EnqueueMaterialClick(DownloadImage, null);
         }
 
         private sealed class PreviewOpenState
         {
-            public Image eru;
-            public MainWindow2 erv;
+            public Image DownloadImage;
+            public MainWindow2 Main;
 
-            public void erw() => erv.EnqueueImageTap(eru, null);
+            public void QueueDownload() => Main.EnqueueImageTap(DownloadImage, null);
         }
 
         private sealed class InfoOpenState
         {
-            public Image dvd;
-            public MainWindow2 dve;
+            public Image DownloadImage;
+            public MainWindow2 Main;
 
-            public void dvf() => dve.EnqueueImageClick(dvd, null);
+            public void QueueDownload() => Main.EnqueueImageClick(DownloadImage, null);
         }
 
         private sealed class RefreshState
         {
-            public ICollectionView ede;
-            public MainWindow2 edf;
+            public ICollectionView ToolsView;
+            public MainWindow2 Main;
 
-            public void edj() => edf.toolsListBox.ItemsSource = ede;
+            public void ShowTools() => Main.toolsListBox.ItemsSource = ToolsView;
         }
 
         /// <summary>The timer ticks at the server's interval and has the job lists loaded again.</summary>
         private sealed class TimerState
         {
-            public int eoi;
-            public MainWindow2 eoj;
+            public int IntervalSeconds;
+            public MainWindow2 Main;
 
-            public void eok(object sender, EventArgs e)
+            public void OnReloadTick(object sender, EventArgs e)
             {
-                eoj.carouselTimer.Interval = TimeSpan.FromSeconds(eoi);
+                Main.carouselTimer.Interval = TimeSpan.FromSeconds(IntervalSeconds);
                 RefreshRequested = true;
             }
         }
@@ -588,7 +588,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>The favourites cached by dkd, 8 a page.</summary>
+        /// <summary>The favourites cached by LoadFavouritesCache, 8 a page.</summary>
         private sealed class CollectedLoadContext
         {
             public Action Callback;
@@ -659,7 +659,7 @@ namespace App.Views
             public bool Matches(LibResouceAwaysResult a0) => a0.MaterialId == MaterialId;
         }
 
-        private sealed class RefreshContext2
+        private sealed class CollectedPageContext
         {
             public Guid MaterialId;
 
@@ -751,37 +751,37 @@ namespace App.Views
 
         private sealed class StopTaskContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public bool eae(GarnonexTask t) => t.id == Task2.id;
+            public bool MatchesJob(GarnonexTask t) => t.id == Job.id;
         }
 
         private sealed class CancelContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public bool emd(GarnonexTask t) => t.id == Task2.id;
+            public bool MatchesJob(GarnonexTask t) => t.id == Job.id;
         }
 
         private sealed class DeleteTaskContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public bool eag(GarnonexTask t) => t.id == Task2.id;
+            public bool MatchesJob(GarnonexTask t) => t.id == Job.id;
         }
 
         private sealed class RestartContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public bool eep(GarnonexTask t) => t.id == Task2.id;
+            public bool MatchesJob(GarnonexTask t) => t.id == Job.id;
         }
 
         private sealed class DeleteResultContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public bool epj(GarnonexTask t) => t.id == Task2.id;
+            public bool MatchesJob(GarnonexTask t) => t.id == Job.id;
         }
 
         private sealed class PayContext
@@ -793,58 +793,58 @@ namespace App.Views
 
         private sealed class AddTaskContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public void eej(object state) => RequeueUpload(Task2);
+            public void Requeue(object state) => RequeueUpload(Job);
         }
 
         private sealed class RequeueContext
         {
-            public GarnonexTask Task2;
+            public GarnonexTask Job;
 
-            public void emf(object state) => RequeueUpload(Task2);
+            public void Requeue(object state) => RequeueUpload(Job);
         }
 
         /// <summary>Downloads the job's results.</summary>
         private sealed class DownloadScope
         {
             public object Sender;
-            public MainWindow2 Window2;
+            public MainWindow2 Main;
 
-            public void eho()
+            public void DownloadResults()
             {
                 GarnonexTask task = TaskOf(Sender);
                 if (task != null)
                 {
-                    System.Threading.Tasks.Task.Factory.StartNew(() => Window2.renderTask(task));
+                    System.Threading.Tasks.Task.Factory.StartNew(() => Main.renderTask(task));
                 }
             }
         }
 
         /// <summary>The job lists load again (on the next tick of the job list thread).</summary>
-        private sealed class RefreshContext3
+        private sealed class ReloadContext
         {
             public object Sender;
-            public MainWindow2 Window2;
+            public MainWindow2 Main;
 
-            public void eox() => RefreshRequested = true;
+            public void ReloadJobs() => RefreshRequested = true;
         }
 
         /// <summary>Opens the job's render preview.</summary>
         private sealed class UiDispatchContext
         {
             public object Sender;
-            public MainWindow2 Window2;
+            public MainWindow2 Main;
 
-            public void etd()
+            public void OpenPreview()
             {
                 GarnonexTask task = TaskOf(Sender);
                 if (task != null)
                 {
-                    Window2.ListBorder.Visibility = Visibility.Visible;
-                    Window2.ErrorBorder.Visibility = Visibility.Collapsed;
-                    Window2.Width = 710d;
-                    Window2.ContentFrame.Content = new TaskPreviewPage(task, task.taskStatus);
+                    Main.ListBorder.Visibility = Visibility.Visible;
+                    Main.ErrorBorder.Visibility = Visibility.Collapsed;
+                    Main.Width = 710d;
+                    Main.ContentFrame.Content = new TaskPreviewPage(task, task.taskStatus);
                 }
             }
         }
@@ -853,9 +853,9 @@ namespace App.Views
         private sealed class RefreshPanelContext
         {
             public object Sender;
-            public MainWindow2 Window2;
+            public MainWindow2 Main;
 
-            public void dwh() => Window2.LoadRecentResources(Window2.RecentListBox, true, Window2.RecentFilterRadio, null);
+            public void ReloadUploads() => Main.LoadRecentResources(Main.RecentListBox, true, Main.RecentFilterRadio, null);
         }
         #endregion
     }

@@ -389,7 +389,7 @@ namespace App.Views
         {
             UpdateContext context = new UpdateContext();
             context.Argument = argument;
-            context.Window2 = this;
+            context.Main = this;
             string[] parts = fileName.Split(new char[] { '.' });
             string extension = parts[parts.Length - 1];
             if (extension.Equals(StringDecoder.Decode(-2010394848)))

@@ -233,7 +233,7 @@ namespace App.Views
         {
             public string Argument;
 
-            public MainWindow2 Window2;
+            public MainWindow2 Main;
 
             /// <summary>A program file: downloaded (on a pool thread).</summary>
             public void Run(object state)
@@ -252,7 +252,7 @@ namespace App.Views
             /// <summary>A text about the update: shown in the window's tip line (on the UI thread).</summary>
             public void Run()
             {
-                Window2.trayTipText.Text = Argument;
+                Main.trayTipText.Text = Argument;
             }
 
             /// <summary>A package: downloaded and unpacked in the update folder, where FinishUpdate starts the new program (on a pool thread).</summary>

@@ -425,7 +425,7 @@ namespace App.Views
 
         public void RefreshCollectedPage(Guid materialId)
         {
-            RefreshContext2 context = new RefreshContext2();
+            CollectedPageContext context = new CollectedPageContext();
             context.MaterialId = materialId;
             ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)PagedListBox.ItemsSource;
             int count = results.Count();
