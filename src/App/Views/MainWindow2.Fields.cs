@@ -558,7 +558,7 @@ namespace App.Views
                     {
                         lock (uploadLock)
                         {
-                            Task.Factory.StartNew(new Action(dqb));
+                            Task.Factory.StartNew(new Action(StartWaitingUploads));
                         }
                     }
                 }

@@ -750,8 +750,8 @@ namespace App.Views
                     if (succeeded)
                     {
                         ResultContext context = new ResultContext();
-                        context.dwd = task;
-                        this.Dispatcher.Invoke(new Action(context.dwe));
+                        context.Job = task;
+                        this.Dispatcher.Invoke(new Action(context.MarkRendering));
                         MainWindow2.RefreshRequested = true;
                     }
                     else

@@ -17,34 +17,34 @@ namespace App.Views
     public sealed partial class MainWindow2
     {
         /// <summary>Refreshes the sign-in token every settings[TokenRefreshSeconds] seconds (OnRefreshTick).</summary>
-        private DispatcherTimer day = new DispatcherTimer();
+        private DispatcherTimer tokenTimer = new DispatcherTimer();
 
         /// <summary>A token request is running.</summary>
-        private bool dbb;
+        private bool isRequestingToken;
 
         /// <summary>The item last pressed in a list.</summary>
-        private object dbl;
+        private object pressedItem;
 
         /// <summary>Loads the tool kit and the advert banner once the window is up.</summary>
-        private void dqr()
+        private void LoadToolKitAndAdvert()
         {
-            hua(null);
-            hsr();
+            LoadToolKits(null);
+            LoadBannerAdvert();
         }
 
         /// <summary>The drag cursors' thumbnails are never cancelled (GetThumbnailImageAbort).</summary>
-        private bool hse()
+        private bool ImageThumbnailAbort()
         {
             return false;
         }
 
-        private bool hsk()
+        private bool ResourceThumbnailAbort()
         {
             return false;
         }
 
         /// <summary>Shows the first advert the server has in the banner.</summary>
-        private async Task hsr()
+        private async Task LoadBannerAdvert()
         {
             try
             {
@@ -67,7 +67,7 @@ namespace App.Views
         }
 
         /// <summary>Loads the user's tool kit from the server into the tool lists, then hides the loading cover.</summary>
-        private async void hua(object state)
+        private async void LoadToolKits(object state)
         {
             try
             {
@@ -117,23 +117,23 @@ namespace App.Views
         /// <summary>Searches the tools for what was typed into the search box, once typing pauses.</summary>
         private sealed class SearchContext
         {
-            public string esf;
+            public string Typed;
 
-            public MainWindow2 esg;
+            public MainWindow2 Main;
 
-            public async void esh(object sender, EventArgs e)
+            public async void OnTypingPaused(object sender, EventArgs e)
             {
-                esg.noticeTimer.Stop();
-                esg.noticeTimer = null;
-                if (string.IsNullOrWhiteSpace(esf))
+                Main.noticeTimer.Stop();
+                Main.noticeTimer = null;
+                if (string.IsNullOrWhiteSpace(Typed))
                 {
-                    esg.CompletedTaskList.ItemsSource = esg.GetKitTools();
+                    Main.CompletedTaskList.ItemsSource = Main.GetKitTools();
                     return;
                 }
                 try
                 {
-                    ToolSearch found = await ToolRepository.GetSearchTools(AppState.GetCurrentUser().Token, esf, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
-                    esg.CompletedTaskList.ItemsSource = found != null && found.status ? found.Tools : new List<Tool>();
+                    ToolSearch found = await ToolRepository.GetSearchTools(AppState.GetCurrentUser().Token, Typed, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
+                    Main.CompletedTaskList.ItemsSource = found != null && found.status ? found.Tools : new List<Tool>();
                 }
                 catch (Exception ex)
                 {
@@ -145,49 +145,49 @@ namespace App.Views
         /// <summary>Lists the render jobs whose name holds what was typed into the job search box (walletView) in the job list under it, once typing pauses.</summary>
         private sealed class FilterContext
         {
-            public string dvk;
+            public string Typed;
 
-            public MainWindow2 dvl;
+            public MainWindow2 Main;
 
-            public void dvm(object sender, EventArgs e)
+            public void OnTypingPaused(object sender, EventArgs e)
             {
-                dvl.animationTimer.Stop();
-                dvl.animationTimer = null;
-                dvl.ShareListBox.ItemsSource = null;
-                dvl.LoadShareResources(dvl.ShareListBox, dvl.ShareCollapsedPanel, dvl.ShareExpandedPanel, false, true, dvk, dvl.ShareCountText, null);
+                Main.animationTimer.Stop();
+                Main.animationTimer = null;
+                Main.ShareListBox.ItemsSource = null;
+                Main.LoadShareResources(Main.ShareListBox, Main.ShareCollapsedPanel, Main.ShareExpandedPanel, false, true, Typed, Main.ShareCountText, null);
             }
         }
 
         /// <summary>The network is back: ask for a fresh sign-in token.</summary>
         private sealed class TaskContext
         {
-            public MainWindow2 dzi;
+            public MainWindow2 Main;
 
-            public int dzj;
+            public int ClickState;
 
-            public async Task dzk()
+            public async Task RequestToken()
             {
                 try
                 {
                     ClientTokenResult token = await Task.Run(() => UserRepository.GetSsoToken(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]));
-                    await dzi.Dispatcher.BeginInvoke(new Action(delegate { dzi.ApplyClientToken(token); }));
+                    await Main.Dispatcher.BeginInvoke(new Action(delegate { Main.ApplyClientToken(token); }));
                 }
                 catch (Exception ex)
                 {
-                    dzi.dbb = false;
+                    Main.isRequestingToken = false;
                     Logger.GetInstance().Log(ex);
                 }
             }
         }
 
-        /// <summary>Every edn seconds: have the job lists reloaded.</summary>
+        /// <summary>Every IntervalSeconds seconds: have the job lists reloaded.</summary>
         private sealed class RefreshContext
         {
-            public int edn;
+            public int IntervalSeconds;
 
-            public MainWindow2 edo;
+            public MainWindow2 Main;
 
-            public void edp(object sender, EventArgs e)
+            public void OnReloadTick(object sender, EventArgs e)
             {
                 RefreshRequested = true;
             }
@@ -196,11 +196,11 @@ namespace App.Views
         /// <summary>A restarted job renders again.</summary>
         private sealed class ResultContext
         {
-            public GarnonexTask dwd;
+            public GarnonexTask Job;
 
-            public void dwe()
+            public void MarkRendering()
             {
-                dwd.taskStatus = 5;
+                Job.taskStatus = 5;
             }
         }
     }

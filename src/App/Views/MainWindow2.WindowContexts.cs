@@ -39,7 +39,7 @@ namespace App.Views
         }
 
         /// <summary>Starts the upload of each job in NeedUploadList that it has not started yet (RequeueUpload has it start a re-upload once more).</summary>
-        private void dqb()
+        private void StartWaitingUploads()
         {
             List<string> waiting;
             lock (uploadLock)
@@ -284,7 +284,7 @@ namespace App.Views
 
         /// <summary>
         /// Tells, on the UI thread (ShowMessageOnUi), that the job TaskId handed over by the plug-in waits for its upload;
-        /// the upload watcher (dqb) starts it, so nothing is uploaded here.
+        /// the upload watcher (StartWaitingUploads) starts it, so nothing is uploaded here.
         /// </summary>
         private sealed class ToastPresenter
         {

@@ -125,7 +125,7 @@ namespace App.Views
 
         /// <summary>
         /// A job put back in the upload queue (re-upload): once in each list, and forgotten by the upload watcher so that
-        /// its next round (dqb) starts the upload once more. A job whose transfer tool still runs is left to that upload.
+        /// its next round (StartWaitingUploads) starts the upload once more. A job whose transfer tool still runs is left to that upload.
         /// </summary>
         private static void RequeueUpload(GarnonexTask task)
         {

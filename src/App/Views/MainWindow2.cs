@@ -42,8 +42,8 @@ namespace App.Views
         private void OnSearchTextChanged(object sender, TextChangedEventArgs e)
         {
             SearchContext context = new SearchContext();
-            context.esg = this;
-            context.esf = ((WatermarkTextBox)sender).Text;
+            context.Main = this;
+            context.Typed = ((WatermarkTextBox)sender).Text;
             bool flag = noticeTimer != null;
             if (flag)
             {
@@ -54,7 +54,7 @@ namespace App.Views
             if (flag2)
             {
                 noticeTimer = new DispatcherTimer();
-                noticeTimer.Tick += context.esh;
+                noticeTimer.Tick += context.OnTypingPaused;
                 noticeTimer.Interval = TimeSpan.FromMilliseconds(100.0);
                 noticeTimer.Start();
             }
@@ -63,9 +63,9 @@ namespace App.Views
         private void OnFilterTextChanged(object sender, TextChangedEventArgs e)
         {
             FilterContext context = new FilterContext();
-            context.dvl = this;
-            context.dvk = ((WatermarkTextBox)sender).Text;
-            bool flag = context.dvk != string.Empty;
+            context.Main = this;
+            context.Typed = ((WatermarkTextBox)sender).Text;
+            bool flag = context.Typed != string.Empty;
             if (flag)
             {
                 noticeGrid.Visibility = Visibility.Visible;
@@ -83,7 +83,7 @@ namespace App.Views
                 if (flag3)
                 {
                     animationTimer = new DispatcherTimer();
-                    animationTimer.Tick += context.dvm;
+                    animationTimer.Tick += context.OnTypingPaused;
                     animationTimer.Interval = TimeSpan.FromMilliseconds(100.0);
                     animationTimer.Start();
                 }
@@ -101,7 +101,7 @@ namespace App.Views
                 InvokePause();
                 Task.Factory.StartNew(delegate
                 {
-                    dqr();
+                    LoadToolKitAndAdvert();
                 });
                 LoadNameResources(PopularListBox, PopularFilterRadio, null);
                 LoadFilteredResources(NameListBox, true, NameFilterRadio, delegate
@@ -128,9 +128,9 @@ namespace App.Views
                 dragTimer.Interval = new TimeSpan(0, 4, 0);
                 dragTimer.Start();
                 int num = Convert.ToInt32(ConfigLoader.settings[StringDecoder.Decode(-2010396183)]);
-                day.Tick += new EventHandler(OnRefreshTick);
-                day.Interval = new TimeSpan(0, 0, num);
-                day.Start();
+                tokenTimer.Tick += new EventHandler(OnRefreshTick);
+                tokenTimer.Interval = new TimeSpan(0, 0, num);
+                tokenTimer.Start();
                 UpdateChecker2 checker = new UpdateChecker2();
                 checker.NotifyStarted();
                 clickTimer.Tick += new EventHandler(OnDelayedInitTick);
@@ -150,7 +150,7 @@ namespace App.Views
             dragTimer.Stop();
             Task.Factory.StartNew<Task>(delegate
             {
-                return hsr();
+                return LoadBannerAdvert();
             });
         }
 
@@ -228,11 +228,11 @@ namespace App.Views
             bool flag = NetworkHelper2.huq();
             if (flag)
             {
-                bool flag2 = isFirstRun || dbb;
+                bool flag2 = isFirstRun || isRequestingToken;
                 if (!flag2)
                 {
                     retryTimer.Interval = new TimeSpan(0, 0, 10);
-                    dbb = true;
+                    isRequestingToken = true;
                     isFirstRun = true;
                     StartClientTask(0);
                 }
@@ -263,7 +263,7 @@ namespace App.Views
                 }
                 finally
                 {
-                    dbb = false;
+                    isRequestingToken = false;
                 }
             }
         }
@@ -271,14 +271,14 @@ namespace App.Views
         private void StartClientTask(int clickState)
         {
             TaskContext context = new TaskContext();
-            context.dzj = clickState;
-            context.dzi = this;
-            Task.Factory.StartNew<Task>(new Func<Task>(context.dzk));
+            context.ClickState = clickState;
+            context.Main = this;
+            Task.Factory.StartNew<Task>(new Func<Task>(context.RequestToken));
         }
 
         internal void ApplyClientToken(ClientTokenResult tokenResult)
         {
-            dbb = false;
+            isRequestingToken = false;
             bool flag = tokenResult == null || !tokenResult.status;
             if (!flag)
             {
@@ -505,20 +505,20 @@ namespace App.Views
             isPaused = true;
             headerGrid.Visibility = Visibility.Visible;
             lastCodeResult = null;
-            ThreadPool.QueueUserWorkItem(new WaitCallback(hua));
+            ThreadPool.QueueUserWorkItem(new WaitCallback(LoadToolKits));
         }
 
         public void StartRefreshTimer2()
         {
             RefreshContext context = new RefreshContext();
-            context.edo = this;
-            context.edn = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010394510)]);
+            context.Main = this;
+            context.IntervalSeconds = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010394510)]);
             bool flag = refreshTimer == null;
             if (flag)
             {
                 refreshTimer = new DispatcherTimer();
-                refreshTimer.Tick += context.edp;
-                refreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.edn * 1000));
+                refreshTimer.Tick += context.OnReloadTick;
+                refreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.IntervalSeconds * 1000));
                 refreshTimer.Start();
             }
         }
@@ -687,7 +687,7 @@ namespace App.Views
         private void OnItemPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            dbl = sender;
+            pressedItem = sender;
         }
 
         /// <summary>The drag cursor shown last; the next one set releases it.</summary>
@@ -711,7 +711,7 @@ namespace App.Views
             {
                 encoder.Save(stream);
                 using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
-                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hse), IntPtr.Zero))
+                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(ImageThumbnailAbort), IntPtr.Zero))
                 using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
                 {
                     SetDragCursor(thumbnail);
@@ -733,7 +733,7 @@ namespace App.Views
                 stream.Write(buffer, 0, (int)info.Stream.Length);
                 stream.Flush();
                 using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
-                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hsk), IntPtr.Zero))
+                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(ResourceThumbnailAbort), IntPtr.Zero))
                 using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
                 {
                     SetDragCursor(thumbnail);
