@@ -16,8 +16,8 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace App.Views
 {
     /// <summary>
-    /// The parts of MainWindow2 that MainWindow2.ServerAndPanels.cs uses and nobody wrote: the local command server
-    /// for the 3ds Max plug-in (TCP 6036), the resource download queue, the library load and the job-list callbacks.
+    /// The parts of MainWindow2 that MainWindow2.ServerAndPanels.cs uses: the local command server for the
+    /// 3ds Max plug-in (TCP 6036), the resource download queue, the library load and the job-list callbacks.
     /// </summary>
     public sealed partial class MainWindow2
     {

@@ -1035,7 +1035,7 @@ langOtherRadio = ((System.Windows.Controls.RadioButton)(target));
 langOtherRadio.Click += new System.Windows.RoutedEventHandler(this.OnShowTaskDetailClick);
 return;
 }
-this.isLoggedIn = true;
+this.contentLoaded = true;
 }
 	}
 }

@@ -283,14 +283,14 @@ namespace App.Views
         internal RadioButton langJapaneseRadio;
         internal RadioButton langKoreanRadio;
         internal RadioButton langOtherRadio;
-        private bool isLoggedIn;
+        private bool contentLoaded;
         private double currentTop;
         private RelayCommand closeCommand;
         public MainWindow2()
         {
             this.InitializeComponent();
             this.Loaded += new RoutedEventHandler(this.OnWindowLoaded);
-            this.JoinUnwiredHandlers();
+            this.AttachCodeHandlers();
             DependencyProperty dependencyProperty = Timeline.DesiredFrameRateProperty;
             Type ownerType = typeof(Timeline);
             FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();

@@ -5,16 +5,16 @@ namespace App.Views
     using System.Diagnostics;
     using System.Windows;
 
-    // MainWindow2 keeps its decompiled connectors, so the markup compiler's code for it is dropped (ToolBox.csproj)
-    // and InitializeComponent is written here, as CirclePage has its own. isLoggedIn is the generated _contentLoaded.
+    // MainWindow2 has its own connectors (MainWindow2.Connect.cs, MainWindow2.StyleConnector.cs), so the markup
+    // compiler's code for it is dropped (ToolBox.csproj) and InitializeComponent is here, as CirclePage has its own.
     public sealed partial class MainWindow2
     {
         [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
         public void InitializeComponent()
         {
-            if (!this.isLoggedIn)
+            if (!this.contentLoaded)
             {
-                this.isLoggedIn = true;
+                this.contentLoaded = true;
                 Uri resourceLocator = new Uri("/ToolBox;component/app/views/mainwindow2.xaml", UriKind.Relative);
                 Application.LoadComponent(this, resourceLocator);
             }

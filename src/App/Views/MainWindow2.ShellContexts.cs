@@ -11,8 +11,8 @@ using BrineNix.ToolBox.Model.Repository;
 namespace App.Views
 {
     /// <summary>
-    /// MainWindow2's shell (MainWindow2.cs, MainWindow2.Menus.cs, MainWindow2.Transfers.cs): the members and the closures
-    /// that the decompiled code uses and that were never written.
+    /// MainWindow2's shell: the members and the closures that MainWindow2.cs, MainWindow2.Menus.cs and
+    /// MainWindow2.Transfers.cs use.
     /// </summary>
     public sealed partial class MainWindow2
     {

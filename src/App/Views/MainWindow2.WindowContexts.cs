@@ -17,7 +17,7 @@ namespace App.Views
 {
     /// <summary>
     /// The main window's shell: the start-up follow-ups, the update pushed on the event stream, the notices,
-    /// the tray balloon, and the handlers of MainWindow2.xaml that the decompiled parts name but lack.
+    /// the tray balloon, and handlers that MainWindow2.xaml and the connectors name.
     /// </summary>
     public sealed partial class MainWindow2
     {

@@ -10,12 +10,12 @@ using BrineNix.ToolBox.Model.Entity;
 namespace App.Views
 {
     /// <summary>
-    /// MainWindow2: the handlers of the first commit that no element of MainWindow2.xaml names, joined in code where
-    /// the window starts to the controls that fit them (MainWindow2.xaml keeps the decompiled connectors' elements).
+    /// MainWindow2: the handlers that no element of MainWindow2.xaml names, attached in code when the window starts
+    /// to the controls that fit them (MainWindow2.xaml holds the elements of the window's own connectors).
     /// </summary>
     public sealed partial class MainWindow2
     {
-        private void JoinUnwiredHandlers()
+        private void AttachCodeHandlers()
         {
             accountView.TextChanged += OnSearchTextChanged;
             walletView.TextChanged += OnFilterTextChanged;
@@ -24,10 +24,10 @@ namespace App.Views
             trayIcon.TrayMouseDoubleClick += OnTrayShowClick;
             // a job's preview image (Tag: the job) opens its preview page and its frame details
             AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => SaveWindowPosition(e.OriginalSource, e)), true);
-            JoinTileDetails(ResourceListBox, OpenMaterialDetail);
-            JoinTileDetails(categoryList, OpenMaterialDetail);
-            JoinTileDetails(PagedListBox, OpenMaterialPreview);
-            JoinTileDetails(CollectedListBox, OpenMaterialInfo);
+            AttachTileDetails(ResourceListBox, OpenMaterialDetail);
+            AttachTileDetails(categoryList, OpenMaterialDetail);
+            AttachTileDetails(PagedListBox, OpenMaterialPreview);
+            AttachTileDetails(CollectedListBox, OpenMaterialInfo);
             // a category's "more" panel (stpMore) loads its next page; the click goes no further, since the ToggleFooterPanels
             // that the template's connector gives the same panel would fold the list it loads into
             categoryList.AddHandler(PreviewMouseDownEvent, new MouseButtonEventHandler((sender, e) =>
@@ -94,7 +94,7 @@ namespace App.Views
         }
 
         /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>
-        private static void JoinTileDetails(ListBox list, MouseButtonEventHandler open)
+        private static void AttachTileDetails(ListBox list, MouseButtonEventHandler open)
         {
             list.AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) =>
             {
