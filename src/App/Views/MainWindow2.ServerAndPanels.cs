@@ -120,9 +120,9 @@ namespace App.Views {
       }
     }
 
-    private static void ReceiveMessages(object object_0)
+    private static void ReceiveMessages(object connection)
     {
-      Socket socket = object_0 as Socket;
+      Socket socket = connection as Socket;
       while (true)
       {
         byte[] buffer = new byte[1024];
@@ -143,10 +143,10 @@ namespace App.Views {
       socket.Close();
     }
 
-    private static void SendHeartbeat(object object_0)
+    private static void SendHeartbeat(object connection)
     {
       int num = 1;
-      Socket socket = object_0 as Socket;
+      Socket socket = connection as Socket;
       while (num == 1)
       {
         if (num == 1)
@@ -196,7 +196,7 @@ namespace App.Views {
       }
     }
 
-    public static string GetStatusText(string[] string_0)
+    public static string GetStatusText(string[] commandArgs)
     {
       return string.Empty;
     }
@@ -230,10 +230,10 @@ namespace App.Views {
       return driveName;
     }
 
-    public static string SubmitRenderTask(string[] string_0)
+    public static string SubmitRenderTask(string[] commandArgs)
     {
       MainWindow2.TaskSubmitState submitState = new MainWindow2.TaskSubmitState();
-      submitState.Arguments = string_0;
+      submitState.Arguments = commandArgs;
       try
       {
         if (submitState.Arguments != null && submitState.Arguments.Count<string>() > 0)
@@ -290,11 +290,11 @@ namespace App.Views {
       return string.Empty;
     }
 
-    public static string GetTaskStatus(string[] string_0)
+    public static string GetTaskStatus(string[] commandArgs)
     {
       try
       {
-        string str1 = string_0[0];
+        string str1 = commandArgs[0];
         return RenderingRepository.gettask(str1);
       }
       catch
@@ -303,15 +303,15 @@ namespace App.Views {
       }
     }
 
-    public static long ToUnixTimestamp(DateTime dateTime_0)
+    public static long ToUnixTimestamp(DateTime localTime)
     {
-      return (long) (dateTime_0 - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds;
+      return (long) (localTime - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds;
     }
 
-    private void StartSocketTask(Socket socket_0)
+    private void StartSocketTask(Socket listener)
     {
       MainWindow2.ClientSession session = new MainWindow2.ClientSession();
-      session.Socket = socket_0;
+      session.Socket = listener;
       session.Window = this;
       try
       {
@@ -324,11 +324,11 @@ namespace App.Views {
       }
     }
 
-    private void BeginReceive(Socket socket_0)
+    private void BeginReceive(Socket peer)
     {
       byte[] numArray = new byte[1024];
       MainWindow2.ReceiveState receiveState = new MainWindow2.ReceiveState();
-      receiveState.Socket = socket_0;
+      receiveState.Socket = peer;
       receiveState.Window = this;
       receiveState.Buffer = numArray;
       try
@@ -346,13 +346,13 @@ namespace App.Views {
       }
     }
 
-    private void SendText(Socket socket_0, string string_0)
+    private void SendText(Socket peer, string payload)
     {
       MainWindow2.SendState sendState = new MainWindow2.SendState();
-      sendState.Socket = socket_0;
-      if (sendState.Socket == null || string_0 == string.Empty)
+      sendState.Socket = peer;
+      if (sendState.Socket == null || payload == string.Empty)
         return;
-      byte[] bytes = Encoding.UTF8.GetBytes(string_0);
+      byte[] bytes = Encoding.UTF8.GetBytes(payload);
       try
       {
         Socket socket = sendState.Socket;
@@ -371,7 +371,7 @@ namespace App.Views {
       }
     }
 
-    private void OnStatusChanged(string string_0)
+    private void OnStatusChanged(string statusLine)
     {
     }
 
@@ -576,12 +576,12 @@ namespace App.Views {
       }
     }
 
-    public static TimeSpan MeasureLatency(string string_0, int int_0)
+    public static TimeSpan MeasureLatency(string hostAddress, int portNumber)
     {
       try
       {
         DateTime now = DateTime.Now;
-        TcpClient tcpClient = new TcpConnector(string_0, int_0, 4000).Connect();
+        TcpClient tcpClient = new TcpConnector(hostAddress, portNumber, 4000).Connect();
         tcpClient.Close();
         return DateTime.Now - now;
       }
@@ -628,12 +628,12 @@ namespace App.Views {
     {
       if (e1.LeftButton != MouseButtonState.Pressed)
         return;
-      MainWindow2.TreeHitState mzVar = new MainWindow2.TreeHitState();
-      mzVar.Element = (FrameworkElement) obj0;
-      ListBox listBox = (ListBox) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(mzVar.Element.Parent)), new Func<int, DependencyObject>(mzVar.GetChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
+      MainWindow2.TreeHitState treeHit = new MainWindow2.TreeHitState();
+      treeHit.Element = (FrameworkElement) obj0;
+      ListBox listBox = (ListBox) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element.Parent)), new Func<int, DependencyObject>(treeHit.GetChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
       bool condition = listBox.Visibility != Visibility.Visible;
       listBox.Visibility = !condition ? Visibility.Collapsed : Visibility.Visible;
-      Image image = (Image) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount((DependencyObject) mzVar.Element)), new Func<int, DependencyObject>(mzVar.GetOwnChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
+      Image image = (Image) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount((DependencyObject) treeHit.Element)), new Func<int, DependencyObject>(treeHit.GetOwnChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
       image.RenderTransform = (Transform) new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
     }
 
@@ -734,11 +734,11 @@ namespace App.Views {
       stackPanel.Visibility = Visibility.Visible;
     }
 
-    internal void DownloadResource(Image obj0, Action action_0)
+    internal void DownloadResource(Image obj0, Action onDone)
     {
       MainWindow2.ResourceDownloadState downloadState = new MainWindow2.ResourceDownloadState();
       downloadState.Image = obj0;
-      downloadState.Callback = action_0;
+      downloadState.Callback = onDone;
       downloadState.Window = this;
       downloadState.ProgressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) downloadState.Image.Parent).Parent).FirstOrDefault<ProgressBar>();
       downloadState.BarPanel = (StackPanel) downloadState.Image.FindName("stpInstallImageBar");
