@@ -40,8 +40,8 @@ namespace App.Views
         private Thread keepAliveThread;
         private int pendingRequestCount;
         private DispatcherTimer hoverTimer = new DispatcherTimer();
-        private DispatcherTimer dragTimer = new DispatcherTimer();
-        private DispatcherTimer clickTimer = new DispatcherTimer();
+        private DispatcherTimer advertTimer = new DispatcherTimer();
+        private DispatcherTimer delayedInitTimer = new DispatcherTimer();
         private string launcherDirectory = Environment.CurrentDirectory + StringDecoder.Decode(-2010412742);
         private double offsetX = 0.0;
         private double offsetY = 0.0;
@@ -59,10 +59,10 @@ namespace App.Views
         private AdminView logStore = null;
         private WindowAnchor windowAnchor = default(WindowAnchor);
         private DispatcherTimer carouselTimer;
-        private DispatcherTimer autoHideTimer;
-        private DispatcherTimer refreshTimer;
-        private DispatcherTimer noticeTimer;
-        private DispatcherTimer animationTimer;
+        private DispatcherTimer noticeTickerTimer;
+        private DispatcherTimer taskRefreshTimer;
+        private DispatcherTimer toolSearchTimer;
+        private DispatcherTimer jobSearchTimer;
         private ConcurrentDictionary<Guid, ToolKits> toolKitsById = new ConcurrentDictionary<Guid, ToolKits>();
         private ConcurrentDictionary<string, string> settingValues = new ConcurrentDictionary<string, string>();
         private ConcurrentDictionary<string, List<string>> pathsByTool = new ConcurrentDictionary<string, List<string>>();

@@ -547,14 +547,14 @@ namespace App.Views
 			ThreadPool.QueueUserWorkItem(poolCallback);
 		}
 
-		private void StartSlideTimer()
+		private void StartNoticeTicker()
 		{
-			if (autoHideTimer == null)
+			if (noticeTickerTimer == null)
 			{
-				autoHideTimer = new DispatcherTimer();
-				autoHideTimer.Tick += new EventHandler(OnNoticeTick);
-				autoHideTimer.Interval = TimeSpan.FromMilliseconds(3000d);
-				autoHideTimer.Start();
+				noticeTickerTimer = new DispatcherTimer();
+				noticeTickerTimer.Tick += new EventHandler(OnNoticeTick);
+				noticeTickerTimer.Interval = TimeSpan.FromMilliseconds(3000d);
+				noticeTickerTimer.Start();
 			}
 		}
 

@@ -70,8 +70,8 @@ namespace App.Views
         /// <summary>The notice line shows the next notice and scrolls; the animation's end starts this timer again.</summary>
         private void OnNoticeTick(object sender, EventArgs e)
         {
-            autoHideTimer.Stop();
-            autoHideTimer = null;
+            noticeTickerTimer.Stop();
+            noticeTickerTimer = null;
             string url;
             noticeTitleText.Text = GetNextNoticeName(noticeTitleText.Text, out url);
             noticeTitleText.Tag = url;

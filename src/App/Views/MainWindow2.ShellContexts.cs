@@ -16,7 +16,7 @@ namespace App.Views
     /// </summary>
     public sealed partial class MainWindow2
     {
-        /// <summary>Refreshes the sign-in token every settings[TokenRefreshSeconds] seconds (OnRefreshTick).</summary>
+        /// <summary>Refreshes the sign-in token every settings[TokenRefreshSeconds] seconds (OnTokenRefreshTick).</summary>
         private DispatcherTimer tokenTimer = new DispatcherTimer();
 
         /// <summary>A token request is running.</summary>
@@ -123,8 +123,8 @@ namespace App.Views
 
             public async void OnTypingPaused(object sender, EventArgs e)
             {
-                Main.noticeTimer.Stop();
-                Main.noticeTimer = null;
+                Main.toolSearchTimer.Stop();
+                Main.toolSearchTimer = null;
                 if (string.IsNullOrWhiteSpace(Typed))
                 {
                     Main.CompletedTaskList.ItemsSource = Main.GetKitTools();
@@ -151,8 +151,8 @@ namespace App.Views
 
             public void OnTypingPaused(object sender, EventArgs e)
             {
-                Main.animationTimer.Stop();
-                Main.animationTimer = null;
+                Main.jobSearchTimer.Stop();
+                Main.jobSearchTimer = null;
                 Main.ShareListBox.ItemsSource = null;
                 Main.LoadShareResources(Main.ShareListBox, Main.ShareCollapsedPanel, Main.ShareExpandedPanel, false, true, Typed, Main.ShareCountText, null);
             }

@@ -44,19 +44,19 @@ namespace App.Views
             SearchContext context = new SearchContext();
             context.Main = this;
             context.Typed = ((WatermarkTextBox)sender).Text;
-            bool flag = noticeTimer != null;
+            bool flag = toolSearchTimer != null;
             if (flag)
             {
-                noticeTimer.Stop();
-                noticeTimer = null;
+                toolSearchTimer.Stop();
+                toolSearchTimer = null;
             }
-            bool flag2 = noticeTimer == null;
+            bool flag2 = toolSearchTimer == null;
             if (flag2)
             {
-                noticeTimer = new DispatcherTimer();
-                noticeTimer.Tick += context.OnTypingPaused;
-                noticeTimer.Interval = TimeSpan.FromMilliseconds(100.0);
-                noticeTimer.Start();
+                toolSearchTimer = new DispatcherTimer();
+                toolSearchTimer.Tick += context.OnTypingPaused;
+                toolSearchTimer.Interval = TimeSpan.FromMilliseconds(100.0);
+                toolSearchTimer.Start();
             }
         }
 
@@ -73,19 +73,19 @@ namespace App.Views
                 publicSaveClass.Ids4 = new List<int>();
                 publicSaveClass.Ids9 = new List<int>();
                 publicSaveClass.SearchSettlementPaystatusTaskids = new List<GarnonexTask>();
-                bool flag2 = animationTimer != null;
+                bool flag2 = jobSearchTimer != null;
                 if (flag2)
                 {
-                    animationTimer.Stop();
-                    animationTimer = null;
+                    jobSearchTimer.Stop();
+                    jobSearchTimer = null;
                 }
-                bool flag3 = animationTimer == null;
+                bool flag3 = jobSearchTimer == null;
                 if (flag3)
                 {
-                    animationTimer = new DispatcherTimer();
-                    animationTimer.Tick += context.OnTypingPaused;
-                    animationTimer.Interval = TimeSpan.FromMilliseconds(100.0);
-                    animationTimer.Start();
+                    jobSearchTimer = new DispatcherTimer();
+                    jobSearchTimer.Tick += context.OnTypingPaused;
+                    jobSearchTimer.Interval = TimeSpan.FromMilliseconds(100.0);
+                    jobSearchTimer.Start();
                 }
             }
         }
@@ -124,30 +124,30 @@ namespace App.Views
                 {
                     publicSaveClass.is_TCP = content;
                 }
-                dragTimer.Tick += new EventHandler(OnStartupTimerTick);
-                dragTimer.Interval = new TimeSpan(0, 4, 0);
-                dragTimer.Start();
+                advertTimer.Tick += new EventHandler(OnAdvertTimerTick);
+                advertTimer.Interval = new TimeSpan(0, 4, 0);
+                advertTimer.Start();
                 int num = Convert.ToInt32(ConfigLoader.settings[StringDecoder.Decode(-2010396183)]);
-                tokenTimer.Tick += new EventHandler(OnRefreshTick);
+                tokenTimer.Tick += new EventHandler(OnTokenRefreshTick);
                 tokenTimer.Interval = new TimeSpan(0, 0, num);
                 tokenTimer.Start();
                 UpdateChecker2 checker = new UpdateChecker2();
                 checker.NotifyStarted();
-                clickTimer.Tick += new EventHandler(OnDelayedInitTick);
-                clickTimer.Interval = new TimeSpan(0, 0, 5);
-                clickTimer.Start();
+                delayedInitTimer.Tick += new EventHandler(OnDelayedInitTick);
+                delayedInitTimer.Interval = new TimeSpan(0, 0, 5);
+                delayedInitTimer.Start();
                 ShowMainPanel(sender, e);
-                StartRefreshTimer2();
+                StartTaskRefreshTimer();
                 StartRefreshTimer();
-                StartSlideTimer();
+                StartNoticeTicker();
                 LoadAutoStartSetting();
             }
             catch (Exception ex) { Logger.GetInstance().Log(ex); }
         }
 
-        private void OnStartupTimerTick(object sender, EventArgs e)
+        private void OnAdvertTimerTick(object sender, EventArgs e)
         {
-            dragTimer.Stop();
+            advertTimer.Stop();
             Task.Factory.StartNew<Task>(delegate
             {
                 return LoadBannerAdvert();
@@ -156,7 +156,7 @@ namespace App.Views
 
         private void OnDelayedInitTick(object sender, EventArgs e)
         {
-            clickTimer.Stop();
+            delayedInitTimer.Stop();
             this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, OnExecuteCommand, OnCanExecuteCommand));
             InvokeSync();
             try
@@ -247,7 +247,7 @@ namespace App.Views
             }
         }
 
-        private async void OnRefreshTick(object sender, EventArgs e)
+        private async void OnTokenRefreshTick(object sender, EventArgs e)
         {
             bool isLocal = publicSaveClass.isLocal;
             if (!isLocal)
@@ -468,7 +468,7 @@ namespace App.Views
         {
             await Task.Factory.StartNew(delegate
             {
-                StartRefreshTimer2();
+                StartTaskRefreshTimer();
             });
         }
 
@@ -508,18 +508,18 @@ namespace App.Views
             ThreadPool.QueueUserWorkItem(new WaitCallback(LoadToolKits));
         }
 
-        public void StartRefreshTimer2()
+        public void StartTaskRefreshTimer()
         {
             RefreshContext context = new RefreshContext();
             context.Main = this;
             context.IntervalSeconds = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010394510)]);
-            bool flag = refreshTimer == null;
+            bool flag = taskRefreshTimer == null;
             if (flag)
             {
-                refreshTimer = new DispatcherTimer();
-                refreshTimer.Tick += context.OnReloadTick;
-                refreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.IntervalSeconds * 1000));
-                refreshTimer.Start();
+                taskRefreshTimer = new DispatcherTimer();
+                taskRefreshTimer.Tick += context.OnReloadTick;
+                taskRefreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.IntervalSeconds * 1000));
+                taskRefreshTimer.Start();
             }
         }
 
@@ -580,16 +580,16 @@ namespace App.Views
 
         private void OnLayoutTimerTick(object sender, EventArgs e)
         {
-            StartSlideTimer();
+            StartNoticeTicker();
         }
 
         private void OnHoverStart(object sender, MouseEventArgs e)
         {
-            bool flag = autoHideTimer != null;
+            bool flag = noticeTickerTimer != null;
             if (flag)
             {
-                autoHideTimer.Stop();
-                autoHideTimer = null;
+                noticeTickerTimer.Stop();
+                noticeTickerTimer = null;
                 isConnecting = true;
             }
             else
@@ -603,7 +603,7 @@ namespace App.Views
             bool flag = isConnecting;
             if (flag)
             {
-                StartSlideTimer();
+                StartNoticeTicker();
             }
         }
 
