@@ -1007,32 +1007,32 @@ hintGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 250:
-helpGrid = ((System.Windows.Controls.Grid)(target));
+jobMenuGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 251:
-langChineseRadio = ((System.Windows.Controls.RadioButton)(target));
-langChineseRadio.Click += new System.Windows.RoutedEventHandler(RestartSelectedTask);
+jobRestartRadio = ((System.Windows.Controls.RadioButton)(target));
+jobRestartRadio.Click += new System.Windows.RoutedEventHandler(RestartSelectedTask);
 return;
 
 case 252:
-langEnglishRadio = ((System.Windows.Controls.RadioButton)(target));
-langEnglishRadio.Click += new System.Windows.RoutedEventHandler(this.OnRestartFailedFramesClick);
+jobRestartFailedRadio = ((System.Windows.Controls.RadioButton)(target));
+jobRestartFailedRadio.Click += new System.Windows.RoutedEventHandler(this.OnRestartFailedFramesClick);
 return;
 
 case 253:
-langJapaneseRadio = ((System.Windows.Controls.RadioButton)(target));
-langJapaneseRadio.Click += new System.Windows.RoutedEventHandler(OnReloadClick);
+jobDownloadRadio = ((System.Windows.Controls.RadioButton)(target));
+jobDownloadRadio.Click += new System.Windows.RoutedEventHandler(OnDownloadResultsClick);
 return;
 
 case 254:
-langKoreanRadio = ((System.Windows.Controls.RadioButton)(target));
-langKoreanRadio.Click += new System.Windows.RoutedEventHandler(OnDeleteResultClick);
+jobDeleteRadio = ((System.Windows.Controls.RadioButton)(target));
+jobDeleteRadio.Click += new System.Windows.RoutedEventHandler(OnDeleteResultClick);
 return;
 
 case 255:
-langOtherRadio = ((System.Windows.Controls.RadioButton)(target));
-langOtherRadio.Click += new System.Windows.RoutedEventHandler(this.OnShowTaskDetailClick);
+jobDetailRadio = ((System.Windows.Controls.RadioButton)(target));
+jobDetailRadio.Click += new System.Windows.RoutedEventHandler(this.OnShowTaskDetailClick);
 return;
 }
 this.contentLoaded = true;

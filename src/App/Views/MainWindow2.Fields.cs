@@ -277,12 +277,12 @@ namespace App.Views
         internal Button exitButton;
         internal TaskbarIcon trayIcon;
         internal Grid hintGrid;
-        internal Grid helpGrid;
-        internal RadioButton langChineseRadio;
-        internal RadioButton langEnglishRadio;
-        internal RadioButton langJapaneseRadio;
-        internal RadioButton langKoreanRadio;
-        internal RadioButton langOtherRadio;
+        internal Grid jobMenuGrid;
+        internal RadioButton jobRestartRadio;
+        internal RadioButton jobRestartFailedRadio;
+        internal RadioButton jobDownloadRadio;
+        internal RadioButton jobDeleteRadio;
+        internal RadioButton jobDetailRadio;
         private bool contentLoaded;
         private double currentTop;
         private RelayCommand closeCommand;

@@ -132,7 +132,7 @@ namespace App.Views
             }
         }
 
-        private void OnReloadClick(object d, RoutedEventArgs e)
+        private void OnDownloadResultsClick(object d, RoutedEventArgs e)
         {
             var scope = new DownloadScope();
             scope.Sender = d;
@@ -211,9 +211,9 @@ namespace App.Views
             Logger.GetInstance().Log(output.ToString());
         }
 
-        private void OnUiDispatchClick(object d, RoutedEventArgs e)
+        private void OnOpenPreviewClick(object d, RoutedEventArgs e)
         {
-            var context = new UiDispatchContext();
+            var context = new PreviewContext();
             context.Sender = d;
             context.Main = this;
             Dispatcher.BeginInvoke(new Action(context.OpenPreview));
@@ -442,7 +442,7 @@ namespace App.Views
             Process.Start(url);
         }
 
-        private void OnRequeueDownloadClick(object d, RoutedEventArgs e)
+        private void OnReuploadClick(object d, RoutedEventArgs e)
         {
             var context = new RequeueContext();
             context.Job = null;
@@ -562,7 +562,7 @@ namespace App.Views
             }
         }
 
-        private void OnOpenHelpClick2(object d, RoutedEventArgs e)
+        private void OnOpenGiftCardClick(object d, RoutedEventArgs e)
         {
             NavigateTo("http://gift.example/?giftCard=1", false);
         }

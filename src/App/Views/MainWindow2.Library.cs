@@ -417,7 +417,7 @@ namespace App.Views
 		private void CloseOverlay(object sender, MouseButtonEventArgs e)
 		{
 			HostMessenger.egp(out activeSession);
-			helpGrid.Visibility = Visibility.Collapsed;
+			jobMenuGrid.Visibility = Visibility.Collapsed;
 		}
 
 		private void RevealWindow(object sender, MouseEventArgs e)

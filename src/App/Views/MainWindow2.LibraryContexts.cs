@@ -831,7 +831,7 @@ namespace App.Views
         }
 
         /// <summary>Opens the job's render preview.</summary>
-        private sealed class UiDispatchContext
+        private sealed class PreviewContext
         {
             public object Sender;
             public MainWindow2 Main;

@@ -321,7 +321,7 @@ namespace App.Views
 
         }
 
-        private void RaiseBridgeEvent(object sender, MouseButtonEventArgs e)
+        private void ClearListSelection(object sender, MouseButtonEventArgs e)
         {
             ListBox list = (sender as FrameworkElement).TemplatedParent as ListBox;
             if (list != null)
@@ -559,7 +559,7 @@ namespace App.Views
             this.NavigateTo(StringDecoder.Decode(-2010392194), true);
         }
 
-        private void SaveWindowPosition(object sender, MouseButtonEventArgs e)
+        private void OpenJobPreviewFromImage(object sender, MouseButtonEventArgs e)
         {
             LoadCounters.AverageLoad((double)Top);
             LoadCounters.PeakLoad((double)Left);

@@ -22,7 +22,7 @@ namespace App.Views
                 case 2:
                     setter = new EventSetter {
                         Event = UIElement.PreviewMouseMoveEvent,
-                        Handler = new System.Windows.Input.MouseEventHandler(this.ForwardMouseDownToHost)
+                        Handler = new System.Windows.Input.MouseEventHandler(this.StartItemDrag)
                     };
                     ((Style) target).Setters.Add(setter);
                     setter = new EventSetter {
@@ -77,7 +77,7 @@ namespace App.Views
                     return;
 
                 case 81:
-                    ((Grid) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.RaiseBridgeEvent);
+                    ((Grid) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.ClearListSelection);
                     return;
 
                 case 82:
@@ -145,7 +145,7 @@ namespace App.Views
                     return;
 
                 case 128:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnRequeueDownloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReuploadClick);
                     return;
 
                 case 129:
@@ -185,7 +185,7 @@ namespace App.Views
                     return;
 
                 case 140:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnDownloadResultsClick);
                     return;
 
                 case 141:
@@ -197,7 +197,7 @@ namespace App.Views
                     return;
 
                 case 143:
-                    ((Button) target).Click += new RoutedEventHandler(this.OnUiDispatchClick);
+                    ((Button) target).Click += new RoutedEventHandler(this.OnOpenPreviewClick);
                     return;
 
                 case 144:
@@ -221,7 +221,7 @@ namespace App.Views
                     return;
 
                 case 158:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnDownloadResultsClick);
                     return;
 
                 case 159:
@@ -237,7 +237,7 @@ namespace App.Views
                     return;
 
                 case 162:
-                    ((Button) target).Click += new RoutedEventHandler(this.OnUiDispatchClick);
+                    ((Button) target).Click += new RoutedEventHandler(this.OnOpenPreviewClick);
                     return;
 
                 case 163:
@@ -287,7 +287,7 @@ namespace App.Views
                     return;
 
                 case 194:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnDownloadResultsClick);
                     return;
 
                 case 195:
@@ -299,7 +299,7 @@ namespace App.Views
                     return;
 
                 case 197:
-                    ((Button) target).Click += new RoutedEventHandler(this.OnUiDispatchClick);
+                    ((Button) target).Click += new RoutedEventHandler(this.OnOpenPreviewClick);
                     return;
 
                 case 198:
@@ -349,7 +349,7 @@ namespace App.Views
                     return;
 
                 case 217:
-                    ((System.Windows.Shapes.Path) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.ForwardMouseDownAsHost);
+                    ((System.Windows.Shapes.Path) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.StartHandleDrag);
                     return;
 
                 case 218:

@@ -23,7 +23,7 @@ namespace App.Views
             minimizeButton.Click += OnPauseClick;
             trayIcon.TrayMouseDoubleClick += OnTrayShowClick;
             // a job's preview image (Tag: the job) opens its preview page and its frame details
-            AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => SaveWindowPosition(e.OriginalSource, e)), true);
+            AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => OpenJobPreviewFromImage(e.OriginalSource, e)), true);
             AttachTileDetails(ResourceListBox, OpenMaterialDetail);
             AttachTileDetails(categoryList, OpenMaterialDetail);
             AttachTileDetails(PagedListBox, OpenMaterialPreview);

@@ -367,7 +367,7 @@ namespace App.Views
             }
         }
 
-        private void OnShowWindow(object sender, RoutedEventArgs e)
+        private void OnHideWindow(object sender, RoutedEventArgs e)
         {
             this.Visibility = Visibility.Hidden;
         }
@@ -631,7 +631,7 @@ namespace App.Views
             return result;
         }
 
-        private void ForwardMouseDownToHost(object sender, MouseEventArgs e)
+        private void StartItemDrag(object sender, MouseEventArgs e)
         {
             ListBoxItem item = sender as ListBoxItem;
             Point position = e.GetPosition(null);
@@ -643,9 +643,9 @@ namespace App.Views
             }
         }
 
-        private void ForwardMouseMoveToHost(object sender, MouseEventArgs e)
+        private void OnItemDragMove(object sender, MouseEventArgs e)
         {
-            ForwardMouseDownToHost(sender, e);
+            StartItemDrag(sender, e);
         }
 
         private void AppendLineToFile(string path, string line)
@@ -656,7 +656,7 @@ namespace App.Views
             writer.Close();
         }
 
-        private void ForwardMouseUpToHost(object sender, MouseEventArgs e)
+        private void EndItemDrag(object sender, MouseEventArgs e)
         {
             isDragging = false;
         }
@@ -866,7 +866,7 @@ namespace App.Views
             return cursor;
         }
 
-        private void ForwardMouseDownAsHost(object sender, MouseButtonEventArgs e)
+        private void StartHandleDrag(object sender, MouseButtonEventArgs e)
         {
             FrameworkElement handle = (FrameworkElement)sender;
             DragDrop.DoDragDrop(handle, handle.DataContext, DragDropEffects.Move);
