@@ -44,22 +44,22 @@ namespace App.Views
         }
 
         // The job lists reloaded from the server replace the local list, so it needs no forced redraw any more.
-        private void OnRecentTasksLoaded()
+        private void OnAllJobsLoaded()
         {
             taskListDirty = false;
         }
 
-        private void OnRecentTasksReloaded()
+        private void OnAllJobsReloaded()
         {
             taskListDirty = false;
         }
 
         // The loaders fill these lists and their counts themselves.
-        private void OnNameTasksLoaded()
+        private void OnRenderedJobsLoaded()
         {
         }
 
-        private void OnPopularTasksLoaded()
+        private void OnRenderingJobsLoaded()
         {
         }
 

@@ -527,20 +527,20 @@ couponPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 123:
-RecentFilterRadio = ((System.Windows.Controls.RadioButton)(target));
+AllJobsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 124:
-PopularFilterRadio = ((System.Windows.Controls.RadioButton)(target));
+RenderingJobsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 125:
-NameFilterRadio = ((System.Windows.Controls.RadioButton)(target));
+RenderedJobsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 126:
-RecentListBox = ((System.Windows.Controls.ListBox)(target));
-RecentListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+AllJobsListBox = ((System.Windows.Controls.ListBox)(target));
+AllJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
 return;
 
 case 127:
@@ -575,9 +575,9 @@ taskPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 137:
-PopularListBox = ((System.Windows.Controls.ListBox)(target));
-PopularListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
-PopularListBox.LostMouseCapture += new System.Windows.Input.MouseEventHandler(OnPopularListLostCapture);
+RenderingJobsListBox = ((System.Windows.Controls.ListBox)(target));
+RenderingJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+RenderingJobsListBox.LostMouseCapture += new System.Windows.Input.MouseEventHandler(OnRenderingJobsLostCapture);
 return;
 
 case 138:
@@ -647,8 +647,8 @@ loginPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 156:
-NameListBox = ((System.Windows.Controls.ListBox)(target));
-NameListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+RenderedJobsListBox = ((System.Windows.Controls.ListBox)(target));
+RenderedJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
 return;
 
 case 157:
@@ -732,7 +732,7 @@ accountGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 177:
-accountView = ((WatermarkTextBox)(target));
+toolSearchBox = ((WatermarkTextBox)(target));
 return;
 
 case 178:
@@ -771,7 +771,7 @@ walletPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 188:
-walletView = ((WatermarkTextBox)(target));
+jobSearchBox = ((WatermarkTextBox)(target));
 return;
 
 case 189:
@@ -779,12 +779,12 @@ bonusPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 190:
-ShareCountText = ((System.Windows.Controls.TextBlock)(target));
+FoundJobsCountText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 191:
-ShareListBox = ((System.Windows.Controls.ListBox)(target));
-ShareListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+FoundJobsListBox = ((System.Windows.Controls.ListBox)(target));
+FoundJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
 return;
 
 case 192:
@@ -818,12 +818,12 @@ case 201:
 break;
 
 case 202:
-ShareCollapsedPanel = ((System.Windows.Controls.StackPanel)(target));
-ShareCollapsedPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandShareList);
+FoundJobsMorePanel = ((System.Windows.Controls.StackPanel)(target));
+FoundJobsMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandFoundJobs);
 return;
 
 case 203:
-ShareExpandedPanel = ((System.Windows.Controls.StackPanel)(target));
+FoundJobsLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 204:

@@ -492,40 +492,40 @@ namespace App.Views
             }
         }
 
-        private sealed class ShareExpandContext
+        private sealed class FoundJobsExpandContext
         {
             public MainWindow2 Owner;
             public StackPanel Panel;
 
             public void OnLoaded()
             {
-                Panel.PreviewMouseDown += Owner.ExpandShareList;
-                Owner.ShareExpandedPanel.Visibility = Visibility.Collapsed;
+                Panel.PreviewMouseDown += Owner.ExpandFoundJobs;
+                Owner.FoundJobsLoadingPanel.Visibility = Visibility.Collapsed;
             }
         }
 
-        private sealed class RecentExpandContext
+        private sealed class AllJobsExpandContext
         {
             public MainWindow2 Owner;
             public StackPanel Panel;
 
-            public void OnLoaded() => Panel.PreviewMouseDown += Owner.ExpandRecentList;
+            public void OnLoaded() => Panel.PreviewMouseDown += Owner.ExpandAllJobs;
         }
 
-        private sealed class PopularExpandContext
+        private sealed class RenderedJobsExpandContext
         {
             public MainWindow2 Owner;
             public StackPanel Panel;
 
-            public void OnLoaded() => Panel.PreviewMouseDown += Owner.ExpandPopularList;
+            public void OnLoaded() => Panel.PreviewMouseDown += Owner.ExpandRenderedJobs;
         }
 
-        private sealed class NameExpandContext
+        private sealed class RenderingJobsExpandContext
         {
             public MainWindow2 Owner;
             public StackPanel Panel;
 
-            public void OnLoaded() => Panel.PreviewMouseDown += Owner.ExpandNameList;
+            public void OnLoaded() => Panel.PreviewMouseDown += Owner.ExpandRenderingJobs;
         }
 
         /// <summary>The recommended materials, 16 a page.</summary>
@@ -676,7 +676,7 @@ namespace App.Views
 
         #region job lists and menus
         /// <summary>All jobs (the uploads list), 100 a page as the other two lists (it has no "more" panel).</summary>
-        private sealed class RecentLoadContext
+        private sealed class AllJobsReloadContext
         {
             public Action Callback;
             public RadioButton FilterRadio;
@@ -688,7 +688,7 @@ namespace App.Views
             public void Load() => Owner.LoadJobs(ListBox, FilterRadio, null, null, Paging, Refresh, string.Empty, PathStore.GetPlaceholder(), Callback);
         }
 
-        private sealed class PopularLoadState
+        private sealed class AllJobsLoadState
         {
             public Action Callback;
             public RadioButton FilterRadio;
@@ -697,16 +697,16 @@ namespace App.Views
             public bool Refresh;
         }
 
-        private sealed class PopularLoadContext
+        private sealed class AllJobsLoadContext
         {
             public Dictionary<string, object> Paging;
-            public PopularLoadState State;
+            public AllJobsLoadState State;
 
             public void Load() => State.Owner.LoadJobs(State.ListBox, State.FilterRadio, null, null, Paging, State.Refresh, string.Empty, PathStore.GetPlaceholder(), State.Callback);
         }
 
         /// <summary>The jobs being submitted or rendered.</summary>
-        private sealed class NameLoadContext
+        private sealed class RenderingJobsLoadContext
         {
             public Action Callback;
             public RadioButton FilterRadio;
@@ -717,7 +717,7 @@ namespace App.Views
         }
 
         /// <summary>The jobs stopped, settling or done.</summary>
-        private sealed class FilteredLoadContext
+        private sealed class RenderedJobsLoadContext
         {
             public Action Callback;
             public RadioButton FilterRadio;
@@ -728,7 +728,7 @@ namespace App.Views
         }
 
         /// <summary>The jobs whose name holds the keyword (only the rendered ones when filtered), 20 a page; the first load fills the empty list.</summary>
-        private sealed class ShareLoadContext
+        private sealed class FoundJobsLoadContext
         {
             public Action Callback;
             public StackPanel CollapsedPanel;
@@ -855,7 +855,7 @@ namespace App.Views
             public object Sender;
             public MainWindow2 Main;
 
-            public void ReloadUploads() => Main.LoadRecentResources(Main.RecentListBox, true, Main.RecentFilterRadio, null);
+            public void ReloadUploads() => Main.ReloadAllJobs(Main.AllJobsListBox, true, Main.AllJobsRadio, null);
         }
         #endregion
     }

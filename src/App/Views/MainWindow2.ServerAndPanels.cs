@@ -88,15 +88,15 @@ namespace App.Views {
               garnonexTask2.renderDurationString = str;
               garnonexTaskList.Add(garnonexTask2);
             }
-            this.RecentListBox.ItemsSource = new ObservableCollection<GarnonexTask>(garnonexTaskList.OrderByDescending<GarnonexTask, int>(new Func<GarnonexTask, int>(MainWindow2.GetTaskSortKey)));
-            this.RecentFilterRadio.Content = this.FindResource((object) "AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
-            this.RecentFilterRadio.Tag = (object) ("  " + garnonexTaskList.Count.ToString() + "个");
+            this.AllJobsListBox.ItemsSource = new ObservableCollection<GarnonexTask>(garnonexTaskList.OrderByDescending<GarnonexTask, int>(new Func<GarnonexTask, int>(MainWindow2.GetTaskSortKey)));
+            this.AllJobsRadio.Content = this.FindResource((object) "AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
+            this.AllJobsRadio.Tag = (object) ("  " + garnonexTaskList.Count.ToString() + "个");
           }
           if (!RefreshRequested)
             return;
-          this.LoadPopularResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksLoaded));
-          this.LoadFilteredResources(this.NameListBox, true, this.NameFilterRadio, new Action(OnNameTasksLoaded));
-          this.LoadNameResources(this.PopularListBox, this.PopularFilterRadio, new Action(OnPopularTasksLoaded));
+          this.LoadAllJobs(this.AllJobsListBox, true, this.AllJobsRadio, new Action(OnAllJobsLoaded));
+          this.LoadRenderedJobs(this.RenderedJobsListBox, true, this.RenderedJobsRadio, new Action(OnRenderedJobsLoaded));
+          this.LoadRenderingJobs(this.RenderingJobsListBox, this.RenderingJobsRadio, new Action(OnRenderingJobsLoaded));
           if (toolWindow != null)
             ThreadPool.QueueUserWorkItem(toolWindow.RefreshTaskList);
           RefreshRequested = false;
@@ -113,7 +113,7 @@ namespace App.Views {
       {
         if (publicSaveClass.config_bid == string.Empty || (publicSaveClass.GarnonexTaskList == null || publicSaveClass.GarnonexTaskList.Count <= 0) && !taskListDirty)
           return;
-        this.LoadRecentResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksReloaded));
+        this.ReloadAllJobs(this.AllJobsListBox, true, this.AllJobsRadio, new Action(OnAllJobsReloaded));
       }
       catch
       {

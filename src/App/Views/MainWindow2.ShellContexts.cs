@@ -142,7 +142,7 @@ namespace App.Views
             }
         }
 
-        /// <summary>Lists the render jobs whose name holds what was typed into the job search box (walletView) in the job list under it, once typing pauses.</summary>
+        /// <summary>Lists the render jobs whose name holds what was typed into the job search box (jobSearchBox) in the job list under it, once typing pauses.</summary>
         private sealed class FilterContext
         {
             public string Typed;
@@ -153,8 +153,8 @@ namespace App.Views
             {
                 Main.jobSearchTimer.Stop();
                 Main.jobSearchTimer = null;
-                Main.ShareListBox.ItemsSource = null;
-                Main.LoadShareResources(Main.ShareListBox, Main.ShareCollapsedPanel, Main.ShareExpandedPanel, false, true, Typed, Main.ShareCountText, null);
+                Main.FoundJobsListBox.ItemsSource = null;
+                Main.LoadFoundJobs(Main.FoundJobsListBox, Main.FoundJobsMorePanel, Main.FoundJobsLoadingPanel, false, true, Typed, Main.FoundJobsCountText, null);
             }
         }
 

@@ -173,7 +173,7 @@ namespace App.Views
         /// The list takes and lets go of the mouse on every click of a job: it keeps its items (a reload here rebuilt the three
         /// job lists after each click, losing the selection a double-click opens and scrolling the list back to the top).
         /// </summary>
-        private void OnPopularListLostCapture(object sender, MouseEventArgs e)
+        private void OnRenderingJobsLostCapture(object sender, MouseEventArgs e)
         {
         }
 

@@ -17,8 +17,8 @@ namespace App.Views
     {
         private void AttachCodeHandlers()
         {
-            accountView.TextChanged += OnSearchTextChanged;
-            walletView.TextChanged += OnFilterTextChanged;
+            toolSearchBox.TextChanged += OnSearchTextChanged;
+            jobSearchBox.TextChanged += OnFilterTextChanged;
             avatarBorder.MouseLeftButtonDown += OnShowPanelsClick;
             minimizeButton.Click += OnPauseClick;
             trayIcon.TrayMouseDoubleClick += OnTrayShowClick;

@@ -103,14 +103,14 @@ namespace App.Views
                 {
                     LoadToolKitAndAdvert();
                 });
-                LoadNameResources(PopularListBox, PopularFilterRadio, null);
-                LoadFilteredResources(NameListBox, true, NameFilterRadio, delegate
+                LoadRenderingJobs(RenderingJobsListBox, RenderingJobsRadio, null);
+                LoadRenderedJobs(RenderedJobsListBox, true, RenderedJobsRadio, delegate
                 {
-                    OnNameTasksLoaded();
+                    OnRenderedJobsLoaded();
                 });
-                LoadPopularResources(RecentListBox, true, RecentFilterRadio, delegate
+                LoadAllJobs(AllJobsListBox, true, AllJobsRadio, delegate
                 {
-                    OnRecentTasksLoaded();
+                    OnAllJobsLoaded();
                 });
                 LoadUserLevel();
                 string content = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010396186), AppState.appDataPath);

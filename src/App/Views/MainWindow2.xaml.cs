@@ -77,42 +77,42 @@ namespace App.Views
             LoadSection(ResourceListBox, ResourceHeaderPanel, ResourceFooterPanel, null, new Action(context.OnLoaded));
         }
 
-        private void ExpandRecentList(object sender, MouseEventArgs e)
+        private void ExpandAllJobs(object sender, MouseEventArgs e)
         {
-            RecentExpandContext context = new RecentExpandContext();
+            AllJobsExpandContext context = new AllJobsExpandContext();
             context.Owner = this;
             context.Panel = (StackPanel)sender;
-            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandRecentList);
-            LoadPopularResources(RecentListBox, false, RecentFilterRadio, new Action(context.OnLoaded));
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandAllJobs);
+            LoadAllJobs(AllJobsListBox, false, AllJobsRadio, new Action(context.OnLoaded));
         }
 
-        private void ExpandPopularList(object sender, MouseEventArgs e)
+        private void ExpandRenderedJobs(object sender, MouseEventArgs e)
         {
-            PopularExpandContext context = new PopularExpandContext();
+            RenderedJobsExpandContext context = new RenderedJobsExpandContext();
             context.Owner = this;
             context.Panel = (StackPanel)sender;
-            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandPopularList);
-            LoadFilteredResources(NameListBox, false, NameFilterRadio, new Action(context.OnLoaded));
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandRenderedJobs);
+            LoadRenderedJobs(RenderedJobsListBox, false, RenderedJobsRadio, new Action(context.OnLoaded));
         }
 
-        private void ExpandShareList(object sender, MouseEventArgs e)
+        private void ExpandFoundJobs(object sender, MouseEventArgs e)
         {
-            ShareExpandContext context = new ShareExpandContext();
+            FoundJobsExpandContext context = new FoundJobsExpandContext();
             context.Owner = this;
             context.Panel = (StackPanel)sender;
-            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandShareList);
-            ShareCollapsedPanel.Visibility = Visibility.Collapsed;
-            ShareExpandedPanel.Visibility = Visibility.Visible;
-            LoadShareResources(ShareListBox, ShareCollapsedPanel, null, false, false, string.Empty, ShareCountText, new Action(context.OnLoaded));
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandFoundJobs);
+            FoundJobsMorePanel.Visibility = Visibility.Collapsed;
+            FoundJobsLoadingPanel.Visibility = Visibility.Visible;
+            LoadFoundJobs(FoundJobsListBox, FoundJobsMorePanel, null, false, false, string.Empty, FoundJobsCountText, new Action(context.OnLoaded));
         }
 
-        private void ExpandNameList(object sender, MouseEventArgs e)
+        private void ExpandRenderingJobs(object sender, MouseEventArgs e)
         {
-            NameExpandContext context = new NameExpandContext();
+            RenderingJobsExpandContext context = new RenderingJobsExpandContext();
             context.Owner = this;
             context.Panel = (StackPanel)sender;
-            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandNameList);
-            LoadNameResources(PopularListBox, PopularFilterRadio, new Action(context.OnLoaded));
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandRenderingJobs);
+            LoadRenderingJobs(RenderingJobsListBox, RenderingJobsRadio, new Action(context.OnLoaded));
         }
 
         private void ExpandCollectedList(object sender, MouseEventArgs e)
@@ -149,9 +149,9 @@ namespace App.Views
             Task.Factory.StartNew(new Action(context.Load));
         }
 
-        private void LoadRecentResources(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
+        private void ReloadAllJobs(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
         {
-            RecentLoadContext context = new RecentLoadContext();
+            AllJobsReloadContext context = new AllJobsReloadContext();
             context.ListBox = listBox;
             context.Refresh = refresh;
             context.FilterRadio = filterRadio;
@@ -171,9 +171,9 @@ namespace App.Views
             Task.Factory.StartNew(new Action(context.Load));
         }
 
-        private void LoadPopularResources(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
+        private void LoadAllJobs(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
         {
-            PopularLoadState state = new PopularLoadState();
+            AllJobsLoadState state = new AllJobsLoadState();
             state.ListBox = listBox;
             state.Refresh = refresh;
             state.FilterRadio = filterRadio;
@@ -181,7 +181,7 @@ namespace App.Views
             state.Owner = this;
             try
             {
-                PopularLoadContext context = new PopularLoadContext();
+                AllJobsLoadContext context = new AllJobsLoadContext();
                 context.State = state;
                 if (state.ListBox.Tag == null)
                 {
@@ -202,9 +202,9 @@ namespace App.Views
             }
         }
 
-        private void LoadNameResources(ListBox listBox, RadioButton filterRadio, Action callback)
+        private void LoadRenderingJobs(ListBox listBox, RadioButton filterRadio, Action callback)
         {
-            NameLoadContext context = new NameLoadContext();
+            RenderingJobsLoadContext context = new RenderingJobsLoadContext();
             context.ListBox = listBox;
             context.FilterRadio = filterRadio;
             context.Callback = callback;
@@ -212,9 +212,9 @@ namespace App.Views
             Task.Factory.StartNew(new Action(context.Load));
         }
 
-        private void LoadFilteredResources(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
+        private void LoadRenderedJobs(ListBox listBox, bool refresh, RadioButton filterRadio, Action callback)
         {
-            FilteredLoadContext context = new FilteredLoadContext();
+            RenderedJobsLoadContext context = new RenderedJobsLoadContext();
             context.ListBox = listBox;
             context.FilterRadio = filterRadio;
             context.Callback = callback;
@@ -222,9 +222,9 @@ namespace App.Views
             Task.Factory.StartNew(new Action(context.Load));
         }
 
-        private void LoadShareResources(ListBox listBox, StackPanel collapsedPanel, StackPanel expandedPanel, bool isFiltered, bool reset, string keyword, TextBlock countText, Action callback)
+        private void LoadFoundJobs(ListBox listBox, StackPanel collapsedPanel, StackPanel expandedPanel, bool isFiltered, bool reset, string keyword, TextBlock countText, Action callback)
         {
-            ShareLoadContext context = new ShareLoadContext();
+            FoundJobsLoadContext context = new FoundJobsLoadContext();
             context.ListBox = listBox;
             context.CollapsedPanel = collapsedPanel;
             context.IsFiltered = isFiltered;
