@@ -92,18 +92,18 @@ namespace App.Views
             this.failedPanel.Visibility = isLibraryLoaded ? Visibility.Collapsed : Visibility.Visible;
             this.emptyPanel.Visibility = isLibraryLoaded && libraryResources.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
             // the first page from the favourites just loaded (until then an empty list, which AppendResource fills too);
-            // the "more" panel's loader (LoadCollectedResources) goes on from page 2
-            if ((this.PagedListBox.ItemsSource == null || this.PagedListBox.Tag == null) && libraryResources.Count > 0)
-                this.LoadCategoryResources(this.PagedListBox, this.PagedMorePanel, this.PagedLessPanel, this.ResourceCountText, null);
-            else if (this.PagedListBox.ItemsSource == null)
-                this.PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>();
+            // the "more" panel's loader (LoadFavourites) goes on from page 2
+            if ((this.FavouritesListBox.ItemsSource == null || this.FavouritesListBox.Tag == null) && libraryResources.Count > 0)
+                this.LoadCachedFavourites(this.FavouritesListBox, this.FavouritesMorePanel, this.FavouritesNoMorePanel, this.FavouritesCountText, null);
+            else if (this.FavouritesListBox.ItemsSource == null)
+                this.FavouritesListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>();
             if (!this.categoryList.HasItems)
                 this.categoryList.ItemsSource = libraryCategories;
             // the page's other sections: the first page of the recommended materials ("more" pages on), the favourites in the data folder
             if (this.ResourceListBox.Tag == null)
-                this.LoadSection(this.ResourceListBox, this.ResourceHeaderPanel, this.ResourceFooterPanel, null, null);
-            this.CollectedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(libraryResources.Where(m => m.ExistFile));
-            this.CollectedCountText.Text = libraryResources.Count(m => m.ExistFile).ToString();
+                this.LoadRecommended(this.ResourceListBox, this.ResourceMorePanel, this.ResourceNoMorePanel, null, null);
+            this.DownloadedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(libraryResources.Where(m => m.ExistFile));
+            this.DownloadedCountText.Text = libraryResources.Count(m => m.ExistFile).ToString();
         }
 
         /// <summary>Accepts the plug-in's connections on the command server's socket.</summary>

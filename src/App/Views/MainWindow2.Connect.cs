@@ -413,16 +413,16 @@ case 92:
 break;
 
 case 93:
-ResourceHeaderPanel = ((System.Windows.Controls.StackPanel)(target));
-ResourceHeaderPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ExpandResourceList);
+ResourceMorePanel = ((System.Windows.Controls.StackPanel)(target));
+ResourceMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ExpandResourceList);
 return;
 
 case 94:
-ResourceExpandedPanel = ((System.Windows.Controls.StackPanel)(target));
+ResourceLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 95:
-ResourceFooterPanel = ((System.Windows.Controls.StackPanel)(target));
+ResourceNoMorePanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 96:
@@ -434,11 +434,11 @@ aboutPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 98:
-ResourceCountText = ((System.Windows.Controls.TextBlock)(target));
+FavouritesCountText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 99:
-PagedListBox = ((System.Windows.Controls.ListBox)(target));
+FavouritesListBox = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 100:
@@ -448,16 +448,16 @@ case 101:
 break;
 
 case 102:
-PagedMorePanel = ((System.Windows.Controls.StackPanel)(target));
-PagedMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandCollectedList);
+FavouritesMorePanel = ((System.Windows.Controls.StackPanel)(target));
+FavouritesMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandFavourites);
 return;
 
 case 103:
-PagedExpandedPanel = ((System.Windows.Controls.StackPanel)(target));
+FavouritesLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 104:
-PagedLessPanel = ((System.Windows.Controls.StackPanel)(target));
+FavouritesNoMorePanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 105:
@@ -469,11 +469,11 @@ emptyPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 107:
-CollectedCountText = ((System.Windows.Controls.TextBlock)(target));
+DownloadedCountText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 108:
-CollectedListBox = ((System.Windows.Controls.ListBox)(target));
+DownloadedListBox = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 109:

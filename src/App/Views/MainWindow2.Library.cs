@@ -341,7 +341,7 @@ namespace App.Views
 			state.TileResource = (LibResouceAwaysResult)image.Tag;
 			state.TileResource.IsCollected = false;
 			LibResouce.SetShouchange(AppState.GetCurrentUser().ID, state.TileResource.MaterialId, 2);
-			this.Dispatcher.Invoke(new Action(state.RefreshCollected));
+			this.Dispatcher.Invoke(new Action(state.RefreshFavourites));
 		}
 
 		private void OpenMaterialDetail(object sender, MouseButtonEventArgs e)

@@ -38,7 +38,7 @@ namespace App.Views
 
         private ListBoxItem GetResourceListItem(int index) => (ListBoxItem)ResourceListBox.ItemContainerGenerator.ContainerFromIndex(index);
 
-        private ListBoxItem GetCollectedListItem(int index) => (ListBoxItem)PagedListBox.ItemContainerGenerator.ContainerFromIndex(index);
+        private ListBoxItem GetFavouritesListItem(int index) => (ListBoxItem)FavouritesListBox.ItemContainerGenerator.ContainerFromIndex(index);
 
         /// <summary>Sends a line to the 3ds Max plug-in connected on port 9501; false when none is connected or it is gone.</summary>
         private bool SendToPlugIn(string message)
@@ -115,11 +115,11 @@ namespace App.Views
             Dispatcher.Invoke(new Action(delegate
             {
                 resource.ExistFile = true;
-                ObservableCollection<LibResouceAwaysResult> downloaded = CollectedListBox.ItemsSource as ObservableCollection<LibResouceAwaysResult>;
+                ObservableCollection<LibResouceAwaysResult> downloaded = DownloadedListBox.ItemsSource as ObservableCollection<LibResouceAwaysResult>;
                 if (downloaded != null && downloaded.All(m => m.MaterialId != resource.MaterialId))
                 {
                     downloaded.Insert(0, resource);
-                    CollectedCountText.Text = downloaded.Count.ToString();
+                    DownloadedCountText.Text = downloaded.Count.ToString();
                 }
                 UpdateCategoryCount(resource, true);
             }));
@@ -129,12 +129,12 @@ namespace App.Views
         private void OnMaterialDeleted(LibResouceAwaysResult resource)
         {
             resource.ExistFile = false;
-            if (CollectedListBox.ItemsSource != null)
+            if (DownloadedListBox.ItemsSource != null)
             {
-                RemoveCollectedItem(resource.MaterialId);
+                RemoveDownloadedItem(resource.MaterialId);
             }
             ShowItemImage(resource.MaterialId);
-            ShowCollectedItemImage(resource.MaterialId);
+            ShowFavouritesItemImage(resource.MaterialId);
             UpdateCategoryCount(resource, false);
         }
 
@@ -396,7 +396,7 @@ namespace App.Views
             public LibResouceAwaysResult TileResource;
             public MainWindow2 Main;
 
-            public void RefreshCollected() => Main.RefreshCollectedPage(TileResource.MaterialId);
+            public void RefreshFavourites() => Main.RefreshFavouritesPage(TileResource.MaterialId);
         }
 
         /// <summary>The detail pages' download button downloads the tile's material.</summary>
@@ -476,19 +476,19 @@ namespace App.Views
             public void OnLoaded()
             {
                 Panel.PreviewMouseDown += Owner.ExpandResourceList;
-                Owner.ResourceExpandedPanel.Visibility = Visibility.Collapsed;
+                Owner.ResourceLoadingPanel.Visibility = Visibility.Collapsed;
             }
         }
 
-        private sealed class CollectedExpandContext
+        private sealed class FavouritesExpandContext
         {
             public MainWindow2 Owner;
             public StackPanel Panel;
 
             public void OnLoaded()
             {
-                Panel.PreviewMouseDown += Owner.ExpandCollectedList;
-                Owner.PagedExpandedPanel.Visibility = Visibility.Collapsed;
+                Panel.PreviewMouseDown += Owner.ExpandFavourites;
+                Owner.FavouritesLoadingPanel.Visibility = Visibility.Collapsed;
             }
         }
 
@@ -529,7 +529,7 @@ namespace App.Views
         }
 
         /// <summary>The recommended materials, 16 a page.</summary>
-        private sealed class SectionLoadContext
+        private sealed class RecommendedLoadContext
         {
             public Action Callback;
             public TextBlock CountText;
@@ -555,7 +555,7 @@ namespace App.Views
         /// The favourites, a page at a time. When the list was loaded again with another number of favourites
         /// (ResourceCache's selected index, 8 otherwise), those and one page more are loaded from the start.
         /// </summary>
-        private sealed class CategoryLoadContext
+        private sealed class FavouritesLoadContext
         {
             public Action Callback;
             public TextBlock CountText;
@@ -589,7 +589,7 @@ namespace App.Views
         }
 
         /// <summary>The favourites cached by LoadFavouritesCache, 8 a page.</summary>
-        private sealed class CollectedLoadContext
+        private sealed class CachedFavouritesLoadContext
         {
             public Action Callback;
             public TextBlock CountText;
@@ -614,7 +614,7 @@ namespace App.Views
         }
 
         /// <summary>The materials of a category, 8 a page.</summary>
-        private sealed class ItemsByGuidContext
+        private sealed class CategoryItemsLoadContext
         {
             public Action Callback;
             public Guid CategoryId;
@@ -644,7 +644,7 @@ namespace App.Views
             public bool Matches(ListBoxItem a0) => a0 != null && ((LibResouceAwaysResult)a0.DataContext).MaterialId == MaterialId;
         }
 
-        private sealed class CollectedHighlightContext
+        private sealed class FavouritesHighlightContext
         {
             public Guid MaterialId;
             public MainWindow2 Owner;
@@ -659,7 +659,7 @@ namespace App.Views
             public bool Matches(LibResouceAwaysResult a0) => a0.MaterialId == MaterialId;
         }
 
-        private sealed class CollectedPageContext
+        private sealed class FavouritesPageContext
         {
             public Guid MaterialId;
 

@@ -133,7 +133,7 @@ namespace App.Views
                     return;
 
                 case 116:
-                    ((StackPanel) target).PreviewMouseDown += new MouseButtonEventHandler(this.ToggleFooterPanels);
+                    ((StackPanel) target).PreviewMouseDown += new MouseButtonEventHandler(this.ToggleFavouritesPanels);
                     return;
 
                 case 120:

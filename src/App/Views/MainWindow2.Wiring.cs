@@ -26,9 +26,9 @@ namespace App.Views
             AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => OpenJobPreviewFromImage(e.OriginalSource, e)), true);
             AttachTileDetails(ResourceListBox, OpenMaterialDetail);
             AttachTileDetails(categoryList, OpenMaterialDetail);
-            AttachTileDetails(PagedListBox, OpenMaterialPreview);
-            AttachTileDetails(CollectedListBox, OpenMaterialInfo);
-            // a category's "more" panel (stpMore) loads its next page; the click goes no further, since the ToggleFooterPanels
+            AttachTileDetails(FavouritesListBox, OpenMaterialPreview);
+            AttachTileDetails(DownloadedListBox, OpenMaterialInfo);
+            // a category's "more" panel (stpMore) loads its next page; the click goes no further, since the ToggleFavouritesPanels
             // that the template's connector gives the same panel would fold the list it loads into
             categoryList.AddHandler(PreviewMouseDownEvent, new MouseButtonEventHandler((sender, e) =>
             {

@@ -30,38 +30,38 @@ namespace App.Views
             arrow.RenderTransform = new RotateTransform(expand ? 0 : -90, arrow.ActualWidth / 2d, arrow.ActualHeight / 2d);
         }
 
-        private void ToggleHeaderPanels(object sender, MouseButtonEventArgs e)
+        private void ToggleResourcePanels(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
             ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
             bool isVisible = listBox.Visibility == Visibility.Visible;
             if (!isVisible)
             {
-                ResourceHeaderPanel.Visibility = (Visibility)ResourceHeaderPanel.Tag;
-                ResourceFooterPanel.Visibility = (Visibility)ResourceFooterPanel.Tag;
+                ResourceMorePanel.Visibility = (Visibility)ResourceMorePanel.Tag;
+                ResourceNoMorePanel.Visibility = (Visibility)ResourceNoMorePanel.Tag;
             }
             else
             {
-                ResourceHeaderPanel.Visibility = Visibility.Collapsed;
-                ResourceFooterPanel.Visibility = Visibility.Collapsed;
+                ResourceMorePanel.Visibility = Visibility.Collapsed;
+                ResourceNoMorePanel.Visibility = Visibility.Collapsed;
             }
             ToggleListArrow(sender, e);
         }
 
-        private void ToggleFooterPanels(object sender, MouseButtonEventArgs e)
+        private void ToggleFavouritesPanels(object sender, MouseButtonEventArgs e)
         {
             StackPanel panel = (StackPanel)sender;
             ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(panel.Parent).First();
             bool isVisible = listBox.Visibility == Visibility.Visible;
             if (!isVisible)
             {
-                PagedMorePanel.Visibility = (Visibility)PagedMorePanel.Tag;
-                PagedLessPanel.Visibility = (Visibility)PagedLessPanel.Tag;
+                FavouritesMorePanel.Visibility = (Visibility)FavouritesMorePanel.Tag;
+                FavouritesNoMorePanel.Visibility = (Visibility)FavouritesNoMorePanel.Tag;
             }
             else
             {
-                PagedMorePanel.Visibility = Visibility.Collapsed;
-                PagedLessPanel.Visibility = Visibility.Collapsed;
+                FavouritesMorePanel.Visibility = Visibility.Collapsed;
+                FavouritesNoMorePanel.Visibility = Visibility.Collapsed;
             }
             ToggleListArrow(sender, e);
         }
@@ -72,9 +72,9 @@ namespace App.Views
             context.Owner = this;
             context.Panel = (StackPanel)sender;
             context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandResourceList);
-            ResourceHeaderPanel.Visibility = Visibility.Collapsed;
-            ResourceExpandedPanel.Visibility = Visibility.Visible;
-            LoadSection(ResourceListBox, ResourceHeaderPanel, ResourceFooterPanel, null, new Action(context.OnLoaded));
+            ResourceMorePanel.Visibility = Visibility.Collapsed;
+            ResourceLoadingPanel.Visibility = Visibility.Visible;
+            LoadRecommended(ResourceListBox, ResourceMorePanel, ResourceNoMorePanel, null, new Action(context.OnLoaded));
         }
 
         private void ExpandAllJobs(object sender, MouseEventArgs e)
@@ -115,20 +115,20 @@ namespace App.Views
             LoadRenderingJobs(RenderingJobsListBox, RenderingJobsRadio, new Action(context.OnLoaded));
         }
 
-        private void ExpandCollectedList(object sender, MouseEventArgs e)
+        private void ExpandFavourites(object sender, MouseEventArgs e)
         {
-            CollectedExpandContext context = new CollectedExpandContext();
+            FavouritesExpandContext context = new FavouritesExpandContext();
             context.Owner = this;
             context.Panel = (StackPanel)sender;
-            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandCollectedList);
-            PagedMorePanel.Visibility = Visibility.Collapsed;
-            PagedExpandedPanel.Visibility = Visibility.Visible;
-            LoadCollectedResources(PagedListBox, PagedMorePanel, PagedLessPanel, null, new Action(context.OnLoaded));
+            context.Panel.PreviewMouseDown -= new MouseButtonEventHandler(ExpandFavourites);
+            FavouritesMorePanel.Visibility = Visibility.Collapsed;
+            FavouritesLoadingPanel.Visibility = Visibility.Visible;
+            LoadFavourites(FavouritesListBox, FavouritesMorePanel, FavouritesNoMorePanel, null, new Action(context.OnLoaded));
         }
 
-        private void LoadSection(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        private void LoadRecommended(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
         {
-            SectionLoadContext context = new SectionLoadContext();
+            RecommendedLoadContext context = new RecommendedLoadContext();
             context.ListBox = listBox;
             context.MorePanel = morePanel;
             context.LessPanel = lessPanel;
@@ -247,9 +247,9 @@ namespace App.Views
             Task.Factory.StartNew(new Action(context.Load));
         }
 
-        private void LoadCollectedResources(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        private void LoadFavourites(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
         {
-            CategoryLoadContext context = new CategoryLoadContext();
+            FavouritesLoadContext context = new FavouritesLoadContext();
             context.ListBox = listBox;
             context.MorePanel = morePanel;
             context.LessPanel = lessPanel;
@@ -271,9 +271,9 @@ namespace App.Views
             Task.Factory.StartNew(new Action(context.Load));
         }
 
-        private void LoadCategoryResources(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
+        private void LoadCachedFavourites(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, TextBlock countText, Action callback)
         {
-            CollectedLoadContext context = new CollectedLoadContext();
+            CachedFavouritesLoadContext context = new CachedFavouritesLoadContext();
             context.ListBox = listBox;
             context.MorePanel = morePanel;
             context.LessPanel = lessPanel;
@@ -317,7 +317,7 @@ namespace App.Views
                 if (!category.Loaded)
                 {
                     category.Loaded = true;
-                    LoadItemsByGuid(listBox, context.MorePanel, context.LessPanel, category.CategoryId, null);
+                    LoadCategoryItems(listBox, context.MorePanel, context.LessPanel, category.CategoryId, null);
                 }
                 else
                 {
@@ -342,12 +342,12 @@ namespace App.Views
             Image icon = (Image)panel.FindName(StringDecoder.Decode(-2010406236));
             panel.Visibility = Visibility.Collapsed;
             context.ExpandedPanel.Visibility = Visibility.Visible;
-            LoadItemsByGuid(listBox, panel, lessPanel, (Guid)icon.Tag, new Action(context.OnLoaded));
+            LoadCategoryItems(listBox, panel, lessPanel, (Guid)icon.Tag, new Action(context.OnLoaded));
         }
 
-        private void LoadItemsByGuid(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, Guid categoryId, Action callback)
+        private void LoadCategoryItems(ListBox listBox, StackPanel morePanel, StackPanel lessPanel, Guid categoryId, Action callback)
         {
-            ItemsByGuidContext context = new ItemsByGuidContext();
+            CategoryItemsLoadContext context = new CategoryItemsLoadContext();
             context.ListBox = listBox;
             context.MorePanel = morePanel;
             context.LessPanel = lessPanel;
@@ -395,12 +395,12 @@ namespace App.Views
             }
         }
 
-        private void ShowCollectedItemImage(Guid materialId)
+        private void ShowFavouritesItemImage(Guid materialId)
         {
-            CollectedHighlightContext context = new CollectedHighlightContext();
+            FavouritesHighlightContext context = new FavouritesHighlightContext();
             context.MaterialId = materialId;
             context.Owner = this;
-            List<ListBoxItem> items = Enumerable.Range(0, PagedListBox.ItemContainerGenerator.Items.Count).Select(new Func<int, ListBoxItem>(GetCollectedListItem)).ToList();
+            List<ListBoxItem> items = Enumerable.Range(0, FavouritesListBox.ItemContainerGenerator.Items.Count).Select(new Func<int, ListBoxItem>(GetFavouritesListItem)).ToList();
             ListBoxItem item = items.FirstOrDefault(new Func<ListBoxItem, bool>(context.Matches));
             if (item != null)
             {
@@ -410,24 +410,24 @@ namespace App.Views
             }
         }
 
-        public void RemoveCollectedItem(Guid materialId)
+        public void RemoveDownloadedItem(Guid materialId)
         {
             RemoveContext context = new RemoveContext();
             context.MaterialId = materialId;
-            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)CollectedListBox.ItemsSource;
+            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)DownloadedListBox.ItemsSource;
             LibResouceAwaysResult item = results.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(context.Matches));
             if (item != null)
             {
                 results.Remove(item);
-                CollectedCountText.Text = results.Count.ToString();
+                DownloadedCountText.Text = results.Count.ToString();
             }
         }
 
-        public void RefreshCollectedPage(Guid materialId)
+        public void RefreshFavouritesPage(Guid materialId)
         {
-            CollectedPageContext context = new CollectedPageContext();
+            FavouritesPageContext context = new FavouritesPageContext();
             context.MaterialId = materialId;
-            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)PagedListBox.ItemsSource;
+            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)FavouritesListBox.ItemsSource;
             int count = results.Count();
             List<LibResouceAwaysResult> matches = results.Where(new Func<LibResouceAwaysResult, bool>(context.Matches)).ToList();
             if (matches.Count > 0)
@@ -435,8 +435,8 @@ namespace App.Views
                 PageResult<List<LibResouceAwaysResult>> page = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, count, PathStore.GetDataDirectory());
                 if (page.TotalCount >= 0)
                 {
-                    PagedListBox.ItemsSource = null;
-                    PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(page.Data);
+                    FavouritesListBox.ItemsSource = null;
+                    FavouritesListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(page.Data);
                     if (page.TotalCount > 0)
                     {
                         PageResult<List<LibResouceAwaysResult>> all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, page.TotalCount, PathStore.GetDataDirectory());
@@ -447,21 +447,21 @@ namespace App.Views
                         ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(page.Data));
                     }
                     ResourceCache.SetSelectedIndex(count);
-                    ResourceCountText.Text = page.TotalCount.ToString();
+                    FavouritesCountText.Text = page.TotalCount.ToString();
                 }
                 if (page.TotalCount > count)
                 {
-                    PagedMorePanel.Visibility = Visibility.Visible;
-                    PagedMorePanel.Tag = Visibility.Visible;
-                    PagedLessPanel.Visibility = Visibility.Collapsed;
-                    PagedLessPanel.Tag = Visibility.Collapsed;
+                    FavouritesMorePanel.Visibility = Visibility.Visible;
+                    FavouritesMorePanel.Tag = Visibility.Visible;
+                    FavouritesNoMorePanel.Visibility = Visibility.Collapsed;
+                    FavouritesNoMorePanel.Tag = Visibility.Collapsed;
                 }
                 else
                 {
-                    PagedMorePanel.Visibility = Visibility.Collapsed;
-                    PagedMorePanel.Tag = Visibility.Collapsed;
-                    PagedLessPanel.Visibility = Visibility.Visible;
-                    PagedLessPanel.Tag = Visibility.Visible;
+                    FavouritesMorePanel.Visibility = Visibility.Collapsed;
+                    FavouritesMorePanel.Tag = Visibility.Collapsed;
+                    FavouritesNoMorePanel.Visibility = Visibility.Visible;
+                    FavouritesNoMorePanel.Tag = Visibility.Visible;
                 }
             }
         }
@@ -470,7 +470,7 @@ namespace App.Views
         {
             AppendContext context = new AppendContext();
             context.Resource = resource;
-            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)PagedListBox.ItemsSource;
+            ObservableCollection<LibResouceAwaysResult> results = (ObservableCollection<LibResouceAwaysResult>)FavouritesListBox.ItemsSource;
             int count = results.Count() + 1;
             LibResouceAwaysResult existing = results.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(context.Matches));
             if (existing == null)
@@ -478,15 +478,15 @@ namespace App.Views
                 PageResult<List<LibResouceAwaysResult>> page = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, count, PathStore.GetDataDirectory());
                 if (page.TotalCount >= 0)
                 {
-                    PagedListBox.ItemsSource = null;
-                    PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(page.Data);
+                    FavouritesListBox.ItemsSource = null;
+                    FavouritesListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(page.Data);
                     if (page.TotalCount > 0)
                     {
                         PageResult<List<LibResouceAwaysResult>> all = LibResouce.GetShouchang(AppState.GetCurrentUser().ID, 1, page.TotalCount, PathStore.GetDataDirectory());
                         ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(all.Data));
                     }
                     ResourceCache.SetSelectedIndex(count);
-                    ResourceCountText.Text = page.TotalCount.ToString();
+                    FavouritesCountText.Text = page.TotalCount.ToString();
                 }
             }
         }

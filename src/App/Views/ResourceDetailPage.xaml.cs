@@ -83,7 +83,7 @@ namespace App.Views
             IsCollected = false;
             ResourceItem.IsCollected = false;
             LibResouce.SetShouchange(AppState.GetCurrentUser().ID, MaterialId, 2);
-            Manager.RefreshCollectedPage(MaterialId);
+            Manager.RefreshFavouritesPage(MaterialId);
             UpdateCollectState();
         }
 
