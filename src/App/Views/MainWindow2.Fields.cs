@@ -38,7 +38,7 @@ namespace App.Views
         private Thread updateThread;
         private Thread watchThread;
         private Thread keepAliveThread;
-        private int pendingRequestCount;
+        private int hotkeyId;
         private DispatcherTimer hoverTimer = new DispatcherTimer();
         private DispatcherTimer advertTimer = new DispatcherTimer();
         private DispatcherTimer delayedInitTimer = new DispatcherTimer();

@@ -405,20 +405,20 @@ namespace App.Views {
     public void InvokeSync()
     {
       // the shortcut chosen in the settings window (e.g. "Ctrl+Alt+T") is registered with Windows under the id
-      // pendingRequestCount, so that HandleHookMessage gets its WM_HOTKEY while the window is hidden too
+      // hotkeyId, so that HandleHookMessage gets its WM_HOTKEY while the window is hidden too
       string hotkey = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409058), AppState.appDataPath);
       if (this.hookHandle == IntPtr.Zero)
       {
         this.hookHandle = new WindowInteropHelper(this).EnsureHandle();
         HwndSource.FromHwnd(this.hookHandle).AddHook(new HwndSourceHook(this.HandleHookMessage));
       }
-      UnregisterHotKey(this.hookHandle, this.pendingRequestCount);
+      UnregisterHotKey(this.hookHandle, this.hotkeyId);
       try
       {
         if (!string.IsNullOrEmpty(hotkey))
         {
           KeyGesture gesture = (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(hotkey);
-          RegisterHotKey(this.hookHandle, this.pendingRequestCount, (uint) gesture.Modifiers, (uint) KeyInterop.VirtualKeyFromKey(gesture.Key));
+          RegisterHotKey(this.hookHandle, this.hotkeyId, (uint) gesture.Modifiers, (uint) KeyInterop.VirtualKeyFromKey(gesture.Key));
         }
       }
       catch (Exception ex)

@@ -188,8 +188,8 @@ namespace App.Views
         private void OnStatusCheckTick(object sender, EventArgs e)
         {
             MessageDialog.Show(MessageKind.Warning, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
-            bool yr = MessageDialog.Confirmed;
-            if (!yr)
+            bool accepted = MessageDialog.Confirmed;
+            if (!accepted)
             {
                 IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010408962), StringDecoder.Decode(-2010409805), AppState.appDataPath);
             }
@@ -292,7 +292,7 @@ namespace App.Views
             if (num == 786)
             {
                 int id = wParam.ToInt32();
-                bool flag = id == pendingRequestCount;
+                bool flag = id == hotkeyId;
                 if (flag)
                 {
                     SendHostStop();
@@ -327,8 +327,8 @@ namespace App.Views
                 {
                     MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
                 }
-                bool yr = MessageDialog.Confirmed;
-                if (yr)
+                bool accepted = MessageDialog.Confirmed;
+                if (accepted)
                 {
                     UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                     SendHostReset();
@@ -353,8 +353,8 @@ namespace App.Views
             {
                 MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
             }
-            bool yr = MessageDialog.Confirmed;
-            if (yr)
+            bool accepted = MessageDialog.Confirmed;
+            if (accepted)
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                 SendHostReset();
@@ -453,8 +453,8 @@ namespace App.Views
             {
                 MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
             }
-            bool yr = MessageDialog.Confirmed;
-            if (yr)
+            bool accepted = MessageDialog.Confirmed;
+            if (accepted)
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                 System.Windows.Application.Current.Shutdown();
