@@ -22,7 +22,7 @@ namespace App.Views
     public sealed partial class MainWindow2
     {
         private volatile bool isImageBusy;
-        private bool isUpdating;
+        private bool libraryLoadRunning;
 
         /// <summary>The library's category tree (categoryList), loaded when the library first opens.</summary>
         private List<LibCategoryResult> libraryCategories = new List<LibCategoryResult>();
@@ -75,18 +75,18 @@ namespace App.Views
 
         /// <summary>
         /// Loads the user's whole favourites list for the library page (the detail page pages through it) and, until it is
-        /// loaded, the category tree; ShowRenderPanel opens the page.
+        /// loaded, the category tree; ShowLibraryPage opens the page.
         /// </summary>
-        private void StartUpdate()
+        private void LoadLibraryData()
         {
-            this.isUpdating = true;
+            this.libraryLoadRunning = true;
             LoadFavouritesCache(null);
             if (libraryCategories.Count == 0)
                 libraryCategories = LibResouce.GetCategories(AppState.GetCurrentUser().ID, PathStore.GetDataDirectory());
-            this.ResetFlagAndDispatch();
+            this.FinishLibraryLoad();
         }
 
-        private void OnUpdateFinished()
+        private void ShowLibrary()
         {
             ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(libraryResources));
             this.failedPanel.Visibility = isLibraryLoaded ? Visibility.Collapsed : Visibility.Visible;

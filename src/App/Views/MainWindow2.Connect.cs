@@ -381,7 +381,7 @@ case 84:
 break;
 
 case 85:
-settingsGrid = ((System.Windows.Controls.Grid)(target));
+libraryGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 86:
@@ -708,7 +708,7 @@ closeNoticeButton.Click += new System.Windows.RoutedEventHandler(OnCloseNoticeCl
 return;
 
 case 172:
-noticeGrid = ((System.Windows.Controls.Grid)(target));
+toolsGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 173:
@@ -827,7 +827,7 @@ FoundJobsLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 204:
-homeGrid = ((System.Windows.Controls.Grid)(target));
+recommendedToolsGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 205:
@@ -853,7 +853,7 @@ case 210:
 break;
 
 case 211:
-detailGrid = ((System.Windows.Controls.Grid)(target));
+toolHistoryGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 212:
@@ -882,7 +882,7 @@ case 218:
 break;
 
 case 219:
-loadingGrid = ((System.Windows.Controls.Grid)(target));
+couponSummaryGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 220:
@@ -958,11 +958,11 @@ SidePanelHost = ((ProgressIndicator)(target));
 return;
 
 case 238:
-dialogHost = ((ConnectionModePanel)(target));
+connectionModePanel = ((ConnectionModePanel)(target));
 return;
 
 case 239:
-updateChecker = ((AccountInfoView)(target));
+accountInfoView = ((AccountInfoView)(target));
 return;
 
 case 240:
@@ -995,7 +995,7 @@ case 246:
 return;
 
 case 247:
-(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(HideFooterPanel);
+(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(HideRecommendedToolsPage);
 return;
 
 case 248:

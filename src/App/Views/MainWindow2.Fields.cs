@@ -47,16 +47,16 @@ namespace App.Views
         private double offsetY = 0.0;
         private System.Windows.Point dragStartPoint;
         private Dictionary<string, Socket> socketsByKey = new Dictionary<string, Socket>();
-        private bool isConnecting = false;
+        private bool tickerWasRunning = false;
         private bool isShuttingDown = false;
         private bool isReconnecting = false;
         private SlidePosition slideStart;
         private SlidePosition slideEnd;
         private string pendingToolId = string.Empty;
         private List<string> pendingIds = new List<string>();
-        private MainWindow3 stateStore = null;
-        private CountdownWindow cacheStore = null;
-        private AdminView logStore = null;
+        private MainWindow3 settingsWindow = null;
+        private CountdownWindow noticeWindow = null;
+        private AdminView adminView = null;
         private WindowAnchor windowAnchor = default(WindowAnchor);
         private DispatcherTimer carouselTimer;
         private DispatcherTimer noticeTickerTimer;
@@ -92,13 +92,13 @@ namespace App.Views
         private bool isFirstRun = true;
         private bool isBusy = false;
         public int retryCount = 0;
-        private bool isPaused = false;
+        private bool isLoadingTools = false;
         private ListBoxItem ActiveItem = null;
         private Tool currentTool = new Tool();
         private ToolCodeResult lastCodeResult = null;
         private bool isCodeRequested = false;
         private int currentPage = 0;
-        private SocketChannel downloadManager = new SocketChannel();
+        private SocketChannel plugInChannel = new SocketChannel();
         private bool isCheckingUpdate = false;
         private CursorHelper.NativePoint cursorPosition = default(CursorHelper.NativePoint);
         [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
@@ -182,7 +182,7 @@ namespace App.Views
         internal Border ErrorBorder;
         internal Grid downloadGrid;
         internal ListBox ActiveTaskList;
-        internal Grid settingsGrid;
+        internal Grid libraryGrid;
         internal ScrollViewer ListScrollViewer;
         internal StackPanel optionsPanel;
         internal StackPanel pathHeaderPanel;
@@ -231,7 +231,7 @@ namespace App.Views
         internal Button markReadButton;
         internal Button clearNoticeButton;
         internal Button closeNoticeButton;
-        internal Grid noticeGrid;
+        internal Grid toolsGrid;
         internal ScrollViewer GridScrollViewer;
         internal RadioButton navAccountRadio;
         internal RadioButton navBalanceRadio;
@@ -246,13 +246,13 @@ namespace App.Views
         internal ListBox FoundJobsListBox;
         internal StackPanel FoundJobsMorePanel;
         internal StackPanel FoundJobsLoadingPanel;
-        internal Grid homeGrid;
+        internal Grid recommendedToolsGrid;
         internal ScrollViewer rechargeScroller;
         internal ListBox TaskList;
-        internal Grid detailGrid;
+        internal Grid toolHistoryGrid;
         internal ScrollViewer detailScroller;
         internal ListBox FailedTaskList;
-        internal Grid loadingGrid;
+        internal Grid couponSummaryGrid;
         internal ItemTemplate summaryView;
         internal TextBlock summaryTitleText;
         internal Run summaryTitleRun;
@@ -270,8 +270,8 @@ namespace App.Views
         internal Grid RootGrid;
         internal System.Windows.Shapes.Rectangle OverlayRectangle;
         internal ProgressIndicator SidePanelHost;
-        internal ConnectionModePanel dialogHost;
-        internal AccountInfoView updateChecker;
+        internal ConnectionModePanel connectionModePanel;
+        internal AccountInfoView accountInfoView;
         internal Grid updateGrid;
         internal Grid MaskGrid;
         internal Button exitButton;
@@ -296,7 +296,7 @@ namespace App.Views
             FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();
             typeMetadata.DefaultValue = 20;
             dependencyProperty.OverrideMetadata(ownerType, typeMetadata);
-            Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ShowError));
+            Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ReturnToLists));
             Messenger.Default.Register<string>((object)this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
             this.RootGrid.Visibility = Visibility.Visible;
             this.MaskGrid.Visibility = Visibility.Visible;
@@ -325,25 +325,25 @@ namespace App.Views
                 this.sideWindow.Top = 0.0;
             }
             Storyboard Storyboard = (Storyboard)base.FindResource(StringDecoder.Decode(-2010404635));
-            Storyboard.Completed += new EventHandler(this.OnLoadedRefresh);
+            Storyboard.Completed += new EventHandler(this.OnStartupStoryboardCompleted);
             Storyboard.Begin();
             try
             {
-                if (this.downloadManager.clientSocket == null)
+                if (this.plugInChannel.clientSocket == null)
                 {
-                    this.downloadManager.Stop();
-                    this.downloadManager = new SocketChannel();
-                    this.downloadManager.AddMessageReceived(new SocketChannel.MessageReceivedCallback(NotifyHostPath));
-                    this.downloadManager.AddDisconnected(new SocketChannel.DisconnectedCallback(ReloadMonitor));
-                    this.downloadManager.StartListening();
+                    this.plugInChannel.Stop();
+                    this.plugInChannel = new SocketChannel();
+                    this.plugInChannel.AddMessageReceived(new SocketChannel.MessageReceivedCallback(NotifyHostPath));
+                    this.plugInChannel.AddDisconnected(new SocketChannel.DisconnectedCallback(ReloadMonitor));
+                    this.plugInChannel.StartListening();
                 }
             }
             catch (System.Exception e)
             {
                 Logger.GetInstance().Log(e);
-                if (this.downloadManager != null)
+                if (this.plugInChannel != null)
                 {
-                    this.downloadManager.Stop();
+                    this.plugInChannel.Stop();
                 }
             }
             {

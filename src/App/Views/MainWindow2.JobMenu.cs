@@ -261,10 +261,10 @@ namespace App.Views
         private void OnShowPanelClick(object d, RoutedEventArgs e)
         {
             RootGrid.Visibility = Visibility.Visible;
-            dialogHost.Visibility = Visibility.Visible;
+            connectionModePanel.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
             MaskGrid.Visibility = Visibility.Collapsed;
-            dialogHost.ffq(this);
+            connectionModePanel.ffq(this);
         }
 
         private void OnOpenAccountPageClick(object d, RoutedEventArgs e)
@@ -373,9 +373,9 @@ namespace App.Views
             {
                 publicSaveClass.RightContentIsOpen = false;
             }
-            noticeGrid.Visibility = Visibility.Collapsed;
+            toolsGrid.Visibility = Visibility.Collapsed;
             ListBorder.Visibility = Visibility.Collapsed;
-            loadingGrid.Visibility = Visibility.Visible;
+            couponSummaryGrid.Visibility = Visibility.Visible;
             ErrorBorder.Visibility = Visibility.Visible;
             cancelButton.Visibility = Visibility.Collapsed;
             restoreButton.Visibility = Visibility.Collapsed;
@@ -430,9 +430,9 @@ namespace App.Views
         {
             RootGrid.Visibility = Visibility.Collapsed;
             OverlayRectangle.Visibility = Visibility.Collapsed;
-            dialogHost.Visibility = Visibility.Collapsed;
+            connectionModePanel.Visibility = Visibility.Collapsed;
             updateGrid.Visibility = Visibility.Collapsed;
-            updateChecker.Visibility = Visibility.Collapsed;
+            accountInfoView.Visibility = Visibility.Collapsed;
             SidePanelHost.Visibility = Visibility.Collapsed;
         }
 

@@ -580,26 +580,26 @@ namespace App.Views
 			}
 		}
 
-		private void ShowListView(object sender, RoutedEventArgs e)
+		private void ShowRecommendedToolsPage(object sender, RoutedEventArgs e)
 		{
 			ListBorder.Visibility = Visibility.Collapsed;
 			ErrorBorder.Visibility = Visibility.Visible;
 			this.Width = 710d;
-			homeGrid.Visibility = Visibility.Visible;
-			loadingGrid.Visibility = Visibility.Collapsed;
+			recommendedToolsGrid.Visibility = Visibility.Visible;
+			couponSummaryGrid.Visibility = Visibility.Collapsed;
 			cancelButton.Visibility = Visibility.Visible;
 			restoreButton.Visibility = Visibility.Collapsed;
 		}
 
-		private void ShowDownloadView(object sender, RoutedEventArgs e)
+		private void ShowToolHistoryPage(object sender, RoutedEventArgs e)
 		{
 			ListBorder.Visibility = Visibility.Collapsed;
 			ErrorBorder.Visibility = Visibility.Visible;
 			this.Width = 710d;
 			cancelButton.Visibility = Visibility.Visible;
 			restoreButton.Visibility = Visibility.Collapsed;
-			detailGrid.Visibility = Visibility.Visible;
-			loadingGrid.Visibility = Visibility.Collapsed;
+			toolHistoryGrid.Visibility = Visibility.Visible;
+			couponSummaryGrid.Visibility = Visibility.Collapsed;
 			Task.Factory.StartNew(new Action(SendHostLoadData));
 		}
 

@@ -45,7 +45,7 @@ namespace App.Views
         {
             try
             {
-                return downloadManager.SendToClient(message + "\n");
+                return plugInChannel.SendToClient(message + "\n");
             }
             catch (Exception ex)
             {
@@ -106,7 +106,7 @@ namespace App.Views
         /// <summary>The detail page opened from a full tile closes: back to the job lists.</summary>
         private void OnFullDetailClosed()
         {
-            ShowError(null);
+            ReturnToLists(null);
         }
 
         /// <summary>A material is in the data folder now: the downloaded list and its category's count show it.</summary>

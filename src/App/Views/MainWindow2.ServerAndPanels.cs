@@ -387,22 +387,22 @@ namespace App.Views {
 
     private void ReloadMonitor()
     {
-      if (this.downloadManager.clientSocket == null)
+      if (this.plugInChannel.clientSocket == null)
       {
-        this.downloadManager.Stop();
-        this.downloadManager = new SocketChannel();
-        this.downloadManager.AddMessageReceived(new SocketChannel.MessageReceivedCallback(this.NotifyHostPath));
-        this.downloadManager.AddDisconnected(new SocketChannel.DisconnectedCallback(this.ReloadMonitor));
-        this.downloadManager.StartListening();
+        this.plugInChannel.Stop();
+        this.plugInChannel = new SocketChannel();
+        this.plugInChannel.AddMessageReceived(new SocketChannel.MessageReceivedCallback(this.NotifyHostPath));
+        this.plugInChannel.AddDisconnected(new SocketChannel.DisconnectedCallback(this.ReloadMonitor));
+        this.plugInChannel.StartListening();
       }
     }
 
-    public void InvokeRefresh()
+    public void RequestJobsReload()
     {
       RefreshRequested = true;
     }
 
-    public void InvokeSync()
+    public void RegisterShortcut()
     {
       // the shortcut chosen in the settings window (e.g. "Ctrl+Alt+T") is registered with Windows under the id
       // hotkeyId, so that HandleHookMessage gets its WM_HOTKEY while the window is hidden too
@@ -427,10 +427,10 @@ namespace App.Views {
       }
     }
 
-    private void OnLoadedRefresh([In] object obj0, [In] EventArgs e1)
+    private void OnStartupStoryboardCompleted([In] object obj0, [In] EventArgs e1)
     {
-      this.InvokeUnload();
-      this.InvokeClose();
+      this.HideStartupMask();
+      this.FinishStartup();
     }
 
     private System.Drawing.Bitmap ComposeBitmap([In] System.Drawing.Bitmap[] obj0)
@@ -438,23 +438,23 @@ namespace App.Views {
       return obj0.Aggregate(this.CombineBitmapsVertically);
     }
 
-    private void InvokeLoad()
+    private void ApplyDataDirectory()
     {
       // after start-up and after the settings window closes: its data folder (ini DataPath, handed to the library) and shortcut
       string dataDirectory = AppState.EnsureDataDirectory();
       PathStore.SetDataDirectory(dataDirectory);
       this.pathText.Text = dataDirectory;
-      this.InvokeSync();
+      this.RegisterShortcut();
     }
 
-    public void InvokeUnload()
+    public void HideStartupMask()
     {
       // the start-up storyboard has run: take the start-up mask away
       this.MaskGrid.Visibility = Visibility.Collapsed;
       this.OverlayRectangle.Visibility = Visibility.Collapsed;
     }
 
-    private void InvokeStart()
+    private void StartImageLoader()
     {
       lock (imageLoaderLock)
       {
@@ -468,12 +468,12 @@ namespace App.Views {
       thread.Start();
     }
 
-    private void InvokeStop()
+    private void StopImageLoader()
     {
       isImageLoaderRunning = false;
     }
 
-    private void InvokePause()
+    private void ShowSignedInUser()
     {
       // the signed-in user in the user bar
       User user = AppState.GetCurrentUser();
@@ -487,14 +487,14 @@ namespace App.Views {
     {
     }
 
-    private void InvokeClose()
+    private void FinishStartup()
     {
       this.RootGrid.Visibility = Visibility.Collapsed;
-      this.InvokeStart();
+      this.StartImageLoader();
       // the tools menu's entry to the community page
       MenuItem community = new MenuItem();
       community.SetResourceReference(HeaderedItemsControl.HeaderProperty, "Main_Community");
-      community.Click += new RoutedEventHandler(this.ShowSettingsPanel);
+      community.Click += new RoutedEventHandler(this.ShowCommunityPage);
       this.navToolsRadio.ContextMenu.Items.Add(community);
     }
 
@@ -518,7 +518,7 @@ namespace App.Views {
       this.ContentFrame.Content = (object) new SettingsView();
     }
 
-    private void ShowSettingsPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowCommunityPage([In] object obj0, [In] RoutedEventArgs e1)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
@@ -536,14 +536,14 @@ namespace App.Views {
       this.ContentFrame.Content = (object) new AdminView(AppConfig.Is_developer);
     }
 
-    private void ShowUpdatePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowToolsPage([In] object obj0, [In] RoutedEventArgs e1)
     {
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
       this.Width = 710.0;
       this.balanceGrid.Visibility = Visibility.Collapsed;
-      this.loadingGrid.Visibility = Visibility.Collapsed;
-      this.noticeGrid.Visibility = Visibility.Visible;
+      this.couponSummaryGrid.Visibility = Visibility.Collapsed;
+      this.toolsGrid.Visibility = Visibility.Visible;
       this.SettingsPanel.Visibility = Visibility.Collapsed;
       this.OverlayGrid.Visibility = Visibility.Visible;
       this.ListPanel.Visibility = Visibility.Collapsed;
@@ -553,7 +553,7 @@ namespace App.Views {
     {
       this.balanceGrid.Visibility = Visibility.Collapsed;
       this.couponPanel.Visibility = Visibility.Visible;
-      this.noticeGrid.Visibility = Visibility.Collapsed;
+      this.toolsGrid.Visibility = Visibility.Collapsed;
     }
 
     private void OnMouseActivity([In] object obj0, [In] MouseEventArgs e1)
@@ -598,7 +598,7 @@ namespace App.Views {
       this.restoreButton.Visibility = Visibility.Collapsed;
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
-      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.couponSummaryGrid.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
       ThreadPool.QueueUserWorkItem(new WaitCallback(LoadInitialData));
       this.pingThread = new Thread(new ThreadStart(this.RefreshStatusLoop));
@@ -637,9 +637,9 @@ namespace App.Views {
       image.RenderTransform = (Transform) new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
     }
 
-    private void HideNoticePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideLibraryPage([In] object obj0, [In] RoutedEventArgs e1)
     {
-      this.settingsGrid.Visibility = Visibility.Collapsed;
+      this.libraryGrid.Visibility = Visibility.Collapsed;
     }
 
     private void HideLoginPanel([In] object obj0, [In] RoutedEventArgs e1)
@@ -654,26 +654,26 @@ namespace App.Views {
       this.Width = 710.0;
     }
 
-    private void HideFooterPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideRecommendedToolsPage([In] object obj0, [In] RoutedEventArgs e1)
     {
-      this.homeGrid.Visibility = Visibility.Collapsed;
+      this.recommendedToolsGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void HideHeaderPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideToolHistoryPage([In] object obj0, [In] RoutedEventArgs e1)
     {
-      this.detailGrid.Visibility = Visibility.Collapsed;
+      this.toolHistoryGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void ResetFlagAndDispatch()
+    private void FinishLibraryLoad()
     {
-      this.isUpdating = false;
-      this.Dispatcher.Invoke(new Action(OnUpdateFinished));
+      this.libraryLoadRunning = false;
+      this.Dispatcher.Invoke(new Action(ShowLibrary));
     }
 
-    private void ShowRenderPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowLibraryPage([In] object obj0, [In] RoutedEventArgs e1)
     {
-      Action action2 = new Action(StartUpdate);
-      bool condition = this.isUpdating;
+      Action action2 = new Action(LoadLibraryData);
+      bool condition = this.libraryLoadRunning;
       if (!condition)
       {
         TaskFactory factory = Task.Factory;
@@ -683,8 +683,8 @@ namespace App.Views {
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
       this.Width = 710.0;
-      this.settingsGrid.Visibility = Visibility.Visible;
-      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.libraryGrid.Visibility = Visibility.Visible;
+      this.couponSummaryGrid.Visibility = Visibility.Collapsed;
       this.cancelButton.Visibility = Visibility.Visible;
       this.restoreButton.Visibility = Visibility.Collapsed;
     }

@@ -83,7 +83,7 @@ namespace App.Views
             {
                 Logger.GetInstance().Log(ex);
             }
-            isPaused = false;
+            isLoadingTools = false;
             await Dispatcher.BeginInvoke(new Action(delegate { headerGrid.Visibility = Visibility.Collapsed; }));
         }
 

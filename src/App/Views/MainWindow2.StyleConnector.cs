@@ -358,7 +358,7 @@ namespace App.Views
             }
         }
 
-        private void ShowError(string varSelect)
+        private void ReturnToLists(string varSelect)
         {
             base.Width = 710.0;
             this.ListBorder.Visibility = Visibility.Collapsed;

@@ -106,13 +106,13 @@ namespace App.Views
             {
                 return;
             }
-            if (cacheStore != null && cacheStore.IsLoaded)
+            if (noticeWindow != null && noticeWindow.IsLoaded)
             {
-                cacheStore.Close();
+                noticeWindow.Close();
             }
-            cacheStore = new CountdownWindow(list[noticeIndex % list.Count].url, false);
-            cacheStore.OwnerWindow = this;
-            cacheStore.Show();
+            noticeWindow = new CountdownWindow(list[noticeIndex % list.Count].url, false);
+            noticeWindow.OwnerWindow = this;
+            noticeWindow.Show();
         }
 
         private void OnNoticeMenuClick(object sender, RoutedEventArgs e)

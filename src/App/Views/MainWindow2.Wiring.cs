@@ -43,10 +43,10 @@ namespace App.Views
                 }
             }));
             // the pages of the left column open from the tools menu (a second click closes them)
-            AddPageMenuItem("Main_Library", settingsGrid, ShowRenderPanel, HideNoticePanel);
-            AddPageMenuItem("Main_ToolsPage", noticeGrid, ShowUpdatePanel, null);
-            AddPageMenuItem("Main_RecommendedTools", homeGrid, ShowListView, HideFooterPanel);
-            AddPageMenuItem("Main_ToolHistory", detailGrid, ShowDownloadView, HideHeaderPanel);
+            AddPageMenuItem("Main_Library", libraryGrid, ShowLibraryPage, HideLibraryPage);
+            AddPageMenuItem("Main_ToolsPage", toolsGrid, ShowToolsPage, null);
+            AddPageMenuItem("Main_RecommendedTools", recommendedToolsGrid, ShowRecommendedToolsPage, HideRecommendedToolsPage);
+            AddPageMenuItem("Main_ToolHistory", toolHistoryGrid, ShowToolHistoryPage, HideToolHistoryPage);
             // the second main window (MainWindow4), one at a time
             MenuItem toolWindowItem = new MenuItem();
             toolWindowItem.SetResourceReference(HeaderedItemsControl.HeaderProperty, "Main_ToolWindow");
@@ -74,23 +74,23 @@ namespace App.Views
             toolWindow.Activate();
         }
 
-        /// <summary>The settings window, made once and kept in stateStore until it closes (its auto-start box applies at once).</summary>
+        /// <summary>The settings window, made once and kept in settingsWindow until it closes (its auto-start box applies at once).</summary>
         private MainWindow3 GetSettingsWindow()
         {
-            if (stateStore == null)
+            if (settingsWindow == null)
             {
-                stateStore = new MainWindow3();
-                stateStore.Closed += ClearCacheOnClose;
-                stateStore.StartupCheckBox.Click += delegate { LoadAutoStartSetting(); };
+                settingsWindow = new MainWindow3();
+                settingsWindow.Closed += ClearCacheOnClose;
+                settingsWindow.StartupCheckBox.Click += delegate { LoadAutoStartSetting(); };
             }
-            return stateStore;
+            return settingsWindow;
         }
 
         /// <summary>Opens the settings window from the preferences side page, or shows it again after its "—" button hid it.</summary>
         internal void OpenSettingsWindow()
         {
             GetSettingsWindow().Show();
-            stateStore.Activate();
+            settingsWindow.Activate();
         }
 
         /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>
@@ -114,7 +114,7 @@ namespace App.Views
             item.Click += delegate
             {
                 bool shown = page.Visibility == Visibility.Visible;
-                foreach (Grid other in new[] { settingsGrid, noticeGrid, homeGrid, detailGrid })
+                foreach (Grid other in new[] { libraryGrid, toolsGrid, recommendedToolsGrid, toolHistoryGrid })
                 {
                     if (other != page) other.Visibility = Visibility.Collapsed;
                 }

@@ -23,8 +23,8 @@ namespace App.Views
     {
         private void ClearCacheOnClose(object sender, EventArgs e)
         {
-            stateStore = null;
-            InvokeLoad();
+            settingsWindow = null;
+            ApplyDataDirectory();
         }
 
         private async void HandleMouseDownAsync(object sender, MouseButtonEventArgs e)
@@ -68,7 +68,7 @@ namespace App.Views
             bool flag = context.Typed != string.Empty;
             if (flag)
             {
-                noticeGrid.Visibility = Visibility.Visible;
+                toolsGrid.Visibility = Visibility.Visible;
                 publicSaveClass.Ids = new List<int>();
                 publicSaveClass.Ids4 = new List<int>();
                 publicSaveClass.Ids9 = new List<int>();
@@ -98,7 +98,7 @@ namespace App.Views
                 {
                     SendHostRefresh();
                 });
-                InvokePause();
+                ShowSignedInUser();
                 Task.Factory.StartNew(delegate
                 {
                     LoadToolKitAndAdvert();
@@ -158,7 +158,7 @@ namespace App.Views
         {
             delayedInitTimer.Stop();
             this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, OnExecuteCommand, OnCanExecuteCommand));
-            InvokeSync();
+            RegisterShortcut();
             try
             {
                 RegistryHelper.WriteCGToolsPathSetterRegistry();
@@ -181,7 +181,7 @@ namespace App.Views
                 SetCachedTools(ToolKits.Histories);
                 Task.Factory.StartNew(new Action(DownloadToolIcons));
             }
-            InvokeLoad();
+            ApplyDataDirectory();
             AppState.EnsureDataDirectory();
         }
 
@@ -496,13 +496,13 @@ namespace App.Views
         private void OnShowPanelsClick(object sender, RoutedEventArgs e)
         {
             RootGrid.Visibility = Visibility.Visible;
-            updateChecker.Visibility = Visibility.Visible;
+            accountInfoView.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
         }
 
         private void OnLoadWorkItemClick(object sender, RoutedEventArgs e)
         {
-            isPaused = true;
+            isLoadingTools = true;
             headerGrid.Visibility = Visibility.Visible;
             lastCodeResult = null;
             ThreadPool.QueueUserWorkItem(new WaitCallback(LoadToolKits));
@@ -556,7 +556,7 @@ namespace App.Views
 
         private void OnShowAboutPanel(object sender, RoutedEventArgs e)
         {
-            bool flag = logStore == null;
+            bool flag = adminView == null;
             if (flag)
             {
                 ListBorder.Visibility = Visibility.Visible;
@@ -570,7 +570,7 @@ namespace App.Views
         private void OnPanelClosed(object sender, EventArgs e)
         {
             isCheckingUpdate = false;
-            logStore = null;
+            adminView = null;
         }
 
         private void OnOpenNewsClick(object sender, RoutedEventArgs e)
@@ -590,17 +590,17 @@ namespace App.Views
             {
                 noticeTickerTimer.Stop();
                 noticeTickerTimer = null;
-                isConnecting = true;
+                tickerWasRunning = true;
             }
             else
             {
-                isConnecting = false;
+                tickerWasRunning = false;
             }
         }
 
         private void OnHoverEnd(object sender, MouseEventArgs e)
         {
-            bool flag = isConnecting;
+            bool flag = tickerWasRunning;
             if (flag)
             {
                 StartNoticeTicker();
