@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using System.Text;
 using System.Threading;
@@ -375,14 +374,14 @@ namespace App.Views {
     {
     }
 
-    private void OnExecuteCommand([In] object obj0, ExecutedRoutedEventArgs e1)
+    private void OnExecuteCommand(object sender, ExecutedRoutedEventArgs e)
     {
       this.SendHostStop();
     }
 
-    private void OnCanExecuteCommand([In] object obj0, CanExecuteRoutedEventArgs e1)
+    private void OnCanExecuteCommand(object sender, CanExecuteRoutedEventArgs e)
     {
-      e1.CanExecute = true;
+      e.CanExecute = true;
     }
 
     private void ReloadMonitor()
@@ -427,15 +426,15 @@ namespace App.Views {
       }
     }
 
-    private void OnStartupStoryboardCompleted([In] object obj0, [In] EventArgs e1)
+    private void OnStartupStoryboardCompleted(object sender, EventArgs e)
     {
       this.HideStartupMask();
       this.FinishStartup();
     }
 
-    private System.Drawing.Bitmap ComposeBitmap([In] System.Drawing.Bitmap[] obj0)
+    private System.Drawing.Bitmap ComposeBitmap(System.Drawing.Bitmap[] bitmaps)
     {
-      return obj0.Aggregate(this.CombineBitmapsVertically);
+      return bitmaps.Aggregate(this.CombineBitmapsVertically);
     }
 
     private void ApplyDataDirectory()
@@ -483,7 +482,7 @@ namespace App.Views {
         this.avatarBorder.Background = (Brush) new ImageBrush((ImageSource) new BitmapImage(avatar));
     }
 
-    private void OnPreviewMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
     {
     }
 
@@ -498,7 +497,7 @@ namespace App.Views {
       this.navToolsRadio.ContextMenu.Items.Add(community);
     }
 
-    private void ShowHomePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowHomePanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
@@ -508,7 +507,7 @@ namespace App.Views {
       this.ContentFrame.Content = (object) new HomeView();
     }
 
-    private void ShowDisplayPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowDisplayPanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
@@ -518,7 +517,7 @@ namespace App.Views {
       this.ContentFrame.Content = (object) new SettingsView();
     }
 
-    private void ShowCommunityPage([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowCommunityPage(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
@@ -526,7 +525,7 @@ namespace App.Views {
       this.ContentFrame.Content = (object) new CirclePage();
     }
 
-    private void ShowAdminPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowAdminPanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
@@ -536,7 +535,7 @@ namespace App.Views {
       this.ContentFrame.Content = (object) new AdminView(AppConfig.Is_developer);
     }
 
-    private void ShowToolsPage([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowToolsPage(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
@@ -549,20 +548,20 @@ namespace App.Views {
       this.ListPanel.Visibility = Visibility.Collapsed;
     }
 
-    private void ShowFilePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowFilePanel(object sender, RoutedEventArgs e)
     {
       this.balanceGrid.Visibility = Visibility.Collapsed;
       this.couponPanel.Visibility = Visibility.Visible;
       this.toolsGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void OnMouseActivity([In] object obj0, [In] MouseEventArgs e1)
+    private void OnMouseActivity(object sender, MouseEventArgs e)
     {
       Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
       local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
     }
 
-    private void OnMouseLeaveIcon([In] object obj0, [In] MouseEventArgs e1)
+    private void OnMouseLeaveIcon(object sender, MouseEventArgs e)
     {
       if (this.IsMenuOpen)
       {
@@ -592,7 +591,7 @@ namespace App.Views {
       }
     }
 
-    private void ShowMainPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowMainPanel(object sender, RoutedEventArgs e)
     {
       this.cancelButton.Visibility = Visibility.Collapsed;
       this.restoreButton.Visibility = Visibility.Collapsed;
@@ -619,17 +618,17 @@ namespace App.Views {
       this.balanceGrid.Visibility = Visibility.Visible;
     }
 
-    private void OpenExternalLink([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void OpenExternalLink(object sender, MouseButtonEventArgs e)
     {
-      Process.Start((obj0 as StackPanel).Tag.ToString());
+      Process.Start((sender as StackPanel).Tag.ToString());
     }
 
-    private void ToggleSidePanel([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void ToggleSidePanel(object sender, MouseButtonEventArgs e)
     {
-      if (e1.LeftButton != MouseButtonState.Pressed)
+      if (e.LeftButton != MouseButtonState.Pressed)
         return;
       MainWindow2.TreeHitState treeHit = new MainWindow2.TreeHitState();
-      treeHit.Element = (FrameworkElement) obj0;
+      treeHit.Element = (FrameworkElement) sender;
       ListBox listBox = (ListBox) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element.Parent)), new Func<int, DependencyObject>(treeHit.GetChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
       bool condition = listBox.Visibility != Visibility.Visible;
       listBox.Visibility = !condition ? Visibility.Collapsed : Visibility.Visible;
@@ -637,29 +636,29 @@ namespace App.Views {
       image.RenderTransform = (Transform) new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
     }
 
-    private void HideLibraryPage([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideLibraryPage(object sender, RoutedEventArgs e)
     {
       this.libraryGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void HideLoginPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideLoginPanel(object sender, RoutedEventArgs e)
     {
       this.balanceGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void ShowWelcomePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowWelcomePanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
       this.Width = 710.0;
     }
 
-    private void HideRecommendedToolsPage([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideRecommendedToolsPage(object sender, RoutedEventArgs e)
     {
       this.recommendedToolsGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void HideToolHistoryPage([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideToolHistoryPage(object sender, RoutedEventArgs e)
     {
       this.toolHistoryGrid.Visibility = Visibility.Collapsed;
     }
@@ -670,7 +669,7 @@ namespace App.Views {
       this.Dispatcher.Invoke(new Action(ShowLibrary));
     }
 
-    private void ShowLibraryPage([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowLibraryPage(object sender, RoutedEventArgs e)
     {
       Action action2 = new Action(LoadLibraryData);
       bool condition = this.libraryLoadRunning;
@@ -689,13 +688,13 @@ namespace App.Views {
       this.restoreButton.Visibility = Visibility.Collapsed;
     }
 
-    private void OnImageMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void OnImageMouseDown(object sender, MouseButtonEventArgs e)
     {
-      e1.Handled = true;
-      if (e1.LeftButton != MouseButtonState.Pressed)
+      e.Handled = true;
+      if (e.LeftButton != MouseButtonState.Pressed)
         return;
-      this.ShowDownloadProgress((Image) obj0);
-      ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) obj0, new Action(OnImageQueueItemDone)));
+      this.ShowDownloadProgress((Image) sender);
+      ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) sender, new Action(OnImageQueueItemDone)));
     }
 
     private void ProcessImageQueue()
@@ -724,20 +723,20 @@ namespace App.Views {
       }
     }
 
-    internal void ShowDownloadProgress([In] Image obj0)
+    internal void ShowDownloadProgress(Image image)
     {
-      ProgressBar progressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) obj0.Parent).Parent).FirstOrDefault<ProgressBar>();
+      ProgressBar progressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) image.Parent).Parent).FirstOrDefault<ProgressBar>();
       progressBar.Value = 0.0;
-      StackPanel stackPanel = (StackPanel) obj0.FindName("stpInstallImageBar");
+      StackPanel stackPanel = (StackPanel) image.FindName("stpInstallImageBar");
       progressBar.Visibility = Visibility.Visible;
-      obj0.Visibility = Visibility.Collapsed;
+      image.Visibility = Visibility.Collapsed;
       stackPanel.Visibility = Visibility.Visible;
     }
 
-    internal void DownloadResource(Image obj0, Action onDone)
+    internal void DownloadResource(Image image, Action onDone)
     {
       MainWindow2.ResourceDownloadState downloadState = new MainWindow2.ResourceDownloadState();
-      downloadState.Image = obj0;
+      downloadState.Image = image;
       downloadState.Callback = onDone;
       downloadState.Window = this;
       downloadState.ProgressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) downloadState.Image.Parent).Parent).FirstOrDefault<ProgressBar>();
