@@ -50,8 +50,8 @@ case 10:
 navToolsRadio = ((System.Windows.Controls.RadioButton)(target));
 navToolsRadio.Click += new System.Windows.RoutedEventHandler(ToggleMenuFromRadio);
 navToolsRadio.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(HideRadioMenu);
-navToolsRadio.MouseMove += new System.Windows.Input.MouseEventHandler(this.OnMouseActivity);
-navToolsRadio.MouseLeave += new System.Windows.Input.MouseEventHandler(this.OnMouseLeaveIcon);
+navToolsRadio.MouseMove += new System.Windows.Input.MouseEventHandler(this.OnToolsIconMouseMove);
+navToolsRadio.MouseLeave += new System.Windows.Input.MouseEventHandler(this.OnToolsIconMouseLeave);
 return;
 
 case 11:

@@ -88,8 +88,8 @@ namespace App.Views {
               garnonexTaskList.Add(garnonexTask2);
             }
             this.AllJobsListBox.ItemsSource = new ObservableCollection<GarnonexTask>(garnonexTaskList.OrderByDescending<GarnonexTask, int>(new Func<GarnonexTask, int>(MainWindow2.GetTaskSortKey)));
-            this.AllJobsRadio.Content = this.FindResource((object) "AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
-            this.AllJobsRadio.Tag = (object) ("  " + garnonexTaskList.Count.ToString() + "个");
+            this.AllJobsRadio.Content = this.FindResource("AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
+            this.AllJobsRadio.Tag = "  " + garnonexTaskList.Count.ToString() + "个";
           }
           if (!RefreshRequested)
             return;
@@ -184,7 +184,7 @@ namespace App.Views {
         string str1 = MainWindow2.GetLocalIPAddress();
         IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(str1), 6036);
         this.serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        this.serverSocket.Bind((EndPoint) localEP);
+        this.serverSocket.Bind(localEP);
         this.serverSocket.Listen(10);
         this.StartSocketTask(this.serverSocket);
       }
@@ -314,9 +314,7 @@ namespace App.Views {
       session.Window = this;
       try
       {
-        TaskFactory factory = Task.Factory;
-        Action action = new Action(session.Run);
-        factory.StartNew(action);
+        Task.Factory.StartNew(new Action(session.Run));
       }
       catch (Exception ex)
       {
@@ -332,13 +330,7 @@ namespace App.Views {
       receiveState.Buffer = numArray;
       try
       {
-        Socket socket = receiveState.Socket;
-        byte[] buffer = receiveState.Buffer;
-        int offset1 = 0;
-        int length = receiveState.Buffer.Length;
-        SocketFlags socketFlags = SocketFlags.None;
-        AsyncCallback asyncCallback = new AsyncCallback(receiveState.OnReceived);
-        socket.BeginReceive(buffer, offset1, length, socketFlags, asyncCallback, (object) null);
+        receiveState.Socket.BeginReceive(receiveState.Buffer, 0, receiveState.Buffer.Length, SocketFlags.None, new AsyncCallback(receiveState.OnReceived), null);
       }
       catch (Exception ex)
       {
@@ -354,13 +346,7 @@ namespace App.Views {
       byte[] bytes = Encoding.UTF8.GetBytes(payload);
       try
       {
-        Socket socket = sendState.Socket;
-        byte[] buffer = bytes;
-        int offset1 = 0;
-        int length = bytes.Length;
-        SocketFlags socketFlags = SocketFlags.None;
-        AsyncCallback asyncCallback = new AsyncCallback(sendState.OnSent);
-        socket.BeginSend(buffer, offset1, length, socketFlags, asyncCallback, (object) null);
+        sendState.Socket.BeginSend(bytes, 0, bytes.Length, SocketFlags.None, new AsyncCallback(sendState.OnSent), null);
       }
       catch (Exception ex)
       {
@@ -479,7 +465,7 @@ namespace App.Views {
       this.userNameText.Text = user.UserName;
       Uri avatar;
       if (Uri.TryCreate(user.HeaderUrl, UriKind.Absolute, out avatar))
-        this.avatarBorder.Background = (Brush) new ImageBrush((ImageSource) new BitmapImage(avatar));
+        this.avatarBorder.Background = new ImageBrush(new BitmapImage(avatar));
     }
 
     private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
@@ -504,7 +490,7 @@ namespace App.Views {
       this.Width = 710.0;
       this.cancelButton.Visibility = Visibility.Visible;
       this.restoreButton.Visibility = Visibility.Collapsed;
-      this.ContentFrame.Content = (object) new HomeView();
+      this.ContentFrame.Content = new HomeView();
     }
 
     private void ShowDisplayPanel(object sender, RoutedEventArgs e)
@@ -514,7 +500,7 @@ namespace App.Views {
       this.Width = 710.0;
       this.cancelButton.Visibility = Visibility.Collapsed;
       this.restoreButton.Visibility = Visibility.Collapsed;
-      this.ContentFrame.Content = (object) new SettingsView();
+      this.ContentFrame.Content = new SettingsView();
     }
 
     private void ShowCommunityPage(object sender, RoutedEventArgs e)
@@ -522,7 +508,7 @@ namespace App.Views {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
-      this.ContentFrame.Content = (object) new CirclePage();
+      this.ContentFrame.Content = new CirclePage();
     }
 
     private void ShowAdminPanel(object sender, RoutedEventArgs e)
@@ -532,7 +518,7 @@ namespace App.Views {
       this.Width = 710.0;
       this.cancelButton.Visibility = Visibility.Collapsed;
       this.restoreButton.Visibility = Visibility.Collapsed;
-      this.ContentFrame.Content = (object) new AdminView(AppConfig.Is_developer);
+      this.ContentFrame.Content = new AdminView(AppConfig.Is_developer);
     }
 
     private void ShowToolsPage(object sender, RoutedEventArgs e)
@@ -555,23 +541,23 @@ namespace App.Views {
       this.toolsGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void OnMouseActivity(object sender, MouseEventArgs e)
+    private void OnToolsIconMouseMove(object sender, MouseEventArgs e)
     {
-      Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
-      local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
+      Image toolsIcon = this.navToolsRadio.Template.FindName("btnMin", this.navToolsRadio) as Image;
+      toolsIcon.Source = new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
     }
 
-    private void OnMouseLeaveIcon(object sender, MouseEventArgs e)
+    private void OnToolsIconMouseLeave(object sender, MouseEventArgs e)
     {
       if (this.IsMenuOpen)
       {
-        Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
-        local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
+        Image toolsIcon = this.navToolsRadio.Template.FindName("btnMin", this.navToolsRadio) as Image;
+        toolsIcon.Source = new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
       }
       else
       {
-        Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
-        local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-045.png", UriKind.Relative));
+        Image toolsIcon = this.navToolsRadio.Template.FindName("btnMin", this.navToolsRadio) as Image;
+        toolsIcon.Source = new BitmapImage(new Uri("/ToolBox;component/Image/tb-045.png", UriKind.Relative));
       }
     }
 
@@ -629,11 +615,11 @@ namespace App.Views {
         return;
       MainWindow2.TreeHitState treeHit = new MainWindow2.TreeHitState();
       treeHit.Element = (FrameworkElement) sender;
-      ListBox listBox = (ListBox) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element.Parent)), new Func<int, DependencyObject>(treeHit.GetChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
+      ListBox listBox = (ListBox) Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element.Parent)).Select(new Func<int, DependencyObject>(treeHit.GetChildAt)).First(new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
       bool condition = listBox.Visibility != Visibility.Visible;
       listBox.Visibility = !condition ? Visibility.Collapsed : Visibility.Visible;
-      Image image = (Image) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount((DependencyObject) treeHit.Element)), new Func<int, DependencyObject>(treeHit.GetOwnChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
-      image.RenderTransform = (Transform) new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
+      Image image = (Image) Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element)).Select(new Func<int, DependencyObject>(treeHit.GetOwnChildAt)).First(new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
+      image.RenderTransform = new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
     }
 
     private void HideLibraryPage(object sender, RoutedEventArgs e)
@@ -671,13 +657,9 @@ namespace App.Views {
 
     private void ShowLibraryPage(object sender, RoutedEventArgs e)
     {
-      Action action2 = new Action(LoadLibraryData);
-      bool condition = this.libraryLoadRunning;
-      if (!condition)
+      if (!this.libraryLoadRunning)
       {
-        TaskFactory factory = Task.Factory;
-        Action action = action2;
-        factory.StartNew(action);
+        Task.Factory.StartNew(new Action(LoadLibraryData));
       }
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
@@ -711,9 +693,7 @@ namespace App.Views {
             try
             {
               this.isImageBusy = true;
-              Dispatcher dispatcher = this.Dispatcher;
-              Action action = new Action(queueState.Process);
-              dispatcher.Invoke(action);
+              this.Dispatcher.Invoke(new Action(queueState.Process));
             }
             catch
             {
@@ -747,9 +727,7 @@ namespace App.Views {
       downloadState.Resource = (LibResouceAwaysResult) downloadState.Image.Tag;
       if (Directory.Exists(Path.Combine(PathStore.GetDataDirectory(), downloadState.Resource.MaterialId.ToString())))
       {
-        TaskFactory factory = Task.Factory;
-        Action action = new Action(downloadState.RunExisting);
-        factory.StartNew(action);
+        Task.Factory.StartNew(new Action(downloadState.RunExisting));
       }
       else
         Task.Factory.StartNew(new Action(downloadState.RunDownload));
