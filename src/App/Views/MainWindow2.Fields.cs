@@ -291,13 +291,9 @@ namespace App.Views
             this.InitializeComponent();
             this.Loaded += new RoutedEventHandler(this.OnWindowLoaded);
             this.AttachCodeHandlers();
-            DependencyProperty dependencyProperty = Timeline.DesiredFrameRateProperty;
-            Type ownerType = typeof(Timeline);
-            FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();
-            typeMetadata.DefaultValue = 20;
-            dependencyProperty.OverrideMetadata(ownerType, typeMetadata);
-            Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ReturnToLists));
-            Messenger.Default.Register<string>((object)this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
+            Timeline.DesiredFrameRateProperty.OverrideMetadata(typeof(Timeline), new FrameworkPropertyMetadata { DefaultValue = 20 });
+            Messenger.Default.Register<string>(this, MessageKeys.returnToolList, new Action<string>(ReturnToLists));
+            Messenger.Default.Register<string>(this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
             this.RootGrid.Visibility = Visibility.Visible;
             this.MaskGrid.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;

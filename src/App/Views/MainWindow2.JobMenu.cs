@@ -127,7 +127,7 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                MessageDialog.Show(MessageKind.Error, ex.Message, (string)null);
+                MessageDialog.Show(MessageKind.Error, ex.Message, null);
                 Logger.GetInstance().Log(ex);
             }
         }
@@ -253,7 +253,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), null);
                 }
             }
         }
@@ -488,14 +488,14 @@ namespace App.Views
                         if (context.Task.taskStatus == 10 || context.Task.taskStatus == 20 || context.Task.taskStatus == 23)
                         {
                             string message = string.Format("作业[{0}]正在结算中,无法修改作业，请稍后再试！", context.Task.id.ToString());
-                            MessageDialog.Show(MessageKind.Information, message, (string)null);
+                            MessageDialog.Show(MessageKind.Information, message, null);
                             return;
                         }
                         var runningTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesId);
                         if (runningTask != null)
                         {
                             string message = string.Format("请先停止作业{0}!", context.Task.id.ToString());
-                            MessageDialog.Show(MessageKind.Information, message, (string)null);
+                            MessageDialog.Show(MessageKind.Information, message, null);
                         }
                         else
                         {
@@ -557,7 +557,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), null);
                 }
             }
         }

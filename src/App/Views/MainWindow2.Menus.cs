@@ -144,7 +144,7 @@ namespace App.Views
                 this.NotifyBusyChanged(false);
                 radio.ContextMenu.IsEnabled = false;
                 radio.ContextMenu.Visibility = Visibility.Collapsed;
-                radio.ContextMenu.PlacementTarget = (sender as RadioButton);
+                radio.ContextMenu.PlacementTarget = radio;
                 radio.ContextMenu.Placement = PlacementMode.Bottom;
                 radio.ContextMenu.IsOpen = false;
             }
@@ -153,7 +153,7 @@ namespace App.Views
                 this.NotifyBusyChanged(true);
                 radio.ContextMenu.IsEnabled = true;
                 radio.ContextMenu.Visibility = Visibility.Visible;
-                radio.ContextMenu.PlacementTarget = (sender as RadioButton);
+                radio.ContextMenu.PlacementTarget = radio;
                 radio.ContextMenu.Placement = PlacementMode.Bottom;
                 radio.ContextMenu.HorizontalOffset = 35.0;
                 radio.ContextMenu.VerticalOffset = 54.0;
@@ -174,7 +174,7 @@ namespace App.Views
             RadioButton radio = sender as RadioButton;
             radio.ContextMenu.IsEnabled = false;
             radio.ContextMenu.Visibility = Visibility.Collapsed;
-            radio.ContextMenu.PlacementTarget = (sender as RadioButton);
+            radio.ContextMenu.PlacementTarget = radio;
             radio.ContextMenu.Placement = PlacementMode.Top;
             radio.ContextMenu.IsOpen = false;
             this.SidePanelHost.Visibility = Visibility.Collapsed;
@@ -299,7 +299,7 @@ namespace App.Views
             }
             else
             {
-                this.TipLabel.Margin = new Thickness(0.0, (double)(30 + this.ActiveTaskList.Items.Count * 35), 0.0, 0.0);
+                this.TipLabel.Margin = new Thickness(0.0, 30 + this.ActiveTaskList.Items.Count * 35, 0.0, 0.0);
             }
         }
 
@@ -355,8 +355,7 @@ namespace App.Views
 
         private void ScrollListOnWheel(object sender, MouseWheelEventArgs e)
         {
-            ScrollViewer source = sender as ScrollViewer;
-            ScrollViewer viewer = source;
+            ScrollViewer viewer = sender as ScrollViewer;
 			var missing = viewer == null;
 			if (!missing)
 			{
@@ -387,7 +386,7 @@ namespace App.Views
             bool missing = viewer == null;
             if (!missing)
             {
-                double step = (double)Math.Abs(e.Delta / 2);
+                double step = Math.Abs(e.Delta / 2);
                 double offset = 0.0;
                 missing = (e.Delta > 0);
                 if (missing)
@@ -448,7 +447,7 @@ namespace App.Views
             bool missing = viewer == null;
             if (!missing)
             {
-                double step = (double)Math.Abs(e.Delta / 2);
+                double step = Math.Abs(e.Delta / 2);
                 double offset = 0.0;
                 missing = (e.Delta > 0);
                 if (missing)
@@ -474,7 +473,7 @@ namespace App.Views
             bool missing = viewer == null;
             if (!missing)
             {
-                double step = (double)Math.Abs(e.Delta / 2);
+                double step = Math.Abs(e.Delta / 2);
                 double offset = 0.0;
                 missing = (e.Delta > 0);
                 if (missing)
@@ -561,8 +560,8 @@ namespace App.Views
 
         private void OpenJobPreviewFromImage(object sender, MouseButtonEventArgs e)
         {
-            LoadCounters.AverageLoad((double)Top);
-            LoadCounters.PeakLoad((double)Left);
+            LoadCounters.AverageLoad(Top);
+            LoadCounters.PeakLoad(Left);
             Image image = sender as Image;
             bool found = image != null;
             GarnonexTask task;
@@ -768,8 +767,8 @@ namespace App.Views
 
         private void ShowTaskDetail(object sender, MouseButtonEventArgs e)
         {
-            LoadCounters.AverageLoad((double)Top);
-            LoadCounters.PeakLoad((double)Left);
+            LoadCounters.AverageLoad(Top);
+            LoadCounters.PeakLoad(Left);
             ListBox listBox = sender as ListBox;
             bool found = listBox != null;
             GarnonexTask garnonexTask;

@@ -518,7 +518,7 @@ namespace App.Views
             {
                 taskRefreshTimer = new DispatcherTimer();
                 taskRefreshTimer.Tick += context.OnReloadTick;
-                taskRefreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.IntervalSeconds * 1000));
+                taskRefreshTimer.Interval = TimeSpan.FromMilliseconds(context.IntervalSeconds * 1000);
                 taskRefreshTimer.Start();
             }
         }
