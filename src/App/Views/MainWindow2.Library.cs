@@ -113,15 +113,15 @@ namespace App.Views
 		#region Methods
 		private void DecrementDownloadCount(LibResouceAwaysResult l)
 		{
-			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
 			CategoryClickState state = new CategoryClickState();
 			state.TileResource = l;
 			state.Main = this;
-			if (firstOrDefault == null)
+			if (parentCategory == null)
 			{
 				return;
 			}
-			state.SubCategory = firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.TileResource.SubCategoryId);
+			state.SubCategory = parentCategory.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.TileResource.SubCategoryId);
 			if (state.SubCategory == null)
 			{
 				return;
@@ -131,55 +131,55 @@ namespace App.Views
 			this.Dispatcher.Invoke(new Action(state.MarkNotDownloaded));
 		}
 
-		private void EnqueueImageClick(object da, MouseButtonEventArgs ev)
+		private void EnqueueImageClick(object clickedImage, MouseButtonEventArgs clickArgs)
 		{
 			ImageClickState state = new ImageClickState();
-			state.ClickedImage = da;
+			state.ClickedImage = clickedImage;
 			state.Main = this;
-			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			if (clickArgs == null || clickArgs.LeftButton == MouseButtonState.Pressed)
 			{
-				if (ev != null)
+				if (clickArgs != null)
 				{
-					ev.Handled = true;
+					clickArgs.Handled = true;
 				}
-				this.ShowDownloadProgress((Image)da);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.OnDownloaded)));
+				this.ShowDownloadProgress((Image)clickedImage);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)clickedImage, new Action(state.OnDownloaded)));
 			}
 		}
 
-		private void EnqueueMaterialClick(object da, MouseButtonEventArgs ev)
+		private void EnqueueMaterialClick(object clickedImage, MouseButtonEventArgs clickArgs)
 		{
-			MaterialClickContext acc = new MaterialClickContext();
-			acc.ClickedImage = da;
-			acc.Main = this;
-			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			MaterialClickContext clickContext = new MaterialClickContext();
+			clickContext.ClickedImage = clickedImage;
+			clickContext.Main = this;
+			if (clickArgs == null || clickArgs.LeftButton == MouseButtonState.Pressed)
 			{
 				ImageClickTask task = new ImageClickTask();
-				task.Clicked = acc;
-				if (ev != null)
+				task.Clicked = clickContext;
+				if (clickArgs != null)
 				{
-					ev.Handled = true;
+					clickArgs.Handled = true;
 				}
-				task.TileImage = (Image)acc.ClickedImage;
+				task.TileImage = (Image)clickContext.ClickedImage;
 				this.ShowDownloadProgress(task.TileImage);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)acc.ClickedImage, new Action(task.OnDownloaded)));
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)clickContext.ClickedImage, new Action(task.OnDownloaded)));
 			}
 		}
 
-		private void UpdateCategoryBadge(LibResouceAwaysResult l, bool l1)
+		private void UpdateCategoryBadge(LibResouceAwaysResult l, bool downloaded)
 		{
-			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
-			if (firstOrDefault == null)
+			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			if (parentCategory == null)
 			{
 				return;
 			}
 			LibCategoryResult subCategory
-				= firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.SubCategoryId);
+				= parentCategory.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.SubCategoryId);
 			if (subCategory == null)
 			{
 				return;
 			}
-			if (l1)
+			if (downloaded)
 			{
 				subCategory.DownloadMaterialCount++;
 			}
@@ -190,30 +190,30 @@ namespace App.Views
 			List<ListBoxItem> source = (from i in Enumerable.Range(0, this.categoryList.ItemContainerGenerator.Items.Count)
 										select (ListBoxItem)this.categoryList.ItemContainerGenerator.ContainerFromIndex(i))
 				.ToList<ListBoxItem>();
-			ListBoxItem left_list = source.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == firstOrDefault);
+			ListBoxItem categoryItem = source.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == parentCategory);
 
-			ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(left_list).First()).First()).First();
-			List<ListBoxItem> source2 = (from i in Enumerable.Range(0, listBox.ItemContainerGenerator.Items.Count)
+			ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(categoryItem).First()).First()).First();
+			List<ListBoxItem> subCategoryItems = (from i in Enumerable.Range(0, listBox.ItemContainerGenerator.Items.Count)
 										 select (ListBoxItem)listBox.ItemContainerGenerator.ContainerFromIndex(i)).ToList<ListBoxItem>();
-			ListBoxItem listBoxItem = source2.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == subCategory);
+			ListBoxItem listBoxItem = subCategoryItems.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == subCategory);
 
-			TextBlock numberOfpNodes = (TextBlock)((StackPanel)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
-			numberOfpNodes.Text = subCategory.MaterialCountShow;
+			TextBlock materialCountText = (TextBlock)((StackPanel)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
+			materialCountText.Text = subCategory.MaterialCountShow;
 		}
 
-		private void EnqueueImageTap(object da, MouseButtonEventArgs ev)
+		private void EnqueueImageTap(object clickedImage, MouseButtonEventArgs clickArgs)
 		{
 			ImageTapState state = new ImageTapState();
-			state.ClickedImage = da;
+			state.ClickedImage = clickedImage;
 			state.Main = this;
-			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			if (clickArgs == null || clickArgs.LeftButton == MouseButtonState.Pressed)
 			{
-				if (ev != null)
+				if (clickArgs != null)
 				{
-					ev.Handled = true;
+					clickArgs.Handled = true;
 				}
-				this.ShowDownloadProgress((Image)da);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.OnDownloaded)));
+				this.ShowDownloadProgress((Image)clickedImage);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)clickedImage, new Action(state.OnDownloaded)));
 			}
 		}
 

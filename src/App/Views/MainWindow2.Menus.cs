@@ -76,7 +76,7 @@ namespace App.Views
                             index++;
                         }
 
-                        string target = (versions.OrderByDescending(ker => ker.Key).FirstOrDefault().Value ?? folder).Replace(StringDecoder.Decode(-2010405920), StringDecoder.Decode(-2010408475));
+                        string target = (versions.OrderByDescending(numbered => numbered.Key).FirstOrDefault().Value ?? folder).Replace(StringDecoder.Decode(-2010405920), StringDecoder.Decode(-2010408475));
                         Process.Start(target);
                     }
                 }
@@ -671,7 +671,7 @@ namespace App.Views
                     }
                     if (BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList != null && BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.Count > 0)
                     {
-                        GarnonexTask listed = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.FindLast(ker => ker.id == task.id);
+                        GarnonexTask listed = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.FindLast(listedJob => listedJob.id == task.id);
                         if (listed != null)
                         {
                             BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.Remove(listed);
