@@ -36,16 +36,16 @@ namespace App.Views
 		}
 
 		#region Functions
-		private string QueryHostValue(string l)
+		private string QueryHostValue(string key)
 		{
 			// the plug-in answers through SocketChannel.MessageReceived: this gives the question sent, or empty when no plug-in is connected
-			string question = "get " + l;
+			string question = "get " + key;
 			return SendToPlugIn(question) ? question : string.Empty;
 		}
 
-		public void SendHostText(string l)
+		public void SendHostText(string text)
 		{
-			SendToPlugIn("text " + l);
+			SendToPlugIn("text " + text);
 		}
 
 		public void SendHostReady()
@@ -83,14 +83,14 @@ namespace App.Views
 			SendToPlugIn("start");
 		}
 
-		private void SendHostMessage(string l)
+		private void SendHostMessage(string message)
 		{
-			SendToPlugIn("message " + l);
+			SendToPlugIn("message " + message);
 		}
 
-		private void SendHostNotice(string l)
+		private void SendHostNotice(string notice)
 		{
-			SendToPlugIn("notice " + l);
+			SendToPlugIn("notice " + notice);
 		}
 
 		private void SendHostStop()
@@ -111,11 +111,11 @@ namespace App.Views
 		#endregion
 
 		#region Methods
-		private void DecrementDownloadCount(LibResouceAwaysResult l)
+		private void DecrementDownloadCount(LibResouceAwaysResult resource)
 		{
-			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == resource.CategoryId);
 			CategoryClickState state = new CategoryClickState();
-			state.TileResource = l;
+			state.TileResource = resource;
 			state.Main = this;
 			if (parentCategory == null)
 			{
@@ -166,15 +166,15 @@ namespace App.Views
 			}
 		}
 
-		private void UpdateCategoryBadge(LibResouceAwaysResult l, bool downloaded)
+		private void UpdateCategoryBadge(LibResouceAwaysResult resource, bool downloaded)
 		{
-			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == resource.CategoryId);
 			if (parentCategory == null)
 			{
 				return;
 			}
 			LibCategoryResult subCategory
-				= parentCategory.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.SubCategoryId);
+				= parentCategory.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == resource.SubCategoryId);
 			if (subCategory == null)
 			{
 				return;
