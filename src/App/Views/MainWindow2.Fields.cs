@@ -399,13 +399,11 @@ namespace App.Views
         }
         private ObservableCollection<Tool> GetDevelopers()
         {
-            ObservableCollection<Tool> result = (ToolKits.Developers != null) ? new ObservableCollection<Tool>(ToolKits.Developers) : new ObservableCollection<Tool>();
-            return result;
+            return (ToolKits.Developers != null) ? new ObservableCollection<Tool>(ToolKits.Developers) : new ObservableCollection<Tool>();
         }
         private ObservableCollection<Tool> GetRecommends()
         {
-            ObservableCollection<Tool> result = (ToolKits.Recommends != null) ? new ObservableCollection<Tool>(ToolKits.Recommends) : new ObservableCollection<Tool>();
-            return result;
+            return (ToolKits.Recommends != null) ? new ObservableCollection<Tool>(ToolKits.Recommends) : new ObservableCollection<Tool>();
         }
         private void SetCachedTools(List<Tool> lastLocalTool)
         {
@@ -413,13 +411,11 @@ namespace App.Views
         }
         private List<Tool> GetCachedTools()
         {
-            List<Tool> result = this.tools;
-            return result;
+            return this.tools;
         }
         private List<Notice> GetNotices()
         {
-            List<Notice> result = this.notices;
-            return result;
+            return this.notices;
         }
         private void RunStartupWork(object sender, DoWorkEventArgs e)
         {

@@ -43,11 +43,9 @@ namespace App.Views {
         {
           if (publicSaveClass.GarnonexTaskList != null && publicSaveClass.GarnonexTaskList.Count > 0 || taskListDirty)
           {
-            int num1 = 0;
             List<GarnonexTask> garnonexTaskList = new List<GarnonexTask>();
-            foreach (GarnonexTask garnonexTask1 in publicSaveClass.GarnonexTaskList)
+            foreach (GarnonexTask garnonexTask2 in publicSaveClass.GarnonexTaskList)
             {
-              GarnonexTask garnonexTask2 = garnonexTask1;
               string str = string.Empty;
               int num2 = 0;
               if (garnonexTask2.isOpen == 0)
@@ -57,9 +55,8 @@ namespace App.Views {
               }
               else if (garnonexTask2.isOpen == 1 && garnonexTask2.respRenderingTaskList != null && garnonexTask2.respRenderingTaskList.Count > 0)
               {
-                foreach (GarnonexTask garnonexTask3 in garnonexTask2.respRenderingTaskList)
+                foreach (GarnonexTask s in garnonexTask2.respRenderingTaskList)
                 {
-                  GarnonexTask s = garnonexTask3;
                   if (!string.IsNullOrEmpty(s.renderDuration))
                     num2 += Convert.ToInt32(s.renderDuration);
                 }

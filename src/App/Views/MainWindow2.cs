@@ -288,8 +288,7 @@ namespace App.Views
 
         private IntPtr HandleHookMessage(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            int num = msg;
-            if (num == 786)
+            if (msg == 786)
             {
                 int id = wParam.ToInt32();
                 bool flag = id == hotkeyId;
