@@ -158,15 +158,15 @@ namespace App.Views {
     {
       try
       {
-        string str1 = string.Empty;
+        string localAddress = string.Empty;
         string hostName = Dns.GetHostName();
         IPHostEntry hostEntry = Dns.GetHostEntry(hostName);
         for (int index = 0; index < hostEntry.AddressList.Length; ++index)
         {
           if (hostEntry.AddressList[index].AddressFamily == AddressFamily.InterNetwork)
-            str1 = hostEntry.AddressList[index].ToString();
+            localAddress = hostEntry.AddressList[index].ToString();
         }
-        return str1;
+        return localAddress;
       }
       catch (Exception ex)
       {
@@ -178,8 +178,8 @@ namespace App.Views {
     {
       try
       {
-        string str1 = MainWindow2.GetLocalIPAddress();
-        IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(str1), 6036);
+        string localAddress = MainWindow2.GetLocalIPAddress();
+        IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(localAddress), 6036);
         this.serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         this.serverSocket.Bind(localEP);
         this.serverSocket.Listen(10);
@@ -235,11 +235,11 @@ namespace App.Views {
         if (submitState.Arguments != null && submitState.Arguments.Count<string>() > 0)
         {
           Logger.GetInstance().Log("SubmitTask_URL:" + submitState.Arguments[0].ToString());
-          string str1 = MainWindow2.GetFixedDriveWithMostSpace();
-          Logger.GetInstance().Log(str1);
-          if (!string.IsNullOrEmpty(str1))
+          string outputDrive = MainWindow2.GetFixedDriveWithMostSpace();
+          Logger.GetInstance().Log(outputDrive);
+          if (!string.IsNullOrEmpty(outputDrive))
           {
-            string path = str1 + StringDecoder.Decode(-2010403743) + submitState.Arguments[0].ToString() + StringDecoder.Decode(-2010403713);
+            string path = outputDrive + StringDecoder.Decode(-2010403743) + submitState.Arguments[0].ToString() + StringDecoder.Decode(-2010403713);
             if (File.Exists(path))
             {
               string input = File.ReadAllText(path);
@@ -259,15 +259,15 @@ namespace App.Views {
                 if (str2 != string.Empty)
                 {
                   int num = str2.LastIndexOf('/');
-                  string str3 = str2.Substring(num + 1);
-                  garnonexTask.SceneName = str3;
+                  string sceneFileName = str2.Substring(num + 1);
+                  garnonexTask.SceneName = sceneFileName;
                 }
-                int int32_1 = Convert.ToInt32(renderTask.scene_info_render.common.width);
-                int int32_2 = Convert.ToInt32(renderTask.scene_info_render.common.height);
-                int int32_3 = Convert.ToInt32(renderTask.scene_info_render.common.tiles);
-                garnonexTask.width = int32_1;
-                garnonexTask.height = int32_2;
-                garnonexTask.tiles = int32_3;
+                int sceneWidth = Convert.ToInt32(renderTask.scene_info_render.common.width);
+                int sceneHeight = Convert.ToInt32(renderTask.scene_info_render.common.height);
+                int sceneTiles = Convert.ToInt32(renderTask.scene_info_render.common.tiles);
+                garnonexTask.width = sceneWidth;
+                garnonexTask.height = sceneHeight;
+                garnonexTask.tiles = sceneTiles;
                 RenderingRepository.addrenderovertime(garnonexTask.id, AppState.GetCurrentUser().ID, 1);
                 publicSaveClass.GarnonexTaskList.Add(garnonexTask);
                 publicSaveClass.NeedUploadList.Add(submitState.Arguments[0].ToString());
@@ -290,8 +290,8 @@ namespace App.Views {
     {
       try
       {
-        string str1 = commandArgs[0];
-        return RenderingRepository.gettask(str1);
+        string requestedTaskId = commandArgs[0];
+        return RenderingRepository.gettask(requestedTaskId);
       }
       catch
       {
@@ -320,11 +320,11 @@ namespace App.Views {
 
     private void BeginReceive(Socket peer)
     {
-      byte[] numArray = new byte[1024];
+      byte[] incoming = new byte[1024];
       MainWindow2.ReceiveState receiveState = new MainWindow2.ReceiveState();
       receiveState.Socket = peer;
       receiveState.Window = this;
-      receiveState.Buffer = numArray;
+      receiveState.Buffer = incoming;
       try
       {
         receiveState.Socket.BeginReceive(receiveState.Buffer, 0, receiveState.Buffer.Length, SocketFlags.None, new AsyncCallback(receiveState.OnReceived), null);
