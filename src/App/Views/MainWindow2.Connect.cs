@@ -85,7 +85,7 @@ case 15:
 return;
 
 case 16:
-(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(ClearBusyOnRelease);
+(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(CloseMenuOnRelease);
 return;
 
 case 17:
@@ -144,11 +144,11 @@ case 25:
 return;
 
 case 26:
-(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(ClearBusyOnRelease);
+(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(CloseMenuOnRelease);
 return;
 
 case 27:
-(( System.Windows.Controls.Grid)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(ClearBusyOnClick);
+(( System.Windows.Controls.Grid)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(CloseMenuOnClick);
 return;
 
 case 28:
@@ -946,7 +946,7 @@ RootGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 235:
-(( System.Windows.Shapes.Rectangle)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(ClearBusyOnClick);
+(( System.Windows.Shapes.Rectangle)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(CloseMenuOnClick);
 return;
 
 case 236:

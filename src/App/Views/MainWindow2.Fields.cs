@@ -34,9 +34,9 @@ namespace App.Views
     public sealed partial class MainWindow2 : System.Windows.Window, INotifyPropertyChanged
     {
         private Socket serverSocket = null;
-        private Thread pingThread;
-        private Thread updateThread;
-        private Thread watchThread;
+        private Thread uploadViewThread;
+        private Thread jobListThread;
+        private Thread idleThread;
         private Thread keepAliveThread;
         private int hotkeyId;
         private DispatcherTimer hoverTimer = new DispatcherTimer();
@@ -508,9 +508,9 @@ namespace App.Views
                 loadErrorText.Visibility = System.Windows.Visibility.Visible;
                 Logger.GetInstance().Log(e);
             }
-            ThreadPool.QueueUserWorkItem(new WaitCallback(this.RunAsync));
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.WatchPendingUploads));
         }
-        private void RefreshStatusLoop()
+        private void RefreshUploadViewLoop()
         {
             while (true)
             {
@@ -520,7 +520,7 @@ namespace App.Views
                 }
             }
         }
-        private void ShowStatusLoop()
+        private void RefreshJobListLoop()
         {
             while (true)
             {
@@ -569,7 +569,7 @@ namespace App.Views
         {
             ToastPresenter presenter = new ToastPresenter();
             presenter.TaskId = message;
-            Application.Current.Dispatcher.Invoke(new Action(presenter.StartUpload));
+            Application.Current.Dispatcher.Invoke(new Action(presenter.ShowQueued));
         }
         protected override void OnClosing(CancelEventArgs e)
         {

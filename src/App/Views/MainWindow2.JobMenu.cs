@@ -115,7 +115,7 @@ namespace App.Views
         {
             try
             {
-                NotifyBusyChanged(false);
+                SetMenuOpen(false);
                 string execPath = AppDomain.CurrentDomain.BaseDirectory;
                 string filename = execPath + "Index\\client_tools.json";
                 if (!File.Exists(filename))

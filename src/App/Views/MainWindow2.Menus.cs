@@ -30,7 +30,7 @@ namespace App.Views
         {
             try
             {
-                this.NotifyBusyChanged(false);
+                this.SetMenuOpen(false);
                 bool missing;
                 int index;
                 string entry;
@@ -141,7 +141,7 @@ namespace App.Views
             bool isOpen = this.IsMenuOpen;
             if (isOpen)
             {
-                this.NotifyBusyChanged(false);
+                this.SetMenuOpen(false);
                 radio.ContextMenu.IsEnabled = false;
                 radio.ContextMenu.Visibility = Visibility.Collapsed;
                 radio.ContextMenu.PlacementTarget = radio;
@@ -150,7 +150,7 @@ namespace App.Views
             }
             else
             {
-                this.NotifyBusyChanged(true);
+                this.SetMenuOpen(true);
                 radio.ContextMenu.IsEnabled = true;
                 radio.ContextMenu.Visibility = Visibility.Visible;
                 radio.ContextMenu.PlacementTarget = radio;
@@ -170,7 +170,7 @@ namespace App.Views
 
         private void HideRadioMenu(object sender, MouseButtonEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
             RadioButton radio = sender as RadioButton;
             radio.ContextMenu.IsEnabled = false;
             radio.ContextMenu.Visibility = Visibility.Collapsed;
@@ -183,14 +183,14 @@ namespace App.Views
 
         }
 
-        public void NotifyBusyChanged(bool busy)
+        public void SetMenuOpen(bool busy)
         {
             this.IsMenuOpen = busy;
         }
 
-        private void ClearBusyOnClick(object sender, MouseButtonEventArgs e)
+        private void CloseMenuOnClick(object sender, MouseButtonEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
         }
 
         private void ShowOverviewPage(object sender, RoutedEventArgs e)
@@ -274,13 +274,13 @@ namespace App.Views
 
         private void ResetSidePanel(object sender, RoutedEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
             this.SidePanelHost.ccb();
         }
 
         private void HideSidePanel(object sender, RoutedEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
             this.SidePanelHost.ccb();
         }
 
@@ -303,9 +303,9 @@ namespace App.Views
             }
         }
 
-        private void ClearBusyOnRelease(object sender, RoutedEventArgs e)
+        private void CloseMenuOnRelease(object sender, RoutedEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
         }
 
         public void NavigateTo(string target, bool record)
@@ -328,7 +328,7 @@ namespace App.Views
             {
                 list.SelectedIndex = -1;
             }
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
         }
 
         private void OpenTaskFromImageTag(object sender, MouseButtonEventArgs e)
@@ -541,7 +541,7 @@ namespace App.Views
             }
         }
 
-        private void OpenTagLink2(object sender, MouseButtonEventArgs e)
+        private void OpenElementTagLink(object sender, MouseButtonEventArgs e)
         {
             FrameworkElement element = sender as FrameworkElement;
             this.NavigateTo(element.Tag as string, true);
@@ -601,10 +601,10 @@ namespace App.Views
                 {
                     if (border.Tag != null)
                     {
-                        String s_time = Convert.ToString(border.Tag);
+                        String linkAddress = Convert.ToString(border.Tag);
 
 
-                        this.NavigateTo(s_time, true);
+                        this.NavigateTo(linkAddress, true);
                     }
 
                 }

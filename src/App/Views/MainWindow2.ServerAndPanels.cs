@@ -583,21 +583,21 @@ namespace App.Views {
       this.couponSummaryGrid.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
       ThreadPool.QueueUserWorkItem(new WaitCallback(LoadInitialData));
-      this.pingThread = new Thread(new ThreadStart(this.RefreshStatusLoop));
-      this.pingThread.Name = "conv";
-      this.pingThread.IsBackground = true;
-      this.pingThread.Priority = ThreadPriority.BelowNormal;
-      this.pingThread.Start();
-      this.updateThread = new Thread(new ThreadStart(this.ShowStatusLoop));
-      this.updateThread.Name = "refurbish";
-      this.updateThread.IsBackground = true;
-      this.updateThread.Priority = ThreadPriority.BelowNormal;
-      this.updateThread.Start();
-      this.watchThread = new Thread(new ThreadStart(this.IdleLoop));
-      this.watchThread.Name = "FindUpdate";
-      this.watchThread.IsBackground = true;
-      this.watchThread.Priority = ThreadPriority.BelowNormal;
-      this.watchThread.Start();
+      this.uploadViewThread = new Thread(new ThreadStart(this.RefreshUploadViewLoop));
+      this.uploadViewThread.Name = "conv";
+      this.uploadViewThread.IsBackground = true;
+      this.uploadViewThread.Priority = ThreadPriority.BelowNormal;
+      this.uploadViewThread.Start();
+      this.jobListThread = new Thread(new ThreadStart(this.RefreshJobListLoop));
+      this.jobListThread.Name = "refurbish";
+      this.jobListThread.IsBackground = true;
+      this.jobListThread.Priority = ThreadPriority.BelowNormal;
+      this.jobListThread.Start();
+      this.idleThread = new Thread(new ThreadStart(this.IdleLoop));
+      this.idleThread.Name = "FindUpdate";
+      this.idleThread.IsBackground = true;
+      this.idleThread.Priority = ThreadPriority.BelowNormal;
+      this.idleThread.Start();
       this.balanceGrid.Visibility = Visibility.Visible;
     }
 

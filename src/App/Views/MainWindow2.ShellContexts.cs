@@ -159,7 +159,7 @@ namespace App.Views
         }
 
         /// <summary>The network is back: ask for a fresh sign-in token.</summary>
-        private sealed class TaskContext
+        private sealed class TokenRequestContext
         {
             public MainWindow2 Main;
 

@@ -29,7 +29,7 @@ namespace App.Views
         private int noticeIndex;
 
         /// <summary>After FetchBidConfig (the transfer ids are known): every 3 s starts the jobs waiting to upload and refreshes the balance when asked.</summary>
-        private void RunAsync(object state)
+        private void WatchPendingUploads(object state)
         {
             while (true)
             {
@@ -87,7 +87,7 @@ namespace App.Views
 
         private void OnTrayShowClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             Show();
             WindowState = WindowState.Normal;
             Activate();
@@ -290,7 +290,7 @@ namespace App.Views
         {
             public string TaskId;
 
-            public void StartUpload()
+            public void ShowQueued()
             {
                 MessageDialog.Show(MessageKind.Information, string.Format(Application.Current.FindResource("Main_UploadQueued").ToString(), TaskId));
             }

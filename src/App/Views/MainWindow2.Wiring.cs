@@ -65,7 +65,7 @@ namespace App.Views
 
         private void OnShowToolWindow(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             if (toolWindow == null)
             {
                 toolWindow = new MainWindow4(this);

@@ -234,7 +234,7 @@ namespace App.Views
                     retryTimer.Interval = new TimeSpan(0, 0, 10);
                     isRequestingToken = true;
                     isFirstRun = true;
-                    StartClientTask(0);
+                    RequestClientToken(0);
                 }
             }
             else
@@ -268,9 +268,9 @@ namespace App.Views
             }
         }
 
-        private void StartClientTask(int clickState)
+        private void RequestClientToken(int clickState)
         {
-            TaskContext context = new TaskContext();
+            TokenRequestContext context = new TokenRequestContext();
             context.ClickState = clickState;
             context.Main = this;
             Task.Factory.StartNew<Task>(new Func<Task>(context.RequestToken));
@@ -482,13 +482,13 @@ namespace App.Views
 
         private void OnOpenHelpClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010393693), true);
         }
 
         private void OnOpenSupportClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394546), true);
         }
 
@@ -524,25 +524,25 @@ namespace App.Views
 
         private void OnOpenGuideClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394584), true);
         }
 
         private void OnOpenForumClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394396), true);
         }
 
         private void OnOpenDownloadsClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394479), true);
         }
 
         private void OnOpenAccountClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394303), true);
         }
 
@@ -563,7 +563,7 @@ namespace App.Views
                 this.Width = 710.0;
                 ContentFrame.Content = new AdminView(toolKitsData != null && toolKitsData.Is_developer);
             }
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
         }
 
         private void OnPanelClosed(object sender, EventArgs e)

@@ -286,7 +286,7 @@ namespace App.Views
 		{
 			try
 			{
-				mainWindow.NotifyBusyChanged(false);
+				mainWindow.SetMenuOpen(false);
 				var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
 				var text = baseDirectory + StringDecoder.Decode(-2010391679);
 				if(!Directory.Exists(text))
