@@ -230,8 +230,8 @@ refreshButton.Click += new System.Windows.RoutedEventHandler(this.OnOpenAccountP
 return;
 
 case 47:
-filterRadio1 = ((System.Windows.Controls.RadioButton)(target));
-filterRadio1.Click += new System.Windows.RoutedEventHandler(OnShowRollInfoClick);
+couponsRadio = ((System.Windows.Controls.RadioButton)(target));
+couponsRadio.Click += new System.Windows.RoutedEventHandler(OnShowRollInfoClick);
 return;
 
 case 48:
@@ -239,35 +239,35 @@ case 48:
 return;
 
 case 49:
-filterRadio2 = ((System.Windows.Controls.RadioButton)(target));
+modelsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 50:
-filterRadio3 = ((System.Windows.Controls.RadioButton)(target));
+materialsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 51:
-filterRadio4 = ((System.Windows.Controls.RadioButton)(target));
+texturesRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 52:
-filterRadio5 = ((System.Windows.Controls.RadioButton)(target));
+lightsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 53:
-filterRadio6 = ((System.Windows.Controls.RadioButton)(target));
+pluginsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 54:
-filterRadio7 = ((System.Windows.Controls.RadioButton)(target));
+scriptsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 55:
-filterRadio8 = ((System.Windows.Controls.RadioButton)(target));
+tutorialsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 56:
-filterRadio9 = ((System.Windows.Controls.RadioButton)(target));
+othersRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 57:
@@ -355,8 +355,8 @@ downloadGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 77:
-ActiveTaskList = ((System.Windows.Controls.ListBox)(target));
-ActiveTaskList.AddHandler( System.Windows.Controls.ScrollViewer.ScrollChangedEvent,  (System.Delegate)(new System.Windows.Controls.ScrollChangedEventHandler(this.TrackPanelScrollOffset)));
+DeveloperToolsList = ((System.Windows.Controls.ListBox)(target));
+DeveloperToolsList.AddHandler( System.Windows.Controls.ScrollViewer.ScrollChangedEvent,  (System.Delegate)(new System.Windows.Controls.ScrollChangedEventHandler(this.TrackPanelScrollOffset)));
 return;
 
 case 78:
@@ -736,8 +736,8 @@ toolSearchBox = ((WatermarkTextBox)(target));
 return;
 
 case 178:
-CompletedTaskList = ((System.Windows.Controls.ListBox)(target));
-CompletedTaskList.MouseEnter += new System.Windows.Input.MouseEventHandler(SetPointerInside);
+KitToolsList = ((System.Windows.Controls.ListBox)(target));
+KitToolsList.MouseEnter += new System.Windows.Input.MouseEventHandler(SetPointerInside);
 return;
 
 case 179:
@@ -837,7 +837,7 @@ rechargeScroller.PreviewMouseWheel += new System.Windows.Input.MouseWheelEventHa
 return;
 
 case 206:
-TaskList = ((System.Windows.Controls.ListBox)(target));
+RecommendedToolsList = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 207:
@@ -863,7 +863,7 @@ detailScroller.PreviewMouseWheel += new System.Windows.Input.MouseWheelEventHand
 return;
 
 case 213:
-FailedTaskList = ((System.Windows.Controls.ListBox)(target));
+ToolHistoryList = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 214:

@@ -88,28 +88,28 @@ namespace App.Views
             }
         }
 
-        private void OpenTaskFromMainList(object sender, RoutedEventArgs e)
+        private void OpenToolOfRow(object sender, RoutedEventArgs e)
         {
-            // the menu of a row of toolsListBox or TaskList: the tool of that row (the menu's DataContext)
+            // the menu of a row of toolsListBox or RecommendedToolsList: the tool of that row (the menu's DataContext)
             BrineNix.ToolBox.Model.Entity.Tool tool = ((FrameworkElement)sender).DataContext as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
-        private void OpenTaskFromActiveList(object sender, RoutedEventArgs e)
+        private void OpenSelectedDeveloperTool(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.ActiveTaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            BrineNix.ToolBox.Model.Entity.Tool tool = this.DeveloperToolsList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
-        private void OpenTaskFromFailedList(object sender, RoutedEventArgs e)
+        private void OpenSelectedHistoryTool(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.FailedTaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            BrineNix.ToolBox.Model.Entity.Tool tool = this.ToolHistoryList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
-        private void OpenTaskFromCompletedList(object sender, RoutedEventArgs e)
+        private void OpenSelectedKitTool(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.CompletedTaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            BrineNix.ToolBox.Model.Entity.Tool tool = this.KitToolsList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
@@ -292,14 +292,14 @@ namespace App.Views
         private void AdjustTipMargin(object sender, RoutedEventArgs e)
         {
             this.TipLabel = (sender as TextBlock);
-            bool fewItems = this.ActiveTaskList.Items.Count < 5;
+            bool fewItems = this.DeveloperToolsList.Items.Count < 5;
             if (fewItems)
             {
                 this.TipLabel.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
             }
             else
             {
-                this.TipLabel.Margin = new Thickness(0.0, 30 + this.ActiveTaskList.Items.Count * 35, 0.0, 0.0);
+                this.TipLabel.Margin = new Thickness(0.0, 30 + this.DeveloperToolsList.Items.Count * 35, 0.0, 0.0);
             }
         }
 
@@ -331,7 +331,7 @@ namespace App.Views
             this.SetMenuOpen(false);
         }
 
-        private void OpenTaskFromImageTag(object sender, MouseButtonEventArgs e)
+        private void OpenToolFromImageTag(object sender, MouseButtonEventArgs e)
         {
             Image image = sender as Image;
             string tag = image.Tag.ToString();

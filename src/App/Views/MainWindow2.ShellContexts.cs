@@ -89,10 +89,10 @@ namespace App.Views
 
         private void ShowToolKits()
         {
-            CompletedTaskList.ItemsSource = GetKitTools();
-            TaskList.ItemsSource = GetRecommends();
-            ActiveTaskList.ItemsSource = GetDevelopers();
-            FailedTaskList.ItemsSource = ToolKits.Histories;
+            KitToolsList.ItemsSource = GetKitTools();
+            RecommendedToolsList.ItemsSource = GetRecommends();
+            DeveloperToolsList.ItemsSource = GetDevelopers();
+            ToolHistoryList.ItemsSource = ToolKits.Histories;
         }
 
         /// <summary>Opens the tool's own page (its details from the server, and its files) on the right of the window.</summary>
@@ -127,13 +127,13 @@ namespace App.Views
                 Main.toolSearchTimer = null;
                 if (string.IsNullOrWhiteSpace(Typed))
                 {
-                    Main.CompletedTaskList.ItemsSource = Main.GetKitTools();
+                    Main.KitToolsList.ItemsSource = Main.GetKitTools();
                     return;
                 }
                 try
                 {
                     ToolSearch found = await ToolRepository.GetSearchTools(AppState.GetCurrentUser().Token, Typed, ConfigLoader.settings[StringDecoder.Decode(-2010414424)]);
-                    Main.CompletedTaskList.ItemsSource = found != null && found.status ? found.Tools : new List<Tool>();
+                    Main.KitToolsList.ItemsSource = found != null && found.status ? found.Tools : new List<Tool>();
                 }
                 catch (Exception ex)
                 {

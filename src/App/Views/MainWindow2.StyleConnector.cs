@@ -51,11 +51,11 @@ namespace App.Views
                     return;
 
                 case 38:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 39:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 40:
@@ -64,11 +64,11 @@ namespace App.Views
                     return;
 
                 case 78:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromActiveList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedDeveloperTool);
                     return;
 
                 case 79:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromActiveList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedDeveloperTool);
                     return;
 
                 case 80:
@@ -249,11 +249,11 @@ namespace App.Views
                     return;
 
                 case 179:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 180:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 181:
@@ -266,11 +266,11 @@ namespace App.Views
                     return;
 
                 case 184:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 185:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 186:
@@ -319,11 +319,11 @@ namespace App.Views
                     return;
 
                 case 207:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 208:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 209:
@@ -336,11 +336,11 @@ namespace App.Views
                     return;
 
                 case 214:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromFailedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedHistoryTool);
                     return;
 
                 case 215:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromFailedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedHistoryTool);
                     return;
 
                 case 216:
