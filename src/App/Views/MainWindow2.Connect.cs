@@ -284,7 +284,7 @@ bannerImage = ((System.Windows.Controls.Image)(target));
 return;
 
 case 60:
-bannerTitleText = ((System.Windows.Controls.TextBlock)(target));
+bannerLevelText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 61:
@@ -319,15 +319,15 @@ toolIconImage = ((System.Windows.Controls.Image)(target));
 return;
 
 case 68:
-toolNameText = ((System.Windows.Controls.TextBlock)(target));
+levelText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 69:
-toolVersionText = ((System.Windows.Controls.TextBlock)(target));
+accountCostText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 70:
-toolSizeText = ((System.Windows.Controls.TextBlock)(target));
+renderCostText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 71:
@@ -619,7 +619,7 @@ subtitleLabel = ((System.Windows.Controls.Label)(target));
 return;
 
 case 150:
-footerLabel = ((System.Windows.Controls.Label)(target));
+rollCostLabel = ((System.Windows.Controls.Label)(target));
 return;
 
 case 151:

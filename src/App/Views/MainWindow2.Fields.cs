@@ -163,7 +163,7 @@ namespace App.Views
         internal Canvas effectCanvas;
         internal TextBlock trayTipText;
         internal Image bannerImage;
-        internal TextBlock bannerTitleText;
+        internal TextBlock bannerLevelText;
         internal Button prevButton;
         internal Button nextButton;
         internal Button pauseButton;
@@ -171,9 +171,9 @@ namespace App.Views
         internal Button cancelButton;
         internal Button openFolderButton;
         internal Image toolIconImage;
-        internal TextBlock toolNameText;
-        internal TextBlock toolVersionText;
-        internal TextBlock toolSizeText;
+        internal TextBlock levelText;
+        internal TextBlock accountCostText;
+        internal TextBlock renderCostText;
         internal Image noticeImage;
         internal Image toolPreviewImage;
         internal TextBlock noticeTitleText;
@@ -217,7 +217,7 @@ namespace App.Views
         internal ListBox RenderingJobsListBox;
         internal System.Windows.Controls.Label titleLabel;
         internal System.Windows.Controls.Label subtitleLabel;
-        internal System.Windows.Controls.Label footerLabel;
+        internal System.Windows.Controls.Label rollCostLabel;
         internal Button loginButton;
         internal Button registerButton;
         internal Button logoutButton;

@@ -281,11 +281,11 @@ namespace App.Views
                 if (level != null)
                 {
                     Convert.ToDecimal(level.RenderCost);
-                    toolVersionText.Text = level.AccountCost;
-                    toolSizeText.Text = level.RenderCost;
-                    footerLabel.Content = level.RollCost;
-                    bannerTitleText.Text = string.Format("LV.{0}", level.RenderLevel);
-                    toolNameText.Text = string.Format("LV.{0}", level.RenderLevel);
+                    accountCostText.Text = level.AccountCost;
+                    renderCostText.Text = level.RenderCost;
+                    rollCostLabel.Content = level.RollCost;
+                    bannerLevelText.Text = string.Format("LV.{0}", level.RenderLevel);
+                    levelText.Text = string.Format("LV.{0}", level.RenderLevel);
                 }
             }
             catch (Exception ex)
