@@ -16,13 +16,13 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace App.Views
 {
     /// <summary>
-    /// The parts of MainWindow2 that App.Views.MainWindow2.cs uses and nobody wrote: the local command server
-    /// for the 3ds Max plug-in (TCP 6036), the resource download queue, the library load and the job-list callbacks.
+    /// The parts of MainWindow2 that MainWindow2.ServerAndPanels.cs uses: the local command server for the
+    /// 3ds Max plug-in (TCP 6036), the resource download queue, the library load and the job-list callbacks.
     /// </summary>
     public sealed partial class MainWindow2
     {
         private volatile bool isImageBusy;
-        private bool isUpdating;
+        private bool libraryLoadRunning;
 
         /// <summary>The library's category tree (categoryList), loaded when the library first opens.</summary>
         private List<LibCategoryResult> libraryCategories = new List<LibCategoryResult>();
@@ -44,22 +44,22 @@ namespace App.Views
         }
 
         // The job lists reloaded from the server replace the local list, so it needs no forced redraw any more.
-        private void OnRecentTasksLoaded()
+        private void OnAllJobsLoaded()
         {
             taskListDirty = false;
         }
 
-        private void OnRecentTasksReloaded()
+        private void OnAllJobsReloaded()
         {
             taskListDirty = false;
         }
 
         // The loaders fill these lists and their counts themselves.
-        private void OnNameTasksLoaded()
+        private void OnRenderedJobsLoaded()
         {
         }
 
-        private void OnPopularTasksLoaded()
+        private void OnRenderingJobsLoaded()
         {
         }
 
@@ -75,35 +75,35 @@ namespace App.Views
 
         /// <summary>
         /// Loads the user's whole favourites list for the library page (the detail page pages through it) and, until it is
-        /// loaded, the category tree; ShowRenderPanel opens the page.
+        /// loaded, the category tree; ShowLibraryPage opens the page.
         /// </summary>
-        private void StartUpdate()
+        private void LoadLibraryData()
         {
-            this.isUpdating = true;
-            dkd(null);
+            this.libraryLoadRunning = true;
+            LoadFavouritesCache(null);
             if (libraryCategories.Count == 0)
                 libraryCategories = LibResouce.GetCategories(AppState.GetCurrentUser().ID, PathStore.GetDataDirectory());
-            this.ResetFlagAndDispatch();
+            this.FinishLibraryLoad();
         }
 
-        private void OnUpdateFinished()
+        private void ShowLibrary()
         {
             ResourceCache.SetLibraryResults(new ObservableCollection<LibResouceAwaysResult>(libraryResources));
             this.failedPanel.Visibility = isLibraryLoaded ? Visibility.Collapsed : Visibility.Visible;
             this.emptyPanel.Visibility = isLibraryLoaded && libraryResources.Count == 0 ? Visibility.Visible : Visibility.Collapsed;
             // the first page from the favourites just loaded (until then an empty list, which AppendResource fills too);
-            // the "more" panel's loader (LoadCollectedResources) goes on from page 2
-            if ((this.PagedListBox.ItemsSource == null || this.PagedListBox.Tag == null) && libraryResources.Count > 0)
-                this.LoadCategoryResources(this.PagedListBox, this.PagedMorePanel, this.PagedLessPanel, this.ResourceCountText, null);
-            else if (this.PagedListBox.ItemsSource == null)
-                this.PagedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>();
+            // the "more" panel's loader (LoadFavourites) goes on from page 2
+            if ((this.FavouritesListBox.ItemsSource == null || this.FavouritesListBox.Tag == null) && libraryResources.Count > 0)
+                this.LoadCachedFavourites(this.FavouritesListBox, this.FavouritesMorePanel, this.FavouritesNoMorePanel, this.FavouritesCountText, null);
+            else if (this.FavouritesListBox.ItemsSource == null)
+                this.FavouritesListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>();
             if (!this.categoryList.HasItems)
                 this.categoryList.ItemsSource = libraryCategories;
             // the page's other sections: the first page of the recommended materials ("more" pages on), the favourites in the data folder
             if (this.ResourceListBox.Tag == null)
-                this.LoadSection(this.ResourceListBox, this.ResourceHeaderPanel, this.ResourceFooterPanel, null, null);
-            this.CollectedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(libraryResources.Where(m => m.ExistFile));
-            this.CollectedCountText.Text = libraryResources.Count(m => m.ExistFile).ToString();
+                this.LoadRecommended(this.ResourceListBox, this.ResourceMorePanel, this.ResourceNoMorePanel, null, null);
+            this.DownloadedListBox.ItemsSource = new ObservableCollection<LibResouceAwaysResult>(libraryResources.Where(m => m.ExistFile));
+            this.DownloadedCountText.Text = libraryResources.Count(m => m.ExistFile).ToString();
         }
 
         /// <summary>Accepts the plug-in's connections on the command server's socket.</summary>

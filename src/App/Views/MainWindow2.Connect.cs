@@ -50,8 +50,8 @@ case 10:
 navToolsRadio = ((System.Windows.Controls.RadioButton)(target));
 navToolsRadio.Click += new System.Windows.RoutedEventHandler(ToggleMenuFromRadio);
 navToolsRadio.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(HideRadioMenu);
-navToolsRadio.MouseMove += new System.Windows.Input.MouseEventHandler(this.OnMouseActivity);
-navToolsRadio.MouseLeave += new System.Windows.Input.MouseEventHandler(this.OnMouseLeaveIcon);
+navToolsRadio.MouseMove += new System.Windows.Input.MouseEventHandler(this.OnToolsIconMouseMove);
+navToolsRadio.MouseLeave += new System.Windows.Input.MouseEventHandler(this.OnToolsIconMouseLeave);
 return;
 
 case 11:
@@ -85,7 +85,7 @@ case 15:
 return;
 
 case 16:
-(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(ClearBusyOnRelease);
+(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(CloseMenuOnRelease);
 return;
 
 case 17:
@@ -144,11 +144,11 @@ case 25:
 return;
 
 case 26:
-(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(ClearBusyOnRelease);
+(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(CloseMenuOnRelease);
 return;
 
 case 27:
-(( System.Windows.Controls.Grid)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(ClearBusyOnClick);
+(( System.Windows.Controls.Grid)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(CloseMenuOnClick);
 return;
 
 case 28:
@@ -230,8 +230,8 @@ refreshButton.Click += new System.Windows.RoutedEventHandler(this.OnOpenAccountP
 return;
 
 case 47:
-filterRadio1 = ((System.Windows.Controls.RadioButton)(target));
-filterRadio1.Click += new System.Windows.RoutedEventHandler(OnShowRollInfoClick);
+couponsRadio = ((System.Windows.Controls.RadioButton)(target));
+couponsRadio.Click += new System.Windows.RoutedEventHandler(OnShowRollInfoClick);
 return;
 
 case 48:
@@ -239,35 +239,35 @@ case 48:
 return;
 
 case 49:
-filterRadio2 = ((System.Windows.Controls.RadioButton)(target));
+modelsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 50:
-filterRadio3 = ((System.Windows.Controls.RadioButton)(target));
+materialsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 51:
-filterRadio4 = ((System.Windows.Controls.RadioButton)(target));
+texturesRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 52:
-filterRadio5 = ((System.Windows.Controls.RadioButton)(target));
+lightsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 53:
-filterRadio6 = ((System.Windows.Controls.RadioButton)(target));
+pluginsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 54:
-filterRadio7 = ((System.Windows.Controls.RadioButton)(target));
+scriptsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 55:
-filterRadio8 = ((System.Windows.Controls.RadioButton)(target));
+tutorialsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 56:
-filterRadio9 = ((System.Windows.Controls.RadioButton)(target));
+othersRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 57:
@@ -284,7 +284,7 @@ bannerImage = ((System.Windows.Controls.Image)(target));
 return;
 
 case 60:
-bannerTitleText = ((System.Windows.Controls.TextBlock)(target));
+bannerLevelText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 61:
@@ -319,15 +319,15 @@ toolIconImage = ((System.Windows.Controls.Image)(target));
 return;
 
 case 68:
-toolNameText = ((System.Windows.Controls.TextBlock)(target));
+levelText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 69:
-toolVersionText = ((System.Windows.Controls.TextBlock)(target));
+accountCostText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 70:
-toolSizeText = ((System.Windows.Controls.TextBlock)(target));
+renderCostText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 71:
@@ -355,8 +355,8 @@ downloadGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 77:
-ActiveTaskList = ((System.Windows.Controls.ListBox)(target));
-ActiveTaskList.AddHandler( System.Windows.Controls.ScrollViewer.ScrollChangedEvent,  (System.Delegate)(new System.Windows.Controls.ScrollChangedEventHandler(this.TrackPanelScrollOffset)));
+DeveloperToolsList = ((System.Windows.Controls.ListBox)(target));
+DeveloperToolsList.AddHandler( System.Windows.Controls.ScrollViewer.ScrollChangedEvent,  (System.Delegate)(new System.Windows.Controls.ScrollChangedEventHandler(this.TrackPanelScrollOffset)));
 return;
 
 case 78:
@@ -381,7 +381,7 @@ case 84:
 break;
 
 case 85:
-settingsGrid = ((System.Windows.Controls.Grid)(target));
+libraryGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 86:
@@ -413,16 +413,16 @@ case 92:
 break;
 
 case 93:
-ResourceHeaderPanel = ((System.Windows.Controls.StackPanel)(target));
-ResourceHeaderPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ExpandResourceList);
+ResourceMorePanel = ((System.Windows.Controls.StackPanel)(target));
+ResourceMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(this.ExpandResourceList);
 return;
 
 case 94:
-ResourceExpandedPanel = ((System.Windows.Controls.StackPanel)(target));
+ResourceLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 95:
-ResourceFooterPanel = ((System.Windows.Controls.StackPanel)(target));
+ResourceNoMorePanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 96:
@@ -434,11 +434,11 @@ aboutPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 98:
-ResourceCountText = ((System.Windows.Controls.TextBlock)(target));
+FavouritesCountText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 99:
-PagedListBox = ((System.Windows.Controls.ListBox)(target));
+FavouritesListBox = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 100:
@@ -448,16 +448,16 @@ case 101:
 break;
 
 case 102:
-PagedMorePanel = ((System.Windows.Controls.StackPanel)(target));
-PagedMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandCollectedList);
+FavouritesMorePanel = ((System.Windows.Controls.StackPanel)(target));
+FavouritesMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandFavourites);
 return;
 
 case 103:
-PagedExpandedPanel = ((System.Windows.Controls.StackPanel)(target));
+FavouritesLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 104:
-PagedLessPanel = ((System.Windows.Controls.StackPanel)(target));
+FavouritesNoMorePanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 105:
@@ -469,11 +469,11 @@ emptyPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 107:
-CollectedCountText = ((System.Windows.Controls.TextBlock)(target));
+DownloadedCountText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 108:
-CollectedListBox = ((System.Windows.Controls.ListBox)(target));
+DownloadedListBox = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 109:
@@ -527,20 +527,20 @@ couponPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 123:
-RecentFilterRadio = ((System.Windows.Controls.RadioButton)(target));
+AllJobsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 124:
-PopularFilterRadio = ((System.Windows.Controls.RadioButton)(target));
+RenderingJobsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 125:
-NameFilterRadio = ((System.Windows.Controls.RadioButton)(target));
+RenderedJobsRadio = ((System.Windows.Controls.RadioButton)(target));
 return;
 
 case 126:
-RecentListBox = ((System.Windows.Controls.ListBox)(target));
-RecentListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+AllJobsListBox = ((System.Windows.Controls.ListBox)(target));
+AllJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
 return;
 
 case 127:
@@ -575,9 +575,9 @@ taskPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 137:
-PopularListBox = ((System.Windows.Controls.ListBox)(target));
-PopularListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
-PopularListBox.LostMouseCapture += new System.Windows.Input.MouseEventHandler(OnPopularListLostCapture);
+RenderingJobsListBox = ((System.Windows.Controls.ListBox)(target));
+RenderingJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+RenderingJobsListBox.LostMouseCapture += new System.Windows.Input.MouseEventHandler(OnRenderingJobsLostCapture);
 return;
 
 case 138:
@@ -619,7 +619,7 @@ subtitleLabel = ((System.Windows.Controls.Label)(target));
 return;
 
 case 150:
-footerLabel = ((System.Windows.Controls.Label)(target));
+rollCostLabel = ((System.Windows.Controls.Label)(target));
 return;
 
 case 151:
@@ -647,8 +647,8 @@ loginPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 156:
-NameListBox = ((System.Windows.Controls.ListBox)(target));
-NameListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+RenderedJobsListBox = ((System.Windows.Controls.ListBox)(target));
+RenderedJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
 return;
 
 case 157:
@@ -708,7 +708,7 @@ closeNoticeButton.Click += new System.Windows.RoutedEventHandler(OnCloseNoticeCl
 return;
 
 case 172:
-noticeGrid = ((System.Windows.Controls.Grid)(target));
+toolsGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 173:
@@ -732,12 +732,12 @@ accountGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 177:
-accountView = ((WatermarkTextBox)(target));
+toolSearchBox = ((WatermarkTextBox)(target));
 return;
 
 case 178:
-CompletedTaskList = ((System.Windows.Controls.ListBox)(target));
-CompletedTaskList.MouseEnter += new System.Windows.Input.MouseEventHandler(SetPointerInside);
+KitToolsList = ((System.Windows.Controls.ListBox)(target));
+KitToolsList.MouseEnter += new System.Windows.Input.MouseEventHandler(SetPointerInside);
 return;
 
 case 179:
@@ -771,7 +771,7 @@ walletPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 188:
-walletView = ((WatermarkTextBox)(target));
+jobSearchBox = ((WatermarkTextBox)(target));
 return;
 
 case 189:
@@ -779,12 +779,12 @@ bonusPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 190:
-ShareCountText = ((System.Windows.Controls.TextBlock)(target));
+FoundJobsCountText = ((System.Windows.Controls.TextBlock)(target));
 return;
 
 case 191:
-ShareListBox = ((System.Windows.Controls.ListBox)(target));
-ShareListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
+FoundJobsListBox = ((System.Windows.Controls.ListBox)(target));
+FoundJobsListBox.MouseDoubleClick += new System.Windows.Input.MouseButtonEventHandler(ShowTaskDetail);
 return;
 
 case 192:
@@ -818,16 +818,16 @@ case 201:
 break;
 
 case 202:
-ShareCollapsedPanel = ((System.Windows.Controls.StackPanel)(target));
-ShareCollapsedPanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandShareList);
+FoundJobsMorePanel = ((System.Windows.Controls.StackPanel)(target));
+FoundJobsMorePanel.PreviewMouseDown += new System.Windows.Input.MouseButtonEventHandler(ExpandFoundJobs);
 return;
 
 case 203:
-ShareExpandedPanel = ((System.Windows.Controls.StackPanel)(target));
+FoundJobsLoadingPanel = ((System.Windows.Controls.StackPanel)(target));
 return;
 
 case 204:
-homeGrid = ((System.Windows.Controls.Grid)(target));
+recommendedToolsGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 205:
@@ -837,7 +837,7 @@ rechargeScroller.PreviewMouseWheel += new System.Windows.Input.MouseWheelEventHa
 return;
 
 case 206:
-TaskList = ((System.Windows.Controls.ListBox)(target));
+RecommendedToolsList = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 207:
@@ -853,7 +853,7 @@ case 210:
 break;
 
 case 211:
-detailGrid = ((System.Windows.Controls.Grid)(target));
+toolHistoryGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 212:
@@ -863,7 +863,7 @@ detailScroller.PreviewMouseWheel += new System.Windows.Input.MouseWheelEventHand
 return;
 
 case 213:
-FailedTaskList = ((System.Windows.Controls.ListBox)(target));
+ToolHistoryList = ((System.Windows.Controls.ListBox)(target));
 return;
 
 case 214:
@@ -882,7 +882,7 @@ case 218:
 break;
 
 case 219:
-loadingGrid = ((System.Windows.Controls.Grid)(target));
+couponSummaryGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 220:
@@ -946,7 +946,7 @@ RootGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 235:
-(( System.Windows.Shapes.Rectangle)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(ClearBusyOnClick);
+(( System.Windows.Shapes.Rectangle)(target)).MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(CloseMenuOnClick);
 return;
 
 case 236:
@@ -958,11 +958,11 @@ SidePanelHost = ((SidePanel)(target));
 return;
 
 case 238:
-dialogHost = ((ConnectionModePanel)(target));
+connectionModePanel = ((ConnectionModePanel)(target));
 return;
 
 case 239:
-updateChecker = ((AccountInfoView)(target));
+accountInfoView = ((AccountInfoView)(target));
 return;
 
 case 240:
@@ -995,7 +995,7 @@ case 246:
 return;
 
 case 247:
-(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(HideFooterPanel);
+(( System.Windows.Controls.MenuItem)(target)).Click += new System.Windows.RoutedEventHandler(HideRecommendedToolsPage);
 return;
 
 case 248:
@@ -1007,35 +1007,35 @@ hintGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 250:
-helpGrid = ((System.Windows.Controls.Grid)(target));
+jobMenuGrid = ((System.Windows.Controls.Grid)(target));
 return;
 
 case 251:
-langChineseRadio = ((System.Windows.Controls.RadioButton)(target));
-langChineseRadio.Click += new System.Windows.RoutedEventHandler(RestartSelectedTask);
+jobRestartRadio = ((System.Windows.Controls.RadioButton)(target));
+jobRestartRadio.Click += new System.Windows.RoutedEventHandler(RestartSelectedTask);
 return;
 
 case 252:
-langEnglishRadio = ((System.Windows.Controls.RadioButton)(target));
-langEnglishRadio.Click += new System.Windows.RoutedEventHandler(this.OnRestartFailedFramesClick);
+jobRestartFailedRadio = ((System.Windows.Controls.RadioButton)(target));
+jobRestartFailedRadio.Click += new System.Windows.RoutedEventHandler(this.OnRestartFailedFramesClick);
 return;
 
 case 253:
-langJapaneseRadio = ((System.Windows.Controls.RadioButton)(target));
-langJapaneseRadio.Click += new System.Windows.RoutedEventHandler(OnReloadClick);
+jobDownloadRadio = ((System.Windows.Controls.RadioButton)(target));
+jobDownloadRadio.Click += new System.Windows.RoutedEventHandler(OnDownloadResultsClick);
 return;
 
 case 254:
-langKoreanRadio = ((System.Windows.Controls.RadioButton)(target));
-langKoreanRadio.Click += new System.Windows.RoutedEventHandler(OnDeleteResultClick);
+jobDeleteRadio = ((System.Windows.Controls.RadioButton)(target));
+jobDeleteRadio.Click += new System.Windows.RoutedEventHandler(OnDeleteResultClick);
 return;
 
 case 255:
-langOtherRadio = ((System.Windows.Controls.RadioButton)(target));
-langOtherRadio.Click += new System.Windows.RoutedEventHandler(this.OnShowTaskDetailClick);
+jobDetailRadio = ((System.Windows.Controls.RadioButton)(target));
+jobDetailRadio.Click += new System.Windows.RoutedEventHandler(this.OnShowTaskDetailClick);
 return;
 }
-this.isLoggedIn = true;
+this.contentLoaded = true;
 }
 	}
 }

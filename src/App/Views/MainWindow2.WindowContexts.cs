@@ -17,7 +17,7 @@ namespace App.Views
 {
     /// <summary>
     /// The main window's shell: the start-up follow-ups, the update pushed on the event stream, the notices,
-    /// the tray balloon, and the handlers of MainWindow2.xaml that the decompiled parts name but lack.
+    /// the tray balloon, and handlers that MainWindow2.xaml and the connectors name.
     /// </summary>
     public sealed partial class MainWindow2
     {
@@ -29,7 +29,7 @@ namespace App.Views
         private int noticeIndex;
 
         /// <summary>After FetchBidConfig (the transfer ids are known): every 3 s starts the jobs waiting to upload and refreshes the balance when asked.</summary>
-        private void RunAsync(object state)
+        private void WatchPendingUploads(object state)
         {
             while (true)
             {
@@ -39,7 +39,7 @@ namespace App.Views
         }
 
         /// <summary>Starts the upload of each job in NeedUploadList that it has not started yet (RequeueUpload has it start a re-upload once more).</summary>
-        private void dqb()
+        private void StartWaitingUploads()
         {
             List<string> waiting;
             lock (uploadLock)
@@ -87,7 +87,7 @@ namespace App.Views
 
         private void OnTrayShowClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             Show();
             WindowState = WindowState.Normal;
             Activate();
@@ -106,13 +106,13 @@ namespace App.Views
             {
                 return;
             }
-            if (cacheStore != null && cacheStore.IsLoaded)
+            if (noticeWindow != null && noticeWindow.IsLoaded)
             {
-                cacheStore.Close();
+                noticeWindow.Close();
             }
-            cacheStore = new CountdownWindow(list[noticeIndex % list.Count].url, false);
-            cacheStore.OwnerWindow = this;
-            cacheStore.Show();
+            noticeWindow = new CountdownWindow(list[noticeIndex % list.Count].url, false);
+            noticeWindow.OwnerWindow = this;
+            noticeWindow.Show();
         }
 
         private void OnNoticeMenuClick(object sender, RoutedEventArgs e)
@@ -173,7 +173,7 @@ namespace App.Views
         /// The list takes and lets go of the mouse on every click of a job: it keeps its items (a reload here rebuilt the three
         /// job lists after each click, losing the selection a double-click opens and scrolling the list back to the top).
         /// </summary>
-        private void OnPopularListLostCapture(object sender, MouseEventArgs e)
+        private void OnRenderingJobsLostCapture(object sender, MouseEventArgs e)
         {
         }
 
@@ -233,7 +233,7 @@ namespace App.Views
         {
             public string Argument;
 
-            public MainWindow2 Window2;
+            public MainWindow2 Main;
 
             /// <summary>A program file: downloaded (on a pool thread).</summary>
             public void Run(object state)
@@ -252,7 +252,7 @@ namespace App.Views
             /// <summary>A text about the update: shown in the window's tip line (on the UI thread).</summary>
             public void Run()
             {
-                Window2.trayTipText.Text = Argument;
+                Main.trayTipText.Text = Argument;
             }
 
             /// <summary>A package: downloaded and unpacked in the update folder, where FinishUpdate starts the new program (on a pool thread).</summary>
@@ -284,13 +284,13 @@ namespace App.Views
 
         /// <summary>
         /// Tells, on the UI thread (ShowMessageOnUi), that the job TaskId handed over by the plug-in waits for its upload;
-        /// the upload watcher (dqb) starts it, so nothing is uploaded here.
+        /// the upload watcher (StartWaitingUploads) starts it, so nothing is uploaded here.
         /// </summary>
         private sealed class ToastPresenter
         {
             public string TaskId;
 
-            public void StartUpload()
+            public void ShowQueued()
             {
                 MessageDialog.Show(MessageKind.Information, string.Format(Application.Current.FindResource("Main_UploadQueued").ToString(), TaskId));
             }

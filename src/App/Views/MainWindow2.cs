@@ -23,8 +23,8 @@ namespace App.Views
     {
         private void ClearCacheOnClose(object sender, EventArgs e)
         {
-            stateStore = null;
-            InvokeLoad();
+            settingsWindow = null;
+            ApplyDataDirectory();
         }
 
         private async void HandleMouseDownAsync(object sender, MouseButtonEventArgs e)
@@ -42,50 +42,50 @@ namespace App.Views
         private void OnSearchTextChanged(object sender, TextChangedEventArgs e)
         {
             SearchContext context = new SearchContext();
-            context.esg = this;
-            context.esf = ((WatermarkTextBox)sender).Text;
-            bool flag = noticeTimer != null;
+            context.Main = this;
+            context.Typed = ((WatermarkTextBox)sender).Text;
+            bool flag = toolSearchTimer != null;
             if (flag)
             {
-                noticeTimer.Stop();
-                noticeTimer = null;
+                toolSearchTimer.Stop();
+                toolSearchTimer = null;
             }
-            bool flag2 = noticeTimer == null;
+            bool flag2 = toolSearchTimer == null;
             if (flag2)
             {
-                noticeTimer = new DispatcherTimer();
-                noticeTimer.Tick += context.esh;
-                noticeTimer.Interval = TimeSpan.FromMilliseconds(100.0);
-                noticeTimer.Start();
+                toolSearchTimer = new DispatcherTimer();
+                toolSearchTimer.Tick += context.OnTypingPaused;
+                toolSearchTimer.Interval = TimeSpan.FromMilliseconds(100.0);
+                toolSearchTimer.Start();
             }
         }
 
         private void OnFilterTextChanged(object sender, TextChangedEventArgs e)
         {
             FilterContext context = new FilterContext();
-            context.dvl = this;
-            context.dvk = ((WatermarkTextBox)sender).Text;
-            bool flag = context.dvk != string.Empty;
+            context.Main = this;
+            context.Typed = ((WatermarkTextBox)sender).Text;
+            bool flag = context.Typed != string.Empty;
             if (flag)
             {
-                noticeGrid.Visibility = Visibility.Visible;
+                toolsGrid.Visibility = Visibility.Visible;
                 publicSaveClass.Ids = new List<int>();
                 publicSaveClass.Ids4 = new List<int>();
                 publicSaveClass.Ids9 = new List<int>();
                 publicSaveClass.SearchSettlementPaystatusTaskids = new List<GarnonexTask>();
-                bool flag2 = animationTimer != null;
+                bool flag2 = jobSearchTimer != null;
                 if (flag2)
                 {
-                    animationTimer.Stop();
-                    animationTimer = null;
+                    jobSearchTimer.Stop();
+                    jobSearchTimer = null;
                 }
-                bool flag3 = animationTimer == null;
+                bool flag3 = jobSearchTimer == null;
                 if (flag3)
                 {
-                    animationTimer = new DispatcherTimer();
-                    animationTimer.Tick += context.dvm;
-                    animationTimer.Interval = TimeSpan.FromMilliseconds(100.0);
-                    animationTimer.Start();
+                    jobSearchTimer = new DispatcherTimer();
+                    jobSearchTimer.Tick += context.OnTypingPaused;
+                    jobSearchTimer.Interval = TimeSpan.FromMilliseconds(100.0);
+                    jobSearchTimer.Start();
                 }
             }
         }
@@ -98,19 +98,19 @@ namespace App.Views
                 {
                     SendHostRefresh();
                 });
-                InvokePause();
+                ShowSignedInUser();
                 Task.Factory.StartNew(delegate
                 {
-                    dqr();
+                    LoadToolKitAndAdvert();
                 });
-                LoadNameResources(PopularListBox, PopularFilterRadio, null);
-                LoadFilteredResources(NameListBox, true, NameFilterRadio, delegate
+                LoadRenderingJobs(RenderingJobsListBox, RenderingJobsRadio, null);
+                LoadRenderedJobs(RenderedJobsListBox, true, RenderedJobsRadio, delegate
                 {
-                    OnNameTasksLoaded();
+                    OnRenderedJobsLoaded();
                 });
-                LoadPopularResources(RecentListBox, true, RecentFilterRadio, delegate
+                LoadAllJobs(AllJobsListBox, true, AllJobsRadio, delegate
                 {
-                    OnRecentTasksLoaded();
+                    OnAllJobsLoaded();
                 });
                 LoadUserLevel();
                 string content = IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010396186), AppState.appDataPath);
@@ -124,41 +124,41 @@ namespace App.Views
                 {
                     publicSaveClass.is_TCP = content;
                 }
-                dragTimer.Tick += new EventHandler(OnStartupTimerTick);
-                dragTimer.Interval = new TimeSpan(0, 4, 0);
-                dragTimer.Start();
+                advertTimer.Tick += new EventHandler(OnAdvertTimerTick);
+                advertTimer.Interval = new TimeSpan(0, 4, 0);
+                advertTimer.Start();
                 int num = Convert.ToInt32(ConfigLoader.settings[StringDecoder.Decode(-2010396183)]);
-                day.Tick += new EventHandler(OnRefreshTick);
-                day.Interval = new TimeSpan(0, 0, num);
-                day.Start();
+                tokenTimer.Tick += new EventHandler(OnTokenRefreshTick);
+                tokenTimer.Interval = new TimeSpan(0, 0, num);
+                tokenTimer.Start();
                 UpdateChecker checker = new UpdateChecker();
                 checker.NotifyStarted();
-                clickTimer.Tick += new EventHandler(OnDelayedInitTick);
-                clickTimer.Interval = new TimeSpan(0, 0, 5);
-                clickTimer.Start();
+                delayedInitTimer.Tick += new EventHandler(OnDelayedInitTick);
+                delayedInitTimer.Interval = new TimeSpan(0, 0, 5);
+                delayedInitTimer.Start();
                 ShowMainPanel(sender, e);
-                StartRefreshTimer2();
+                StartTaskRefreshTimer();
                 StartRefreshTimer();
-                StartSlideTimer();
+                StartNoticeTicker();
                 LoadAutoStartSetting();
             }
             catch (Exception ex) { Logger.GetInstance().Log(ex); }
         }
 
-        private void OnStartupTimerTick(object sender, EventArgs e)
+        private void OnAdvertTimerTick(object sender, EventArgs e)
         {
-            dragTimer.Stop();
+            advertTimer.Stop();
             Task.Factory.StartNew<Task>(delegate
             {
-                return hsr();
+                return LoadBannerAdvert();
             });
         }
 
         private void OnDelayedInitTick(object sender, EventArgs e)
         {
-            clickTimer.Stop();
+            delayedInitTimer.Stop();
             this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Open, OnExecuteCommand, OnCanExecuteCommand));
-            InvokeSync();
+            RegisterShortcut();
             try
             {
                 RegistryHelper.WriteCGToolsPathSetterRegistry();
@@ -181,15 +181,15 @@ namespace App.Views
                 SetCachedTools(ToolKits.Histories);
                 Task.Factory.StartNew(new Action(DownloadToolIcons));
             }
-            InvokeLoad();
+            ApplyDataDirectory();
             AppState.EnsureDataDirectory();
         }
 
         private void OnStatusCheckTick(object sender, EventArgs e)
         {
             MessageDialog.Show(MessageKind.Warning, this.FindResource(StringDecoder.Decode(-2010409817)).ToString(), null);
-            bool yr = MessageDialog.Confirmed;
-            if (!yr)
+            bool accepted = MessageDialog.Confirmed;
+            if (!accepted)
             {
                 IniFileHelper.WriteFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010408962), StringDecoder.Decode(-2010409805), AppState.appDataPath);
             }
@@ -228,13 +228,13 @@ namespace App.Views
             bool flag = NetworkState.IsAvailable();
             if (flag)
             {
-                bool flag2 = isFirstRun || dbb;
+                bool flag2 = isFirstRun || isRequestingToken;
                 if (!flag2)
                 {
                     retryTimer.Interval = new TimeSpan(0, 0, 10);
-                    dbb = true;
+                    isRequestingToken = true;
                     isFirstRun = true;
-                    StartClientTask(0);
+                    RequestClientToken(0);
                 }
             }
             else
@@ -247,7 +247,7 @@ namespace App.Views
             }
         }
 
-        private async void OnRefreshTick(object sender, EventArgs e)
+        private async void OnTokenRefreshTick(object sender, EventArgs e)
         {
             bool isLocal = publicSaveClass.isLocal;
             if (!isLocal)
@@ -263,22 +263,22 @@ namespace App.Views
                 }
                 finally
                 {
-                    dbb = false;
+                    isRequestingToken = false;
                 }
             }
         }
 
-        private void StartClientTask(int clickState)
+        private void RequestClientToken(int clickState)
         {
-            TaskContext context = new TaskContext();
-            context.dzj = clickState;
-            context.dzi = this;
-            Task.Factory.StartNew<Task>(new Func<Task>(context.dzk));
+            TokenRequestContext context = new TokenRequestContext();
+            context.ClickState = clickState;
+            context.Main = this;
+            Task.Factory.StartNew<Task>(new Func<Task>(context.RequestToken));
         }
 
         internal void ApplyClientToken(ClientTokenResult tokenResult)
         {
-            dbb = false;
+            isRequestingToken = false;
             bool flag = tokenResult == null || !tokenResult.status;
             if (!flag)
             {
@@ -288,11 +288,10 @@ namespace App.Views
 
         private IntPtr HandleHookMessage(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            int num = msg;
-            if (num == 786)
+            if (msg == 786)
             {
                 int id = wParam.ToInt32();
-                bool flag = id == pendingRequestCount;
+                bool flag = id == hotkeyId;
                 if (flag)
                 {
                     SendHostStop();
@@ -327,8 +326,8 @@ namespace App.Views
                 {
                     MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
                 }
-                bool yr = MessageDialog.Confirmed;
-                if (yr)
+                bool accepted = MessageDialog.Confirmed;
+                if (accepted)
                 {
                     UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                     SendHostReset();
@@ -353,8 +352,8 @@ namespace App.Views
             {
                 MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
             }
-            bool yr = MessageDialog.Confirmed;
-            if (yr)
+            bool accepted = MessageDialog.Confirmed;
+            if (accepted)
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                 SendHostReset();
@@ -367,7 +366,7 @@ namespace App.Views
             }
         }
 
-        private void OnShowWindow(object sender, RoutedEventArgs e)
+        private void OnHideWindow(object sender, RoutedEventArgs e)
         {
             this.Visibility = Visibility.Hidden;
         }
@@ -453,8 +452,8 @@ namespace App.Views
             {
                 MessageDialog.Show(MessageKind.Question, this.FindResource(StringDecoder.Decode(-2010393601)).ToString(), StringDecoder.Decode(-2010409853));
             }
-            bool yr = MessageDialog.Confirmed;
-            if (yr)
+            bool accepted = MessageDialog.Confirmed;
+            if (accepted)
             {
                 UserRepository.UserSignOut(AppState.GetCurrentUser().UserName, ConfigLoader.settings[StringDecoder.Decode(-2010414882)]);
                 System.Windows.Application.Current.Shutdown();
@@ -468,7 +467,7 @@ namespace App.Views
         {
             await Task.Factory.StartNew(delegate
             {
-                StartRefreshTimer2();
+                StartTaskRefreshTimer();
             });
         }
 
@@ -483,67 +482,67 @@ namespace App.Views
 
         private void OnOpenHelpClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010393693), true);
         }
 
         private void OnOpenSupportClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394546), true);
         }
 
         private void OnShowPanelsClick(object sender, RoutedEventArgs e)
         {
             RootGrid.Visibility = Visibility.Visible;
-            updateChecker.Visibility = Visibility.Visible;
+            accountInfoView.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
         }
 
         private void OnLoadWorkItemClick(object sender, RoutedEventArgs e)
         {
-            isPaused = true;
+            isLoadingTools = true;
             headerGrid.Visibility = Visibility.Visible;
             lastCodeResult = null;
-            ThreadPool.QueueUserWorkItem(new WaitCallback(hua));
+            ThreadPool.QueueUserWorkItem(new WaitCallback(LoadToolKits));
         }
 
-        public void StartRefreshTimer2()
+        public void StartTaskRefreshTimer()
         {
             RefreshContext context = new RefreshContext();
-            context.edo = this;
-            context.edn = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010394510)]);
-            bool flag = refreshTimer == null;
+            context.Main = this;
+            context.IntervalSeconds = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010394510)]);
+            bool flag = taskRefreshTimer == null;
             if (flag)
             {
-                refreshTimer = new DispatcherTimer();
-                refreshTimer.Tick += context.edp;
-                refreshTimer.Interval = TimeSpan.FromMilliseconds((double)(context.edn * 1000));
-                refreshTimer.Start();
+                taskRefreshTimer = new DispatcherTimer();
+                taskRefreshTimer.Tick += context.OnReloadTick;
+                taskRefreshTimer.Interval = TimeSpan.FromMilliseconds(context.IntervalSeconds * 1000);
+                taskRefreshTimer.Start();
             }
         }
 
         private void OnOpenGuideClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394584), true);
         }
 
         private void OnOpenForumClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394396), true);
         }
 
         private void OnOpenDownloadsClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394479), true);
         }
 
         private void OnOpenAccountClick(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             NavigateTo(StringDecoder.Decode(-2010394303), true);
         }
 
@@ -556,7 +555,7 @@ namespace App.Views
 
         private void OnShowAboutPanel(object sender, RoutedEventArgs e)
         {
-            bool flag = logStore == null;
+            bool flag = adminView == null;
             if (flag)
             {
                 ListBorder.Visibility = Visibility.Visible;
@@ -564,13 +563,13 @@ namespace App.Views
                 this.Width = 710.0;
                 ContentFrame.Content = new AdminView(toolKitsData != null && toolKitsData.Is_developer);
             }
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
         }
 
         private void OnPanelClosed(object sender, EventArgs e)
         {
             isCheckingUpdate = false;
-            logStore = null;
+            adminView = null;
         }
 
         private void OnOpenNewsClick(object sender, RoutedEventArgs e)
@@ -580,30 +579,30 @@ namespace App.Views
 
         private void OnLayoutTimerTick(object sender, EventArgs e)
         {
-            StartSlideTimer();
+            StartNoticeTicker();
         }
 
         private void OnHoverStart(object sender, MouseEventArgs e)
         {
-            bool flag = autoHideTimer != null;
+            bool flag = noticeTickerTimer != null;
             if (flag)
             {
-                autoHideTimer.Stop();
-                autoHideTimer = null;
-                isConnecting = true;
+                noticeTickerTimer.Stop();
+                noticeTickerTimer = null;
+                tickerWasRunning = true;
             }
             else
             {
-                isConnecting = false;
+                tickerWasRunning = false;
             }
         }
 
         private void OnHoverEnd(object sender, MouseEventArgs e)
         {
-            bool flag = isConnecting;
+            bool flag = tickerWasRunning;
             if (flag)
             {
-                StartSlideTimer();
+                StartNoticeTicker();
             }
         }
 
@@ -631,7 +630,7 @@ namespace App.Views
             return result;
         }
 
-        private void ForwardMouseDownToHost(object sender, MouseEventArgs e)
+        private void StartItemDrag(object sender, MouseEventArgs e)
         {
             ListBoxItem item = sender as ListBoxItem;
             Point position = e.GetPosition(null);
@@ -643,9 +642,9 @@ namespace App.Views
             }
         }
 
-        private void ForwardMouseMoveToHost(object sender, MouseEventArgs e)
+        private void OnItemDragMove(object sender, MouseEventArgs e)
         {
-            ForwardMouseDownToHost(sender, e);
+            StartItemDrag(sender, e);
         }
 
         private void AppendLineToFile(string path, string line)
@@ -656,7 +655,7 @@ namespace App.Views
             writer.Close();
         }
 
-        private void ForwardMouseUpToHost(object sender, MouseEventArgs e)
+        private void EndItemDrag(object sender, MouseEventArgs e)
         {
             isDragging = false;
         }
@@ -687,7 +686,7 @@ namespace App.Views
         private void OnItemPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            dbl = sender;
+            pressedItem = sender;
         }
 
         /// <summary>The drag cursor shown last; the next one set releases it.</summary>
@@ -711,7 +710,7 @@ namespace App.Views
             {
                 encoder.Save(stream);
                 using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
-                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hse), IntPtr.Zero))
+                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(ImageThumbnailAbort), IntPtr.Zero))
                 using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
                 {
                     SetDragCursor(thumbnail);
@@ -733,7 +732,7 @@ namespace App.Views
                 stream.Write(buffer, 0, (int)info.Stream.Length);
                 stream.Flush();
                 using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream))
-                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(hsk), IntPtr.Zero))
+                using (System.Drawing.Image small = bitmap.GetThumbnailImage(64, 64, new System.Drawing.Image.GetThumbnailImageAbort(ResourceThumbnailAbort), IntPtr.Zero))
                 using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(small))
                 {
                     SetDragCursor(thumbnail);
@@ -866,7 +865,7 @@ namespace App.Views
             return cursor;
         }
 
-        private void ForwardMouseDownAsHost(object sender, MouseButtonEventArgs e)
+        private void StartHandleDrag(object sender, MouseButtonEventArgs e)
         {
             FrameworkElement handle = (FrameworkElement)sender;
             DragDrop.DoDragDrop(handle, handle.DataContext, DragDropEffects.Move);

@@ -22,7 +22,7 @@ namespace App.Views
                 case 2:
                     setter = new EventSetter {
                         Event = UIElement.PreviewMouseMoveEvent,
-                        Handler = new System.Windows.Input.MouseEventHandler(this.ForwardMouseDownToHost)
+                        Handler = new System.Windows.Input.MouseEventHandler(this.StartItemDrag)
                     };
                     ((Style) target).Setters.Add(setter);
                     setter = new EventSetter {
@@ -51,11 +51,11 @@ namespace App.Views
                     return;
 
                 case 38:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 39:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 40:
@@ -64,11 +64,11 @@ namespace App.Views
                     return;
 
                 case 78:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromActiveList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedDeveloperTool);
                     return;
 
                 case 79:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromActiveList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedDeveloperTool);
                     return;
 
                 case 80:
@@ -77,7 +77,7 @@ namespace App.Views
                     return;
 
                 case 81:
-                    ((Grid) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.RaiseBridgeEvent);
+                    ((Grid) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.ClearListSelection);
                     return;
 
                 case 82:
@@ -133,7 +133,7 @@ namespace App.Views
                     return;
 
                 case 116:
-                    ((StackPanel) target).PreviewMouseDown += new MouseButtonEventHandler(this.ToggleFooterPanels);
+                    ((StackPanel) target).PreviewMouseDown += new MouseButtonEventHandler(this.ToggleFavouritesPanels);
                     return;
 
                 case 120:
@@ -145,7 +145,7 @@ namespace App.Views
                     return;
 
                 case 128:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnRequeueDownloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReuploadClick);
                     return;
 
                 case 129:
@@ -185,7 +185,7 @@ namespace App.Views
                     return;
 
                 case 140:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnDownloadResultsClick);
                     return;
 
                 case 141:
@@ -197,7 +197,7 @@ namespace App.Views
                     return;
 
                 case 143:
-                    ((Button) target).Click += new RoutedEventHandler(this.OnUiDispatchClick);
+                    ((Button) target).Click += new RoutedEventHandler(this.OnOpenPreviewClick);
                     return;
 
                 case 144:
@@ -221,7 +221,7 @@ namespace App.Views
                     return;
 
                 case 158:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnDownloadResultsClick);
                     return;
 
                 case 159:
@@ -237,7 +237,7 @@ namespace App.Views
                     return;
 
                 case 162:
-                    ((Button) target).Click += new RoutedEventHandler(this.OnUiDispatchClick);
+                    ((Button) target).Click += new RoutedEventHandler(this.OnOpenPreviewClick);
                     return;
 
                 case 163:
@@ -249,11 +249,11 @@ namespace App.Views
                     return;
 
                 case 179:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 180:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 181:
@@ -266,11 +266,11 @@ namespace App.Views
                     return;
 
                 case 184:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 185:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromCompletedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedKitTool);
                     return;
 
                 case 186:
@@ -287,7 +287,7 @@ namespace App.Views
                     return;
 
                 case 194:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnReloadClick);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OnDownloadResultsClick);
                     return;
 
                 case 195:
@@ -299,7 +299,7 @@ namespace App.Views
                     return;
 
                 case 197:
-                    ((Button) target).Click += new RoutedEventHandler(this.OnUiDispatchClick);
+                    ((Button) target).Click += new RoutedEventHandler(this.OnOpenPreviewClick);
                     return;
 
                 case 198:
@@ -319,11 +319,11 @@ namespace App.Views
                     return;
 
                 case 207:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 208:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromMainList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenToolOfRow);
                     return;
 
                 case 209:
@@ -336,11 +336,11 @@ namespace App.Views
                     return;
 
                 case 214:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromFailedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedHistoryTool);
                     return;
 
                 case 215:
-                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenTaskFromFailedList);
+                    ((MenuItem) target).Click += new RoutedEventHandler(this.OpenSelectedHistoryTool);
                     return;
 
                 case 216:
@@ -349,7 +349,7 @@ namespace App.Views
                     return;
 
                 case 217:
-                    ((System.Windows.Shapes.Path) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.ForwardMouseDownAsHost);
+                    ((System.Windows.Shapes.Path) target).MouseLeftButtonDown += new MouseButtonEventHandler(this.StartHandleDrag);
                     return;
 
                 case 218:
@@ -358,7 +358,7 @@ namespace App.Views
             }
         }
 
-        private void ShowError(string varSelect)
+        private void ReturnToLists(string varSelect)
         {
             base.Width = 710.0;
             this.ListBorder.Visibility = Visibility.Collapsed;
@@ -389,7 +389,7 @@ namespace App.Views
         {
             UpdateContext context = new UpdateContext();
             context.Argument = argument;
-            context.Window2 = this;
+            context.Main = this;
             string[] parts = fileName.Split(new char[] { '.' });
             string extension = parts[parts.Length - 1];
             if (extension.Equals(StringDecoder.Decode(-2010394848)))

@@ -30,7 +30,7 @@ namespace App.Views
         {
             try
             {
-                this.NotifyBusyChanged(false);
+                this.SetMenuOpen(false);
                 bool missing;
                 int index;
                 string entry;
@@ -76,7 +76,7 @@ namespace App.Views
                             index++;
                         }
 
-                        string target = (versions.OrderByDescending(ker => ker.Key).FirstOrDefault().Value ?? folder).Replace(StringDecoder.Decode(-2010405920), StringDecoder.Decode(-2010408475));
+                        string target = (versions.OrderByDescending(numbered => numbered.Key).FirstOrDefault().Value ?? folder).Replace(StringDecoder.Decode(-2010405920), StringDecoder.Decode(-2010408475));
                         Process.Start(target);
                     }
                 }
@@ -88,28 +88,28 @@ namespace App.Views
             }
         }
 
-        private void OpenTaskFromMainList(object sender, RoutedEventArgs e)
+        private void OpenToolOfRow(object sender, RoutedEventArgs e)
         {
-            // the menu of a row of toolsListBox or TaskList: the tool of that row (the menu's DataContext)
+            // the menu of a row of toolsListBox or RecommendedToolsList: the tool of that row (the menu's DataContext)
             BrineNix.ToolBox.Model.Entity.Tool tool = ((FrameworkElement)sender).DataContext as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
-        private void OpenTaskFromActiveList(object sender, RoutedEventArgs e)
+        private void OpenSelectedDeveloperTool(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.ActiveTaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            BrineNix.ToolBox.Model.Entity.Tool tool = this.DeveloperToolsList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
-        private void OpenTaskFromFailedList(object sender, RoutedEventArgs e)
+        private void OpenSelectedHistoryTool(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.FailedTaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            BrineNix.ToolBox.Model.Entity.Tool tool = this.ToolHistoryList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
-        private void OpenTaskFromCompletedList(object sender, RoutedEventArgs e)
+        private void OpenSelectedKitTool(object sender, RoutedEventArgs e)
         {
-            BrineNix.ToolBox.Model.Entity.Tool tool = this.CompletedTaskList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
+            BrineNix.ToolBox.Model.Entity.Tool tool = this.KitToolsList.SelectedItem as BrineNix.ToolBox.Model.Entity.Tool;
             this.NavigateTo(StringDecoder.Decode(-2010392841) + tool.TID + StringDecoder.Decode(-2010393697), true);
         }
 
@@ -141,19 +141,19 @@ namespace App.Views
             bool isOpen = this.IsMenuOpen;
             if (isOpen)
             {
-                this.NotifyBusyChanged(false);
+                this.SetMenuOpen(false);
                 radio.ContextMenu.IsEnabled = false;
                 radio.ContextMenu.Visibility = Visibility.Collapsed;
-                radio.ContextMenu.PlacementTarget = (sender as RadioButton);
+                radio.ContextMenu.PlacementTarget = radio;
                 radio.ContextMenu.Placement = PlacementMode.Bottom;
                 radio.ContextMenu.IsOpen = false;
             }
             else
             {
-                this.NotifyBusyChanged(true);
+                this.SetMenuOpen(true);
                 radio.ContextMenu.IsEnabled = true;
                 radio.ContextMenu.Visibility = Visibility.Visible;
-                radio.ContextMenu.PlacementTarget = (sender as RadioButton);
+                radio.ContextMenu.PlacementTarget = radio;
                 radio.ContextMenu.Placement = PlacementMode.Bottom;
                 radio.ContextMenu.HorizontalOffset = 35.0;
                 radio.ContextMenu.VerticalOffset = 54.0;
@@ -170,11 +170,11 @@ namespace App.Views
 
         private void HideRadioMenu(object sender, MouseButtonEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
             RadioButton radio = sender as RadioButton;
             radio.ContextMenu.IsEnabled = false;
             radio.ContextMenu.Visibility = Visibility.Collapsed;
-            radio.ContextMenu.PlacementTarget = (sender as RadioButton);
+            radio.ContextMenu.PlacementTarget = radio;
             radio.ContextMenu.Placement = PlacementMode.Top;
             radio.ContextMenu.IsOpen = false;
             this.SidePanelHost.Visibility = Visibility.Collapsed;
@@ -183,14 +183,14 @@ namespace App.Views
 
         }
 
-        public void NotifyBusyChanged(bool busy)
+        public void SetMenuOpen(bool busy)
         {
             this.IsMenuOpen = busy;
         }
 
-        private void ClearBusyOnClick(object sender, MouseButtonEventArgs e)
+        private void CloseMenuOnClick(object sender, MouseButtonEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
         }
 
         private void ShowOverviewPage(object sender, RoutedEventArgs e)
@@ -274,13 +274,13 @@ namespace App.Views
 
         private void ResetSidePanel(object sender, RoutedEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
             this.SidePanelHost.ClosePanel();
         }
 
         private void HideSidePanel(object sender, RoutedEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
             this.SidePanelHost.ClosePanel();
         }
 
@@ -292,20 +292,20 @@ namespace App.Views
         private void AdjustTipMargin(object sender, RoutedEventArgs e)
         {
             this.TipLabel = (sender as TextBlock);
-            bool fewItems = this.ActiveTaskList.Items.Count < 5;
+            bool fewItems = this.DeveloperToolsList.Items.Count < 5;
             if (fewItems)
             {
                 this.TipLabel.Margin = new Thickness(0.0, 140.0, 0.0, 0.0);
             }
             else
             {
-                this.TipLabel.Margin = new Thickness(0.0, (double)(30 + this.ActiveTaskList.Items.Count * 35), 0.0, 0.0);
+                this.TipLabel.Margin = new Thickness(0.0, 30 + this.DeveloperToolsList.Items.Count * 35, 0.0, 0.0);
             }
         }
 
-        private void ClearBusyOnRelease(object sender, RoutedEventArgs e)
+        private void CloseMenuOnRelease(object sender, RoutedEventArgs e)
         {
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
         }
 
         public void NavigateTo(string target, bool record)
@@ -321,17 +321,17 @@ namespace App.Views
 
         }
 
-        private void RaiseBridgeEvent(object sender, MouseButtonEventArgs e)
+        private void ClearListSelection(object sender, MouseButtonEventArgs e)
         {
             ListBox list = (sender as FrameworkElement).TemplatedParent as ListBox;
             if (list != null)
             {
                 list.SelectedIndex = -1;
             }
-            this.NotifyBusyChanged(false);
+            this.SetMenuOpen(false);
         }
 
-        private void OpenTaskFromImageTag(object sender, MouseButtonEventArgs e)
+        private void OpenToolFromImageTag(object sender, MouseButtonEventArgs e)
         {
             Image image = sender as Image;
             string tag = image.Tag.ToString();
@@ -355,8 +355,7 @@ namespace App.Views
 
         private void ScrollListOnWheel(object sender, MouseWheelEventArgs e)
         {
-            ScrollViewer source = sender as ScrollViewer;
-            ScrollViewer viewer = source;
+            ScrollViewer viewer = sender as ScrollViewer;
 			var missing = viewer == null;
 			if (!missing)
 			{
@@ -387,7 +386,7 @@ namespace App.Views
             bool missing = viewer == null;
             if (!missing)
             {
-                double step = (double)Math.Abs(e.Delta / 2);
+                double step = Math.Abs(e.Delta / 2);
                 double offset = 0.0;
                 missing = (e.Delta > 0);
                 if (missing)
@@ -448,7 +447,7 @@ namespace App.Views
             bool missing = viewer == null;
             if (!missing)
             {
-                double step = (double)Math.Abs(e.Delta / 2);
+                double step = Math.Abs(e.Delta / 2);
                 double offset = 0.0;
                 missing = (e.Delta > 0);
                 if (missing)
@@ -474,7 +473,7 @@ namespace App.Views
             bool missing = viewer == null;
             if (!missing)
             {
-                double step = (double)Math.Abs(e.Delta / 2);
+                double step = Math.Abs(e.Delta / 2);
                 double offset = 0.0;
                 missing = (e.Delta > 0);
                 if (missing)
@@ -542,7 +541,7 @@ namespace App.Views
             }
         }
 
-        private void OpenTagLink2(object sender, MouseButtonEventArgs e)
+        private void OpenElementTagLink(object sender, MouseButtonEventArgs e)
         {
             FrameworkElement element = sender as FrameworkElement;
             this.NavigateTo(element.Tag as string, true);
@@ -559,10 +558,10 @@ namespace App.Views
             this.NavigateTo(StringDecoder.Decode(-2010392194), true);
         }
 
-        private void SaveWindowPosition(object sender, MouseButtonEventArgs e)
+        private void OpenJobPreviewFromImage(object sender, MouseButtonEventArgs e)
         {
-            MainWindowPosition.SavedTop((double)Top);
-            MainWindowPosition.SavedLeft((double)Left);
+            MainWindowPosition.SavedTop(Top);
+            MainWindowPosition.SavedLeft(Left);
             Image image = sender as Image;
             bool found = image != null;
             GarnonexTask task;
@@ -602,10 +601,10 @@ namespace App.Views
                 {
                     if (border.Tag != null)
                     {
-                        String s_time = Convert.ToString(border.Tag);
+                        String linkAddress = Convert.ToString(border.Tag);
 
 
-                        this.NavigateTo(s_time, true);
+                        this.NavigateTo(linkAddress, true);
                     }
 
                 }
@@ -672,7 +671,7 @@ namespace App.Views
                     }
                     if (BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList != null && BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.Count > 0)
                     {
-                        GarnonexTask listed = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.FindLast(ker => ker.id == task.id);
+                        GarnonexTask listed = BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.FindLast(listedJob => listedJob.id == task.id);
                         if (listed != null)
                         {
                             BrineNix.ToolBox.Model.Entity.publicSaveClass.GarnonexTaskList.Remove(listed);
@@ -750,8 +749,8 @@ namespace App.Views
                     if (succeeded)
                     {
                         ResultContext context = new ResultContext();
-                        context.dwd = task;
-                        this.Dispatcher.Invoke(new Action(context.dwe));
+                        context.Job = task;
+                        this.Dispatcher.Invoke(new Action(context.MarkRendering));
                         MainWindow2.RefreshRequested = true;
                     }
                     else
@@ -768,8 +767,8 @@ namespace App.Views
 
         private void ShowTaskDetail(object sender, MouseButtonEventArgs e)
         {
-            MainWindowPosition.SavedTop((double)Top);
-            MainWindowPosition.SavedLeft((double)Left);
+            MainWindowPosition.SavedTop(Top);
+            MainWindowPosition.SavedLeft(Left);
             ListBox listBox = sender as ListBox;
             bool found = listBox != null;
             GarnonexTask garnonexTask;

@@ -10,25 +10,25 @@ using BrineNix.ToolBox.Model.Entity;
 namespace App.Views
 {
     /// <summary>
-    /// MainWindow2: the handlers of the first commit that no element of MainWindow2.xaml names, joined in code where
-    /// the window starts to the controls that fit them (MainWindow2.xaml keeps the decompiled connectors' elements).
+    /// MainWindow2: the handlers that no element of MainWindow2.xaml names, attached in code when the window starts
+    /// to the controls that fit them (MainWindow2.xaml holds the elements of the window's own connectors).
     /// </summary>
     public sealed partial class MainWindow2
     {
-        private void JoinUnwiredHandlers()
+        private void AttachCodeHandlers()
         {
-            accountView.TextChanged += OnSearchTextChanged;
-            walletView.TextChanged += OnFilterTextChanged;
+            toolSearchBox.TextChanged += OnSearchTextChanged;
+            jobSearchBox.TextChanged += OnFilterTextChanged;
             avatarBorder.MouseLeftButtonDown += OnShowPanelsClick;
             minimizeButton.Click += OnPauseClick;
             trayIcon.TrayMouseDoubleClick += OnTrayShowClick;
             // a job's preview image (Tag: the job) opens its preview page and its frame details
-            AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => SaveWindowPosition(e.OriginalSource, e)), true);
-            JoinTileDetails(ResourceListBox, OpenMaterialDetail);
-            JoinTileDetails(categoryList, OpenMaterialDetail);
-            JoinTileDetails(PagedListBox, OpenMaterialPreview);
-            JoinTileDetails(CollectedListBox, OpenMaterialInfo);
-            // a category's "more" panel (stpMore) loads its next page; the click goes no further, since the ToggleFooterPanels
+            AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => OpenJobPreviewFromImage(e.OriginalSource, e)), true);
+            AttachTileDetails(ResourceListBox, OpenMaterialDetail);
+            AttachTileDetails(categoryList, OpenMaterialDetail);
+            AttachTileDetails(FavouritesListBox, OpenMaterialPreview);
+            AttachTileDetails(DownloadedListBox, OpenMaterialInfo);
+            // a category's "more" panel (stpMore) loads its next page; the click goes no further, since the ToggleFavouritesPanels
             // that the template's connector gives the same panel would fold the list it loads into
             categoryList.AddHandler(PreviewMouseDownEvent, new MouseButtonEventHandler((sender, e) =>
             {
@@ -43,10 +43,10 @@ namespace App.Views
                 }
             }));
             // the pages of the left column open from the tools menu (a second click closes them)
-            AddPageMenuItem("Main_Library", settingsGrid, ShowRenderPanel, HideNoticePanel);
-            AddPageMenuItem("Main_ToolsPage", noticeGrid, ShowUpdatePanel, null);
-            AddPageMenuItem("Main_RecommendedTools", homeGrid, ShowListView, HideFooterPanel);
-            AddPageMenuItem("Main_ToolHistory", detailGrid, ShowDownloadView, HideHeaderPanel);
+            AddPageMenuItem("Main_Library", libraryGrid, ShowLibraryPage, HideLibraryPage);
+            AddPageMenuItem("Main_ToolsPage", toolsGrid, ShowToolsPage, null);
+            AddPageMenuItem("Main_RecommendedTools", recommendedToolsGrid, ShowRecommendedToolsPage, HideRecommendedToolsPage);
+            AddPageMenuItem("Main_ToolHistory", toolHistoryGrid, ShowToolHistoryPage, HideToolHistoryPage);
             // the second main window (MainWindow4), one at a time
             MenuItem toolWindowItem = new MenuItem();
             toolWindowItem.SetResourceReference(HeaderedItemsControl.HeaderProperty, "Main_ToolWindow");
@@ -65,7 +65,7 @@ namespace App.Views
 
         private void OnShowToolWindow(object sender, RoutedEventArgs e)
         {
-            NotifyBusyChanged(false);
+            SetMenuOpen(false);
             if (toolWindow == null)
             {
                 toolWindow = new MainWindow4(this);
@@ -74,27 +74,27 @@ namespace App.Views
             toolWindow.Activate();
         }
 
-        /// <summary>The settings window, made once and kept in stateStore until it closes (its auto-start box applies at once).</summary>
+        /// <summary>The settings window, made once and kept in settingsWindow until it closes (its auto-start box applies at once).</summary>
         private MainWindow3 GetSettingsWindow()
         {
-            if (stateStore == null)
+            if (settingsWindow == null)
             {
-                stateStore = new MainWindow3();
-                stateStore.Closed += ClearCacheOnClose;
-                stateStore.StartupCheckBox.Click += delegate { LoadAutoStartSetting(); };
+                settingsWindow = new MainWindow3();
+                settingsWindow.Closed += ClearCacheOnClose;
+                settingsWindow.StartupCheckBox.Click += delegate { LoadAutoStartSetting(); };
             }
-            return stateStore;
+            return settingsWindow;
         }
 
         /// <summary>Opens the settings window from the preferences side page, or shows it again after its "—" button hid it.</summary>
         internal void OpenSettingsWindow()
         {
             GetSettingsWindow().Show();
-            stateStore.Activate();
+            settingsWindow.Activate();
         }
 
         /// <summary>A click on a material tile's picture (an ImageViewer, Tag: the material) in the list opens its detail page.</summary>
-        private static void JoinTileDetails(ListBox list, MouseButtonEventHandler open)
+        private static void AttachTileDetails(ListBox list, MouseButtonEventHandler open)
         {
             list.AddHandler(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) =>
             {
@@ -114,7 +114,7 @@ namespace App.Views
             item.Click += delegate
             {
                 bool shown = page.Visibility == Visibility.Visible;
-                foreach (Grid other in new[] { settingsGrid, noticeGrid, homeGrid, detailGrid })
+                foreach (Grid other in new[] { libraryGrid, toolsGrid, recommendedToolsGrid, toolHistoryGrid })
                 {
                     if (other != page) other.Visibility = Visibility.Collapsed;
                 }
@@ -125,7 +125,7 @@ namespace App.Views
 
         /// <summary>
         /// A job put back in the upload queue (re-upload): once in each list, and forgotten by the upload watcher so that
-        /// its next round (dqb) starts the upload once more. A job whose transfer tool still runs is left to that upload.
+        /// its next round (StartWaitingUploads) starts the upload once more. A job whose transfer tool still runs is left to that upload.
         /// </summary>
         private static void RequeueUpload(GarnonexTask task)
         {

@@ -34,35 +34,35 @@ namespace App.Views
     public sealed partial class MainWindow2 : System.Windows.Window, INotifyPropertyChanged
     {
         private Socket serverSocket = null;
-        private Thread pingThread;
-        private Thread updateThread;
-        private Thread watchThread;
+        private Thread uploadViewThread;
+        private Thread jobListThread;
+        private Thread idleThread;
         private Thread keepAliveThread;
-        private int pendingRequestCount;
+        private int hotkeyId;
         private DispatcherTimer hoverTimer = new DispatcherTimer();
-        private DispatcherTimer dragTimer = new DispatcherTimer();
-        private DispatcherTimer clickTimer = new DispatcherTimer();
+        private DispatcherTimer advertTimer = new DispatcherTimer();
+        private DispatcherTimer delayedInitTimer = new DispatcherTimer();
         private string launcherDirectory = Environment.CurrentDirectory + StringDecoder.Decode(-2010412742);
         private double offsetX = 0.0;
         private double offsetY = 0.0;
         private System.Windows.Point dragStartPoint;
         private Dictionary<string, Socket> socketsByKey = new Dictionary<string, Socket>();
-        private bool isConnecting = false;
+        private bool tickerWasRunning = false;
         private bool isShuttingDown = false;
         private bool isReconnecting = false;
         private SlidePosition slideStart;
         private SlidePosition slideEnd;
         private string pendingToolId = string.Empty;
         private List<string> pendingIds = new List<string>();
-        private MainWindow3 stateStore = null;
-        private CountdownWindow cacheStore = null;
-        private AdminView logStore = null;
+        private MainWindow3 settingsWindow = null;
+        private CountdownWindow noticeWindow = null;
+        private AdminView adminView = null;
         private WindowAnchor windowAnchor = default(WindowAnchor);
         private DispatcherTimer carouselTimer;
-        private DispatcherTimer autoHideTimer;
-        private DispatcherTimer refreshTimer;
-        private DispatcherTimer noticeTimer;
-        private DispatcherTimer animationTimer;
+        private DispatcherTimer noticeTickerTimer;
+        private DispatcherTimer taskRefreshTimer;
+        private DispatcherTimer toolSearchTimer;
+        private DispatcherTimer jobSearchTimer;
         private ConcurrentDictionary<Guid, ToolKits> toolKitsById = new ConcurrentDictionary<Guid, ToolKits>();
         private ConcurrentDictionary<string, string> settingValues = new ConcurrentDictionary<string, string>();
         private ConcurrentDictionary<string, List<string>> pathsByTool = new ConcurrentDictionary<string, List<string>>();
@@ -92,13 +92,13 @@ namespace App.Views
         private bool isFirstRun = true;
         private bool isBusy = false;
         public int retryCount = 0;
-        private bool isPaused = false;
+        private bool isLoadingTools = false;
         private ListBoxItem ActiveItem = null;
         private Tool currentTool = new Tool();
         private ToolCodeResult lastCodeResult = null;
         private bool isCodeRequested = false;
         private int currentPage = 0;
-        private SocketChannel downloadManager = new SocketChannel();
+        private SocketChannel plugInChannel = new SocketChannel();
         private bool isCheckingUpdate = false;
         private CursorHelper.NativePoint cursorPosition = default(CursorHelper.NativePoint);
         [DllImport("user32.dll", EntryPoint = "GetCursorPos", CharSet = CharSet.Auto)]
@@ -151,19 +151,19 @@ namespace App.Views
         internal Grid OverlayGrid;
         internal System.Windows.Shapes.Ellipse statusDot;
         internal Button refreshButton;
-        internal RadioButton filterRadio1;
-        internal RadioButton filterRadio2;
-        internal RadioButton filterRadio3;
-        internal RadioButton filterRadio4;
-        internal RadioButton filterRadio5;
-        internal RadioButton filterRadio6;
-        internal RadioButton filterRadio7;
-        internal RadioButton filterRadio8;
-        internal RadioButton filterRadio9;
+        internal RadioButton couponsRadio;
+        internal RadioButton modelsRadio;
+        internal RadioButton materialsRadio;
+        internal RadioButton texturesRadio;
+        internal RadioButton lightsRadio;
+        internal RadioButton pluginsRadio;
+        internal RadioButton scriptsRadio;
+        internal RadioButton tutorialsRadio;
+        internal RadioButton othersRadio;
         internal Canvas effectCanvas;
         internal TextBlock trayTipText;
         internal Image bannerImage;
-        internal TextBlock bannerTitleText;
+        internal TextBlock bannerLevelText;
         internal Button prevButton;
         internal Button nextButton;
         internal Button pauseButton;
@@ -171,9 +171,9 @@ namespace App.Views
         internal Button cancelButton;
         internal Button openFolderButton;
         internal Image toolIconImage;
-        internal TextBlock toolNameText;
-        internal TextBlock toolVersionText;
-        internal TextBlock toolSizeText;
+        internal TextBlock levelText;
+        internal TextBlock accountCostText;
+        internal TextBlock renderCostText;
         internal Image noticeImage;
         internal Image toolPreviewImage;
         internal TextBlock noticeTitleText;
@@ -181,49 +181,49 @@ namespace App.Views
         internal System.Windows.Controls.Frame ContentFrame;
         internal Border ErrorBorder;
         internal Grid downloadGrid;
-        internal ListBox ActiveTaskList;
-        internal Grid settingsGrid;
+        internal ListBox DeveloperToolsList;
+        internal Grid libraryGrid;
         internal ScrollViewer ListScrollViewer;
         internal StackPanel optionsPanel;
         internal StackPanel pathHeaderPanel;
         internal StackPanel pathPanel;
         internal TextBlock pathText;
         internal ListBox ResourceListBox;
-        internal StackPanel ResourceHeaderPanel;
-        internal StackPanel ResourceExpandedPanel;
-        internal StackPanel ResourceFooterPanel;
+        internal StackPanel ResourceMorePanel;
+        internal StackPanel ResourceLoadingPanel;
+        internal StackPanel ResourceNoMorePanel;
         internal StackPanel trayPanel;
         internal StackPanel aboutPanel;
-        internal TextBlock ResourceCountText;
-        internal ListBox PagedListBox;
-        internal StackPanel PagedMorePanel;
-        internal StackPanel PagedExpandedPanel;
-        internal StackPanel PagedLessPanel;
+        internal TextBlock FavouritesCountText;
+        internal ListBox FavouritesListBox;
+        internal StackPanel FavouritesMorePanel;
+        internal StackPanel FavouritesLoadingPanel;
+        internal StackPanel FavouritesNoMorePanel;
         internal StackPanel failedPanel;
         internal StackPanel emptyPanel;
-        internal TextBlock CollectedCountText;
-        internal ListBox CollectedListBox;
+        internal TextBlock DownloadedCountText;
+        internal ListBox DownloadedListBox;
         internal ListBox categoryList;
         internal Grid balanceGrid;
         internal ScrollViewer PanelScrollViewer;
         internal ListBox couponListBox;
         internal TextBlock loadErrorText;
         internal StackPanel couponPanel;
-        internal RadioButton RecentFilterRadio;
-        internal RadioButton PopularFilterRadio;
-        internal RadioButton NameFilterRadio;
-        internal ListBox RecentListBox;
+        internal RadioButton AllJobsRadio;
+        internal RadioButton RenderingJobsRadio;
+        internal RadioButton RenderedJobsRadio;
+        internal ListBox AllJobsListBox;
         internal StackPanel taskPanel;
-        internal ListBox PopularListBox;
+        internal ListBox RenderingJobsListBox;
         internal System.Windows.Controls.Label titleLabel;
         internal System.Windows.Controls.Label subtitleLabel;
-        internal System.Windows.Controls.Label footerLabel;
+        internal System.Windows.Controls.Label rollCostLabel;
         internal Button loginButton;
         internal Button registerButton;
         internal Button logoutButton;
         internal Button walletButton;
         internal StackPanel loginPanel;
-        internal ListBox NameListBox;
+        internal ListBox RenderedJobsListBox;
         internal System.Windows.Controls.Label noticeHeaderLabel;
         internal System.Windows.Controls.Label noticeBodyLabel;
         internal System.Windows.Controls.Label noticeDateLabel;
@@ -231,28 +231,28 @@ namespace App.Views
         internal Button markReadButton;
         internal Button clearNoticeButton;
         internal Button closeNoticeButton;
-        internal Grid noticeGrid;
+        internal Grid toolsGrid;
         internal ScrollViewer GridScrollViewer;
         internal RadioButton navAccountRadio;
         internal RadioButton navBalanceRadio;
         internal Grid accountGrid;
-        internal WatermarkTextBox accountView;
-        internal ListBox CompletedTaskList;
+        internal WatermarkTextBox toolSearchBox;
+        internal ListBox KitToolsList;
         internal ListBox walletListBox;
         internal StackPanel walletPanel;
-        internal WatermarkTextBox walletView;
+        internal WatermarkTextBox jobSearchBox;
         internal StackPanel bonusPanel;
-        internal TextBlock ShareCountText;
-        internal ListBox ShareListBox;
-        internal StackPanel ShareCollapsedPanel;
-        internal StackPanel ShareExpandedPanel;
-        internal Grid homeGrid;
+        internal TextBlock FoundJobsCountText;
+        internal ListBox FoundJobsListBox;
+        internal StackPanel FoundJobsMorePanel;
+        internal StackPanel FoundJobsLoadingPanel;
+        internal Grid recommendedToolsGrid;
         internal ScrollViewer rechargeScroller;
-        internal ListBox TaskList;
-        internal Grid detailGrid;
+        internal ListBox RecommendedToolsList;
+        internal Grid toolHistoryGrid;
         internal ScrollViewer detailScroller;
-        internal ListBox FailedTaskList;
-        internal Grid loadingGrid;
+        internal ListBox ToolHistoryList;
+        internal Grid couponSummaryGrid;
         internal ItemTemplate summaryView;
         internal TextBlock summaryTitleText;
         internal Run summaryTitleRun;
@@ -270,34 +270,30 @@ namespace App.Views
         internal Grid RootGrid;
         internal System.Windows.Shapes.Rectangle OverlayRectangle;
         internal SidePanel SidePanelHost;
-        internal ConnectionModePanel dialogHost;
-        internal AccountInfoView updateChecker;
+        internal ConnectionModePanel connectionModePanel;
+        internal AccountInfoView accountInfoView;
         internal Grid updateGrid;
         internal Grid MaskGrid;
         internal Button exitButton;
         internal TaskbarIcon trayIcon;
         internal Grid hintGrid;
-        internal Grid helpGrid;
-        internal RadioButton langChineseRadio;
-        internal RadioButton langEnglishRadio;
-        internal RadioButton langJapaneseRadio;
-        internal RadioButton langKoreanRadio;
-        internal RadioButton langOtherRadio;
-        private bool isLoggedIn;
+        internal Grid jobMenuGrid;
+        internal RadioButton jobRestartRadio;
+        internal RadioButton jobRestartFailedRadio;
+        internal RadioButton jobDownloadRadio;
+        internal RadioButton jobDeleteRadio;
+        internal RadioButton jobDetailRadio;
+        private bool contentLoaded;
         private double currentTop;
         private RelayCommand closeCommand;
         public MainWindow2()
         {
             this.InitializeComponent();
             this.Loaded += new RoutedEventHandler(this.OnWindowLoaded);
-            this.JoinUnwiredHandlers();
-            DependencyProperty dependencyProperty = Timeline.DesiredFrameRateProperty;
-            Type ownerType = typeof(Timeline);
-            FrameworkPropertyMetadata typeMetadata = new FrameworkPropertyMetadata();
-            typeMetadata.DefaultValue = 20;
-            dependencyProperty.OverrideMetadata(ownerType, typeMetadata);
-            Messenger.Default.Register<string>((object)this, MessageKeys.returnToolList, new Action<string>(ShowError));
-            Messenger.Default.Register<string>((object)this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
+            this.AttachCodeHandlers();
+            Timeline.DesiredFrameRateProperty.OverrideMetadata(typeof(Timeline), new FrameworkPropertyMetadata { DefaultValue = 20 });
+            Messenger.Default.Register<string>(this, MessageKeys.returnToolList, new Action<string>(ReturnToLists));
+            Messenger.Default.Register<string>(this, MessageKeys.closeLoading2, new Action<string>(HideOverlay));
             this.RootGrid.Visibility = Visibility.Visible;
             this.MaskGrid.Visibility = Visibility.Visible;
             this.OverlayRectangle.Visibility = Visibility.Visible;
@@ -325,25 +321,25 @@ namespace App.Views
                 this.sideWindow.Top = 0.0;
             }
             Storyboard Storyboard = (Storyboard)base.FindResource(StringDecoder.Decode(-2010404635));
-            Storyboard.Completed += new EventHandler(this.OnLoadedRefresh);
+            Storyboard.Completed += new EventHandler(this.OnStartupStoryboardCompleted);
             Storyboard.Begin();
             try
             {
-                if (this.downloadManager.clientSocket == null)
+                if (this.plugInChannel.clientSocket == null)
                 {
-                    this.downloadManager.Stop();
-                    this.downloadManager = new SocketChannel();
-                    this.downloadManager.AddMessageReceived(new SocketChannel.MessageReceivedCallback(NotifyHostPath));
-                    this.downloadManager.AddDisconnected(new SocketChannel.DisconnectedCallback(ReloadMonitor));
-                    this.downloadManager.StartListening();
+                    this.plugInChannel.Stop();
+                    this.plugInChannel = new SocketChannel();
+                    this.plugInChannel.AddMessageReceived(new SocketChannel.MessageReceivedCallback(NotifyHostPath));
+                    this.plugInChannel.AddDisconnected(new SocketChannel.DisconnectedCallback(ReloadMonitor));
+                    this.plugInChannel.StartListening();
                 }
             }
             catch (System.Exception e)
             {
                 Logger.GetInstance().Log(e);
-                if (this.downloadManager != null)
+                if (this.plugInChannel != null)
                 {
-                    this.downloadManager.Stop();
+                    this.plugInChannel.Stop();
                 }
             }
             {
@@ -403,13 +399,11 @@ namespace App.Views
         }
         private ObservableCollection<Tool> GetDevelopers()
         {
-            ObservableCollection<Tool> result = (ToolKits.Developers != null) ? new ObservableCollection<Tool>(ToolKits.Developers) : new ObservableCollection<Tool>();
-            return result;
+            return (ToolKits.Developers != null) ? new ObservableCollection<Tool>(ToolKits.Developers) : new ObservableCollection<Tool>();
         }
         private ObservableCollection<Tool> GetRecommends()
         {
-            ObservableCollection<Tool> result = (ToolKits.Recommends != null) ? new ObservableCollection<Tool>(ToolKits.Recommends) : new ObservableCollection<Tool>();
-            return result;
+            return (ToolKits.Recommends != null) ? new ObservableCollection<Tool>(ToolKits.Recommends) : new ObservableCollection<Tool>();
         }
         private void SetCachedTools(List<Tool> lastLocalTool)
         {
@@ -417,13 +411,11 @@ namespace App.Views
         }
         private List<Tool> GetCachedTools()
         {
-            List<Tool> result = this.tools;
-            return result;
+            return this.tools;
         }
         private List<Notice> GetNotices()
         {
-            List<Notice> result = this.notices;
-            return result;
+            return this.notices;
         }
         private void RunStartupWork(object sender, DoWorkEventArgs e)
         {
@@ -516,9 +508,9 @@ namespace App.Views
                 loadErrorText.Visibility = System.Windows.Visibility.Visible;
                 Logger.GetInstance().Log(e);
             }
-            ThreadPool.QueueUserWorkItem(new WaitCallback(this.RunAsync));
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.WatchPendingUploads));
         }
-        private void RefreshStatusLoop()
+        private void RefreshUploadViewLoop()
         {
             while (true)
             {
@@ -528,7 +520,7 @@ namespace App.Views
                 }
             }
         }
-        private void ShowStatusLoop()
+        private void RefreshJobListLoop()
         {
             while (true)
             {
@@ -558,7 +550,7 @@ namespace App.Views
                     {
                         lock (uploadLock)
                         {
-                            Task.Factory.StartNew(new Action(dqb));
+                            Task.Factory.StartNew(new Action(StartWaitingUploads));
                         }
                     }
                 }
@@ -577,7 +569,7 @@ namespace App.Views
         {
             ToastPresenter presenter = new ToastPresenter();
             presenter.TaskId = message;
-            Application.Current.Dispatcher.Invoke(new Action(presenter.StartUpload));
+            Application.Current.Dispatcher.Invoke(new Action(presenter.ShowQueued));
         }
         protected override void OnClosing(CancelEventArgs e)
         {

@@ -22,37 +22,37 @@ namespace App.Views
             if (d is MenuItem menuItem)
             {
                 var context = new StopTaskContext();
-                context.Task2 = menuItem.Tag as GarnonexTask;
-                if (context.Task2 != null)
+                context.Job = menuItem.Tag as GarnonexTask;
+                if (context.Job != null)
                 {
-                    if (context.Task2.taskStatus == -1 || context.Task2.taskStatus == -2 || context.Task2.taskStatus == -3 || context.Task2.taskStatus == -4)
+                    if (context.Job.taskStatus == -1 || context.Job.taskStatus == -2 || context.Job.taskStatus == -3 || context.Job.taskStatus == -4)
                     {
-                        MessageDialog.Show(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Question, string.Format("确定要删除作业[{0}]?", context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                         if (!MessageDialog.Confirmed) return;
-                        if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
+                        if (runningProcesses.TryGetValue(context.Job.id.ToString(), out Process process))
                         {
                             if (!process.HasExited)
                             {
                                 process.Kill();
                                 process.WaitForExit(100);
                             }
-                            runningProcesses.TryRemove(context.Task2.id.ToString(), out Process removedProcess);
+                            runningProcesses.TryRemove(context.Job.id.ToString(), out Process removedProcess);
                         }
                         UploadPending = false;
-                        publicSaveClass.NeedUploadList.Remove(context.Task2.id.ToString().Trim());
-                        var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.eae);
+                        publicSaveClass.NeedUploadList.Remove(context.Job.id.ToString().Trim());
+                        var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesJob);
                         if (listedTask != null)
                         {
                             publicSaveClass.GarnonexTaskList.Remove(listedTask);
                         }
                         taskListDirty = true;
-                        Logger.GetInstance().Log(context.Task2.id.ToString() + ":::手动删除,点击");
+                        Logger.GetInstance().Log(context.Job.id.ToString() + ":::手动删除,点击");
                     }
-                    else if (context.Task2.taskStatus == 0 || context.Task2.taskStatus == 5 || context.Task2.taskStatus == 8)
+                    else if (context.Job.taskStatus == 0 || context.Job.taskStatus == 5 || context.Job.taskStatus == 8)
                     {
-                        MessageDialog.Show(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Question, string.Format("作业[{0}]正在提交，请等提交完成后再删作业。", context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                         if (!MessageDialog.Confirmed) return;
-                        MessageDialog.Show(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                        MessageDialog.Show(MessageKind.Information, string.Format("温馨提示，作业[{0}]正在提交请稍等！", context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                     }
                 }
             }
@@ -61,61 +61,61 @@ namespace App.Views
         internal void OnAddTaskClick(object d, RoutedEventArgs e)
         {
             var context = new AddTaskContext();
-            context.Task2 = null;
+            context.Job = null;
             if (d is MenuItem menuItem)
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
             else if (d is Button button)
             {
-                context.Task2 = button.Tag as GarnonexTask;
+                context.Job = button.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
-                publicSaveClass.GarnonexTaskList.Add(context.Task2);
-                publicSaveClass.NeedUploadList.Add(context.Task2.id.ToString());
+                publicSaveClass.GarnonexTaskList.Add(context.Job);
+                publicSaveClass.NeedUploadList.Add(context.Job.id.ToString());
                 UploadPending = true;
-                ThreadPool.QueueUserWorkItem(context.eej);
+                ThreadPool.QueueUserWorkItem(context.Requeue);
             }
         }
 
         private void OnCancelTaskClick(object d, RoutedEventArgs e)
         {
             var context = new CancelContext();
-            context.Task2 = null;
+            context.Job = null;
             if (d is MenuItem menuItem)
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
             else if (d is Button button)
             {
-                context.Task2 = button.Tag as GarnonexTask;
+                context.Job = button.Tag as GarnonexTask;
             }
-            if (context.Task2 == null) return;
-            if (runningProcesses.TryGetValue(context.Task2.id.ToString(), out Process process))
+            if (context.Job == null) return;
+            if (runningProcesses.TryGetValue(context.Job.id.ToString(), out Process process))
             {
                 if (!process.HasExited)
                 {
                     process.Kill();
                     process.WaitForExit(100);
                 }
-                context.Task2.taskStatus = -4;
-                runningProcesses.TryRemove(context.Task2.id.ToString(), out Process removedProcess);
+                context.Job.taskStatus = -4;
+                runningProcesses.TryRemove(context.Job.id.ToString(), out Process removedProcess);
             }
-            publicSaveClass.NeedUploadList.Remove(context.Task2.id.ToString().Trim());
-            var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.emd);
+            publicSaveClass.NeedUploadList.Remove(context.Job.id.ToString().Trim());
+            var listedTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesJob);
             if (listedTask != null)
             {
                 publicSaveClass.GarnonexTaskList.Remove(listedTask);
             }
-            context.Task2.taskStatus = -4;
+            context.Job.taskStatus = -4;
         }
 
         private void OnOpenFolderClick(object d, RoutedEventArgs e)
         {
             try
             {
-                NotifyBusyChanged(false);
+                SetMenuOpen(false);
                 string execPath = AppDomain.CurrentDomain.BaseDirectory;
                 string filename = execPath + "Index\\client_tools.json";
                 if (!File.Exists(filename))
@@ -127,18 +127,18 @@ namespace App.Views
             }
             catch (Exception ex)
             {
-                MessageDialog.Show(MessageKind.Error, ex.Message, (string)null);
+                MessageDialog.Show(MessageKind.Error, ex.Message, null);
                 Logger.GetInstance().Log(ex);
             }
         }
 
-        private void OnReloadClick(object d, RoutedEventArgs e)
+        private void OnDownloadResultsClick(object d, RoutedEventArgs e)
         {
             var scope = new DownloadScope();
             scope.Sender = d;
-            scope.Window2 = this;
+            scope.Main = this;
             Logger.GetInstance().Log("双击重启操作");
-            Dispatcher.BeginInvoke(new Action(scope.eho));
+            Dispatcher.BeginInvoke(new Action(scope.DownloadResults));
         }
 
         private void OnOpenOutputClick(object d, RoutedEventArgs e)
@@ -195,10 +195,10 @@ namespace App.Views
 
         private void OnRefreshClick(object d, RoutedEventArgs e)
         {
-            var context = new RefreshContext3();
+            var context = new ReloadContext();
             context.Sender = d;
-            context.Window2 = this;
-            Dispatcher.BeginInvoke(new Action(context.eox));
+            context.Main = this;
+            Dispatcher.BeginInvoke(new Action(context.ReloadJobs));
         }
 
         private static void OnProcessOutputReceived(object d, DataReceivedEventArgs e)
@@ -211,39 +211,39 @@ namespace App.Views
             Logger.GetInstance().Log(output.ToString());
         }
 
-        private void OnUiDispatchClick(object d, RoutedEventArgs e)
+        private void OnOpenPreviewClick(object d, RoutedEventArgs e)
         {
-            var context = new UiDispatchContext();
+            var context = new PreviewContext();
             context.Sender = d;
-            context.Window2 = this;
-            Dispatcher.BeginInvoke(new Action(context.etd));
+            context.Main = this;
+            Dispatcher.BeginInvoke(new Action(context.OpenPreview));
         }
 
         private void OnRefreshPanelClick(object d, RoutedEventArgs e)
         {
             var context = new RefreshPanelContext();
             context.Sender = d;
-            context.Window2 = this;
-            Dispatcher.BeginInvoke(new Action(context.dwh));
+            context.Main = this;
+            Dispatcher.BeginInvoke(new Action(context.ReloadUploads));
         }
 
         private void OnDeleteTaskClick(object d, RoutedEventArgs e)
         {
             var context = new DeleteTaskContext();
             MenuItem menuItem = d as MenuItem;
-            context.Task2 = menuItem.Tag as GarnonexTask;
-            if (context.Task2 != null)
+            context.Job = menuItem.Tag as GarnonexTask;
+            if (context.Job != null)
             {
                 string caption = FindResource("CancelTaskSureCaption").ToString();
-                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                 if (!MessageDialog.Confirmed) return;
-                RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
+                RenderingResultData result = RenderingRepository.deletetask(context.Job.id.ToString());
                 if (result != null && result.code == 200)
                 {
-                    if (publicSaveClass.completeSettlementTaskIds.Contains(context.Task2.id))
+                    if (publicSaveClass.completeSettlementTaskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.completeSettlementTaskIds.Remove(context.Task2.id);
-                        var settledTask = publicSaveClass.SettlementPaystatusTaskids.FindLast(context.eag);
+                        publicSaveClass.completeSettlementTaskIds.Remove(context.Job.id);
+                        var settledTask = publicSaveClass.SettlementPaystatusTaskids.FindLast(context.MatchesJob);
                         if (settledTask != null)
                         {
                             publicSaveClass.SettlementPaystatusTaskids.Remove(settledTask);
@@ -253,7 +253,7 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), null);
                 }
             }
         }
@@ -261,10 +261,10 @@ namespace App.Views
         private void OnShowPanelClick(object d, RoutedEventArgs e)
         {
             RootGrid.Visibility = Visibility.Visible;
-            dialogHost.Visibility = Visibility.Visible;
+            connectionModePanel.Visibility = Visibility.Visible;
             OverlayRectangle.Visibility = Visibility.Visible;
             MaskGrid.Visibility = Visibility.Collapsed;
-            dialogHost.ShowChoice(this);
+            connectionModePanel.ShowChoice(this);
         }
 
         private void OnOpenAccountPageClick(object d, RoutedEventArgs e)
@@ -281,11 +281,11 @@ namespace App.Views
                 if (level != null)
                 {
                     Convert.ToDecimal(level.RenderCost);
-                    toolVersionText.Text = level.AccountCost;
-                    toolSizeText.Text = level.RenderCost;
-                    footerLabel.Content = level.RollCost;
-                    bannerTitleText.Text = string.Format("LV.{0}", level.RenderLevel);
-                    toolNameText.Text = string.Format("LV.{0}", level.RenderLevel);
+                    accountCostText.Text = level.AccountCost;
+                    renderCostText.Text = level.RenderCost;
+                    rollCostLabel.Content = level.RollCost;
+                    bannerLevelText.Text = string.Format("LV.{0}", level.RenderLevel);
+                    levelText.Text = string.Format("LV.{0}", level.RenderLevel);
                 }
             }
             catch (Exception ex)
@@ -301,7 +301,7 @@ namespace App.Views
             {
                 if (couponCodeSelector == null)
                 {
-                    couponCodeSelector = new Func<UserCoupon, string>(dkb);
+                    couponCodeSelector = new Func<UserCoupon, string>(CouponExpiry);
                 }
                 summaryItems.ItemsSource = rolls.data.OrderBy(couponCodeSelector);
             }
@@ -310,7 +310,7 @@ namespace App.Views
         private void OnRestartFailedFramesClick(object d, RoutedEventArgs e)
         {
             var context = new RestartContext();
-            context.Task2 = null;
+            context.Job = null;
             MenuItem menuItem = d as MenuItem;
             if (menuItem == null)
             {
@@ -318,39 +318,39 @@ namespace App.Views
                 Grid grid = radioButton.Parent as Grid;
                 if (grid != null)
                 {
-                    context.Task2 = grid.Tag as GarnonexTask;
+                    context.Job = grid.Tag as GarnonexTask;
                     grid.Visibility = Visibility.Collapsed;
                 }
             }
             else
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
                 List<int> ids = new List<int>
                 {
-                    context.Task2.id
+                    context.Job.id
                 };
                 RenderingResultData result = RenderingRepository.restartFailedFrames(ids, publicSaveClass.platform);
                 if (result != null && result.code == 200)
                 {
-                    if (!publicSaveClass.taskIds.Contains(context.Task2.id))
+                    if (!publicSaveClass.taskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.taskIds.Add(context.Task2.id);
+                        publicSaveClass.taskIds.Add(context.Job.id);
                     }
                     if (publicSaveClass.GarnonexTaskList != null)
                     {
-                        publicSaveClass.GarnonexTaskList.Add(context.Task2);
-                        var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.eep);
+                        publicSaveClass.GarnonexTaskList.Add(context.Job);
+                        var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.MatchesJob);
                         if (paidTask != null)
                         {
                             publicSaveClass.PaystatusTaskids.Remove(paidTask);
                         }
                     }
-                    if (publicSaveClass.completeTaskIds.Contains(context.Task2.id))
+                    if (publicSaveClass.completeTaskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.completeTaskIds.Remove(context.Task2.id);
+                        publicSaveClass.completeTaskIds.Remove(context.Job.id);
                     }
                     RefreshRequested = true;
                 }
@@ -373,9 +373,9 @@ namespace App.Views
             {
                 publicSaveClass.RightContentIsOpen = false;
             }
-            noticeGrid.Visibility = Visibility.Collapsed;
+            toolsGrid.Visibility = Visibility.Collapsed;
             ListBorder.Visibility = Visibility.Collapsed;
-            loadingGrid.Visibility = Visibility.Visible;
+            couponSummaryGrid.Visibility = Visibility.Visible;
             ErrorBorder.Visibility = Visibility.Visible;
             cancelButton.Visibility = Visibility.Collapsed;
             restoreButton.Visibility = Visibility.Collapsed;
@@ -430,9 +430,9 @@ namespace App.Views
         {
             RootGrid.Visibility = Visibility.Collapsed;
             OverlayRectangle.Visibility = Visibility.Collapsed;
-            dialogHost.Visibility = Visibility.Collapsed;
+            connectionModePanel.Visibility = Visibility.Collapsed;
             updateGrid.Visibility = Visibility.Collapsed;
-            updateChecker.Visibility = Visibility.Collapsed;
+            accountInfoView.Visibility = Visibility.Collapsed;
             SidePanelHost.Visibility = Visibility.Collapsed;
         }
 
@@ -442,24 +442,24 @@ namespace App.Views
             Process.Start(url);
         }
 
-        private void OnRequeueDownloadClick(object d, RoutedEventArgs e)
+        private void OnReuploadClick(object d, RoutedEventArgs e)
         {
             var context = new RequeueContext();
-            context.Task2 = null;
+            context.Job = null;
             if (d is MenuItem menuItem)
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
             else if (d is Button button)
             {
-                context.Task2 = button.Tag as GarnonexTask;
+                context.Job = button.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
-                publicSaveClass.GarnonexTaskList.Add(context.Task2);
-                publicSaveClass.NeedUploadList.Add(context.Task2.id.ToString());
+                publicSaveClass.GarnonexTaskList.Add(context.Job);
+                publicSaveClass.NeedUploadList.Add(context.Job.id.ToString());
                 UploadPending = true;
-                ThreadPool.QueueUserWorkItem(context.emf);
+                ThreadPool.QueueUserWorkItem(context.Requeue);
             }
         }
 
@@ -488,14 +488,14 @@ namespace App.Views
                         if (context.Task.taskStatus == 10 || context.Task.taskStatus == 20 || context.Task.taskStatus == 23)
                         {
                             string message = string.Format("作业[{0}]正在结算中,无法修改作业，请稍后再试！", context.Task.id.ToString());
-                            MessageDialog.Show(MessageKind.Information, message, (string)null);
+                            MessageDialog.Show(MessageKind.Information, message, null);
                             return;
                         }
                         var runningTask = publicSaveClass.GarnonexTaskList.FindLast(context.MatchesId);
                         if (runningTask != null)
                         {
                             string message = string.Format("请先停止作业{0}!", context.Task.id.ToString());
-                            MessageDialog.Show(MessageKind.Information, message, (string)null);
+                            MessageDialog.Show(MessageKind.Information, message, null);
                         }
                         else
                         {
@@ -511,7 +511,7 @@ namespace App.Views
         private void OnDeleteResultClick(object d, RoutedEventArgs e)
         {
             var context = new DeleteResultContext();
-            context.Task2 = null;
+            context.Job = null;
             MenuItem menuItem = d as MenuItem;
             if (menuItem == null)
             {
@@ -521,34 +521,34 @@ namespace App.Views
                     Grid grid = radioButton.Parent as Grid;
                     if (grid != null)
                     {
-                        context.Task2 = grid.Tag as GarnonexTask;
+                        context.Job = grid.Tag as GarnonexTask;
                         grid.Visibility = Visibility.Collapsed;
                     }
                 }
                 else if (d is Button button)
                 {
-                    context.Task2 = button.Tag as GarnonexTask;
+                    context.Job = button.Tag as GarnonexTask;
                 }
             }
             else
             {
-                context.Task2 = menuItem.Tag as GarnonexTask;
+                context.Job = menuItem.Tag as GarnonexTask;
             }
-            if (context.Task2 != null)
+            if (context.Job != null)
             {
                 string caption = FindResource("CancelTaskSureCaption").ToString();
-                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Task2.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
+                MessageDialog.Show(MessageKind.Question, string.Format(caption, context.Job.taskAlias), string.Empty, string.Empty, StringDecoder.Decode(-2010409853));
                 if (!MessageDialog.Confirmed) return;
-                RenderingResultData result = RenderingRepository.deletetask(context.Task2.id.ToString());
+                RenderingResultData result = RenderingRepository.deletetask(context.Job.id.ToString());
                 if (result != null && result.code == 200)
                 {
-                    if (publicSaveClass.completeTaskIds.Contains(context.Task2.id))
+                    if (publicSaveClass.completeTaskIds.Contains(context.Job.id))
                     {
-                        publicSaveClass.completeTaskIds.Remove(context.Task2.id);
-                        publicSaveClass.completeTaskIds4.Remove(context.Task2.id);
-                        publicSaveClass.completeTaskIds9.Remove(context.Task2.id);
+                        publicSaveClass.completeTaskIds.Remove(context.Job.id);
+                        publicSaveClass.completeTaskIds4.Remove(context.Job.id);
+                        publicSaveClass.completeTaskIds9.Remove(context.Job.id);
                     }
-                    var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.epj);
+                    var paidTask = publicSaveClass.PaystatusTaskids.FindLast(context.MatchesJob);
                     if (paidTask != null)
                     {
                         publicSaveClass.PaystatusTaskids.Remove(paidTask);
@@ -557,12 +557,12 @@ namespace App.Views
                 }
                 else if (result != null && result.code == 500)
                 {
-                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Task2.taskAlias), (string)null);
+                    MessageDialog.Show(MessageKind.Information, string.Format(StringDecoder.Decode(-2010390561), context.Job.taskAlias), null);
                 }
             }
         }
 
-        private void OnOpenHelpClick2(object d, RoutedEventArgs e)
+        private void OnOpenGiftCardClick(object d, RoutedEventArgs e)
         {
             NavigateTo("http://gift.example/?giftCard=1", false);
         }

@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using System.Text;
 using System.Threading;
@@ -44,11 +43,9 @@ namespace App.Views {
         {
           if (publicSaveClass.GarnonexTaskList != null && publicSaveClass.GarnonexTaskList.Count > 0 || taskListDirty)
           {
-            int num1 = 0;
             List<GarnonexTask> garnonexTaskList = new List<GarnonexTask>();
-            foreach (GarnonexTask garnonexTask1 in publicSaveClass.GarnonexTaskList)
+            foreach (GarnonexTask garnonexTask2 in publicSaveClass.GarnonexTaskList)
             {
-              GarnonexTask garnonexTask2 = garnonexTask1;
               string str = string.Empty;
               int num2 = 0;
               if (garnonexTask2.isOpen == 0)
@@ -58,9 +55,8 @@ namespace App.Views {
               }
               else if (garnonexTask2.isOpen == 1 && garnonexTask2.respRenderingTaskList != null && garnonexTask2.respRenderingTaskList.Count > 0)
               {
-                foreach (GarnonexTask garnonexTask3 in garnonexTask2.respRenderingTaskList)
+                foreach (GarnonexTask s in garnonexTask2.respRenderingTaskList)
                 {
-                  GarnonexTask s = garnonexTask3;
                   if (!string.IsNullOrEmpty(s.renderDuration))
                     num2 += Convert.ToInt32(s.renderDuration);
                 }
@@ -88,15 +84,15 @@ namespace App.Views {
               garnonexTask2.renderDurationString = str;
               garnonexTaskList.Add(garnonexTask2);
             }
-            this.RecentListBox.ItemsSource = new ObservableCollection<GarnonexTask>(garnonexTaskList.OrderByDescending<GarnonexTask, int>(new Func<GarnonexTask, int>(MainWindow2.GetTaskSortKey)));
-            this.RecentFilterRadio.Content = this.FindResource((object) "AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
-            this.RecentFilterRadio.Tag = (object) ("  " + garnonexTaskList.Count.ToString() + "个");
+            this.AllJobsListBox.ItemsSource = new ObservableCollection<GarnonexTask>(garnonexTaskList.OrderByDescending<GarnonexTask, int>(new Func<GarnonexTask, int>(MainWindow2.GetTaskSortKey)));
+            this.AllJobsRadio.Content = this.FindResource("AllRenderRecord").ToString() + "  " + garnonexTaskList.Count.ToString() + "个";
+            this.AllJobsRadio.Tag = "  " + garnonexTaskList.Count.ToString() + "个";
           }
           if (!RefreshRequested)
             return;
-          this.LoadPopularResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksLoaded));
-          this.LoadFilteredResources(this.NameListBox, true, this.NameFilterRadio, new Action(OnNameTasksLoaded));
-          this.LoadNameResources(this.PopularListBox, this.PopularFilterRadio, new Action(OnPopularTasksLoaded));
+          this.LoadAllJobs(this.AllJobsListBox, true, this.AllJobsRadio, new Action(OnAllJobsLoaded));
+          this.LoadRenderedJobs(this.RenderedJobsListBox, true, this.RenderedJobsRadio, new Action(OnRenderedJobsLoaded));
+          this.LoadRenderingJobs(this.RenderingJobsListBox, this.RenderingJobsRadio, new Action(OnRenderingJobsLoaded));
           if (toolWindow != null)
             ThreadPool.QueueUserWorkItem(toolWindow.RefreshTaskList);
           RefreshRequested = false;
@@ -113,16 +109,16 @@ namespace App.Views {
       {
         if (publicSaveClass.config_bid == string.Empty || (publicSaveClass.GarnonexTaskList == null || publicSaveClass.GarnonexTaskList.Count <= 0) && !taskListDirty)
           return;
-        this.LoadRecentResources(this.RecentListBox, true, this.RecentFilterRadio, new Action(OnRecentTasksReloaded));
+        this.ReloadAllJobs(this.AllJobsListBox, true, this.AllJobsRadio, new Action(OnAllJobsReloaded));
       }
       catch
       {
       }
     }
 
-    private static void ReceiveMessages(object object_0)
+    private static void ReceiveMessages(object connection)
     {
-      Socket socket = object_0 as Socket;
+      Socket socket = connection as Socket;
       while (true)
       {
         byte[] buffer = new byte[1024];
@@ -143,10 +139,10 @@ namespace App.Views {
       socket.Close();
     }
 
-    private static void SendHeartbeat(object object_0)
+    private static void SendHeartbeat(object connection)
     {
       int num = 1;
-      Socket socket = object_0 as Socket;
+      Socket socket = connection as Socket;
       while (num == 1)
       {
         if (num == 1)
@@ -162,15 +158,15 @@ namespace App.Views {
     {
       try
       {
-        string str1 = string.Empty;
+        string localAddress = string.Empty;
         string hostName = Dns.GetHostName();
         IPHostEntry hostEntry = Dns.GetHostEntry(hostName);
         for (int index = 0; index < hostEntry.AddressList.Length; ++index)
         {
           if (hostEntry.AddressList[index].AddressFamily == AddressFamily.InterNetwork)
-            str1 = hostEntry.AddressList[index].ToString();
+            localAddress = hostEntry.AddressList[index].ToString();
         }
-        return str1;
+        return localAddress;
       }
       catch (Exception ex)
       {
@@ -182,10 +178,10 @@ namespace App.Views {
     {
       try
       {
-        string str1 = MainWindow2.GetLocalIPAddress();
-        IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(str1), 6036);
+        string localAddress = MainWindow2.GetLocalIPAddress();
+        IPEndPoint localEP = new IPEndPoint(IPAddress.Parse(localAddress), 6036);
         this.serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        this.serverSocket.Bind((EndPoint) localEP);
+        this.serverSocket.Bind(localEP);
         this.serverSocket.Listen(10);
         this.StartSocketTask(this.serverSocket);
       }
@@ -196,7 +192,7 @@ namespace App.Views {
       }
     }
 
-    public static string GetStatusText(string[] string_0)
+    public static string GetStatusText(string[] commandArgs)
     {
       return string.Empty;
     }
@@ -230,20 +226,20 @@ namespace App.Views {
       return driveName;
     }
 
-    public static string SubmitRenderTask(string[] string_0)
+    public static string SubmitRenderTask(string[] commandArgs)
     {
       MainWindow2.TaskSubmitState submitState = new MainWindow2.TaskSubmitState();
-      submitState.Arguments = string_0;
+      submitState.Arguments = commandArgs;
       try
       {
         if (submitState.Arguments != null && submitState.Arguments.Count<string>() > 0)
         {
           Logger.GetInstance().Log("SubmitTask_URL:" + submitState.Arguments[0].ToString());
-          string str1 = MainWindow2.GetFixedDriveWithMostSpace();
-          Logger.GetInstance().Log(str1);
-          if (!string.IsNullOrEmpty(str1))
+          string outputDrive = MainWindow2.GetFixedDriveWithMostSpace();
+          Logger.GetInstance().Log(outputDrive);
+          if (!string.IsNullOrEmpty(outputDrive))
           {
-            string path = str1 + StringDecoder.Decode(-2010403743) + submitState.Arguments[0].ToString() + StringDecoder.Decode(-2010403713);
+            string path = outputDrive + StringDecoder.Decode(-2010403743) + submitState.Arguments[0].ToString() + StringDecoder.Decode(-2010403713);
             if (File.Exists(path))
             {
               string input = File.ReadAllText(path);
@@ -263,15 +259,15 @@ namespace App.Views {
                 if (str2 != string.Empty)
                 {
                   int num = str2.LastIndexOf('/');
-                  string str3 = str2.Substring(num + 1);
-                  garnonexTask.SceneName = str3;
+                  string sceneFileName = str2.Substring(num + 1);
+                  garnonexTask.SceneName = sceneFileName;
                 }
-                int int32_1 = Convert.ToInt32(renderTask.scene_info_render.common.width);
-                int int32_2 = Convert.ToInt32(renderTask.scene_info_render.common.height);
-                int int32_3 = Convert.ToInt32(renderTask.scene_info_render.common.tiles);
-                garnonexTask.width = int32_1;
-                garnonexTask.height = int32_2;
-                garnonexTask.tiles = int32_3;
+                int sceneWidth = Convert.ToInt32(renderTask.scene_info_render.common.width);
+                int sceneHeight = Convert.ToInt32(renderTask.scene_info_render.common.height);
+                int sceneTiles = Convert.ToInt32(renderTask.scene_info_render.common.tiles);
+                garnonexTask.width = sceneWidth;
+                garnonexTask.height = sceneHeight;
+                garnonexTask.tiles = sceneTiles;
                 RenderingRepository.addrenderovertime(garnonexTask.id, AppState.GetCurrentUser().ID, 1);
                 publicSaveClass.GarnonexTaskList.Add(garnonexTask);
                 publicSaveClass.NeedUploadList.Add(submitState.Arguments[0].ToString());
@@ -290,12 +286,12 @@ namespace App.Views {
       return string.Empty;
     }
 
-    public static string GetTaskStatus(string[] string_0)
+    public static string GetTaskStatus(string[] commandArgs)
     {
       try
       {
-        string str1 = string_0[0];
-        return RenderingRepository.gettask(str1);
+        string requestedTaskId = commandArgs[0];
+        return RenderingRepository.gettask(requestedTaskId);
       }
       catch
       {
@@ -303,65 +299,51 @@ namespace App.Views {
       }
     }
 
-    public static long ToUnixTimestamp(DateTime dateTime_0)
+    public static long ToUnixTimestamp(DateTime localTime)
     {
-      return (long) (dateTime_0 - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds;
+      return (long) (localTime - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds;
     }
 
-    private void StartSocketTask(Socket socket_0)
+    private void StartSocketTask(Socket listener)
     {
       MainWindow2.ClientSession session = new MainWindow2.ClientSession();
-      session.Socket = socket_0;
+      session.Socket = listener;
       session.Window = this;
       try
       {
-        TaskFactory factory = Task.Factory;
-        Action action = new Action(session.Run);
-        factory.StartNew(action);
+        Task.Factory.StartNew(new Action(session.Run));
       }
       catch (Exception ex)
       {
       }
     }
 
-    private void BeginReceive(Socket socket_0)
+    private void BeginReceive(Socket peer)
     {
-      byte[] numArray = new byte[1024];
+      byte[] incoming = new byte[1024];
       MainWindow2.ReceiveState receiveState = new MainWindow2.ReceiveState();
-      receiveState.Socket = socket_0;
+      receiveState.Socket = peer;
       receiveState.Window = this;
-      receiveState.Buffer = numArray;
+      receiveState.Buffer = incoming;
       try
       {
-        Socket socket = receiveState.Socket;
-        byte[] buffer = receiveState.Buffer;
-        int offset1 = 0;
-        int length = receiveState.Buffer.Length;
-        SocketFlags socketFlags = SocketFlags.None;
-        AsyncCallback asyncCallback = new AsyncCallback(receiveState.OnReceived);
-        socket.BeginReceive(buffer, offset1, length, socketFlags, asyncCallback, (object) null);
+        receiveState.Socket.BeginReceive(receiveState.Buffer, 0, receiveState.Buffer.Length, SocketFlags.None, new AsyncCallback(receiveState.OnReceived), null);
       }
       catch (Exception ex)
       {
       }
     }
 
-    private void SendText(Socket socket_0, string string_0)
+    private void SendText(Socket peer, string payload)
     {
       MainWindow2.SendState sendState = new MainWindow2.SendState();
-      sendState.Socket = socket_0;
-      if (sendState.Socket == null || string_0 == string.Empty)
+      sendState.Socket = peer;
+      if (sendState.Socket == null || payload == string.Empty)
         return;
-      byte[] bytes = Encoding.UTF8.GetBytes(string_0);
+      byte[] bytes = Encoding.UTF8.GetBytes(payload);
       try
       {
-        Socket socket = sendState.Socket;
-        byte[] buffer = bytes;
-        int offset1 = 0;
-        int length = bytes.Length;
-        SocketFlags socketFlags = SocketFlags.None;
-        AsyncCallback asyncCallback = new AsyncCallback(sendState.OnSent);
-        socket.BeginSend(buffer, offset1, length, socketFlags, asyncCallback, (object) null);
+        sendState.Socket.BeginSend(bytes, 0, bytes.Length, SocketFlags.None, new AsyncCallback(sendState.OnSent), null);
       }
       catch (Exception ex)
       {
@@ -371,54 +353,54 @@ namespace App.Views {
       }
     }
 
-    private void OnStatusChanged(string string_0)
+    private void OnStatusChanged(string statusLine)
     {
     }
 
-    private void OnExecuteCommand([In] object obj0, ExecutedRoutedEventArgs e1)
+    private void OnExecuteCommand(object sender, ExecutedRoutedEventArgs e)
     {
       this.SendHostStop();
     }
 
-    private void OnCanExecuteCommand([In] object obj0, CanExecuteRoutedEventArgs e1)
+    private void OnCanExecuteCommand(object sender, CanExecuteRoutedEventArgs e)
     {
-      e1.CanExecute = true;
+      e.CanExecute = true;
     }
 
     private void ReloadMonitor()
     {
-      if (this.downloadManager.clientSocket == null)
+      if (this.plugInChannel.clientSocket == null)
       {
-        this.downloadManager.Stop();
-        this.downloadManager = new SocketChannel();
-        this.downloadManager.AddMessageReceived(new SocketChannel.MessageReceivedCallback(this.NotifyHostPath));
-        this.downloadManager.AddDisconnected(new SocketChannel.DisconnectedCallback(this.ReloadMonitor));
-        this.downloadManager.StartListening();
+        this.plugInChannel.Stop();
+        this.plugInChannel = new SocketChannel();
+        this.plugInChannel.AddMessageReceived(new SocketChannel.MessageReceivedCallback(this.NotifyHostPath));
+        this.plugInChannel.AddDisconnected(new SocketChannel.DisconnectedCallback(this.ReloadMonitor));
+        this.plugInChannel.StartListening();
       }
     }
 
-    public void InvokeRefresh()
+    public void RequestJobsReload()
     {
       RefreshRequested = true;
     }
 
-    public void InvokeSync()
+    public void RegisterShortcut()
     {
       // the shortcut chosen in the settings window (e.g. "Ctrl+Alt+T") is registered with Windows under the id
-      // pendingRequestCount, so that HandleHookMessage gets its WM_HOTKEY while the window is hidden too
+      // hotkeyId, so that HandleHookMessage gets its WM_HOTKEY while the window is hidden too
       string hotkey = BrineNix.ToolBox.Common.IniFileHelper.ReadFileKeyContent(StringDecoder.Decode(-2010409023), StringDecoder.Decode(-2010409058), AppState.appDataPath);
       if (this.hookHandle == IntPtr.Zero)
       {
         this.hookHandle = new WindowInteropHelper(this).EnsureHandle();
         HwndSource.FromHwnd(this.hookHandle).AddHook(new HwndSourceHook(this.HandleHookMessage));
       }
-      UnregisterHotKey(this.hookHandle, this.pendingRequestCount);
+      UnregisterHotKey(this.hookHandle, this.hotkeyId);
       try
       {
         if (!string.IsNullOrEmpty(hotkey))
         {
           KeyGesture gesture = (KeyGesture) new KeyGestureConverter().ConvertFromInvariantString(hotkey);
-          RegisterHotKey(this.hookHandle, this.pendingRequestCount, (uint) gesture.Modifiers, (uint) KeyInterop.VirtualKeyFromKey(gesture.Key));
+          RegisterHotKey(this.hookHandle, this.hotkeyId, (uint) gesture.Modifiers, (uint) KeyInterop.VirtualKeyFromKey(gesture.Key));
         }
       }
       catch (Exception ex)
@@ -427,34 +409,34 @@ namespace App.Views {
       }
     }
 
-    private void OnLoadedRefresh([In] object obj0, [In] EventArgs e1)
+    private void OnStartupStoryboardCompleted(object sender, EventArgs e)
     {
-      this.InvokeUnload();
-      this.InvokeClose();
+      this.HideStartupMask();
+      this.FinishStartup();
     }
 
-    private System.Drawing.Bitmap ComposeBitmap([In] System.Drawing.Bitmap[] obj0)
+    private System.Drawing.Bitmap ComposeBitmap(System.Drawing.Bitmap[] bitmaps)
     {
-      return obj0.Aggregate(this.CombineBitmapsVertically);
+      return bitmaps.Aggregate(this.CombineBitmapsVertically);
     }
 
-    private void InvokeLoad()
+    private void ApplyDataDirectory()
     {
       // after start-up and after the settings window closes: its data folder (ini DataPath, handed to the library) and shortcut
       string dataDirectory = AppState.EnsureDataDirectory();
       PathStore.SetDataDirectory(dataDirectory);
       this.pathText.Text = dataDirectory;
-      this.InvokeSync();
+      this.RegisterShortcut();
     }
 
-    public void InvokeUnload()
+    public void HideStartupMask()
     {
       // the start-up storyboard has run: take the start-up mask away
       this.MaskGrid.Visibility = Visibility.Collapsed;
       this.OverlayRectangle.Visibility = Visibility.Collapsed;
     }
 
-    private void InvokeStart()
+    private void StartImageLoader()
     {
       lock (imageLoaderLock)
       {
@@ -468,120 +450,120 @@ namespace App.Views {
       thread.Start();
     }
 
-    private void InvokeStop()
+    private void StopImageLoader()
     {
       isImageLoaderRunning = false;
     }
 
-    private void InvokePause()
+    private void ShowSignedInUser()
     {
       // the signed-in user in the user bar
       User user = AppState.GetCurrentUser();
       this.userNameText.Text = user.UserName;
       Uri avatar;
       if (Uri.TryCreate(user.HeaderUrl, UriKind.Absolute, out avatar))
-        this.avatarBorder.Background = (Brush) new ImageBrush((ImageSource) new BitmapImage(avatar));
+        this.avatarBorder.Background = new ImageBrush(new BitmapImage(avatar));
     }
 
-    private void OnPreviewMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
     {
     }
 
-    private void InvokeClose()
+    private void FinishStartup()
     {
       this.RootGrid.Visibility = Visibility.Collapsed;
-      this.InvokeStart();
+      this.StartImageLoader();
       // the tools menu's entry to the community page
       MenuItem community = new MenuItem();
       community.SetResourceReference(HeaderedItemsControl.HeaderProperty, "Main_Community");
-      community.Click += new RoutedEventHandler(this.ShowSettingsPanel);
+      community.Click += new RoutedEventHandler(this.ShowCommunityPage);
       this.navToolsRadio.ContextMenu.Items.Add(community);
     }
 
-    private void ShowHomePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowHomePanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
       this.cancelButton.Visibility = Visibility.Visible;
       this.restoreButton.Visibility = Visibility.Collapsed;
-      this.ContentFrame.Content = (object) new HomeView();
+      this.ContentFrame.Content = new HomeView();
     }
 
-    private void ShowDisplayPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowDisplayPanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
       this.cancelButton.Visibility = Visibility.Collapsed;
       this.restoreButton.Visibility = Visibility.Collapsed;
-      this.ContentFrame.Content = (object) new SettingsView();
+      this.ContentFrame.Content = new SettingsView();
     }
 
-    private void ShowSettingsPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowCommunityPage(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
-      this.ContentFrame.Content = (object) new CirclePage();
+      this.ContentFrame.Content = new CirclePage();
     }
 
-    private void ShowAdminPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowAdminPanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Visible;
       this.ErrorBorder.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
       this.cancelButton.Visibility = Visibility.Collapsed;
       this.restoreButton.Visibility = Visibility.Collapsed;
-      this.ContentFrame.Content = (object) new AdminView(AppConfig.Is_developer);
+      this.ContentFrame.Content = new AdminView(AppConfig.Is_developer);
     }
 
-    private void ShowUpdatePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowToolsPage(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
       this.Width = 710.0;
       this.balanceGrid.Visibility = Visibility.Collapsed;
-      this.loadingGrid.Visibility = Visibility.Collapsed;
-      this.noticeGrid.Visibility = Visibility.Visible;
+      this.couponSummaryGrid.Visibility = Visibility.Collapsed;
+      this.toolsGrid.Visibility = Visibility.Visible;
       this.SettingsPanel.Visibility = Visibility.Collapsed;
       this.OverlayGrid.Visibility = Visibility.Visible;
       this.ListPanel.Visibility = Visibility.Collapsed;
     }
 
-    private void ShowFilePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowFilePanel(object sender, RoutedEventArgs e)
     {
       this.balanceGrid.Visibility = Visibility.Collapsed;
       this.couponPanel.Visibility = Visibility.Visible;
-      this.noticeGrid.Visibility = Visibility.Collapsed;
+      this.toolsGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void OnMouseActivity([In] object obj0, [In] MouseEventArgs e1)
+    private void OnToolsIconMouseMove(object sender, MouseEventArgs e)
     {
-      Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
-      local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
+      Image toolsIcon = this.navToolsRadio.Template.FindName("btnMin", this.navToolsRadio) as Image;
+      toolsIcon.Source = new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
     }
 
-    private void OnMouseLeaveIcon([In] object obj0, [In] MouseEventArgs e1)
+    private void OnToolsIconMouseLeave(object sender, MouseEventArgs e)
     {
       if (this.IsMenuOpen)
       {
-        Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
-        local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
+        Image toolsIcon = this.navToolsRadio.Template.FindName("btnMin", this.navToolsRadio) as Image;
+        toolsIcon.Source = new BitmapImage(new Uri("/ToolBox;component/Image/tb-051.png", UriKind.Relative));
       }
       else
       {
-        Image local = this.navToolsRadio.Template.FindName("btnMin", (FrameworkElement) this.navToolsRadio) as Image;
-        local.Source = (ImageSource) new BitmapImage(new Uri("/ToolBox;component/Image/tb-045.png", UriKind.Relative));
+        Image toolsIcon = this.navToolsRadio.Template.FindName("btnMin", this.navToolsRadio) as Image;
+        toolsIcon.Source = new BitmapImage(new Uri("/ToolBox;component/Image/tb-045.png", UriKind.Relative));
       }
     }
 
-    public static TimeSpan MeasureLatency(string string_0, int int_0)
+    public static TimeSpan MeasureLatency(string hostAddress, int portNumber)
     {
       try
       {
         DateTime now = DateTime.Now;
-        TcpClient tcpClient = new TcpConnector(string_0, int_0, 4000).Connect();
+        TcpClient tcpClient = new TcpConnector(hostAddress, portNumber, 4000).Connect();
         tcpClient.Close();
         return DateTime.Now - now;
       }
@@ -592,110 +574,106 @@ namespace App.Views {
       }
     }
 
-    private void ShowMainPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowMainPanel(object sender, RoutedEventArgs e)
     {
       this.cancelButton.Visibility = Visibility.Collapsed;
       this.restoreButton.Visibility = Visibility.Collapsed;
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
-      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.couponSummaryGrid.Visibility = Visibility.Collapsed;
       this.Width = 710.0;
       ThreadPool.QueueUserWorkItem(new WaitCallback(LoadInitialData));
-      this.pingThread = new Thread(new ThreadStart(this.RefreshStatusLoop));
-      this.pingThread.Name = "conv";
-      this.pingThread.IsBackground = true;
-      this.pingThread.Priority = ThreadPriority.BelowNormal;
-      this.pingThread.Start();
-      this.updateThread = new Thread(new ThreadStart(this.ShowStatusLoop));
-      this.updateThread.Name = "refurbish";
-      this.updateThread.IsBackground = true;
-      this.updateThread.Priority = ThreadPriority.BelowNormal;
-      this.updateThread.Start();
-      this.watchThread = new Thread(new ThreadStart(this.IdleLoop));
-      this.watchThread.Name = "FindUpdate";
-      this.watchThread.IsBackground = true;
-      this.watchThread.Priority = ThreadPriority.BelowNormal;
-      this.watchThread.Start();
+      this.uploadViewThread = new Thread(new ThreadStart(this.RefreshUploadViewLoop));
+      this.uploadViewThread.Name = "conv";
+      this.uploadViewThread.IsBackground = true;
+      this.uploadViewThread.Priority = ThreadPriority.BelowNormal;
+      this.uploadViewThread.Start();
+      this.jobListThread = new Thread(new ThreadStart(this.RefreshJobListLoop));
+      this.jobListThread.Name = "refurbish";
+      this.jobListThread.IsBackground = true;
+      this.jobListThread.Priority = ThreadPriority.BelowNormal;
+      this.jobListThread.Start();
+      this.idleThread = new Thread(new ThreadStart(this.IdleLoop));
+      this.idleThread.Name = "FindUpdate";
+      this.idleThread.IsBackground = true;
+      this.idleThread.Priority = ThreadPriority.BelowNormal;
+      this.idleThread.Start();
       this.balanceGrid.Visibility = Visibility.Visible;
     }
 
-    private void OpenExternalLink([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void OpenExternalLink(object sender, MouseButtonEventArgs e)
     {
-      Process.Start((obj0 as StackPanel).Tag.ToString());
+      Process.Start((sender as StackPanel).Tag.ToString());
     }
 
-    private void ToggleSidePanel([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void ToggleSidePanel(object sender, MouseButtonEventArgs e)
     {
-      if (e1.LeftButton != MouseButtonState.Pressed)
+      if (e.LeftButton != MouseButtonState.Pressed)
         return;
-      MainWindow2.TreeHitState mzVar = new MainWindow2.TreeHitState();
-      mzVar.Element = (FrameworkElement) obj0;
-      ListBox listBox = (ListBox) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(mzVar.Element.Parent)), new Func<int, DependencyObject>(mzVar.GetChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
+      MainWindow2.TreeHitState treeHit = new MainWindow2.TreeHitState();
+      treeHit.Element = (FrameworkElement) sender;
+      ListBox listBox = (ListBox) Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element.Parent)).Select(new Func<int, DependencyObject>(treeHit.GetChildAt)).First(new Func<DependencyObject, bool>(MainWindow2.IsListBoxElement));
       bool condition = listBox.Visibility != Visibility.Visible;
       listBox.Visibility = !condition ? Visibility.Collapsed : Visibility.Visible;
-      Image image = (Image) Enumerable.First<DependencyObject>(Enumerable.Select<int, DependencyObject>(Enumerable.Range(0, VisualTreeHelper.GetChildrenCount((DependencyObject) mzVar.Element)), new Func<int, DependencyObject>(mzVar.GetOwnChildAt)), new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
-      image.RenderTransform = (Transform) new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
+      Image image = (Image) Enumerable.Range(0, VisualTreeHelper.GetChildrenCount(treeHit.Element)).Select(new Func<int, DependencyObject>(treeHit.GetOwnChildAt)).First(new Func<DependencyObject, bool>(MainWindow2.IsImageElement));
+      image.RenderTransform = new RotateTransform(condition ? 0.0 : -90.0, image.ActualWidth / 2.0, image.ActualHeight / 2.0);
     }
 
-    private void HideNoticePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideLibraryPage(object sender, RoutedEventArgs e)
     {
-      this.settingsGrid.Visibility = Visibility.Collapsed;
+      this.libraryGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void HideLoginPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideLoginPanel(object sender, RoutedEventArgs e)
     {
       this.balanceGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void ShowWelcomePanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowWelcomePanel(object sender, RoutedEventArgs e)
     {
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
       this.Width = 710.0;
     }
 
-    private void HideFooterPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideRecommendedToolsPage(object sender, RoutedEventArgs e)
     {
-      this.homeGrid.Visibility = Visibility.Collapsed;
+      this.recommendedToolsGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void HideHeaderPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void HideToolHistoryPage(object sender, RoutedEventArgs e)
     {
-      this.detailGrid.Visibility = Visibility.Collapsed;
+      this.toolHistoryGrid.Visibility = Visibility.Collapsed;
     }
 
-    private void ResetFlagAndDispatch()
+    private void FinishLibraryLoad()
     {
-      this.isUpdating = false;
-      this.Dispatcher.Invoke(new Action(OnUpdateFinished));
+      this.libraryLoadRunning = false;
+      this.Dispatcher.Invoke(new Action(ShowLibrary));
     }
 
-    private void ShowRenderPanel([In] object obj0, [In] RoutedEventArgs e1)
+    private void ShowLibraryPage(object sender, RoutedEventArgs e)
     {
-      Action action2 = new Action(StartUpdate);
-      bool condition = this.isUpdating;
-      if (!condition)
+      if (!this.libraryLoadRunning)
       {
-        TaskFactory factory = Task.Factory;
-        Action action = action2;
-        factory.StartNew(action);
+        Task.Factory.StartNew(new Action(LoadLibraryData));
       }
       this.ListBorder.Visibility = Visibility.Collapsed;
       this.ErrorBorder.Visibility = Visibility.Visible;
       this.Width = 710.0;
-      this.settingsGrid.Visibility = Visibility.Visible;
-      this.loadingGrid.Visibility = Visibility.Collapsed;
+      this.libraryGrid.Visibility = Visibility.Visible;
+      this.couponSummaryGrid.Visibility = Visibility.Collapsed;
       this.cancelButton.Visibility = Visibility.Visible;
       this.restoreButton.Visibility = Visibility.Collapsed;
     }
 
-    private void OnImageMouseDown([In] object obj0, [In] MouseButtonEventArgs e1)
+    private void OnImageMouseDown(object sender, MouseButtonEventArgs e)
     {
-      e1.Handled = true;
-      if (e1.LeftButton != MouseButtonState.Pressed)
+      e.Handled = true;
+      if (e.LeftButton != MouseButtonState.Pressed)
         return;
-      this.ShowDownloadProgress((Image) obj0);
-      ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) obj0, new Action(OnImageQueueItemDone)));
+      this.ShowDownloadProgress((Image) sender);
+      ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image) sender, new Action(OnImageQueueItemDone)));
     }
 
     private void ProcessImageQueue()
@@ -712,9 +690,7 @@ namespace App.Views {
             try
             {
               this.isImageBusy = true;
-              Dispatcher dispatcher = this.Dispatcher;
-              Action action = new Action(queueState.Process);
-              dispatcher.Invoke(action);
+              this.Dispatcher.Invoke(new Action(queueState.Process));
             }
             catch
             {
@@ -724,21 +700,21 @@ namespace App.Views {
       }
     }
 
-    internal void ShowDownloadProgress([In] Image obj0)
+    internal void ShowDownloadProgress(Image image)
     {
-      ProgressBar progressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) obj0.Parent).Parent).FirstOrDefault<ProgressBar>();
+      ProgressBar progressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) image.Parent).Parent).FirstOrDefault<ProgressBar>();
       progressBar.Value = 0.0;
-      StackPanel stackPanel = (StackPanel) obj0.FindName("stpInstallImageBar");
+      StackPanel stackPanel = (StackPanel) image.FindName("stpInstallImageBar");
       progressBar.Visibility = Visibility.Visible;
-      obj0.Visibility = Visibility.Collapsed;
+      image.Visibility = Visibility.Collapsed;
       stackPanel.Visibility = Visibility.Visible;
     }
 
-    internal void DownloadResource(Image obj0, Action action_0)
+    internal void DownloadResource(Image image, Action onDone)
     {
       MainWindow2.ResourceDownloadState downloadState = new MainWindow2.ResourceDownloadState();
-      downloadState.Image = obj0;
-      downloadState.Callback = action_0;
+      downloadState.Image = image;
+      downloadState.Callback = onDone;
       downloadState.Window = this;
       downloadState.ProgressBar = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel) downloadState.Image.Parent).Parent).FirstOrDefault<ProgressBar>();
       downloadState.BarPanel = (StackPanel) downloadState.Image.FindName("stpInstallImageBar");
@@ -748,9 +724,7 @@ namespace App.Views {
       downloadState.Resource = (LibResouceAwaysResult) downloadState.Image.Tag;
       if (Directory.Exists(Path.Combine(PathStore.GetDataDirectory(), downloadState.Resource.MaterialId.ToString())))
       {
-        TaskFactory factory = Task.Factory;
-        Action action = new Action(downloadState.RunExisting);
-        factory.StartNew(action);
+        Task.Factory.StartNew(new Action(downloadState.RunExisting));
       }
       else
         Task.Factory.StartNew(new Action(downloadState.RunDownload));

@@ -36,16 +36,16 @@ namespace App.Views
 		}
 
 		#region Functions
-		private string QueryHostValue(string l)
+		private string QueryHostValue(string key)
 		{
 			// the plug-in answers through SocketChannel.MessageReceived: this gives the question sent, or empty when no plug-in is connected
-			string question = "get " + l;
+			string question = "get " + key;
 			return SendToPlugIn(question) ? question : string.Empty;
 		}
 
-		public void SendHostText(string l)
+		public void SendHostText(string text)
 		{
-			SendToPlugIn("text " + l);
+			SendToPlugIn("text " + text);
 		}
 
 		public void SendHostReady()
@@ -83,14 +83,14 @@ namespace App.Views
 			SendToPlugIn("start");
 		}
 
-		private void SendHostMessage(string l)
+		private void SendHostMessage(string message)
 		{
-			SendToPlugIn("message " + l);
+			SendToPlugIn("message " + message);
 		}
 
-		private void SendHostNotice(string l)
+		private void SendHostNotice(string notice)
 		{
-			SendToPlugIn("notice " + l);
+			SendToPlugIn("notice " + notice);
 		}
 
 		private void SendHostStop()
@@ -111,75 +111,75 @@ namespace App.Views
 		#endregion
 
 		#region Methods
-		private void DecrementDownloadCount(LibResouceAwaysResult l)
+		private void DecrementDownloadCount(LibResouceAwaysResult resource)
 		{
-			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
+			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == resource.CategoryId);
 			CategoryClickState state = new CategoryClickState();
-			state.dud = l;
-			state.duc = this;
-			if (firstOrDefault == null)
+			state.TileResource = resource;
+			state.Main = this;
+			if (parentCategory == null)
 			{
 				return;
 			}
-			state.dua = firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.dud.SubCategoryId);
-			if (state.dua == null)
+			state.SubCategory = parentCategory.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == state.TileResource.SubCategoryId);
+			if (state.SubCategory == null)
 			{
 				return;
 			}
-			state.dua.DownloadMaterialCount--;
-			state.dub = state.dua.Datas.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(state.due));
-			this.Dispatcher.Invoke(new Action(state.due));
+			state.SubCategory.DownloadMaterialCount--;
+			state.Listed = state.SubCategory.Datas.FirstOrDefault(new Func<LibResouceAwaysResult, bool>(state.MatchesTileResource));
+			this.Dispatcher.Invoke(new Action(state.MarkNotDownloaded));
 		}
 
-		private void EnqueueImageClick(object da, MouseButtonEventArgs ev)
+		private void EnqueueImageClick(object clickedImage, MouseButtonEventArgs clickArgs)
 		{
 			ImageClickState state = new ImageClickState();
-			state.dyk = da;
-			state.dyj = this;
-			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			state.ClickedImage = clickedImage;
+			state.Main = this;
+			if (clickArgs == null || clickArgs.LeftButton == MouseButtonState.Pressed)
 			{
-				if (ev != null)
+				if (clickArgs != null)
 				{
-					ev.Handled = true;
+					clickArgs.Handled = true;
 				}
-				this.ShowDownloadProgress((Image)da);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.dyl)));
+				this.ShowDownloadProgress((Image)clickedImage);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)clickedImage, new Action(state.OnDownloaded)));
 			}
 		}
 
-		private void EnqueueMaterialClick(object da, MouseButtonEventArgs ev)
+		private void EnqueueMaterialClick(object clickedImage, MouseButtonEventArgs clickArgs)
 		{
-			ImageClickContext2 acc = new ImageClickContext2();
-			acc.ecn = da;
-			acc.ecm = this;
-			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			MaterialClickContext clickContext = new MaterialClickContext();
+			clickContext.ClickedImage = clickedImage;
+			clickContext.Main = this;
+			if (clickArgs == null || clickArgs.LeftButton == MouseButtonState.Pressed)
 			{
 				ImageClickTask task = new ImageClickTask();
-				task.eke = acc;
-				if (ev != null)
+				task.Clicked = clickContext;
+				if (clickArgs != null)
 				{
-					ev.Handled = true;
+					clickArgs.Handled = true;
 				}
-				task.ekf = (Image)acc.ecn;
-				this.ShowDownloadProgress(task.ekf);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)acc.ecn, new Action(task.ekg)));
+				task.TileImage = (Image)clickContext.ClickedImage;
+				this.ShowDownloadProgress(task.TileImage);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)clickContext.ClickedImage, new Action(task.OnDownloaded)));
 			}
 		}
 
-		private void UpdateCategoryBadge(LibResouceAwaysResult l, bool l1)
+		private void UpdateCategoryBadge(LibResouceAwaysResult resource, bool downloaded)
 		{
-			LibCategoryResult firstOrDefault = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.CategoryId);
-			if (firstOrDefault == null)
+			LibCategoryResult parentCategory = categoryList.Items.Cast<LibCategoryResult>().FirstOrDefault((LibCategoryResult x) => x.CategoryId == resource.CategoryId);
+			if (parentCategory == null)
 			{
 				return;
 			}
 			LibCategoryResult subCategory
-				= firstOrDefault.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == l.SubCategoryId);
+				= parentCategory.SubCategories.FirstOrDefault((LibCategoryResult x) => x.CategoryId == resource.SubCategoryId);
 			if (subCategory == null)
 			{
 				return;
 			}
-			if (l1)
+			if (downloaded)
 			{
 				subCategory.DownloadMaterialCount++;
 			}
@@ -190,61 +190,61 @@ namespace App.Views
 			List<ListBoxItem> source = (from i in Enumerable.Range(0, this.categoryList.ItemContainerGenerator.Items.Count)
 										select (ListBoxItem)this.categoryList.ItemContainerGenerator.ContainerFromIndex(i))
 				.ToList<ListBoxItem>();
-			ListBoxItem left_list = source.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == firstOrDefault);
+			ListBoxItem categoryItem = source.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == parentCategory);
 
-			ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(left_list).First()).First()).First();
-			List<ListBoxItem> source2 = (from i in Enumerable.Range(0, listBox.ItemContainerGenerator.Items.Count)
+			ListBox listBox = VisualTreeHelperEx.FindChildren<ListBox>(VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(categoryItem).First()).First()).First();
+			List<ListBoxItem> subCategoryItems = (from i in Enumerable.Range(0, listBox.ItemContainerGenerator.Items.Count)
 										 select (ListBoxItem)listBox.ItemContainerGenerator.ContainerFromIndex(i)).ToList<ListBoxItem>();
-			ListBoxItem listBoxItem = source2.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == subCategory);
+			ListBoxItem listBoxItem = subCategoryItems.FirstOrDefault((ListBoxItem i) => (LibCategoryResult)i.DataContext == subCategory);
 
-			TextBlock numberOfpNodes = (TextBlock)((StackPanel)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
-			numberOfpNodes.Text = subCategory.MaterialCountShow;
+			TextBlock materialCountText = (TextBlock)((StackPanel)VisualTreeHelperEx.GetChildren(VisualTreeHelperEx.GetChildren(listBoxItem).First()).First()).FindName(StringDecoder.Decode(-2010406180));
+			materialCountText.Text = subCategory.MaterialCountShow;
 		}
 
-		private void EnqueueImageTap(object da, MouseButtonEventArgs ev)
+		private void EnqueueImageTap(object clickedImage, MouseButtonEventArgs clickArgs)
 		{
 			ImageTapState state = new ImageTapState();
-			state.eno = da;
-			state.enn = this;
-			if (ev == null || ev.LeftButton == MouseButtonState.Pressed)
+			state.ClickedImage = clickedImage;
+			state.Main = this;
+			if (clickArgs == null || clickArgs.LeftButton == MouseButtonState.Pressed)
 			{
-				if (ev != null)
+				if (clickArgs != null)
 				{
-					ev.Handled = true;
+					clickArgs.Handled = true;
 				}
-				this.ShowDownloadProgress((Image)da);
-				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)da, new Action(state.enp)));
+				this.ShowDownloadProgress((Image)clickedImage);
+				ImageLoadQueue.Enqueue(Tuple.Create<Image, Action>((Image)clickedImage, new Action(state.OnDownloaded)));
 			}
 		}
 
 		private void ClearCachedMaterial(Image image, Action action, int i)
 		{
-			DownloadState state = new DownloadState();
-			state.erq = action;
-			state.err = i;
-			state.erp = this;
+			FolderDeleteState state = new FolderDeleteState();
+			state.Done = action;
+			state.Mode = i;
+			state.Main = this;
 			this.ShowDownloadProgress(image);
-			state.erm = (LibResouceAwaysResult)image.Tag;
-			state.ern = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
-			state.ero = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
-			if (state.err == 2)
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			state.Progress = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.ProgressPanel = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
+			if (state.Mode == 2)
 			{
 				try
 				{
-					Directory.Delete(Path.Combine(PathStore.GetDataDirectory(), state.erm.MaterialId.ToString()), true);
+					Directory.Delete(Path.Combine(PathStore.GetDataDirectory(), state.TileResource.MaterialId.ToString()), true);
 				}
 				catch
 				{
 					MessageDialog.Show(MessageKind.Error, StringDecoder.Decode(-2010403487), null);
-					state.ern.Visibility = Visibility.Collapsed;
-					state.ero.Visibility = Visibility.Collapsed;
+					state.Progress.Visibility = Visibility.Collapsed;
+					state.ProgressPanel.Visibility = Visibility.Collapsed;
 					image.Visibility = Visibility.Visible;
 					return;
 				}
 			}
 			try
 			{
-				Task.Factory.StartNew(new Action(state.ers));
+				Task.Factory.StartNew(new Action(state.DeleteFolder));
 			}
 			catch { }
 		}
@@ -252,16 +252,16 @@ namespace App.Views
 		private void StartDownloadTask(Image image, Action action, int i)
 		{
 			DownloadContext state = new DownloadContext();
-			state.duy = action;
-			state.dux = this;
+			state.Done = action;
+			state.Main = this;
 			this.ShowDownloadProgress(image);
 			LibResouceAwaysResult libResouceAwaysResult = (LibResouceAwaysResult)image.Tag;
 			libResouceAwaysResult.IsCollected = false;
-			state.duv = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
-			state.duw = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
+			state.Progress = VisualTreeHelperEx.FindChildren<ProgressBar>(((StackPanel)image.Parent).Parent).FirstOrDefault();
+			state.ProgressPanel = (StackPanel)image.FindName(StringDecoder.Decode(-2010403658));
 			try
 			{
-				Task.Factory.StartNew(new Action(state.duz));
+				Task.Factory.StartNew(new Action(state.HideProgress));
 			}
 			catch { }
 		}
@@ -273,7 +273,7 @@ namespace App.Views
 				return;
 			}
 			DownloadClickState state = new DownloadClickState();
-			state.dys = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
@@ -281,8 +281,8 @@ namespace App.Views
 				return;
 			}
 			Image image = (Image)sender;
-			state.dyr = (LibResouceAwaysResult)image.Tag;
-			this.ClearCachedMaterial(image, new Action(state.dyt), 1);
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			this.ClearCachedMaterial(image, new Action(state.OnDeleted), 1);
 		}
 
 		private void HandleRetryClick(object sender, MouseButtonEventArgs e)
@@ -292,7 +292,7 @@ namespace App.Views
 				return;
 			}
 			RetryClickState state = new RetryClickState();
-			state.ecv = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
@@ -300,8 +300,8 @@ namespace App.Views
 				return;
 			}
 			Image image = (Image)sender;
-			state.ecu = (LibResouceAwaysResult)image.Tag;
-			this.ClearCachedMaterial(image, new Action(state.ecw), 1);
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			this.ClearCachedMaterial(image, new Action(state.OnDeleted), 1);
 		}
 
 		private void HandleCancelClick(object sender, MouseButtonEventArgs e)
@@ -311,16 +311,16 @@ namespace App.Views
 				return;
 			}
 			CancelClickState state = new CancelClickState();
-			state.eku = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
 			{
 				return;
 			}
-			state.eks = (Image)sender;
-			state.ekt = (LibResouceAwaysResult)state.eks.Tag;
-			this.ClearCachedMaterial(state.eks, new Action(state.ekv), 2);
+			state.TileImage = (Image)sender;
+			state.TileResource = (LibResouceAwaysResult)state.TileImage.Tag;
+			this.ClearCachedMaterial(state.TileImage, new Action(state.OnDeleted), 2);
 		}
 
 		private void HandleCollectionRemove(object sender, MouseButtonEventArgs e)
@@ -330,7 +330,7 @@ namespace App.Views
 				return;
 			}
 			CollectionRemoveState state = new CollectionRemoveState();
-			state.egn = this;
+			state.Main = this;
 			e.Handled = true;
 			MessageDialog.Show(MessageKind.Question, StringDecoder.Decode(-2010403556), null);
 			if (!MessageDialog.Confirmed)
@@ -338,24 +338,24 @@ namespace App.Views
 				return;
 			}
 			Image image = (Image)sender;
-			state.egm = (LibResouceAwaysResult)image.Tag;
-			state.egm.IsCollected = false;
-			LibResouce.SetShouchange(AppState.GetCurrentUser().ID, state.egm.MaterialId, 2);
-			this.Dispatcher.Invoke(new Action(state.ego));
+			state.TileResource = (LibResouceAwaysResult)image.Tag;
+			state.TileResource.IsCollected = false;
+			LibResouce.SetShouchange(AppState.GetCurrentUser().ID, state.TileResource.MaterialId, 2);
+			this.Dispatcher.Invoke(new Action(state.RefreshFavourites));
 		}
 
 		private void OpenMaterialDetail(object sender, MouseButtonEventArgs e)
 		{
 			DetailOpenState state = new DetailOpenState();
-			state.eoa = this;
+			state.Main = this;
 			e.Handled = true;
 			ImageViewer viewer = (ImageViewer)sender;
 			Grid grid = (Grid)viewer.Parent;
 			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-			state.enz = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			state.DownloadImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
-			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.enz, false, true, false, item.IsCollected, this, item);
-			page.OnDownload = new Action(state.eob);
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.DownloadImage, false, true, false, item.IsCollected, this, item);
+			page.OnDownload = new Action(state.QueueDownload);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -365,15 +365,15 @@ namespace App.Views
 		private void OpenMaterialPreview(object sender, MouseButtonEventArgs e)
 		{
 			PreviewOpenState state = new PreviewOpenState();
-			state.erv = this;
+			state.Main = this;
 			e.Handled = true;
 			ImageViewer viewer = (ImageViewer)sender;
 			Grid grid = (Grid)viewer.Parent;
 			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-			state.eru = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			state.DownloadImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
-			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.eru, false, true, false, item.IsCollected, this, item);
-			page.OnDownload = new Action(state.erw);
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.DownloadImage, false, true, false, item.IsCollected, this, item);
+			page.OnDownload = new Action(state.QueueDownload);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -383,15 +383,15 @@ namespace App.Views
 		private void OpenMaterialInfo(object sender, MouseButtonEventArgs e)
 		{
 			InfoOpenState state = new InfoOpenState();
-			state.dve = this;
+			state.Main = this;
 			e.Handled = true;
 			ImageViewer viewer = (ImageViewer)sender;
 			Grid grid = (Grid)viewer.Parent;
 			StackPanel panel = (StackPanel)grid.FindName(StringDecoder.Decode(-2010403658));
-			state.dvd = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
+			state.DownloadImage = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
-			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.dvd, false, true, false, item.IsCollected, this, item);
-			page.OnDownload = new Action(state.dvf);
+			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, state.DownloadImage, false, true, false, item.IsCollected, this, item);
+			page.OnDownload = new Action(state.QueueDownload);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -407,7 +407,7 @@ namespace App.Views
 			Image cover = (Image)grid.FindName(StringDecoder.Decode(-2010406060));
 			LibResouceAwaysResult item = (LibResouceAwaysResult)viewer.Tag;
 			ResourceDetailPage page = new ResourceDetailPage(item.LargeCoverPathUrl, panel, item.ExistFile, item.MaterialId, cover, false, true, true, item.IsCollected, this, item);
-			page.OnDownload = new Action(dqg);
+			page.OnDownload = new Action(OnFullDetailClosed);
 			ListBorder.Visibility = Visibility.Visible;
 			ErrorBorder.Visibility = Visibility.Collapsed;
 			this.Width = 710d;
@@ -417,7 +417,7 @@ namespace App.Views
 		private void CloseOverlay(object sender, MouseButtonEventArgs e)
 		{
 			HostMessenger.GetCursorPos(out activeSession);
-			helpGrid.Visibility = Visibility.Collapsed;
+			jobMenuGrid.Visibility = Visibility.Collapsed;
 		}
 
 		private void RevealWindow(object sender, MouseEventArgs e)
@@ -446,9 +446,9 @@ namespace App.Views
 			try
 			{
 				RefreshState state = new RefreshState();
-				state.edf = this;
-				state.ede = CollectionViewSource.GetDefaultView(this.GetKitTools());
-				this.Dispatcher.Invoke(new Action(state.edj));
+				state.Main = this;
+				state.ToolsView = CollectionViewSource.GetDefaultView(this.GetKitTools());
+				this.Dispatcher.Invoke(new Action(state.ShowTools));
 			}
 			catch (Exception ex)
 			{
@@ -527,12 +527,12 @@ namespace App.Views
 		private void StartRefreshTimer()
 		{
 			TimerState state = new TimerState();
-			state.eoj = this;
-			state.eoi = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010393879)]);
+			state.Main = this;
+			state.IntervalSeconds = int.Parse(ConfigLoader.settings[StringDecoder.Decode(-2010393879)]);
 			if (carouselTimer == null)
 			{
 				carouselTimer = new DispatcherTimer();
-				carouselTimer.Tick += new EventHandler(state.eok);
+				carouselTimer.Tick += new EventHandler(state.OnReloadTick);
 				carouselTimer.Interval = TimeSpan.FromMilliseconds(10000d);
 				carouselTimer.Start();
 			}
@@ -542,19 +542,19 @@ namespace App.Views
 		{
 			if (poolCallback == null)
 			{
-				poolCallback = new WaitCallback(MainWindow2.dkd);
+				poolCallback = new WaitCallback(MainWindow2.LoadFavouritesCache);
 			}
 			ThreadPool.QueueUserWorkItem(poolCallback);
 		}
 
-		private void StartSlideTimer()
+		private void StartNoticeTicker()
 		{
-			if (autoHideTimer == null)
+			if (noticeTickerTimer == null)
 			{
-				autoHideTimer = new DispatcherTimer();
-				autoHideTimer.Tick += new EventHandler(dkq);
-				autoHideTimer.Interval = TimeSpan.FromMilliseconds(3000d);
-				autoHideTimer.Start();
+				noticeTickerTimer = new DispatcherTimer();
+				noticeTickerTimer.Tick += new EventHandler(OnNoticeTick);
+				noticeTickerTimer.Interval = TimeSpan.FromMilliseconds(3000d);
+				noticeTickerTimer.Start();
 			}
 		}
 
@@ -572,7 +572,7 @@ namespace App.Views
 			}
 			if (autoStartEnabled)
 			{
-				Task.Factory.StartNew<Task>(new Func<Task>(hsp));
+				Task.Factory.StartNew<Task>(new Func<Task>(AddAutoStart));
 			}
 			else
 			{
@@ -580,26 +580,26 @@ namespace App.Views
 			}
 		}
 
-		private void ShowListView(object sender, RoutedEventArgs e)
+		private void ShowRecommendedToolsPage(object sender, RoutedEventArgs e)
 		{
 			ListBorder.Visibility = Visibility.Collapsed;
 			ErrorBorder.Visibility = Visibility.Visible;
 			this.Width = 710d;
-			homeGrid.Visibility = Visibility.Visible;
-			loadingGrid.Visibility = Visibility.Collapsed;
+			recommendedToolsGrid.Visibility = Visibility.Visible;
+			couponSummaryGrid.Visibility = Visibility.Collapsed;
 			cancelButton.Visibility = Visibility.Visible;
 			restoreButton.Visibility = Visibility.Collapsed;
 		}
 
-		private void ShowDownloadView(object sender, RoutedEventArgs e)
+		private void ShowToolHistoryPage(object sender, RoutedEventArgs e)
 		{
 			ListBorder.Visibility = Visibility.Collapsed;
 			ErrorBorder.Visibility = Visibility.Visible;
 			this.Width = 710d;
 			cancelButton.Visibility = Visibility.Visible;
 			restoreButton.Visibility = Visibility.Collapsed;
-			detailGrid.Visibility = Visibility.Visible;
-			loadingGrid.Visibility = Visibility.Collapsed;
+			toolHistoryGrid.Visibility = Visibility.Visible;
+			couponSummaryGrid.Visibility = Visibility.Collapsed;
 			Task.Factory.StartNew(new Action(SendHostLoadData));
 		}
 
